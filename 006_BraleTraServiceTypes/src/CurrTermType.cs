@@ -1,0 +1,175 @@
+using System;
+
+namespace BraleTra.ServiceTypes
+{
+    /// <summary>
+    /// Connection kind currently in use. The enum is [Serializable], so renaming or reordering
+    /// members changes the stored names and numbers.
+    /// </summary>
+    [Serializable]
+    [LocalizationDescription("Current Port Type")]
+    public enum CurrTermType
+    {
+        tcpcl,
+        tcp,
+        serial,
+        usb,
+        can,
+        uhf,
+        remote
+    }
+
+    /// <summary>
+    /// Outcome of decoding a frame; the numbers are given explicitly so they stay stable if members
+    /// are reordered.
+    /// </summary>
+    [Serializable]
+    [LocalizationDescription("Decoder code")]
+    public enum DecoderDataCode
+    {
+        /// <summary>
+        /// Декодер не проверял кадр.
+        /// </summary>
+        NotDecoded = 0,
+
+        /// <summary>
+        /// Декодер не распознал кадр.
+        /// </summary>
+        Refused = 1,
+
+        /// <summary>
+        /// Декодер отлавил ошибку в кадре.
+        /// </summary>
+        ReEr = 2,
+
+        /// <summary>
+        /// Декодер декодировал кадр в формате telneren.
+        /// </summary>
+        Telneren = 3,
+
+        /// <summary>
+        /// Декодер декодировал кадр в формате nmea.
+        /// </summary>
+        Nmea = 4,
+
+        /// <summary>
+        /// Декодер декодировал кадр в формате rtcm.
+        /// </summary>
+        Rtcm = 5,
+
+        /// <summary>
+        /// Пытается декодировать во вложенном пакете.
+        /// </summary>
+        Wrap = 6
+    }
+
+    /// <summary>
+    /// Members have no explicit values, so adding one anywhere except at the end shifts the numbers
+    /// of all the members after it.
+    /// </summary>
+    [Serializable]
+    [LocalizationDescription("Event Code")]
+    public enum EventCode
+    {
+        None,
+        Aborted,
+        Error,
+        Terminate,
+        Info,
+        Empty,
+        Ready,
+        Uploading,
+        Initializing,
+        Idle,
+        Collecting,
+        Completed,
+        Warning,
+        Ok,
+        Loading,
+        /// <summary>
+        /// Display text for these members is looked up by resource key; the key has to exist in
+        /// Resources.
+        /// </summary>
+        [LocalizedEnum("Connecting", NameResourceType = typeof(LocalResources.Properties.Resources))]  Connecting,
+        [LocalizedEnum("ConfiguringString", NameResourceType = typeof(LocalResources.Properties.Resources))]  Configuring,
+        [LocalizedEnum("PairingProcessString", NameResourceType = typeof(LocalResources.Properties.Resources))]  Pairing,
+        [LocalizedEnum("UnpairingProcessString", NameResourceType = typeof(LocalResources.Properties.Resources))]  Unpairing,
+        [LocalizedEnum("PairedString", NameResourceType = typeof(LocalResources.Properties.Resources))]  Paired,
+        [LocalizedEnum("UnpairedString", NameResourceType = typeof(LocalResources.Properties.Resources))]  Unpaired,
+        [LocalizedEnum("ModemResetingString", NameResourceType = typeof(LocalResources.Properties.Resources))]  Reseting,
+        NotSupported,
+        Gga
+    }
+
+    [Serializable]
+    [LocalizationDescription("Exclusive Mode")]
+    public enum ExclusiveMode
+    {
+        /// <summary>
+        /// An empty display name for None.
+        /// </summary>
+        [LocalizedEnum("")] None,
+        [LocalizedEnum("JMT")] Jmt,
+        [LocalizedEnum("GreisCommandsString", NameResourceType = typeof(LocalResources.Properties.Resources))] Manual, //"GreisCommandsString"
+        [LocalizedEnum("RealtimeLogging", NameResourceType = typeof(LocalResources.Properties.Resources))]RtLog, //"RealtimeLogging"
+    }
+
+    [Serializable]
+    [LocalizationDescription("File Type")]
+    public enum FileType
+    {
+        Receiver,
+        Cache,
+        Proccesed
+    }
+
+    /// <summary>
+    /// Single-letter members; their meaning is not stated in this code.
+    /// </summary>
+    [Serializable]
+    [LocalizationDescription("Device Type")]
+    public enum DeviceType
+    {
+        B,
+        G,
+        U,
+        W,
+        C,
+        M
+    }
+
+    [Serializable]
+    [LocalizationDescription("Device State")]
+    public enum DeviceState
+    {
+        on,
+        off,
+        unavailable
+    }
+
+    /// <summary>
+    /// The order here does not follow the model constants in Constants; Tr2 and the later members
+    /// were placed after Unknown, so the numbers are implicit and depend on this order.
+    /// </summary>
+    [Serializable]
+    [LocalizationDescription("Gnss Model")]
+    public enum GnssModel
+    {
+        Tr1,
+        Tr4,
+        Sigma,
+        JLink,
+        Alpha,
+        Alpha2,
+        GisMo,
+        Delta,
+        TrVs,
+        TrNt,
+        Oem,
+        Unknown,
+        Tr2,
+        TrLs,
+        TrLs2,
+        Tr1M
+    }
+}

@@ -1,0 +1,171 @@
+namespace VelsaLix
+{
+    using BraleTra;
+    using BraleTra.Core.Files;
+    using BraleTra.Core.Rc;
+    using BraleTra.ServiceTypes;
+    using BraleTra.ServiceTypes.Interfaces;
+    using System;
+    using System.IO;
+    using System.Reflection;
+    using System.ServiceModel;
+    using System.Windows.Threading;
+
+    public class Host : IDisposable
+    {
+        private readonly ServiceHost _svc;
+        private readonly ServiceHost _svc2;
+        private ServiceHost _svc3;
+        private bool _disposed;
+        
+        public Host(AssemblyName asm)
+        {
+            Config.AppName = asm.Name;
+            Hub.Instance.Init();
+            Hub.Instance.Start(asm);
+
+            // CurrentDispatcher creates a dispatcher for this thread if none exists; the empty
+            // Invoke runs inline, so the only effect is that the dispatcher exists before any
+            // service opens.
+            Dispatcher.CurrentDispatcher.Invoke(new Action(() => { }));
+
+            // static services
+            _svc = new ServiceHost(typeof(ClientPoint));
+            // A port already in use on the first host is taken to mean another instance is
+            // running; the constructor then throws, and the second host is never created.
+            try
+            {
+                _svc.Open();
+            }
+            catch (AddressAlreadyInUseException)
+            {
+                throw new BraleTraException("NetView is already started");
+            }
+            _svc.Faulted += WcfFaultedHandler;
+            _svc.Closed += WcfCloseddHandler;
+
+            _svc2 = new ServiceHost(typeof(StreamPoint));
+            _svc2.Open();
+            _svc2.Faulted += WcfFaultedHandler;
+            _svc2.Closed += WcfCloseddHandler;
+        }
+
+        static void WcfCloseddHandler(object sender, EventArgs e)
+        {
+            var host = sender as ServiceHost;
+            if (host == null) return;
+            Log.Write("Host Closed " + host.BaseAddresses[0]);
+        }
+
+        static void WcfFaultedHandler(object sender, EventArgs e)
+        {
+            var host = sender as ServiceHost;
+            if (host == null) return;
+            Log.Write("Host Faulted " + host.BaseAddresses);
+        }
+
+        public void CompressDb()
+        {
+            // Services stay stopped if compaction throws, because the restart is not in a finally.
+            Hub.Instance.StopServices();
+            Hub.Instance.CompressDb();
+            Hub.Instance.StartServices();
+        }
+
+        public void InitAsNetMonitor()
+        {
+        }
+
+        public void InitAsNetHub()
+        {
+            Console.WriteLine("InitAsNetHub " + DateTime.UtcNow.TimeOfDay);
+
+            // dynamic services
+            _svc3 = new ServiceHost(typeof (RemoteConnectPoint));
+            _svc3.Open();
+            _svc3.Faulted += WcfFaultedHandler;
+            _svc3.Closed += WcfCloseddHandler;
+
+            Hub.Instance.StartServices();
+            
+            // The echo listener shares the client endpoint's port; with no base address, echo is
+            // not started.
+            if (_svc.BaseAddresses.Count <= 0) return;
+            var uri = _svc.BaseAddresses[0];
+            Hub.Instance.UdpEchoStart(uri.Port);
+            Console.WriteLine("InitAsNetHub exit " + DateTime.UtcNow.TimeOfDay);
+        }
+
+        public void InitAsNetView()
+        {
+            ClearCashedData();
+            FileDB.DeleteAllFilesFromDb();
+            RcDb.RcSettingsGet();
+            var cl = Hub.Instance.ConnectGetList();
+            // Slots are added only when fewer than ten exist, and then ten more are added: three
+            // existing become thirteen.
+            if (cl.ConnectionSet.Length >= 10) return;
+
+            for (int i = 0; i < 10; i++)
+            {
+                var c = new ConnectionSet
+                    {
+                        uuid = UUID.Random(),
+                        Enabled = true,
+                        Properties = ConnectionSet.GetTcpDictionary()
+                    };
+
+                Hub.Instance.ConnectAdd(c);
+            }
+        }
+
+        private static void ClearCashedData()
+        {
+            if (!Directory.Exists(Config.CacheDirectoryName)) return;
+            // The first file that fails to delete ends the loop, leaving the rest in place.
+            try
+            {
+                var f = Directory.GetFiles(Config.CacheDirectoryName);
+                foreach (var s in f)File.Delete(s);
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex);
+            }
+        }
+
+        public void Close()
+        {
+            // The hub is terminated before the hosts close; _svc3 is null unless this runs as a
+            // hub.
+            Hub.Instance.Terminate();
+            _svc?.Close();
+            _svc2?.Close();
+            _svc3?.Close();
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        private void Dispose(bool disposing)
+        {
+            // Repeat calls do nothing, and the finalizer path leaves the hosts alone.
+            if (_disposed) return;
+            if(disposing)
+            {
+                (_svc as IDisposable)?.Dispose();
+                (_svc2 as IDisposable)?.Dispose();
+                (_svc3 as IDisposable)?.Dispose();
+            }
+            _disposed = true;
+        }
+
+        ~Host()
+        {
+            Dispose(false);
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+#if !NET35 && !NETFX_CORE
+using System.Collections.ObjectModel;
+using System.Threading;
+using System.Windows.Threading;
+using NetControlLibrary;
+
+namespace NetHubControls.Core
+{
+    class ClientPool
+    {
+        private readonly Dispatcher _dispatcher;
+        public readonly ObservableCollection<NavigateHub> Collection = new ObservableCollection<NavigateHub>();
+
+        public ClientPool(Dispatcher dispatcher)
+        {
+            _dispatcher = dispatcher;
+            var accounts = 
+                new System.Collections.Generic.List<ClientAccount>()
+                {
+                    new ClientAccount()
+                    {
+                        Endpoint = "localhost:8000",
+                        Login = "ServiceClient",
+                        Password = "<password>"
+                    }
+                };
+
+            foreach (ClientAccount account in accounts)
+            {
+                ClientAccount account1 = account;
+                ThreadPool.QueueUserWorkItem((c) =>
+                {
+                    try
+                    {
+                        var client = new NetClient.Client(dispatcher);
+                        client.Login(account1.Endpoint, account1.Login, account1.Password);
+                        var nav = new NetControlLibrary.NavigateParams() { Client = client };
+                        dispatcher.Invoke(() =>
+                        { 
+                            Collection.Add(new NavigateHub(nav, new NavigateReceivers(nav) { IsExpanded = true }) { IsExpanded = true });
+                        });
+                    }
+                    catch (Exception e)
+                    {
+                        NetControlLibrary.Log.Write(e);
+                    }
+                });
+            }
+        }
+        
+        private class ClientAccount
+        {
+            public string Login;
+            public string Password;
+            public string Endpoint;
+        }
+    }
+}
+#endif
