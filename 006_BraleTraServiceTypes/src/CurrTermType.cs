@@ -98,7 +98,30 @@ namespace BraleTra.ServiceTypes
         [LocalizedEnum("UnpairedString", NameResourceType = typeof(LocalResources.Properties.Resources))]  Unpaired,
         [LocalizedEnum("ModemResetingString", NameResourceType = typeof(LocalResources.Properties.Resources))]  Reseting,
         NotSupported,
-        Gga
+        Gga,
+        Stop,
+        ProgressStart,
+        ProgressInfo,
+        Spectrum,
+        Connected,
+        NotConnected,
+        ContentLoadingOk,
+        DataLoadedFromFile,
+        NTR_RTCM_MSG_CORRUPTED,
+        CASTER_CASTER_GGA_UPDATE,
+        CASTER_GGA_ERR,
+        /// <summary>
+        /// Values are explicit from 62722. A member inserted without a value takes the previous value
+        /// plus one and collides with the next code.
+        /// </summary>
+        ConnectionTimeout = 62722,
+        CasterTimeout = 62723,
+        BaseStopped = 62724,
+        RoverStopped = 62725,
+        ReceiverConnected = 62726,
+        ModemConnected = 62727,
+        ModemError = 62728,
+        ModemNotPaired = 62729
     }
 
     [Serializable]
@@ -138,15 +161,6 @@ namespace BraleTra.ServiceTypes
         M
     }
 
-    [Serializable]
-    [LocalizationDescription("Device State")]
-    public enum DeviceState
-    {
-        on,
-        off,
-        unavailable
-    }
-
     /// <summary>
     /// The order here does not follow the model constants in Constants; Tr2 and the later members
     /// were placed after Unknown, so the numbers are implicit and depend on this order.
@@ -170,6 +184,16 @@ namespace BraleTra.ServiceTypes
         Tr2,
         TrLs,
         TrLs2,
-        Tr1M
+        Tr1M,
+        NetRS,
+        Net05,
+        SC600,
+        SC800,
+        MARLIN,
+        SKIF,
+        oemV3S,
+        oemV3Solar,
+        oemSEPTENTRIOV3S,
+        oemSEPTENTRIOV3SSOLAR
     }
 }

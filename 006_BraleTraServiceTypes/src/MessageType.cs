@@ -8,7 +8,8 @@ namespace BraleTra.ServiceTypes
     public enum OutputMessages
     {
         Telneren,
-        Rtcm3
+        Rtcm3,
+        None
     }
 }
 

@@ -3,21 +3,14 @@ using LocalResources;
 
 namespace BraleTra.ServiceTypes
 {
-    public enum ReceiverState
-    {
-        Ok,
-        Warning,
-        Error,
-        Connecting
-    }
-
     public enum SatSystem
     {
         /// <summary>
         /// Values follow declaration order across rows: UNKN is 7 and IRNSS is 8.
         /// </summary>
         GPS = 0, GLO,  GAL, SBAS, QZSS,
-        COMPASS, BDS,  UNKN, IRNSS
+        COMPASS, BDS,  UNKN, IRNSS,
+        ALL
     }
 
     /// <summary>

@@ -7,6 +7,7 @@ namespace BraleTra.ServiceTypes
     {
         mean,
         max,
-        min
+        min,
+        Live
     }
 }

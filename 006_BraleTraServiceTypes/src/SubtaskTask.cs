@@ -50,7 +50,7 @@ namespace BraleTra.ServiceTypes
 
         private string GenerateString(string someString)
         {
-            Type resourceType = typeof (Properties.Resources);
+            Type resourceType = typeof (LocalResources.Properties.Resources);
             var itemName = resourceType.GetProperty(someString);
             if (itemName != null)
             {

@@ -110,6 +110,7 @@ namespace BraleTra.ServiceTypes
                 // UNKN is a known value with no signals, so it returns false instead of reaching
                 // the default case.
                 case SatSystem.UNKN:
+                case SatSystem.ALL:
                     return false;
                 default:
                     // Any enum value without a case here throws, so adding a new SatSystem member

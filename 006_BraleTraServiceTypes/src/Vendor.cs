@@ -11,5 +11,7 @@ namespace BraleTra.ServiceTypes
         [LocalizedEnum("JAVADGNSS", NameResourceType = typeof(LocalResources.Properties.Resources))]
         JAVADGNSS = 1,
         Topcon = 2,
+        DRAVIRIX = 3,
+        OTHER = 4,
     }
 }

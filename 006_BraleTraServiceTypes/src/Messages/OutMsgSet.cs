@@ -249,6 +249,7 @@ namespace BraleTra.ServiceTypes.Messages
                 // Compare accepts any empty input list.
                 case BaseCorrectionSet.rtk_cmr_10_0_1_test_1:
                 case BaseCorrectionSet.rtk_cmr_10_0_1_test_0:
+                case BaseCorrectionSet.RTX:
                     break;
                 default:
                     // Any enum value without a case here cannot be constructed, so a new

@@ -273,4 +273,98 @@ namespace BraleTra.ServiceTypes.Ntrip
             set { _solution = value; }
         }
     }
+
+    /// <summary>
+    /// One session of an NTRIP client of the caster: who, which mount point, when, how much data
+    /// and where the client is. The values a running session changes notify, so a grid showing
+    /// the session follows them.
+    /// </summary>
+    [DataContract]
+    public class NtripClient : System.ComponentModel.INotifyPropertyChanged
+    {
+        [DataMember]
+        private string _currentMountPoint;
+        [DataMember]
+        private double _traffic;
+        [DataMember]
+        private System.DateTime _finished;
+        [DataMember]
+        private NmeaPoint _position;
+        [DataMember]
+        private NmeaSolution _solution;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        [DataMember]
+        public UUID Uuid { get; set; }
+
+        [DataMember]
+        public string Login { get; set; }
+
+        [DataMember]
+        public bool Connected { get; set; }
+
+        [DataMember]
+        public System.DateTime Started { get; set; }
+
+        public string CurrentMountPoint
+        {
+            get { return _currentMountPoint; }
+            set { _currentMountPoint = value; RaisePropertyChanged("CurrentMountPoint"); RaisePropertyChanged("MountPoint"); }
+        }
+
+        public string MountPoint
+        {
+            get { return _currentMountPoint; }
+        }
+
+        public double Traffic
+        {
+            get { return _traffic; }
+            set { _traffic = value; RaisePropertyChanged("Traffic"); }
+        }
+
+        public System.DateTime Finished
+        {
+            get { return _finished; }
+            set { _finished = value; RaisePropertyChanged("Finished"); RaisePropertyChanged("FinishedString"); RaisePropertyChanged("TimeString"); }
+        }
+
+        public NmeaPoint Position
+        {
+            get { return _position; }
+            set { _position = value; RaisePropertyChanged("Position"); }
+        }
+
+        public NmeaSolution Solution
+        {
+            get { return _solution; }
+            set { _solution = value; RaisePropertyChanged("Solution"); }
+        }
+
+        public string StartedString
+        {
+            get { return Started.ToLocalTime().ToString(CultureInfo.CurrentCulture); }
+        }
+
+        public string FinishedString
+        {
+            get { return Finished.ToLocalTime().ToString(CultureInfo.CurrentCulture); }
+        }
+
+        /// <summary>
+        /// How long the session lasted, from Started to Finished.
+        /// </summary>
+        public string TimeString
+        {
+            get { return (Finished - Started).ToString(@"d\.hh\:mm\:ss", CultureInfo.CurrentCulture); }
+        }
+
+        private void RaisePropertyChanged(string propertyName)
+        {
+            var propertyChanged = PropertyChanged;
+            if (propertyChanged != null)
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+    }
 }

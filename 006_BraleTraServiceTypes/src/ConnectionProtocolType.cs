@@ -1,0 +1,8 @@
+namespace BraleTra.ServiceTypes
+{
+    public enum ConnectionProtocolType
+    {
+        Stream,
+        Terminal
+    }
+}
