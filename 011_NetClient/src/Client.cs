@@ -269,7 +269,7 @@ namespace NetClient
 				 new ClientPackElement
 				 {
 					 userComment = "FileNumber",
-					 Service = PackElementService.GREIS,
+					 Service = PackElementService.raw,
 					 inputValue = "print,/par/dev/blk/a/files",
 				 }
 			 }

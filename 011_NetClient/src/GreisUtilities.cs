@@ -13,7 +13,7 @@ namespace NetClient
             var r = client.ReceiverSendPack(receiverUuid, packet);
             // Only an element tagged "FileNumber" that reported OK counts; the first such match
             // wins and any later ones are ignored.
-            foreach (var element in r.Elements.Where(item => item.userComment == "FileNumber" && item.ErrCode == PackElementErrCode.OK))
+            foreach (var element in r.Elements.Where(item => item.userComment == "FileNumber" && item.ErrCode == PackElementErrCode.none))
             {
                 return element.OutValue.Trim();
             }

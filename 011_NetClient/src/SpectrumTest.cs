@@ -118,7 +118,7 @@ namespace NetClient
 					GetSignalInfo(ClientDataReceiver.EpochStatus.gps, SatSystem.GPS);
 					GetSignalInfo(ClientDataReceiver.EpochStatus.glo, SatSystem.GLO);
 					GetSignalInfo(ClientDataReceiver.EpochStatus.gal, SatSystem.GAL);
-					GetSignalInfo(ClientDataReceiver.EpochStatus.compass, SatSystem.BEI);
+					GetSignalInfo(ClientDataReceiver.EpochStatus.compass, SatSystem.BDS);
 					break;
 			}
 		}
@@ -140,27 +140,27 @@ namespace NetClient
 					double sn1;
 					if (double.TryParse(satInfo.Sn1, NumberStyles.Any, CultureInfo.CurrentCulture, out sn1))
 					{
-						sn1List.Add(new SignalInfo(sn1, elev, sys, SignalCode.L1));
+						sn1List.Add(new SignalInfo(sn1, elev, sys, SignalCode.ca));
 					}
 					double sn2;
 					if (double.TryParse(satInfo.Sn2, NumberStyles.Any, CultureInfo.CurrentCulture, out sn2))
 					{
-						sn1PList.Add(new SignalInfo(sn2, elev, sys, SignalCode.L1P));
+						sn1PList.Add(new SignalInfo(sn2, elev, sys, SignalCode.p));
 					}
 					double sn3;
 					if (double.TryParse(satInfo.Sn3, NumberStyles.Any, CultureInfo.CurrentCulture, out sn3))
 					{
-						sn2List.Add(new SignalInfo(sn3, elev, sys, SignalCode.L1P));
+						sn2List.Add(new SignalInfo(sn3, elev, sys, SignalCode.p));
 					}
 					double sn4;
 					if (double.TryParse(satInfo.Sn4, NumberStyles.Any, CultureInfo.CurrentCulture, out sn4))
 					{
-						sn3List.Add(new SignalInfo(sn4, elev, sys, SignalCode.L1));
+						sn3List.Add(new SignalInfo(sn4, elev, sys, SignalCode.ca));
 					}
 					double sn5;
 					if (double.TryParse(satInfo.Sn5, NumberStyles.Any, CultureInfo.CurrentCulture, out sn5))
 					{
-						sn4List.Add(new SignalInfo(sn5, elev, sys, SignalCode.L1));
+						sn4List.Add(new SignalInfo(sn5, elev, sys, SignalCode.ca));
 					}
 				}
 			}
@@ -172,7 +172,7 @@ namespace NetClient
 				case SatSystem.GPS: band = "gps"; break;
 				case SatSystem.GLO: band = "gln"; break;
 				case SatSystem.GAL: band = "gal"; break;
-				case SatSystem.BEI: band = "bei"; break;
+				case SatSystem.BDS: band = "bei"; break;
 			}
 			foreach (var data in _spectrumDatas.Where(s => s.Band.ToString().StartsWith(band, true, CultureInfo.InvariantCulture)))
 			{

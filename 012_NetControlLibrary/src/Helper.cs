@@ -35,7 +35,7 @@ namespace NetControlLibrary
                 // type followed by a space.
                 switch (set.ChannelType)
                 {
-                    case ConnectionChannelType.WCF:
+                    case ConnectionChannelType.Remote:
                         info = set.Properties["Info"];
                         break;
                     case ConnectionChannelType.CAN:
@@ -50,7 +50,7 @@ namespace NetControlLibrary
                             set.Properties[Constants.StopBitsProperty],
                             set.Properties[Constants.RtsEnableProperty]);
                         break;
-                    case ConnectionChannelType.Tcp:
+                    case ConnectionChannelType.TCP:
                         info = string.Format(CultureInfo.CurrentUICulture, "{0}:{1}, {2}, {3}, {4}",
                             set.Properties[Constants.AddressProperty],
                             set.Properties[Constants.PortProperty],
@@ -58,7 +58,7 @@ namespace NetControlLibrary
                             set.Properties[Constants.PasswordProperty],
                             set.Properties[Constants.SslProperty]);
                         break;
-                    case ConnectionChannelType.Usb:
+                    case ConnectionChannelType.USB:
                         // Keeps only the text after the last backslash, so "a\b\c" gives "c". With
                         // no backslash LastIndexOf returns -1 and the whole ID is kept.
                         info = string.Format(CultureInfo.CurrentUICulture, "{0}",

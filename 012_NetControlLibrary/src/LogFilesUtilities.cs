@@ -63,7 +63,7 @@ namespace NetControlLibrary
     {
         new ClientPackElement
         {
-            Service = PackElementService.Normal,
+            Service = PackElementService.raw,
             inputValue = PrintCommand(
                 "/par/pos/datum/[D]/ell".Replace("[D]", datum)),
             isList = true
@@ -87,7 +87,7 @@ namespace NetControlLibrary
             // Replies are matched by the "a"/"b" userComment tags set in
             // GetLogFilesElmsClientPack, not by their position. This relies on the reply elements
             // carrying those tags.
-            foreach (var element in dataPack.Elements.Where(el => el.ErrCode == PackElementErrCode.Normal))
+            foreach (var element in dataPack.Elements.Where(el => el.ErrCode == PackElementErrCode.none))
             {
                 if (element.userComment == "a")
                     masksEl[0] = int.Parse(element.OutValue);
@@ -111,7 +111,7 @@ namespace NetControlLibrary
             var dataPack = client.ReceiverSendPack(receiverUuid, GetLogFilesPeriodsClientPack());
             // Matched by the userComment tags from GetLogFilesPeriodsClientPack, as in
             // GetLogElevationMasks.
-            foreach (var element in dataPack.Elements.Where(el => el.ErrCode == PackElementErrCode.Normal))
+            foreach (var element in dataPack.Elements.Where(el => el.ErrCode == PackElementErrCode.none))
             {
                 if (element.userComment == "a")
                     periods[0] = double.Parse(element.OutValue, CultureInfo.InvariantCulture);
@@ -237,7 +237,7 @@ namespace NetControlLibrary
                 (from logFile in logfiles
                  select new ClientPackElement
                  {
-                     Service = PackElementService.Normal,
+                     Service = PackElementService.raw,
                      inputValue = String.Format(CultureInfo.CurrentCulture,
                          "remove,/log/{0}", logFile)
                  }).ToArray());
@@ -255,17 +255,17 @@ namespace NetControlLibrary
             {
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = SetCommand(SetConstellationMaskLogParamA, elevationMask.ToString())
                 },
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = CreateFileCommand(CreateLogFileCommandA, logFileName)
                 },
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = StartFileACommand(recInterval)
                 }
             };
@@ -281,17 +281,17 @@ namespace NetControlLibrary
             {
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = SetCommand(SetConstellationMaskLogParamB, elevationMask.ToString())
                 },
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = CreateFileCommand(CreateLogFileCommandB, logFileName)
                 },
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = StartFileBCommand(recInterval)
                 }
             };
@@ -308,12 +308,12 @@ namespace NetControlLibrary
             {
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = SetCommand(ContinueLogA, logFileName)
                 },
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = StartFileACommand(recInterval)
                 }
             };
@@ -330,12 +330,12 @@ namespace NetControlLibrary
             {
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = SetCommand(ContinueLogB, logFileName)
                 },
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = StartFileBCommand(recInterval)
                 }
             };
@@ -354,13 +354,13 @@ namespace NetControlLibrary
                 new ClientPackElement
                 {
                     userComment = "a",
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = PrintCommand(GetLogParamA)
                 },
                 new ClientPackElement
                 {
                     userComment = "b",
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = PrintCommand(GetLogParamB)
                 }
             };
@@ -375,13 +375,13 @@ namespace NetControlLibrary
                 new ClientPackElement
                 {
                     userComment = "a",
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = PrintCommand(GetLogParamElA)
                 },
                 new ClientPackElement
                 {
                     userComment = "b",
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = PrintCommand(GetLogParamElB)
                 }
             };
@@ -395,7 +395,7 @@ namespace NetControlLibrary
             {
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = stopCommand
                 },
             };
@@ -427,22 +427,22 @@ namespace NetControlLibrary
             {
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = FreeEventCommand(FreeEventAntDymamicCommand, String.Empty)
                 },
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = FreeEventCommand(FreeEventSiteNameCommand, siteName)
                 },
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = FreeEventCommand(FreeEventAntTypeCommand, antType)
                 },
                 new ClientPackElement
                 {
-                    Service = PackElementService.Normal,
+                    Service = PackElementService.raw,
                     inputValue = AntHFreeEventCommand(FreeEventAntHeightCommand, antHeqight, antSlant)
                 },
             };
@@ -470,11 +470,11 @@ namespace NetControlLibrary
                 throw new ArgumentNullException("clientPackElement");
             }
 
-            if (clientPackElement.ErrCode == PackElementErrCode.Incorrect)
+            if (clientPackElement.ErrCode == PackElementErrCode.receiver)
             {
                 throw new Exception(clientPackElement.OutRaw + Environment.NewLine);
             }
-            if (clientPackElement.ErrCode == PackElementErrCode.Syntax)
+            if (clientPackElement.ErrCode == PackElementErrCode.system)
             {
                 throw new Exception(clientPackElement.ErrData + Environment.NewLine);
             }

@@ -86,7 +86,7 @@ namespace BraleTra.Core.Tasks {
         private bool _zCompr;
 
         private readonly string _hatanakaOutput;
-        private SubTaskType _subTask = SubTaskType.Rinex;
+        private SubTaskType _subTask = SubTaskType.Converting;
 
         #endregion
 
@@ -182,7 +182,7 @@ namespace BraleTra.Core.Tasks {
         /// </summary>
         public void StartConverting() {
             try {                                
-                if (ConvertTelnerenToRnx() != Result.Success)
+                if (ConvertTelnerenToRnx() != Result.Finished)
                     return;
                 if (_isHatanakaCompress) {                                  
                     HatanakaCompess();
@@ -192,12 +192,12 @@ namespace BraleTra.Core.Tasks {
                 }
                 
                 if (ConvertingFinishedEvent != null) {                   
-                    ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Success, string.Empty, _subTask));
+                    ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Finished, string.Empty, _subTask));
                 }
             }
             catch (Exception ex) {
                 if (ConvertingFinishedEvent != null) {
-                    ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Error, ex.Message, _subTask));
+                    ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Faulted, ex.Message, _subTask));
                 }
             }
         }
@@ -209,7 +209,7 @@ namespace BraleTra.Core.Tasks {
         private Result ConvertTelnerenToRnx() {
             Console.WriteLine("ConvertTelnerenToRnx " + _convertorPath + " " + _commandLine);
             if (ConvertingInformEvent != null) {
-                ConvertingInformEvent(this, new RinexEventArgs(_outputFolder, Result.InProcess, _args, _subTask));
+                ConvertingInformEvent(this, new RinexEventArgs(_outputFolder, Result.None, _args, _subTask));
             }
 
             var startInfo = new ProcessStartInfo {
@@ -232,15 +232,15 @@ namespace BraleTra.Core.Tasks {
                 if (_rinexProcess.ExitCode != 0 && _rinexProcess.ExitCode != 13) {
                     var error = string.Format(CultureInfo.CurrentCulture, "{0} {1}", Resources.ConvertingError, _rinexProcess.ExitCode);
                     if (ConvertingFinishedEvent != null) {
-                        ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Error, error, _subTask));
+                        ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Faulted, error, _subTask));
                     }
-                    return Result.Error;
+                    return Result.Faulted;
                 }
 
                 if (ConvertingInformEvent != null) {
-                    ConvertingInformEvent(this, new RinexEventArgs(_outputFolder, Result.Success, string.Empty, _subTask));
+                    ConvertingInformEvent(this, new RinexEventArgs(_outputFolder, Result.Finished, string.Empty, _subTask));
                 }
-                return Result.Success;
+                return Result.Finished;
             }            
         }
 
@@ -252,7 +252,7 @@ namespace BraleTra.Core.Tasks {
             var inF = new DirectoryInfo(_hatanakaOutput).Name + Path.DirectorySeparatorChar + "*.*";
             var dirPath = Path.GetDirectoryName(hatanakaBatPath);
             if (ConvertingInformEvent != null) {
-                ConvertingInformEvent(this, new RinexEventArgs(_outputFolder, Result.InProcess, inF, _subTask));
+                ConvertingInformEvent(this, new RinexEventArgs(_outputFolder, Result.None, inF, _subTask));
             }
             Console.WriteLine("HatanakaProcess " + hatanakaBatPath + " _zCompr " + _zCompr + " command line" + inF);
             if (dirPath == null) {
@@ -274,12 +274,12 @@ namespace BraleTra.Core.Tasks {
                 if (_hatanakaProcess.ExitCode != 0) {
                     var error = string.Format(CultureInfo.CurrentCulture, "{0} {1}", Resources.HatanakaError, _hatanakaProcess.ExitCode);
                     if (ConvertingFinishedEvent != null) {
-                        ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Error, error, _subTask));
+                        ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Faulted, error, _subTask));
                     }
                 }
             }
             if (ConvertingInformEvent != null) {
-                ConvertingInformEvent(this, new RinexEventArgs(_outputFolder, Result.Success, Resources.HatanakaFinish, _subTask));
+                ConvertingInformEvent(this, new RinexEventArgs(_outputFolder, Result.Finished, Resources.HatanakaFinish, _subTask));
             }
         }
 
@@ -300,7 +300,7 @@ namespace BraleTra.Core.Tasks {
         /// Hatanaka compess
         /// </summary>
         private void HatanakaCompess() {
-            _subTask = SubTaskType.HatanakaCompess;
+            _subTask = SubTaskType.Compress;
             var filesName = Directory.GetFiles(_hatanakaOutput);
             var batPath = Path.GetDirectoryName(_hatanakaBatPath);
             if (batPath != null) {
@@ -321,7 +321,7 @@ namespace BraleTra.Core.Tasks {
         /// </summary>
         public void Stop() {
             if (ConvertingFinishedEvent != null) {
-                ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Error, string.Empty, _subTask));
+                ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Faulted, string.Empty, _subTask));
             }
             Abort();
         }        

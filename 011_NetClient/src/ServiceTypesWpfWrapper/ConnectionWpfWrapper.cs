@@ -281,7 +281,7 @@ namespace NetClient.ServiceTypesWpfWrapper
             Dictionary<string, string> parameters;
             switch (cahnnelType)
             {
-                case ConnectionChannelType.SerialPort:
+                case ConnectionChannelType.Serial:
                     parameters = ConnectionSet.GetSerDictionary();
                     break;
                 case ConnectionChannelType.TCP:

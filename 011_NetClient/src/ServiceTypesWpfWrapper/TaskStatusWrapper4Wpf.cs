@@ -50,8 +50,8 @@ namespace NetClient.ServiceTypesWpfWrapper
 		private bool GetFinishedState()
 		{
 			return TaskStatusInfo.State == TaskStatus.Finished ||
-				   TaskStatusInfo.State == TaskStatus.NoTask ||
-				   TaskStatusInfo.State == TaskStatus.Failed;
+				   TaskStatusInfo.State == TaskStatus.None ||
+				   TaskStatusInfo.State == TaskStatus.Faulted;
 		}
 
 		private int GetSpeed()

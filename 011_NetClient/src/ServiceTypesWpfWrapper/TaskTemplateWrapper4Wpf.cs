@@ -83,13 +83,13 @@ namespace NetClient.ServiceTypesWpfWrapper
         {
             switch (ts.Type)
             {
-                case TaskType.SendToFtpUser:
+                case TaskType.FtpUpload:
                     var ftpTsw = new FtpTaskSettingsWrapper(ts, this);
                     // FTP accounts load on a worker thread, so the account list is still empty
                     // right after this returns.
                     ftpTsw.GetFtpAccounts(Client);
                     return ftpTsw;
-                case TaskType.RunBat:
+                case TaskType.RunBatFile:
                     var runBatTsw = new RunBatTaskSettingsWrapper(ts, this);
                     // Splits the stored OutputPath back into BatFilePath and CommandLineArguments
                     // for editing.
@@ -237,9 +237,9 @@ namespace NetClient.ServiceTypesWpfWrapper
             var newTask = new TaskSettings {Type = taskType};
             // Only SaveToFtp gets the default raw output path; a new RunBat task starts empty and
             // fails CheckValid until a path is set.
-            if (taskType == TaskType.SaveToFtp)
+            if (taskType == TaskType.Save)
                 newTask.OutputPath = DefaultOutput();
-            if (taskType == TaskType.RunBat)
+            if (taskType == TaskType.RunBatFile)
                 newTask.OutputPath = string.Empty;
             return newTask;
         }

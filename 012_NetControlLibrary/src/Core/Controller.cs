@@ -117,7 +117,7 @@ namespace NetControlLibrary.Core
 		{
 			AvailableConnectionsTypes = new List<BraleTra.ServiceTypes.ConnectionChannelType>
 		                           {
-		                               BraleTra.ServiceTypes.ConnectionChannelType.TCPIP,
+		                               BraleTra.ServiceTypes.ConnectionChannelType.TCP,
 		                               BraleTra.ServiceTypes.ConnectionChannelType.UDP,
 		                               BraleTra.ServiceTypes.ConnectionChannelType.TCPCL
 		                           };
@@ -128,7 +128,7 @@ namespace NetControlLibrary.Core
 			AvailableConnectionsTypes = new List<BraleTra.ServiceTypes.ConnectionChannelType>
 		                           {
 		                               BraleTra.ServiceTypes.ConnectionChannelType.Serial,
-		                               BraleTra.ServiceTypes.ConnectionChannelType.TCPIP,
+		                               BraleTra.ServiceTypes.ConnectionChannelType.TCP,
 		                               BraleTra.ServiceTypes.ConnectionChannelType.UDP,
 		                               BraleTra.ServiceTypes.ConnectionChannelType.TCPCL
 		                           };
@@ -139,7 +139,7 @@ namespace NetControlLibrary.Core
 			AvailableConnectionsTypes = new List<BraleTra.ServiceTypes.ConnectionChannelType>
 		                           {
 		                               BraleTra.ServiceTypes.ConnectionChannelType.Serial,
-		                               BraleTra.ServiceTypes.ConnectionChannelType.TCPIP,
+		                               BraleTra.ServiceTypes.ConnectionChannelType.TCP,
 		                               BraleTra.ServiceTypes.ConnectionChannelType.UDP
 		                           };
 		}

@@ -349,7 +349,7 @@ namespace NetControlLibrary.ManualConsole
                                    new ClientPackElement
                                        {
                                            userComment = next.Get(),
-                                           Service = PackElementService.Greis,
+                                           Service = PackElementService.raw,
                                            inputValue = ss,
                                            isList = ss.Contains("list") || ss.Contains("print")
                                        }
@@ -383,11 +383,11 @@ namespace NetControlLibrary.ManualConsole
                         // trailing line end removed.
                         switch (element.ErrCode)
                         {
-                            case PackElementErrCode.Received:
+                            case PackElementErrCode.none:
                                 DispachedOut(element.OutRaw);
                                 break;
 
-                            case PackElementErrCode.ChannelError:
+                            case PackElementErrCode.system:
                                 DispachedOut(element.ErrData);
                                 break;
 

@@ -160,7 +160,7 @@ namespace NetControlLibrary.ManualConsole
                                 new ClientPackElement
                                     {
                                         userComment = parser.Get(),
-                                        Service = PackElementService.Sent,
+                                        Service = PackElementService.raw,
                                         inputValue = cmd,
                                         isList = isList
                                     }
@@ -174,10 +174,10 @@ namespace NetControlLibrary.ManualConsole
                 string out_text;
                 switch (cm.ErrCode)
                 {
-                    case PackElementErrCode.Reply:
+                    case PackElementErrCode.none:
                         out_text = cm.OutRaw;
                         break;
-                    case PackElementErrCode.ErrSent:
+                    case PackElementErrCode.system:
                         out_text = cm.ErrData;
                         break;
                     default:
@@ -254,7 +254,7 @@ namespace NetControlLibrary.ManualConsole
                     pack.Elements.Add(new ClientPackElement
                                           {
                                               userComment = userComment,
-                                              Service = PackElementService.Sent,
+                                              Service = PackElementService.raw,
                                               inputValue = cmd,
                                               isList = true
                                           }
@@ -268,10 +268,10 @@ namespace NetControlLibrary.ManualConsole
                 {
                     switch (retClient.ErrCode)
                     {
-                        case PackElementErrCode.Reply:
+                        case PackElementErrCode.none:
                             out_text = retClient.OutRaw;
                             break;
-                        case PackElementErrCode.ErrSent:
+                        case PackElementErrCode.system:
                             out_text = retClient.ErrData;
                             break;
                         default:

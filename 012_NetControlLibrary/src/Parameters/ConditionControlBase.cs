@@ -58,7 +58,7 @@ namespace NetControlLibrary.Parameters
                     new ClientPackElement
                     {
                         Control = "main",
-                        Service = PackElementService.Normal,
+                        Service = PackElementService.raw,
                         inputValue = "print,"+_conditionItem.MainItem
                     }
                 }

@@ -110,7 +110,7 @@ namespace NetControlLibrary.Parameters
 				{
 					new ClientPackElement
 					{
-						Service = PackElementService.Receiver,
+						Service = PackElementService.raw,
 						Control = bltPort,
 						userComment = "blt/a",
 						inputValue = "print,/par" + bltPort + "/chan/curaddr",

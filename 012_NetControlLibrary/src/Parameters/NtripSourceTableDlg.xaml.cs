@@ -78,7 +78,7 @@ namespace NetControlLibrary.Parameters
             
             // Exactly one element without an error is required. Anything else shows a message and
             // closes the dialog.
-            if (res.Elements.Count != 1 || res.Elements[0].ErrCode != PackElementErrCode.NoError)
+            if (res.Elements.Count != 1 || res.Elements[0].ErrCode != PackElementErrCode.none)
             {
                 AuxControls.UIUtilities.ShowErrorMessageBox(LocalResources.Properties.Resources.SourceTableString);
                 Dispatcher.BeginInvoke(new Action(Close));

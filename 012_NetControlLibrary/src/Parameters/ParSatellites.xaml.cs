@@ -217,7 +217,7 @@ namespace NetControlLibrary.Parameters
       health_comp.Comment = "Health";
       var ura_comp = controls["/par/pos/comp/ura/check"];
       ura_comp.Comment = "Ura";
-      _items.Add( SatSystem.COMP, new List<object>()
+      _items.Add( SatSystem.COMPASS, new List<object>()
         { lock_comp, use_comp, health_comp, ura_comp } );
       var compParContainer = new SysContainer(1, 37, lock_comp, null, use_comp,
         health_comp, ura_comp, null);

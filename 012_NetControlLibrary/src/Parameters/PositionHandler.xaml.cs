@@ -156,8 +156,8 @@ namespace NetControlLibrary.Parameters
             // Any missing link in this chain, or a disconnected receiver, makes the button do
             // nothing.
             if (_nav == null || _nav.ReceiverInfo == null || !_nav.ReceiverInfo.StatusInfo.Connected || _nav.ReceiverInfo.StaticInfo.RcSettings.GeoPoint == null) return;
-            var lat = Coordinates.DDtoDMSStruct(_nav.ReceiverInfo.StaticInfo.RcSettings.GeoPoint.LatDouble, Coordinates.CoordinateType.Lat);
-            var lon = Coordinates.DDtoDMSStruct(_nav.ReceiverInfo.StaticInfo.RcSettings.GeoPoint.LonDouble, Coordinates.CoordinateType.Lon);
+            var lat = Coordinates.DDtoDMSStruct(_nav.ReceiverInfo.StaticInfo.RcSettings.GeoPoint.LatDouble, Coordinates.CoordinateType.Latitude);
+            var lon = Coordinates.DDtoDMSStruct(_nav.ReceiverInfo.StaticInfo.RcSettings.GeoPoint.LonDouble, Coordinates.CoordinateType.Longitude);
             double alt;
             // Alt arrives as text. An unparseable value becomes height 0 rather than failing.
             if (!double.TryParse(_nav.ReceiverInfo.StaticInfo.RcSettings.GeoPoint.Alt, System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out alt))

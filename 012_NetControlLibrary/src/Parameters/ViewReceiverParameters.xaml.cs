@@ -383,7 +383,7 @@ namespace NetControlLibrary.Parameters
                 packet.Elements.Add(new ClientPackElement
                                         {
                                             Control = key,
-                                            Service = PackElementService.Get,
+                                            Service = PackElementService.raw,
                                             inputValue = inputValue,
                                             isList = controlBase.Value.IsList,
                                             userComment = controlBase.Key
@@ -489,7 +489,7 @@ namespace NetControlLibrary.Parameters
                         packet.Elements.Add(new ClientPackElement
                                                     {
                                                         Control = key,
-                                                        Service = PackElementService.Get,
+                                                        Service = PackElementService.raw,
                                                         inputValue = string.Format("set,{0}/{1},{2}\r\n", key, i + 1, editableArrayControlBase.Values[i].Value),
                                                         isList = controlBase.Value.IsList
                                                     });
@@ -506,7 +506,7 @@ namespace NetControlLibrary.Parameters
                     packet.Elements.Add(new ClientPackElement
                                             {
                                                 Control = key,
-                                                Service = PackElementService.Get,
+                                                Service = PackElementService.raw,
                                                 inputValue = inputValue,
                                                 isList = controlBase.Value.IsList
                                             });
@@ -625,7 +625,7 @@ namespace NetControlLibrary.Parameters
                     packet.Elements.Add(new ClientPackElement
                     {
                         Control = key,
-                        Service = PackElementService.Get,
+                        Service = PackElementService.raw,
                         inputValue = sendParam,
                         isList = value
                     });
@@ -680,7 +680,7 @@ namespace NetControlLibrary.Parameters
                             if (resetRequired) resetParam = element.inputValue;
                             switch (element.ErrCode)
                             {
-                                case PackElementErrCode.ReceiverError:
+                                case PackElementErrCode.receiver:
                                     // This reply means the receiver model does not accept the
                                     // parameter. The control is disabled, and an error is shown
                                     // only if the user had changed it.
@@ -694,7 +694,7 @@ namespace NetControlLibrary.Parameters
                                     }
                                     controlBase.Error = "Receiver: " + element.OutRaw;
                                     continue;
-                                case PackElementErrCode.ClientError:
+                                case PackElementErrCode.system:
                                     controlBase.Error = "System: " + element.ErrData;
                                     continue;
                             }
@@ -964,7 +964,7 @@ namespace NetControlLibrary.Parameters
             var reply = _nav.Client.ReceiverSendPack(_nav.ReceiverInfo.Uuid, packet);
             // This is true only when the first reply element has no error and its value is not
             // "off". An empty reply gives false.
-            return reply.Elements.Select(element => element.ErrCode == PackElementErrCode.NoError && element.OutValue.Trim() != "off").FirstOrDefault();
+            return reply.Elements.Select(element => element.ErrCode == PackElementErrCode.none && element.OutValue.Trim() != "off").FirstOrDefault();
         }
 
         private static string GetBltPort(ControlContainer container)

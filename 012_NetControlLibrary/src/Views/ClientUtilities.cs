@@ -77,7 +77,7 @@ namespace NetControlLibrary.Views
                             {
                                 new ClientPackElement
                                 {
-                                    Service = PackElementService.Shell,
+                                    Service = PackElementService.raw,
                                     inputValue = "set,reset,on",
                                     Attempts = 1
                                 }
@@ -97,7 +97,7 @@ namespace NetControlLibrary.Views
                             {
                                 new ClientPackElement
                                 {
-                                    Service = PackElementService.Shell,
+                                    Service = PackElementService.raw,
                                     inputValue = "init,/dev/nvm/a",
                                     Attempts = 1
                                 }
@@ -116,7 +116,7 @@ namespace NetControlLibrary.Views
                             {
                                 new ClientPackElement
                                 {
-                                    Service = PackElementService.Shell,
+                                    Service = PackElementService.raw,
                                     inputValue = "init,/par/",
                                     Attempts = 1
                                 }
@@ -137,7 +137,7 @@ namespace NetControlLibrary.Views
                                 {
                                     // Attempts is left unset here, so this element keeps the
                                     // ClientPackElement default rather than 1.
-                                    Service = PackElementService.Shell,
+                                    Service = PackElementService.raw,
                                     inputValue = "set,/par/pos/pd/reset,on"
                                 }
                             }

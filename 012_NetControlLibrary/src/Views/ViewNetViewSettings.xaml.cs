@@ -186,13 +186,13 @@ namespace NetControlLibrary.Views
                             new ClientPackElement
                             {
                                 userComment = "bltRate",
-                                Service = PackElementService.COMMAND,
+                                Service = PackElementService.raw,
                                 inputValue = "print,/par" + termPort + "/rate"
                             }
                         },
                 };
             ClientDataPacket data = _client.ReceiverSendPack( receiverUuid, getBaudPack );
-            System.Collections.Generic.IEnumerable<ClientPackElement> sucResponse = data.Elements.Where( element => element.userComment == "bltRate" && element.ErrCode == PackElementErrCode.NoErrors );
+            System.Collections.Generic.IEnumerable<ClientPackElement> sucResponse = data.Elements.Where( element => element.userComment == "bltRate" && element.ErrCode == PackElementErrCode.none );
             foreach ( ClientPackElement element in sucResponse )
                 return element.OutValue.Trim();
             return string.Empty;

@@ -45,9 +45,9 @@ namespace NetControlLibrary.Views
             // Only these four system and signal pairs are tracked. UpdateControls looks each one
             // up by the same pair, so the two places must change together.
             _statistics.Add(new CycleSlipStatisticInfo(SatSystem.GPS, Signal.L1));
-            _statistics.Add(new CycleSlipStatisticInfo(SatSystem.GPS, Signal.L2));
-            _statistics.Add(new CycleSlipStatisticInfo(SatSystem.GLONASS, Signal.P1));
-            _statistics.Add(new CycleSlipStatisticInfo(SatSystem.GLONASS, Signal.L2));
+            _statistics.Add(new CycleSlipStatisticInfo(SatSystem.GPS, Signal.P2));
+            _statistics.Add(new CycleSlipStatisticInfo(SatSystem.GLO, Signal.P1));
+            _statistics.Add(new CycleSlipStatisticInfo(SatSystem.GLO, Signal.P2));
 
             DataContext = new TransferViewModel(_statistics);
 
@@ -80,12 +80,12 @@ namespace NetControlLibrary.Views
             }
             _lastTime = utcNow;
 
-            // Only RcInfo messages are kept, keyed by header, for RcInfoParseMsg.
+            // Only decoded Telneren messages are kept, keyed by header, for RcInfoParseMsg.
             var epoch = new Dictionary<string, DecoderBuffElement>();
             var decodes = epochData.Messages
                 .Select(messageData => new { messageData, messageId = messageData.MessageId })
                 .Select(a => new { a, message = NetTelnerenDecoder.Decode(a.messageData) })
-                .Where(a => a.message.DataCode == DecoderDataCode.RcInfo)
+                .Where(a => a.message.DataCode == DecoderDataCode.Telneren)
                 .Where(a => !epoch.ContainsKey(a.a.messageId))
                 .Select(a => a.message);
             foreach (var decode in decodes)
@@ -120,15 +120,15 @@ namespace NetControlLibrary.Views
                         _statistics.Where(s => s.System == SatSystem.GPS && s.Signal == Signal.L1).FirstOrDefault()));
                 Dispatcher.Invoke(
                     () => allCycleSlips.GpsL2.Update(
-                        _statistics.Where(s => s.System == SatSystem.GPS && s.Signal == Signal.L2).FirstOrDefault()));
+                        _statistics.Where(s => s.System == SatSystem.GPS && s.Signal == Signal.P2).FirstOrDefault()));
 
                 Dispatcher.Invoke(
                     () => allCycleSlips.GlnL1.Update(
-                        _statistics.Where(s => s.System == SatSystem.GLONASS && s.Signal == Signal.P1).
+                        _statistics.Where(s => s.System == SatSystem.GLO && s.Signal == Signal.P1).
                             FirstOrDefault()));
                 Dispatcher.Invoke(
                     () => allCycleSlips.GlnL2.Update(
-                        _statistics.Where(s => s.System == SatSystem.GLONASS && s.Signal == Signal.L2).
+                        _statistics.Where(s => s.System == SatSystem.GLO && s.Signal == Signal.P2).
                             FirstOrDefault()));
             }
             catch (Exception exc)

@@ -91,7 +91,7 @@ namespace NetControlLibrary.Views
             packet.Timeout = 30000;
             packet.Elements.Add(new ClientPackElement
                                    {
-                                       Service = PackElementService.PES_TCLDIRECT,
+                                       Service = PackElementService.raw,
                                        inputValue = "print,/par/opts:on\r\n",
                                        isList = true
                                    });
@@ -121,11 +121,11 @@ namespace NetControlLibrary.Views
                 if (res.Elements.Count == 1)
                 {
                     ClientPackElement element = res.Elements[0];
-                    if (element.ErrCode == PackElementErrCode.PEEC_ELEMENT)
+                    if (element.ErrCode == PackElementErrCode.receiver)
                     {
                         throw new Exception(LocalResources.Properties.Resources.ReceiverString + " " + element.OutRaw);
                     }
-                    if (element.ErrCode == PackElementErrCode.PEEC_TIMEOUT)
+                    if (element.ErrCode == PackElementErrCode.system)
                     {
                         throw new Exception();
                     }
@@ -173,7 +173,7 @@ namespace NetControlLibrary.Views
         {
             Dispatcher.BeginInvoke(new Action(() =>
                                                   {
-                                                      Nav.ReceiverInfo.CurrentActionCode = EventCode.EC_ERROR;
+                                                      Nav.ReceiverInfo.CurrentActionCode = EventCode.Error;
                                                       Nav.ReceiverInfo.CurrentActionMessage = data;
                                                   }
                                        ));
@@ -460,7 +460,7 @@ namespace NetControlLibrary.Views
                                             string.Join(", ", errors.ToArray()));
                     SetFirmwareSureText(LocalResources.Properties.Resources.FirmwareVersionString);
                 }
-                Nav.ReceiverInfo.CurrentActionCode = EventCode.EC_INFO;
+                Nav.ReceiverInfo.CurrentActionCode = EventCode.Info;
                 Status(message);
                 ResetAfterUploading(list.Count, errors.Count);
             }
@@ -523,7 +523,7 @@ namespace NetControlLibrary.Views
                                                          {
                                                              StatusError(ex.Message);
                                                              Dispatcher.Invoke(new Action(() => Nav.ReceiverInfo.SetCurrentAction(ReceiverAction.RA_CLEARNVRAM,
-                                                                                                         EventCode.EC_ERROR,
+                                                                                                         EventCode.Error,
                                                                                                          ex.Message)));
                                                          }
                                                      });
@@ -552,7 +552,7 @@ namespace NetControlLibrary.Views
                 {
                     packet.Elements.Add(new ClientPackElement
                                             {
-                                                Service = PackElementService.PES_TCLDIRECT,
+                                                Service = PackElementService.raw,
                                                 inputValue = match.Groups[2].Value,
                                                 userComment = match.Groups[1].Value
                                             });
@@ -566,7 +566,7 @@ namespace NetControlLibrary.Views
             if (res.Elements.Count == list.Count)
             {
                 IEnumerable<ClientPackElement> error =
-                    res.Elements.Where(element => element.ErrCode != PackElementErrCode.PEEC_OK);
+                    res.Elements.Where(element => element.ErrCode != PackElementErrCode.none);
                 foreach (ClientPackElement element in error)
                 {
                     if (!errors.Contains(element.userComment))

@@ -36,13 +36,13 @@ namespace NetHubControls.TasksControls
             switch (text)
             {
                 case "Save":
-                    TaskList.AddTask(TaskType.SaveToFtp);
+                    TaskList.AddTask(TaskType.Save);
                     break;
                 case "SaveToFtp":
-                    TaskList.AddTask(TaskType.ScheduleSaveToFtp);
+                    TaskList.AddTask(TaskType.FtpUpload);
                     break;
                 case "RunButFile":
-                    TaskList.AddTask(TaskType.RunButFileTask);
+                    TaskList.AddTask(TaskType.RunBatFile);
                     break;
                 default:
                     MessageBox.Show(text);

@@ -95,8 +95,8 @@ namespace NetHubControls.Views
                         if (!string.IsNullOrEmpty(rec.StaticInfo.Name))
                             Dispatcher.Invoke(() => expGrid.Grid1.InsertRow(rec.Uuid, rec.StaticInfo.Name));
                         // A receiver added during a run is subscribed only while the metrics state
-                        // is Start or Inited.
-                        if (MetricStatus.State == MetricState.Start || MetricStatus.State == MetricState.Inited)
+                        // is Started or Accumulation.
+                        if (MetricStatus.State == MetricState.Started || MetricStatus.State == MetricState.Accumulation)
                         {
                             if (!_subscribers.Keys.Contains(receiver.Uuid))
                             {
@@ -192,7 +192,7 @@ namespace NetHubControls.Views
             MetricStatus.Start();
             // Closing the client connection ends the run the same way as pressing Stop.
             _nav.Client.WcfClientClosing += StopByClosing;
-            MetricStatus.State = MetricState.Start;
+            MetricStatus.State = MetricState.Started;
         }
 
         private void StopByClosing(object sender, EventArgs e)
@@ -216,8 +216,8 @@ namespace NetHubControls.Views
 
         private void ClientEpochEvent(object sender, EpochDataArgs epochDataArgs)
         {
-            // Epochs that arrive after the state becomes Stop are ignored.
-            if (MetricStatus.State == MetricState.Stop) return;
+            // Epochs that arrive after the state becomes Stopped are ignored.
+            if (MetricStatus.State == MetricState.Stopped) return;
             try
             {
                 foreach (var epoch in epochDataArgs.Epoches)
@@ -282,7 +282,7 @@ namespace NetHubControls.Views
                         {
                             message = NetTelnerenDecoder.Decode(a.messageData),
                             key = a.msgId
-                        }).Where(messageData => messageData.message.DataCode == DecoderDataCode.Epoch)
+                        }).Where(messageData => messageData.message.DataCode == DecoderDataCode.Telneren)
                     .Where(a => !epoch.ContainsKey(a.key))
                     .Select(a => a.message))
             {

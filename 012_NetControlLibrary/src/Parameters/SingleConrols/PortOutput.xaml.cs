@@ -253,16 +253,16 @@ namespace NetControlLibrary.Parameters.SingleConrols
                                 new ClientPackElement
                                 {
                                     Control = "dm",
-                                    Service = PackElementService.ReceiverSettings,
+                                    Service = PackElementService.raw,
                                     inputValue = "dm,dev/" + _port
                                 }
                             }
                     };
-                    if (set.Type != BaseCorrectionSet.None)
+                    if (set.Type != BaseCorrectionSet.none)
                         packet.Elements.Add(new ClientPackElement
                         {
                             Control = "em",
-                            Service = PackElementService.ReceiverSettings,
+                            Service = PackElementService.raw,
                             inputValue = set.BuildCustomRequest(_port, Period.Value)
                         });
                     // Sent on the thread pool so the UI is not blocked. SendParamPack marshals its
@@ -286,14 +286,14 @@ namespace NetControlLibrary.Parameters.SingleConrols
                 foreach(var set in _msgSet.Where(set => set.Name == setValue)) {
                     list.Add(new ClientPackElement {
                         Control = "dm",
-                        Service = PackElementService.ReceiverSettings,
+                        Service = PackElementService.raw,
                         inputValue = "dm,dev/" + _port,
                         userComment = "dm,dev/" + _port
                     });
-                    if (set.Type != BaseCorrectionSet.None)
+                    if (set.Type != BaseCorrectionSet.none)
                         list.Add(new ClientPackElement {
                             Control = "em",
-                            Service = PackElementService.ReceiverSettings,
+                            Service = PackElementService.raw,
                             inputValue = set.BuildRequest(_port, Period.Value),
                             userComment = "em " + _port
                         });
@@ -301,7 +301,7 @@ namespace NetControlLibrary.Parameters.SingleConrols
                 if (Output.Value == Constants.UserDefined)
                     list.Add(new ClientPackElement {
                         Control = "em",
-                        Service = PackElementService.ReceiverSettings,
+                        Service = PackElementService.raw,
                         inputValue = "em,/dev/" + _port + "," + Value.Replace("=", ":"),
                         userComment = "em " + _port
                     });
@@ -324,7 +324,7 @@ namespace NetControlLibrary.Parameters.SingleConrols
                             case "dm":
                                 // With None no em follows, so the dm reply alone clears the change
                                 // flags. Otherwise the em reply decides.
-                                if (type == BaseCorrectionSet.None)
+                                if (type == BaseCorrectionSet.none)
                                     Dispatcher.Invoke(new Action(() => {
                                         Output.IsChanged = false;
                                         Period.IsChanged = false;
@@ -333,11 +333,11 @@ namespace NetControlLibrary.Parameters.SingleConrols
                             case "em":
                                 // The first em error stops processing and leaves the flags set, so
                                 // the settings still count as unsent.
-                                if (v.ErrCode == PackElementErrCode.Receiver) {
+                                if (v.ErrCode == PackElementErrCode.receiver) {
                                     DispatchedStatus("Receiver: " + v.OutRaw);
                                     return;
                                 }
-                                if (v.ErrCode == PackElementErrCode.System) {
+                                if (v.ErrCode == PackElementErrCode.system) {
                                     DispatchedStatus("System: " + v.ErrData);
                                     return;
                                 }

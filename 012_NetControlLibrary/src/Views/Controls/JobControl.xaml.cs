@@ -96,9 +96,9 @@ namespace NetControlLibrary.Views.Controls
             set
             {
                 _periodWpfWrap = value;
-                // Custom leaves Period unchanged; every other choice replaces it with the derived
+                // Other leaves Period unchanged; every other choice replaces it with the derived
                 // period.
-                if (_periodWpfWrap != Periods.Custom)
+                if (_periodWpfWrap != Periods.Other)
                 {
                     Period = ScheduleJob.PeriodFromPeriodWrap(_periodWpfWrap);
                 }

@@ -528,7 +528,7 @@ namespace NetControlLibrary.Views.Receiver
                 var com = command;
                 packReq.Elements.Add(new ClientPackElement
                 {
-                    Service = PackElementService.ExecReceiverCommand,
+                    Service = PackElementService.raw,
                     inputValue = com,
                     isList = true
                 });
@@ -536,11 +536,11 @@ namespace NetControlLibrary.Views.Receiver
                 var packRes = _client.ReceiverSendPack(_receiverInfo.Uuid, packReq);
                 if (packRes.Elements.Count != 1) continue;
                 var el0 = packRes.Elements[0];
-                if (el0.ErrCode == PackElementErrCode.ReceiverError)
+                if (el0.ErrCode == PackElementErrCode.receiver)
                 {
                     throw new Exception(Res.ReceiverString + el0.OutRaw);
                 }
-                if (el0.ErrCode == PackElementErrCode.SystemError)
+                if (el0.ErrCode == PackElementErrCode.system)
                 {
                     throw new Exception(Res.SystemString + el0.ErrData);
                 }
@@ -691,7 +691,7 @@ namespace NetControlLibrary.Views.Receiver
         private void ReceiverPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName != "CurrentActionCode") return;
-            if(_receiverInfo.CurrentActionCode==EventCode.FwNotSupported)
+            if(_receiverInfo.CurrentActionCode==EventCode.NotSupported)
             {
                 Dispatcher.Invoke(new Action(() =>
                     {

@@ -22,7 +22,7 @@ namespace NetControlLibrary.Views.Terminal
 				uuid = UUID.Random(),
 				Enabled = true,
 				Properties = ConnectionSet.GetTcpDictionary (),
-				ChannelType = ConnectionChannelType.Tcp,
+				ChannelType = ConnectionChannelType.TCP,
 				ProtocolType = ConnectionProtocolType.Stream,
 			};
 			// The editor starts with TCP and stream defaults under a random UUID.
@@ -68,7 +68,7 @@ namespace NetControlLibrary.Views.Terminal
 			Dispatcher.Invoke(new Action (() => {terminal = new TerminalControl(_nav);}));
 			try {
 				switch (set.ChannelType) {
-					case ConnectionChannelType.Tcp:
+					case ConnectionChannelType.TCP:
 						var tcp = new DriverTcp (set);
 						tcp.SetHandler(terminal);
 						tcp.DriverScanActivate ();
@@ -78,7 +78,7 @@ namespace NetControlLibrary.Views.Terminal
 						sp.SetHandler(terminal);
 						sp.DriverScanActivate ();
 						break;
-					case ConnectionChannelType.Usb:
+					case ConnectionChannelType.USB:
 						var usb = new DriverUsbIo (set);
 						usb.SetHandler(terminal);
 						usb.DriverScanActivate ();
