@@ -181,7 +181,7 @@ namespace NetControlLibrary.Parameters.SingleConrols
                         // SetUserDefined runs after every set that does not match. The port stays
                         // user defined unless a later set matches, and that match then overwrites
                         // Output and Period. Compare returns the period through p.
-                        if (set.Compare(messages, ref p)) {
+                        if (set.Compare(messages, out p)) {
                             Output.Value = set.Name;
                             // Flags are reset after assigning, so values read from the receiver
                             // are not counted as pending edits.
