@@ -17,12 +17,12 @@ namespace BraleTra.ServiceTypes {
         /// <summary>
         /// Collection of point in first signal
         /// </summary>
-        protected System.Collections.ObjectModel.Collection<SpectrumPoint> SpectrumPointsFiled;
+        protected SmartCollection<SpectrumPoint> SpectrumPointsFiled;
         
         /// <summary>
         /// Collection of point in second signal for double signal systems
         /// </summary>
-        protected System.Collections.ObjectModel.Collection<SpectrumPoint> SpectrumWidePointsFiled;
+        protected SmartCollection<SpectrumPoint> SpectrumWidePointsFiled;
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
@@ -205,8 +205,8 @@ namespace BraleTra.ServiceTypes {
         {
             // Both collections start empty rather than null, and the other constructor chains
             // through this one.
-            this.SpectrumPointsFiled = new System.Collections.ObjectModel.Collection<SpectrumPoint>();
-            this.SpectrumWidePointsFiled = new System.Collections.ObjectModel.Collection<SpectrumPoint>();
+            this.SpectrumPointsFiled = new SmartCollection<SpectrumPoint>();
+            this.SpectrumWidePointsFiled = new SmartCollection<SpectrumPoint>();
         }
         
         /// <summary>
@@ -221,7 +221,7 @@ namespace BraleTra.ServiceTypes {
         /// <summary>
         /// Collection of point in first signal
         /// </summary>
-        public System.Collections.ObjectModel.Collection<SpectrumPoint> SpectrumPoints {
+        public SmartCollection<SpectrumPoint> SpectrumPoints {
             // The same collection instance is returned each time; adding or removing points raises
             // no PropertyChanged on this object.
             get {
@@ -232,7 +232,7 @@ namespace BraleTra.ServiceTypes {
         /// <summary>
         /// Collection of point in second signal for double signal systems
         /// </summary>
-        public System.Collections.ObjectModel.Collection<SpectrumPoint> SpectrumWidePoints {
+        public SmartCollection<SpectrumPoint> SpectrumWidePoints {
             get {
                 return this.SpectrumWidePointsFiled;
             }
