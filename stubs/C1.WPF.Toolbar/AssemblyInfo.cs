@@ -1,0 +1,6 @@
+// Stand-in for the vendor library C1.WPF.Toolbar: maps the vendor's XAML namespace URI onto
+// C1.WPF.Toolbar, so that XAML which names "http://schemas.componentone.com/winfx/2006/xaml"
+// finds the toolbar types here.
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://schemas.componentone.com/winfx/2006/xaml", "C1.WPF.Toolbar")]
