@@ -103,9 +103,9 @@ namespace NetControlLibrary.ManualConsole
                 _interpreter.RegisterTclCommand("puts", this, GetType().GetMethod("FunctionPuts"));
                 _interpreter.RegisterTclCommand("sendBlock", this, GetType().GetMethod("FunctionSendBlock"));
                 _interpreter.RegisterTclCommand("sendCommand", this, GetType().GetMethod("FunctionSendCommand"));
-                _interpreter.RegisterTclCommand("configWaitReply", this, GetType().GetMethod("configWaitReply"));
-                _interpreter.RegisterTclCommand("configSendDisplayEnable", this, GetType().GetMethod("configSendDisplayEnable"));
-                _interpreter.RegisterTclCommand("configReceiveDisplayEnable", this, GetType().GetMethod("configReceiveDisplayEnable"));
+                _interpreter.RegisterTclCommand("configWaitReply", this, GetType().GetMethod("ConfigWaitReply"));
+                _interpreter.RegisterTclCommand("configSendDisplayEnable", this, GetType().GetMethod("ConfigSendDisplayEnable"));
+                _interpreter.RegisterTclCommand("configReceiveDisplayEnable", this, GetType().GetMethod("ConfigReceiveDisplayEnable"));
 
                 // Line endings are normalised to LF before evaluation.
                 int success = _interpreter.EvalScript(Encoding.UTF8.GetString(Encoding.ASCII.GetBytes(script.Replace("\r\n", "\n"))));
