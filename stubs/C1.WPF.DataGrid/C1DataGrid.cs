@@ -28,14 +28,16 @@ namespace C1.WPF.DataGrid
         internal readonly System.Windows.Controls.DataGrid Inner = new System.Windows.Controls.DataGrid();
         private readonly Dictionary<System.Windows.Controls.DataGridColumn, DataGridColumn> _columns = new Dictionary<System.Windows.Controls.DataGridColumn, DataGridColumn>();
         private readonly Dictionary<object, DataGridRow> _rows = new Dictionary<object, DataGridRow>();
+        private readonly DataGridColumnCollection _columnCollection;
+        private readonly DataGridRowCollection _rowCollection;
         private DataTemplate _rowDetailsTemplate;
         private DataGridColumn _groupColumn;
         private DataGridLength _groupRowHeight;
 
         public C1DataGrid()
         {
-            Columns = new DataGridColumnCollection(this);
-            Rows = new DataGridRowCollection(this);
+            _columnCollection = new DataGridColumnCollection(this);
+            _rowCollection = new DataGridRowCollection(this);
             AddVisualChild(Inner);
             Inner.Columns.CollectionChanged += (s, e) => Columns.Reset(Inner.Columns.Select(ColumnOf));
             Inner.AutoGeneratingColumn += OnAutoGeneratingColumn;
@@ -101,9 +103,15 @@ namespace C1.WPF.DataGrid
             }
         }
 
-        public DataGridColumnCollection Columns { get; private set; }
+        public DataGridColumnCollection Columns
+        {
+            get { return _columnCollection; }
+        }
 
-        public DataGridRowCollection Rows { get; private set; }
+        public DataGridRowCollection Rows
+        {
+            get { return _rowCollection; }
+        }
 
         public DataGridCell CurrentCell
         {
