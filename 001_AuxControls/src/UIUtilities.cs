@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows;
 using LocalResources;
+using Properties = LocalResources.Properties;
 
 namespace AuxControls
 {
