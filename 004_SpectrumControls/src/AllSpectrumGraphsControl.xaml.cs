@@ -6,7 +6,6 @@ namespace SpectrumControls {
     using System.Windows.Threading;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
-    using System.Windows.Controls.DataVisualization.Charting;
     using System.Linq;
     using AuxControls;
     using BraleTra.ServiceTypes;
@@ -119,7 +118,16 @@ namespace SpectrumControls {
             Init(receiverSpectrum.Spectrums, receiverSpectrum.Conditions.n_aver);
         }
 
-        public void PlotSelected(object sender, RoutedEventArgs e){}
+        /// <summary>
+        /// Shows the chart of the selected item's band, or the summary for the Summary item.
+        /// </summary>
+        public void PlotSelected(object sender, RoutedEventArgs e){
+            var tag = ((FrameworkElement)sender).Tag.ToString();
+            foreach (var chart in mainGrid.Children.OfType<SpectrumC1ChartControl>()) {
+                chart.Visibility = chart.Tag.ToString() == tag ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+            }
+            SummaryControl.Visibility = tag == "Summary" ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+        }
 
         /// <summary>
         /// Charts with no points have their list item disabled and skip PostProcess.
