@@ -10,6 +10,7 @@ namespace VelsaLix
     using System.Reflection;
     using System.ServiceModel;
     using System.Windows.Threading;
+    using Log = BraleTra.Log;
 
     public class Host : IDisposable
     {
@@ -24,10 +25,9 @@ namespace VelsaLix
             Hub.Instance.Init();
             Hub.Instance.Start(asm);
 
-            // CurrentDispatcher creates a dispatcher for this thread if none exists; the empty
-            // Invoke runs inline, so the only effect is that the dispatcher exists before any
-            // service opens.
-            Dispatcher.CurrentDispatcher.Invoke(new Action(() => { }));
+            // CurrentDispatcher creates a dispatcher for this thread if none exists, so that it
+            // exists before any service opens.
+            var dispatcher = Dispatcher.CurrentDispatcher;
 
             // static services
             _svc = new ServiceHost(typeof(ClientPoint));

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BraleTra.Core.Data;
-using BraleTra.Core.General;
 using BraleTra.ServiceTypes;
-using LocalResources;
-using Nini.Config;
+using Properties = LocalResources.Properties;
 
 namespace BraleTra.Core.Files
 {

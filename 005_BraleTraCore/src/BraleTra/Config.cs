@@ -1,0 +1,57 @@
+using System;
+using System.Globalization;
+using System.IO;
+
+namespace BraleTra
+{
+    /// <summary>
+    /// Locations and settings of the hub. The folders lie under the common application data
+    /// folder, named after the program that starts the hub, as NetControlLibrary.Config does.
+    /// </summary>
+    public class Config
+    {
+        static Config()
+        {
+            Instance = new Config();
+        }
+
+        private Config()
+        {
+            CurrentLocale = CultureInfo.CurrentUICulture.Name;
+        }
+
+        public static Config Instance { get; private set; }
+
+        public static string AppName { get; set; }
+
+        public static string AppDataPath
+        {
+            get
+            {
+                return Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "DRAVIRIX NET"), AppName ?? string.Empty);
+            }
+        }
+
+        public static string CacheDirectoryName
+        {
+            get { return Path.Combine(AppDataPath, "Cache"); }
+        }
+
+        public static string ResourcesDirectoryName
+        {
+            get { return Path.Combine(AppDataPath, "Resources"); }
+        }
+
+        public static string ExecutableDirectoryName
+        {
+            get { return Path.GetDirectoryName(typeof(Config).Assembly.Location); }
+        }
+
+        public static string HatanakaDirectory
+        {
+            get { return Path.Combine(ExecutableDirectoryName, "Hatanaka"); }
+        }
+
+        public string CurrentLocale { get; set; }
+    }
+}

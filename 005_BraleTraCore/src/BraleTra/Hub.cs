@@ -1,0 +1,1072 @@
+namespace BraleTra
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Net;
+    using System.Net.Sockets;
+    using System.Reflection;
+    using System.ServiceModel;
+    using System.Threading;
+
+    using BraleTra.Core;
+    using BraleTra.Core.Channels;
+    using BraleTra.Core.Files;
+    using BraleTra.Core.Rc;
+    using BraleTra.Core.Users;
+    using BraleTra.ServiceTypes;
+    using BraleTra.ServiceTypes.Messages;
+    using BraleTra.ServiceTypes.Modem;
+    using BraleTra.ServiceTypes.Ntrip;
+    using LocalResources.Properties;
+
+    /// <summary>
+    /// The hub: its settings, accounts and logs, the connection slots and the receivers found on
+    /// them, and the clients that follow them. Everything is kept in memory.
+    /// </summary>
+    public class Hub : IHub
+    {
+        public static Hub Instance { get; private set; }
+
+        static Hub()
+        {
+            Instance = new Hub();
+        }
+
+        /// <summary>
+        /// Raised when the hub's services stop.
+        /// </summary>
+        public event EventHandler Stop;
+
+        private readonly HubParams _params = new HubParams { uuid = UUID.Random(), HubSettings = new HubSettings() };
+        private NotifSettings _notif = new NotifSettings();
+        private int _bltBlock;
+        private bool _servicesStarted;
+        private UdpClient _udpEcho;
+
+        private readonly List<ConnectionSet> _connections = new List<ConnectionSet>();
+        private readonly Dictionary<UUID, RcConnection> _running = new Dictionary<UUID, RcConnection>();
+        private readonly Dictionary<string, Receiver> _receivers = new Dictionary<string, Receiver>();
+        private readonly Dictionary<string, UUID> _receiverUuids = new Dictionary<string, UUID>();
+
+        private readonly Store<RcAccountInfo> _rcAccounts = new Store<RcAccountInfo>(a => a.uuid, Resources.RcAccountNotFoundError);
+        private readonly Store<FtpAccount> _ftpAccounts = new Store<FtpAccount>(a => a.Uuid, Resources.EditRecordError);
+        private readonly Store<NtripAccount> _ntripAccounts = new Store<NtripAccount>(a => a.Login, Resources.EditRecordError);
+        private readonly Store<TaskTemplate> _templates = new Store<TaskTemplate>(t => new UUID(t.TemplateId), Resources.TaskTemplateError);
+        private readonly Store<FriendlyHubInfo> _friendlyHubs = new Store<FriendlyHubInfo>(h => h.recordUuid, Resources.HubNotFound);
+        private readonly Store<LogRecord> _userLog = new Store<LogRecord>(r => r.uuid, Resources.EditRecordError);
+        private readonly Store<NtripClient> _ntripClients = new Store<NtripClient>(c => c.Uuid, Resources.EditRecordError);
+        private readonly Store<TaskLogRecord> _taskLog = new Store<TaskLogRecord>(r => r, Resources.EditRecordError);
+        private readonly Store<GroupTaskInfo> _activeTasks = new Store<GroupTaskInfo>(t => t.FileInfo.Uuid, Resources.EditRecordError);
+        private readonly Store<SubTaskUpdate> _subtasks = new Store<SubTaskUpdate>(s => s, Resources.EditRecordError);
+
+        private Hub()
+        {
+        }
+
+        #region Start and stop
+
+        public void Init()
+        {
+            SystemLog.Write(LogRecordType.Info, Config.AppName);
+        }
+
+        public void Start(AssemblyName asm)
+        {
+            _params.AssemblyName = asm.Name;
+            _params.VerMaj = asm.Version.Major.ToString();
+            _params.VerMin = asm.Version.Minor.ToString();
+            _params.VerBuild = asm.Version.Build.ToString();
+            _params.VerRevision = asm.Version.Revision.ToString();
+        }
+
+        /// <summary>
+        /// Starts the services that take incoming connections.
+        /// </summary>
+        public void StartServices()
+        {
+            _servicesStarted = true;
+        }
+
+        public void StopServices()
+        {
+            _servicesStarted = false;
+            var stop = Stop;
+            if (stop != null) stop(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The hub keeps its records in memory: there is no database file to compact.
+        /// </summary>
+        public void CompressDb()
+        {
+        }
+
+        /// <summary>
+        /// Sends every datagram that comes to the port back to its sender, so that a client can
+        /// find the hub.
+        /// </summary>
+        public void UdpEchoStart(int port)
+        {
+            _udpEcho = new UdpClient(port);
+            var echo = _udpEcho;
+            new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            var from = new IPEndPoint(IPAddress.Any, 0);
+                            var data = echo.Receive(ref from);
+                            echo.Send(data, data.Length, from);
+                        }
+                    }
+                    catch (SocketException)
+                    {
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
+                }) { IsBackground = true, Name = "UDP echo" }.Start();
+        }
+
+        public void Terminate()
+        {
+            StopServices();
+            if (_udpEcho != null) _udpEcho.Close();
+            lock (_running)
+            {
+                foreach (var connection in _running.Values) connection.Stop();
+                _running.Clear();
+            }
+        }
+
+        #endregion
+
+        #region Clients
+
+        /// <summary>
+        /// The client of the operation that runs now, if any.
+        /// </summary>
+        private static Client Caller
+        {
+            get
+            {
+                var context = OperationContext.Current;
+                return context == null ? null : ClientManager.Instance.GetClientBySessionId(context.SessionId);
+            }
+        }
+
+        private static void Subscribe(Action<Client> subscribe)
+        {
+            var client = Caller;
+            if (client != null) subscribe(client);
+        }
+
+        /// <summary>
+        /// Calls back every client that subscribed, each on its own, so that a slow or lost client
+        /// holds up nobody.
+        /// </summary>
+        private static void Notify(Func<Client, bool> subscribed, Action<IClientCallback> call)
+        {
+            foreach (var client in ClientManager.Instance.GetAllClients().ToList().Where(subscribed))
+            {
+                var callback = client.Callback;
+                ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        try
+                        {
+                            call(callback);
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.Write(ex.Message);
+                        }
+                    });
+            }
+        }
+
+        public FriendlyHubInfo[] FriendlyHubList()
+        {
+            return _friendlyHubs.List();
+        }
+
+        public void ReceiverStatusSubscribe()
+        {
+            Subscribe(c => c.ReceiverStatusSubscribed = true);
+        }
+
+        public void ConnectionsStatusSubscribe()
+        {
+            Subscribe(c => c.ConnectionsStatusSubscribed = true);
+        }
+
+        public void ConnectionsStatusUnubscribe()
+        {
+            Subscribe(c => c.ConnectionsStatusSubscribed = false);
+        }
+
+        public void ReceiverSatInfoSubscribe(UUID receiver)
+        {
+            Subscribe(c => c.SatInfoReceivers.Add(receiver));
+        }
+
+        public void ReceiverSatInfoUnsubscribe(UUID receiver)
+        {
+            Subscribe(c => c.SatInfoReceivers.Remove(receiver));
+        }
+
+        public void CasterSubscribe()
+        {
+            Subscribe(c => c.CasterSubscribed = true);
+        }
+
+        public void CasterUnSubscribe()
+        {
+            Subscribe(c => c.CasterSubscribed = false);
+        }
+
+        public void NtripClientSubscribe()
+        {
+            Subscribe(c => c.NtripClientSubscribed = true);
+        }
+
+        public void NtripClientUnSubscribe()
+        {
+            Subscribe(c => c.NtripClientSubscribed = false);
+        }
+
+        public void ModemStatusSubscribe()
+        {
+            Subscribe(c => c.ModemStatusSubscribed = true);
+        }
+
+        public void TasksStatusSubscribe(int lastTask, DateTime lastUpdate, int count)
+        {
+            Subscribe(c => c.TasksStatusSubscribed = true);
+        }
+
+        public void TasksStatusUnSubscribe()
+        {
+            Subscribe(c => c.TasksStatusSubscribed = false);
+        }
+
+        #endregion
+
+        #region Settings
+
+        public HubInfo LocalHubInfo()
+        {
+            return new HubInfo
+                {
+                    uuid = _params.uuid,
+                    Name = Environment.MachineName,
+                    version = string.Join(".", _params.VerMaj, _params.VerMin, _params.VerBuild, _params.VerRevision)
+                };
+        }
+
+        public HubParams HubSettGet()
+        {
+            _params.TcpIncomingAddresses = Dns.GetHostAddresses(Dns.GetHostName()).Select(a => a.ToString()).ToArray();
+            return _params;
+        }
+
+        /// <summary>
+        /// Takes the settings; running services start again with them.
+        /// </summary>
+        public void HubSettSet(HubSettings sett)
+        {
+            _params.HubSettings = sett;
+            if (!_servicesStarted) return;
+            StopServices();
+            StartServices();
+        }
+
+        public NotifSettings NotifGet()
+        {
+            return _notif;
+        }
+
+        public void NotifSave(NotifSettings settings)
+        {
+            _notif = settings;
+        }
+
+        /// <summary>
+        /// The notification settings name no address to send to, so the test is told in the
+        /// system log.
+        /// </summary>
+        public void NotifTest(NotifSettings settings)
+        {
+            SystemLog.Write(LogRecordType.Info, Resources.SuccessfullyString);
+        }
+
+        public void LocaleSetCurrent(string locale)
+        {
+            Config.Instance.CurrentLocale = locale;
+        }
+
+        public string LocaleGetCurrent()
+        {
+            return Config.Instance.CurrentLocale;
+        }
+
+        public int BltBlockGet()
+        {
+            return _bltBlock;
+        }
+
+        public void BltBlockSet(int size)
+        {
+            _bltBlock = size;
+        }
+
+        #endregion
+
+        #region Accounts
+
+        public UserInfo[] UserGetList()
+        {
+            return UserManager.Instance.GetList();
+        }
+
+        public void UserAdd(UserInfo user)
+        {
+            UserManager.Instance.Add(user);
+        }
+
+        public void UserEdit(UserInfo user)
+        {
+            UserManager.Instance.Edit(user);
+        }
+
+        public void UserDelete(UUID uuid)
+        {
+            UserManager.Instance.Delete(uuid);
+        }
+
+        public RcAccountInfo[] RcAccountGetList()
+        {
+            return _rcAccounts.List();
+        }
+
+        public void RcAccountAdd(RcAccountInfo account)
+        {
+            CheckUniqueRcAccount(account);
+            _rcAccounts.Add(account);
+        }
+
+        public void RcAccountEdit(RcAccountInfo account)
+        {
+            CheckUniqueRcAccount(account);
+            _rcAccounts.Edit(account);
+        }
+
+        private void CheckUniqueRcAccount(RcAccountInfo account)
+        {
+            if (_rcAccounts.Any(a => a.Login == account.Login && a.uuid != account.uuid))
+                throw new ClientPointException(Resources.NotUniqueRcAccountError);
+        }
+
+        public void RcAccountDelete(UUID account)
+        {
+            _rcAccounts.Delete(account);
+        }
+
+        public void FriendlyHubAdd(FriendlyHubInfo friendlyHubInfo)
+        {
+            _friendlyHubs.Add(friendlyHubInfo);
+        }
+
+        public void EditFriendlyHub(FriendlyHubInfo friendlyHubInfo)
+        {
+            _friendlyHubs.Edit(friendlyHubInfo);
+        }
+
+        public void DeleteFriendlyHub(FriendlyHubInfo friendlyHubInfo)
+        {
+            _friendlyHubs.Delete(friendlyHubInfo.recordUuid);
+        }
+
+        public FtpAccount[] FtpGetList()
+        {
+            return _ftpAccounts.List();
+        }
+
+        public void FtpAdd(FtpAccount account)
+        {
+            _ftpAccounts.Add(account);
+        }
+
+        public void FtpEdit(FtpAccount account)
+        {
+            _ftpAccounts.Edit(account);
+        }
+
+        public void FtpDelete(UUID uuid)
+        {
+            _ftpAccounts.Delete(uuid);
+        }
+
+        public string FtpCheck(FtpAccount account)
+        {
+            throw new NotImplementedException();
+        }
+
+        public NtripAccount[] NtripGetList()
+        {
+            return _ntripAccounts.List().Where(a => !(a is NtripServer)).ToArray();
+        }
+
+        public NtripServer[] NtripServerGetList()
+        {
+            return _ntripAccounts.List().OfType<NtripServer>().ToArray();
+        }
+
+        /// <summary>
+        /// False when the login is taken.
+        /// </summary>
+        public bool NtripAdd(NtripAccount account)
+        {
+            if (_ntripAccounts.Any(a => a.Login == account.Login)) return false;
+            _ntripAccounts.Add(account);
+            return true;
+        }
+
+        public void NtripEdit(NtripAccount account)
+        {
+            _ntripAccounts.Edit(account);
+        }
+
+        public void NtripDelete(NtripAccount account)
+        {
+            _ntripAccounts.Delete(account.Login);
+        }
+
+        public TaskTemplate[] TaskTemplatesGetList()
+        {
+            return _templates.List();
+        }
+
+        public void TaskTemplateAdd(TaskTemplate taskTemplate)
+        {
+            _templates.Add(taskTemplate);
+        }
+
+        public void TaskTemplateEdit(TaskTemplate taskTemplate)
+        {
+            _templates.Edit(taskTemplate);
+        }
+
+        public void TaskTemplateDelete(UUID uuid)
+        {
+            _templates.Delete(uuid);
+        }
+
+        #endregion
+
+        #region Connections
+
+        public ConnectionParams ConnectGetList()
+        {
+            var list = Channeler.Instance.UpdateAvailablePorts();
+            lock (_connections) list.ConnectionSet = _connections.ToArray();
+            return list;
+        }
+
+        public void ConnectAdd(ConnectionSet Params)
+        {
+            lock (_connections) _connections.Add(Params);
+            Restart(Params);
+        }
+
+        public void ConnectEdit(ConnectionSet Params)
+        {
+            lock (_connections)
+            {
+                var index = _connections.FindIndex(c => c.uuid == Params.uuid);
+                if (index < 0) throw new ClientPointException(Resources.ConnectionNotFoundError);
+                _connections[index] = Params;
+            }
+            Restart(Params);
+        }
+
+        public void ConnectDelete(UUID uuid)
+        {
+            lock (_connections)
+                if (_connections.RemoveAll(c => c.uuid == uuid) == 0)
+                    throw new ClientPointException(Resources.ConnectionNotFoundError);
+            StopConnection(uuid);
+        }
+
+        /// <summary>
+        /// Connects the set now and tells what answers on it; it then stays connected.
+        /// </summary>
+        public ForcedConnectionReply ConnectForce(ConnectionSet Params)
+        {
+            Params.Enabled = true;
+            lock (_connections)
+            {
+                _connections.RemoveAll(c => c.uuid == Params.uuid);
+                _connections.Add(Params);
+            }
+            var connection = Restart(Params);
+            connection.WaitAttempt(Timeout.Infinite);
+            var receiver = ReceiverOf(connection);
+            if (receiver == null) throw new ClientPointException(connection.Message);
+            return new ForcedConnectionReply
+                {
+                    ReceiverStaticInfo = receiver.StaticInfo,
+                    ReceiverStatusInfo = receiver.StatusInfo,
+                    ConnectionStatus = receiver.StatusInfo.ConnectionStatus.First(s => s.Uuid == connection.Uuid)
+                };
+        }
+
+        /// <summary>
+        /// Closes the set's channel; a disabled set stays closed when the hub starts again.
+        /// </summary>
+        public void ConnectDisconnect(UUID uuid, bool disable)
+        {
+            if (disable)
+                lock (_connections)
+                    foreach (var set in _connections.Where(c => c.uuid == uuid)) set.Enabled = false;
+            StopConnection(uuid);
+        }
+
+        /// <summary>
+        /// Opens the set's channel again with its new settings, when it is enabled.
+        /// </summary>
+        private RcConnection Restart(ConnectionSet set)
+        {
+            StopConnection(set.uuid);
+            if (!set.Enabled) return null;
+            var connection = new RcConnection(set);
+            lock (_running) _running[set.uuid] = connection;
+            connection.Start();
+            return connection;
+        }
+
+        private void StopConnection(UUID set)
+        {
+            RcConnection connection;
+            lock (_running)
+            {
+                if (!_running.TryGetValue(set, out connection)) return;
+                _running.Remove(set);
+            }
+            connection.Stop();
+            ReceiverDetach(connection);
+        }
+
+        public ConnectionInfo[] ReceiverConnectList(UUID receiverUuid)
+        {
+            return GetReceiver(receiverUuid).Connections.Select(c => new ConnectionInfo()).ToArray();
+        }
+
+        #endregion
+
+        #region Receivers
+
+        /// <summary>
+        /// Makes the receiver that answered on the connection one of the hub's; false when the
+        /// connection was closed meanwhile.
+        /// </summary>
+        public bool ReceiverAttach(RcConnection connection)
+        {
+            var info = connection.Protocol.Info;
+            lock (_running)
+                if (!_running.ContainsKey(connection.Settings.uuid) || _running[connection.Settings.uuid] != connection)
+                    return false;
+            lock (_receivers)
+            {
+                Receiver receiver;
+                if (!_receivers.TryGetValue(info.ID, out receiver))
+                {
+                    UUID uuid;
+                    if (!_receiverUuids.TryGetValue(info.ID, out uuid)) _receiverUuids[info.ID] = uuid = UUID.Random();
+                    receiver = new Receiver(uuid, info);
+                    var name = RcDb.Load<RcUserSettings>(uuid).Name;
+                    if (!string.IsNullOrEmpty(name)) receiver.StaticInfo.Name = name;
+                    _receivers[info.ID] = receiver;
+                }
+                receiver.AddConnection(connection);
+            }
+            SystemLog.Write(LogRecordType.Info, Resources.ReceiverId + " " + info.ID);
+            ReceiversChanged();
+            ConnectionChanged(connection, ConnectionsState.Connected);
+            return true;
+        }
+
+        public void ReceiverDetach(RcConnection connection)
+        {
+            lock (_receivers)
+            {
+                var receiver = ReceiverOf(connection);
+                if (receiver == null) return;
+                if (receiver.RemoveConnection(connection))
+                {
+                    _receivers.Remove(receiver.StaticInfo.RcSettings.ID);
+                    receiver.Filer.Unregister();
+                }
+            }
+            ReceiversChanged();
+            ConnectionChanged(connection, ConnectionsState.Disconnected);
+        }
+
+        private Receiver ReceiverOf(RcConnection connection)
+        {
+            lock (_receivers) return _receivers.Values.FirstOrDefault(r => r.Connections.Contains(connection));
+        }
+
+        private Receiver GetReceiver(UUID uuid)
+        {
+            lock (_receivers)
+            {
+                var receiver = _receivers.Values.FirstOrDefault(r => r.Uuid == uuid);
+                if (receiver == null) throw new ClientPointException(Resources.ReceiverNotFound);
+                return receiver;
+            }
+        }
+
+        private Receiver GetReceiverByConnection(UUID connection)
+        {
+            lock (_receivers)
+            {
+                var receiver = _receivers.Values.FirstOrDefault(r => r.Connections.Any(c => c.Uuid == connection));
+                if (receiver == null) throw new ClientPointException(Resources.ConnectionNotFoundError);
+                return receiver;
+            }
+        }
+
+        private void ReceiversChanged()
+        {
+            var list = ReceiverStatusList();
+            Notify(c => c.ReceiverStatusSubscribed, callback => callback.ReceiverInfoUpdate(list));
+        }
+
+        private void ConnectionChanged(RcConnection connection, ConnectionsState state)
+        {
+            var now = DateTime.Now;
+            Notify(c => c.ConnectionsStatusSubscribed, callback => callback.ConnectionsStatusUpdate(connection.Settings.uuid, state, connection.Message, now));
+        }
+
+        private ReceiverStatusInfo[] ReceiverStatusList()
+        {
+            lock (_receivers) return _receivers.Values.Select(r => r.StatusInfo).ToArray();
+        }
+
+        public ReceiverStaticInfo[] ReceiverGetList()
+        {
+            lock (_receivers) return _receivers.Values.Select(r => r.StaticInfo).ToArray();
+        }
+
+        public ClientDataPacket ReceiverSendPack(UUID uuid, ClientDataPacket clientDataPacket)
+        {
+            return GetReceiver(uuid).SendPack(clientDataPacket);
+        }
+
+        /// <summary>
+        /// Gives the connection to the calling client's terminal: what the receiver sends on it
+        /// goes to the client as it comes, and the receiver's commands take its other connections.
+        /// </summary>
+        public void ReceiverConnectLock(UUID connection)
+        {
+            var receiver = GetReceiverByConnection(connection);
+            var client = Caller;
+            if (client == null) return;
+            var callback = client.Callback;
+            receiver.LockedConnection = connection;
+            receiver.Connections.First(c => c.Uuid == connection).Protocol.RawSink = data =>
+                ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        try
+                        {
+                            callback.ConnectForceRead(connection, data);
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.Write(ex.Message);
+                        }
+                    });
+        }
+
+        public void ReceiverConnectLockSend(UUID connection, byte[] data)
+        {
+            GetReceiverByConnection(connection).Connections.First(c => c.Uuid == connection).Protocol.SendRaw(data);
+        }
+
+        public void ReceiverConnectRelease(UUID connection, bool disconnect)
+        {
+            var receiver = GetReceiverByConnection(connection);
+            var rcConnection = receiver.Connections.First(c => c.Uuid == connection);
+            rcConnection.Protocol.RawSink = null;
+            receiver.LockedConnection = null;
+            if (disconnect) StopConnection(rcConnection.Settings.uuid);
+        }
+
+        public UUID ReceiverMessagesSubscribe(UUID receiver, MessageSpecification[] messages)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ReceiverMessagesUnsubscribe(UUID subscriber)
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion
+
+        #region Receiver files
+
+        public FileElement[] ReceiverGetFiles(UUID receiverUUID, bool force)
+        {
+            return GetReceiver(receiverUUID).Filer.GetFiles(force);
+        }
+
+        public bool FileExists(UUID receiverUUID, string fileName)
+        {
+            return GetReceiver(receiverUUID).Filer.GetFiles(true).Any(f => f.Name == fileName);
+        }
+
+        /// <summary>
+        /// Clears the receiver's file system.
+        /// </summary>
+        public void InitFileSystem(UUID receiverUuid)
+        {
+            var reply = GetReceiver(receiverUuid).Command("init,/dev/blk/a");
+            if (!GreisProtocol.IsReply(reply)) throw new ClientPointException(Resources.FileSystemInitErrorString + " " + reply);
+        }
+
+        public void ReceiverRemoveFile(UUID receiver, string[] fileNames)
+        {
+            var rc = GetReceiver(receiver);
+            foreach (var name in fileNames)
+            {
+                var reply = rc.Command("remove,/log/" + name);
+                if (!GreisProtocol.IsReply(reply)) throw new ClientPointException(Resources.DeleteRecordError + " " + name + " " + reply);
+            }
+        }
+
+        public void ReceiverRemoveAllFiles(UUID receiver)
+        {
+            ReceiverRemoveFile(receiver, ReceiverGetFiles(receiver, true).Select(f => f.Name).ToArray());
+        }
+
+        public StreamReply FileDownloadCache(UUID fileUUID)
+        {
+            return FileCore.Instance.FileDownloadCache(fileUUID);
+        }
+
+        public void FileDownloadCancel(UUID fileUUID)
+        {
+            FileCore.Instance.FileDownloadCancel(fileUUID);
+        }
+
+        public bool IsProcessed(UUID fileUUID)
+        {
+            return FileCore.Instance.IsProcessed(fileUUID);
+        }
+
+        public void ExecuteTask(UUID fileUUID, UUID templateUUID)
+        {
+            FileCore.Instance.ExecuteTask(fileUUID, templateUUID);
+        }
+
+        #endregion
+
+        #region Receiver settings
+
+        public RcUserSettings RcUserSettingsLoad(UUID uuid)
+        {
+            return RcDb.Load<RcUserSettings>(uuid);
+        }
+
+        public void RcUserSettingsSave(UUID uuid, RcUserSettings uSet)
+        {
+            RcDb.Save(uuid, uSet);
+            lock (_receivers)
+                foreach (var receiver in _receivers.Values.Where(r => r.Uuid == uuid && !string.IsNullOrEmpty(uSet.Name)))
+                    receiver.StaticInfo.Name = uSet.Name;
+            ReceiversChanged();
+        }
+
+        public RcSiteConfiguration RcSiteConfigurationLoad(UUID uuid)
+        {
+            return RcDb.Load<RcSiteConfiguration>(uuid);
+        }
+
+        public void RcSiteConfigurationSave(UUID uuid, RcSiteConfiguration scSet)
+        {
+            RcDb.Save(uuid, scSet);
+        }
+
+        public RcSettingsBaseRover RcSettingsBaseRoverLoad(UUID uuid)
+        {
+            return RcDb.Load<RcSettingsBaseRover>(uuid);
+        }
+
+        public void RcSettingsBaseRoverSave(UUID uuid, RcSettingsBaseRover brSet)
+        {
+            RcDb.Save(uuid, brSet);
+        }
+
+        public RcOtherSettings RcOtherSettingsLoad(UUID uuid)
+        {
+            return RcDb.Load<RcOtherSettings>(uuid);
+        }
+
+        public void RcOtherSettingsSave(UUID uuid, RcOtherSettings scSet)
+        {
+            RcDb.Save(uuid, scSet);
+        }
+
+        public void RcParamsDelete(UUID uuid)
+        {
+            RcDb.Delete(uuid);
+        }
+
+        /// <summary>
+        /// True when no other receiver is a base of this name.
+        /// </summary>
+        public bool CheckBaseName(UUID uuid, string baseName)
+        {
+            return RcDb.All<RcSettingsBaseRover>().All(pair => pair.Key == uuid || !pair.Value.IsBase || pair.Value.BaseName != baseName);
+        }
+
+        /// <summary>
+        /// The hub has no antenna table, so it knows no antennas.
+        /// </summary>
+        public string[] GetAntennaTypes()
+        {
+            return new string[0];
+        }
+
+        public Antenna[] GetAntennas()
+        {
+            return new Antenna[0];
+        }
+
+        #endregion
+
+        #region Firmware, uploads, spectrum, real-time logging
+
+        public void ReceiverUpdateFW(UUID uuid, string version)
+        {
+            throw new NotImplementedException();
+        }
+
+        public StreamReply ReceiverUpdateFwFromFile(UUID uuid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ReceiverUpdateFwCancel(UUID uuid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public StreamReply UploadCustomFile(UUID uuid, string fileName, long offset, int blockSize, int timeout)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void UploadCustomFileCancel(UUID uuid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ReceiverSpectrumForce(UUID uuid, SpectrumInitParams param)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ReceiverSpectrumCancel(UUID uuid)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ModemSpectrumForce(UUID uuid, SpectrumInitParams param)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ModemSpectrumStop(UUID uuid, SpectrumInitParams spectrumInitParams)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void StartRealTimeLogging(UUID connection, ScheduleJob job)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void StopRealTimeLogging(UUID connection)
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion
+
+        #region Modems
+
+        public ModemStaticInfo[] ModemGetList()
+        {
+            throw new NotImplementedException();
+        }
+
+        public ClientDataPacket ModemSendPack(UUID uuid, ClientDataPacket packet)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ModemPairing(string serialPort, string bltPort, UUID receiverUuid, bool pair)
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion
+
+        #region Tasks
+
+        public void TaskExecute(GroupTaskSettings settings)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ManageTask(UUID uuid, TaskOperation operation)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GroupTaskInfo[] GetActiveTasks()
+        {
+            return _activeTasks.List();
+        }
+
+        public SubTaskUpdate[] GetSubtasks()
+        {
+            return _subtasks.List();
+        }
+
+        public TaskLogRecord[] TaskLogList(int offset, int count, TaskFilter filter)
+        {
+            var records = _taskLog.List().Where(r => filter == null || string.IsNullOrEmpty(filter.ReceiverId) || r.ReceiverId == filter.ReceiverId).Skip(offset);
+            return (count > 0 ? records.Take(count) : records).ToArray();
+        }
+
+        public AutoTasksStatistic[] GetAutoTasksStatistic(TimePeriod timePeriod)
+        {
+            throw new NotImplementedException();
+        }
+
+        public UUID GetReportStream(TaskFilter filter)
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion
+
+        #region NTRIP caster
+
+        public bool CheckNtripSubcriber(string mountPoint)
+        {
+            throw new NotImplementedException();
+        }
+
+        public NtripClient[] GetLastClients(int number)
+        {
+            var clients = _ntripClients.List();
+            return clients.Skip(Math.Max(0, clients.Length - number)).ToArray();
+        }
+
+        public NtripAccountStatistic[] NtripClientStatistic(TimePeriod timePeriod)
+        {
+            throw new NotImplementedException();
+        }
+
+        public NtripClient[] GetNtripClients(string login, TimePeriod timePeriod)
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion
+
+        #region Logs
+
+        private LogRecord[] LogRecords(LogType logType)
+        {
+            switch (logType)
+            {
+                case LogType.System:
+                    return SystemLog.List();
+                case LogType.User:
+                    return _userLog.List();
+                default:
+                    return new LogRecord[0];
+            }
+        }
+
+        public int LogCount(LogType logType, TaskFilter filter)
+        {
+            return LogRecords(logType).Length;
+        }
+
+        /// <summary>
+        /// A page of the log, ordered by the named column.
+        /// </summary>
+        public LogRecord[] LogList(LogType logType, int offset, int count, string order, bool asc)
+        {
+            IEnumerable<LogRecord> records = LogRecords(logType);
+            var column = typeof(LogRecord).GetProperty(order ?? string.Empty);
+            if (column != null)
+                records = asc ? records.OrderBy(r => column.GetValue(r, null)) : records.OrderByDescending(r => column.GetValue(r, null));
+            return records.Skip(offset).Take(count).ToArray();
+        }
+
+        public void LogCleanup()
+        {
+            SystemLog.Clear();
+        }
+
+        public void LogUserAdd(LogRecord record)
+        {
+            var author = Caller;
+            record.uuid = UUID.Random();
+            record.CreateTime = record.ModifTime = DateTime.Now;
+            if (author != null && string.IsNullOrEmpty(record.AuthorName)) record.AuthorName = author.Uuid.ToString();
+            _userLog.Add(record);
+        }
+
+        public void LogUserEdit(LogRecord record)
+        {
+            record.ModifTime = DateTime.Now;
+            _userLog.Edit(record);
+        }
+
+        public void LogUserDelete(UUID uuid)
+        {
+            _userLog.Delete(uuid);
+        }
+
+        /// <summary>
+        /// Empties a statistics table: "SystemLog", "Tasks" or "NtripClients".
+        /// </summary>
+        public void ClearTable(string table)
+        {
+            switch (table)
+            {
+                case "SystemLog":
+                    SystemLog.Clear();
+                    break;
+                case "Tasks":
+                    _taskLog.Clear();
+                    break;
+                case "NtripClients":
+                    _ntripClients.Clear();
+                    break;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Net.Sockets;
+using BraleTra.ServiceTypes;
+using LocalResources.Properties;
+
+namespace BraleTra.Core.Channels
+{
+    /// <summary>
+    /// A device reached over TCP at the set's Address and Port.
+    /// </summary>
+    public class DriverTcp : Driver
+    {
+        private const int ConnectTimeout = 5000;
+        private TcpClient _client;
+
+        public DriverTcp(ConnectionSet set) : base(set)
+        {
+        }
+
+        protected override CurrTermType TermType
+        {
+            get { return CurrTermType.tcp; }
+        }
+
+        protected override System.IO.Stream Open()
+        {
+            int port;
+            var address = Property(Constants.AddressProperty);
+            if (string.IsNullOrEmpty(address) || !int.TryParse(Property(Constants.PortProperty), NumberStyles.Integer, CultureInfo.InvariantCulture, out port))
+                throw new BraleTraException(Resources.OpenReceiverConnectionError);
+            _client = new TcpClient();
+            var connecting = _client.BeginConnect(address, port, null, null);
+            if (!connecting.AsyncWaitHandle.WaitOne(ConnectTimeout))
+            {
+                _client.Close();
+                throw new TimeoutException(Resources.ConnectionTimeout);
+            }
+            _client.EndConnect(connecting);
+            return _client.GetStream();
+        }
+
+        public override void Close()
+        {
+            base.Close();
+            if (_client != null) _client.Close();
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Net.Sockets;
+
+namespace BraleTra.Core.Channels
+{
+    /// <summary>
+    /// A mobile client that came in; JmtClientManager closes it once it has been silent for
+    /// five minutes. What it sends is not served yet, so its data closes it.
+    /// </summary>
+    public class MobileInHandle : TcpClientHandle
+    {
+        private static readonly TimeSpan Silence = TimeSpan.FromMinutes(5);
+        private readonly DateTime _lastData = DateTime.UtcNow;
+
+        public MobileInHandle(TcpClient client) : base(client)
+        {
+            JmtClientManager.Instance.AddHandle(this);
+        }
+
+        public bool Expared
+        {
+            get { return DateTime.UtcNow - _lastData >= Silence; }
+        }
+
+        public override void SendGreeting()
+        {
+        }
+
+        protected override void OnData(byte[] data)
+        {
+            Close();
+        }
+
+        public override void Close()
+        {
+            JmtClientManager.Instance.RemoveHandle(this);
+            base.Close();
+        }
+    }
+}

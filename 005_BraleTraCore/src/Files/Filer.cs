@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Linq;
+using BraleTra.Core.Channels;
+using BraleTra.Core.Rc;
+using BraleTra.ServiceTypes;
+
+namespace BraleTra.Core.Files
+{
+    /// <summary>
+    /// The files of one receiver, read from its /log folder; each file has a worker that brings
+    /// its bytes to the hub. Registered with FileCore while the receiver is there.
+    /// </summary>
+    public class Filer
+    {
+        private readonly Receiver _receiver;
+        private readonly Dictionary<string, FileWorker> _workers = new Dictionary<string, FileWorker>();
+        private bool _read;
+
+        public Filer(Receiver receiver)
+        {
+            _receiver = receiver;
+            FileCore.Instance.RegisterFiler(this);
+        }
+
+        public Receiver Receiver
+        {
+            get { return _receiver; }
+        }
+
+        public void Unregister()
+        {
+            FileCore.Instance.UnregisterFiler(this);
+        }
+
+        public FileWorker FindWorker(UUID uuid)
+        {
+            lock (_workers) return _workers.Values.FirstOrDefault(worker => worker.FileInfo.Uuid == uuid);
+        }
+
+        /// <summary>
+        /// The receiver's files, read again from it when asked to or never read before. A file
+        /// keeps its uuid as long as it stays on the receiver.
+        /// </summary>
+        public FileElement[] GetFiles(bool force)
+        {
+            lock (_workers)
+            {
+                if (force || !_read)
+                {
+                    var current = new[] { string.Empty, string.Empty };
+                    var cur = _receiver.Command("print,/cur/file");
+                    if (GreisProtocol.IsReply(cur) && GreisProtocol.Body(cur).Contains("{"))
+                        current = FileUtils.CurFilesParse(GreisProtocol.Body(cur));
+                    var list = _receiver.Command("list,/log");
+                    if (!GreisProtocol.IsReply(list)) throw new ClientPointException(list ?? LocalResources.Properties.Resources.ReplyTimeoutString);
+                    var files = FileUtils.FileListParser(list, current[0], current[1]);
+                    foreach (var name in _workers.Keys.Where(name => files.All(file => file.Name != name)).ToList())
+                        _workers.Remove(name);
+                    foreach (var file in files)
+                    {
+                        FileWorker worker;
+                        if (_workers.TryGetValue(file.Name, out worker))
+                        {
+                            file.Uuid = worker.FileInfo.Uuid;
+                            file.State = worker.FileInfo.State;
+                            worker.FileInfo = file;
+                        }
+                        else
+                        {
+                            file.Uuid = UUID.Random();
+                            _workers[file.Name] = new FileWorker(this, file);
+                        }
+                    }
+                    _read = true;
+                }
+                return _workers.Values.Select(worker => worker.FileInfo).ToArray();
+            }
+        }
+    }
+}

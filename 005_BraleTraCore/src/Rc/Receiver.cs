@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BraleTra.Core.Channels;
+using BraleTra.Core.Files;
+using BraleTra.ServiceTypes;
+using LocalResources.Properties;
+
+namespace BraleTra.Core.Rc
+{
+    /// <summary>
+    /// A receiver of the hub, known by its id: the connections it answers on (the first one
+    /// carries the commands), what it told of itself, and its files.
+    /// </summary>
+    public class Receiver
+    {
+        private readonly List<RcConnection> _connections = new List<RcConnection>();
+
+        public Receiver(UUID uuid, RcSettings settings)
+        {
+            StaticInfo = new ReceiverStaticInfo { uuid = uuid, Name = settings.ID, RcSettings = settings };
+            StatusInfo = new ReceiverStatusInfo { uuid = uuid, State = ReceiverState.Idle };
+            Filer = new Filer(this);
+        }
+
+        public UUID Uuid
+        {
+            get { return StaticInfo.uuid; }
+        }
+
+        public ReceiverStaticInfo StaticInfo { get; private set; }
+        public ReceiverStatusInfo StatusInfo { get; private set; }
+        public Filer Filer { get; private set; }
+
+        public RcConnection[] Connections
+        {
+            get { lock (_connections) return _connections.ToArray(); }
+        }
+
+        public void AddConnection(RcConnection connection)
+        {
+            lock (_connections) _connections.Add(connection);
+            UpdateConnectionStatus();
+        }
+
+        /// <summary>
+        /// True when the receiver has no connection left.
+        /// </summary>
+        public bool RemoveConnection(RcConnection connection)
+        {
+            lock (_connections) _connections.Remove(connection);
+            UpdateConnectionStatus();
+            return Connections.Length == 0;
+        }
+
+        private void UpdateConnectionStatus()
+        {
+            StatusInfo.ConnectionStatus = Connections.Select(c => new ConnectionStatus
+                {
+                    Uuid = c.Settings.uuid,
+                    ParentUuid = Uuid,
+                    TermPort = c.Protocol.TermType.ToString()
+                }).ToArray();
+        }
+
+        public GreisProtocol Protocol
+        {
+            get
+            {
+                var connection = Connections.FirstOrDefault(c => c.Settings.uuid != LockedConnection);
+                if (connection == null)
+                    throw new ClientPointException(Connections.Length == 0 ? Resources.ReceiverDisconnectedString : Resources.ReceiverBusyString);
+                return connection.Protocol;
+            }
+        }
+
+        /// <summary>
+        /// The connection a client holds for its terminal, if any.
+        /// </summary>
+        public UUID LockedConnection { get; set; }
+
+        /// <summary>
+        /// Runs one GREIS command; the reply, or null when none came.
+        /// </summary>
+        public string Command(string command)
+        {
+            return Protocol.Command(command, GreisProtocol.DefaultTimeout);
+        }
+
+        /// <summary>
+        /// Runs each element's command on the receiver, as many times as its Attempts allow while
+        /// no reply comes, and fills in the reply and its error code.
+        /// </summary>
+        public ClientDataPacket SendPack(ClientDataPacket packet)
+        {
+            var timeout = packet.Timeout > 0 ? packet.Timeout : GreisProtocol.DefaultTimeout;
+            foreach (var element in packet.Elements)
+            {
+                string reply = null;
+                for (int attempt = 0; reply == null && attempt < Math.Max(1, element.Attempts); attempt++)
+                    reply = Protocol.Command(element.inputValue ?? string.Empty, timeout);
+                if (reply == null)
+                {
+                    element.ErrCode = PackElementErrCode.system;
+                    element.ErrData = Resources.ReplyTimeoutString;
+                    continue;
+                }
+                element.OutRaw = reply;
+                element.OutValue = GreisProtocol.Body(reply);
+                element.ErrCode = GreisProtocol.IsReply(reply) ? PackElementErrCode.none : PackElementErrCode.receiver;
+            }
+            return packet;
+        }
+    }
+}

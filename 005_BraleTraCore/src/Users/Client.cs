@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using BraleTra.ServiceTypes;
+
+namespace BraleTra.Core.Users
+{
+    /// <summary>
+    /// A client logged in to the hub: its callback channel, its session, the hub it is sent to
+    /// and what it subscribed to.
+    /// </summary>
+    public class Client
+    {
+        public Client(IClientCallback callback)
+        {
+            Callback = callback;
+            SatInfoReceivers = new HashSet<UUID>();
+        }
+
+        public IClientCallback Callback { get; private set; }
+        public UUID Uuid { get; set; }
+        public string SessionId { get; set; }
+        public UserAccess BaseAccess { get; set; }
+        public bool Connected { get; set; }
+        public IHub RedirectedHub { get; set; }
+        public bool IsRedirected { get; set; }
+
+        public bool ReceiverStatusSubscribed { get; set; }
+        public bool ConnectionsStatusSubscribed { get; set; }
+        public bool CasterSubscribed { get; set; }
+        public bool TasksStatusSubscribed { get; set; }
+        public bool NtripClientSubscribed { get; set; }
+        public bool ModemStatusSubscribed { get; set; }
+        public HashSet<UUID> SatInfoReceivers { get; private set; }
+    }
+}
