@@ -17,7 +17,7 @@ using AuxControls;
 using BraleTra;
 using BraleTra.ServiceTypes;
 using FenvaFen;
-using Log = FenvaFen.Log;
+using Log = NetControlLibrary.Log;
 using MessageBox = System.Windows.Forms.MessageBox;
 using MessageBoxButton = System.Windows.MessageBoxButton;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
