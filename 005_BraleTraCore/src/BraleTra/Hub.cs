@@ -26,6 +26,8 @@ namespace BraleTra
     /// </summary>
     public class Hub : IHub
     {
+        private const int ForceTimeout = 30000;
+
         public static Hub Instance { get; private set; }
 
         static Hub()
@@ -511,9 +513,8 @@ namespace BraleTra
                 _connections.Add(Params);
             }
             var connection = Restart(Params);
-            connection.WaitAttempt(Timeout.Infinite);
-            var receiver = ReceiverOf(connection);
-            if (receiver == null) throw new ClientPointException(connection.Message);
+            var receiver = connection.WaitAttempt(ForceTimeout) ? ReceiverOf(connection) : null;
+            if (receiver == null) throw new ClientPointException(connection.Message ?? Resources.ConnectionTimeout);
             return new ForcedConnectionReply
                 {
                     ReceiverStaticInfo = receiver.StaticInfo,

@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 using System.IO;
 using System.Net.Sockets;
@@ -12,7 +11,6 @@ namespace BraleTra.Core.Channels
     /// </summary>
     public class DriverTcp : Driver
     {
-        private const int ConnectTimeout = 5000;
         private TcpClient _client;
 
         public DriverTcp(ConnectionSet set) : base(set)
@@ -31,13 +29,7 @@ namespace BraleTra.Core.Channels
             if (string.IsNullOrEmpty(address) || !int.TryParse(Property(Constants.PortProperty), NumberStyles.Integer, CultureInfo.InvariantCulture, out port))
                 throw new BraleTraException(Resources.OpenReceiverConnectionError);
             _client = new TcpClient();
-            var connecting = _client.BeginConnect(address, port, null, null);
-            if (!connecting.AsyncWaitHandle.WaitOne(ConnectTimeout))
-            {
-                _client.Close();
-                throw new TimeoutException(Resources.ConnectionTimeout);
-            }
-            _client.EndConnect(connecting);
+            _client.Connect(address, port);
             return _client.GetStream();
         }
 

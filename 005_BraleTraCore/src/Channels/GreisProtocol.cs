@@ -66,7 +66,7 @@ namespace BraleTra.Core.Channels
                 if (command.Length == 0) continue;
                 var reply = Command(command, DefaultTimeout);
                 if (reply == null) return false;
-                if (IsReply(reply)) StandardGreisPacket.ParseStaticInfo(Info, Body(reply));
+                if (IsReply(reply)) StandardGreisPacket.ParseStaticInfo(Info, reply.Substring(5));
             }
             return !string.IsNullOrEmpty(Info.ID);
         }

@@ -57,8 +57,8 @@ namespace BraleTra.Core.Rc
         {
             StatusInfo.ConnectionStatus = Connections.Select(c => new ConnectionStatus
                 {
-                    Uuid = c.Settings.uuid,
-                    ParentUuid = Uuid,
+                    Uuid = c.Uuid,
+                    ParentUuid = c.Settings.uuid,
                     TermPort = c.Protocol.TermType.ToString()
                 }).ToArray();
         }
