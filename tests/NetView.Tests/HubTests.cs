@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
+using BraleTra.ServiceTypes;
+using FenvaFen.ServiceReference1;
+using FenvaFen.ServiceReference3;
+using VelsaLix;
+using Xunit;
+
+namespace NetView.Tests
+{
+    /// <summary>
+    /// The hub as NetView starts it (Host, InitAsNetView) with its services as the test's
+    /// App.config puts them, and a receiver stand-in on a free loopback port.
+    /// </summary>
+    public class HubFixture : IDisposable
+    {
+        public const string ReceiverId = "RC0042";
+        public readonly byte[] FileBytes = Enumerable.Range(0, 5000).Select(i => (byte)(i * 7)).ToArray();
+        public readonly Host Host;
+        public readonly int ReceiverPort;
+        private readonly Process _receiver;
+
+        public HubFixture()
+        {
+            Host = new Host(typeof(HubFixture).Assembly.GetName());
+            Host.InitAsNetView();
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            ReceiverPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var folder = Path.Combine(Path.GetTempPath(), "receiver" + ReceiverPort);
+            Directory.CreateDirectory(folder);
+            File.WriteAllBytes(Path.Combine(folder, "a.jps"), FileBytes);
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Receiver.exe");
+            var args = string.Format("{0} \"{1}\" rcv/id={2} rcv/model=TRX", ReceiverPort, folder, ReceiverId);
+            var mono = Type.GetType("Mono.Runtime") != null;
+            _receiver = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, mono ? "\"" + exe + "\" " + args : args) { UseShellExecute = false });
+            Until(() =>
+                {
+                    try
+                    {
+                        using (new TcpClient("127.0.0.1", ReceiverPort)) return true;
+                    }
+                    catch (SocketException)
+                    {
+                        return false;
+                    }
+                });
+        }
+
+        public static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++) Thread.Sleep(100);
+        }
+
+        public ClientPointClient Login(string password, Callback callback)
+        {
+            var client = new ClientPointClient(new InstanceContext(callback), "NetTcpBinding_IClientPoint");
+            client.ClientLogin(UUID.Random(), "ServiceClient", password);
+            client.ClientRedirect(UUID.Zero);
+            return client;
+        }
+
+        public void Dispose()
+        {
+            _receiver.Kill();
+            Host.Close();
+        }
+    }
+
+    /// <summary>
+    /// The client's side of the callbacks; keeps the receiver lists the hub sends.
+    /// </summary>
+    public class Callback : IClientPointCallback
+    {
+        public readonly List<ReceiverStatusInfo[]> Updates = new List<ReceiverStatusInfo[]>();
+        public void ReceiverInfoUpdate(ReceiverStatusInfo[] infoList) { lock (Updates) Updates.Add(infoList); }
+        public void ConnectForceRead(UUID connection, byte[] data) { }
+        public void ConnectionKey(UUID key) { }
+        public void ReceiverSatInfoUpdate(EpochInfo infoList) { }
+        public void FileTaskInfoAdd(GroupTaskInfo fileTasks) { }
+        public void FileTaskInfoUpdate(FileElement[] updatedInfo) { }
+        public void SubTaskInfoAdd(SubTaskUpdate subTask) { }
+        public void SubTaskInfoUpdate(SubTaskUpdate[] updatedInfo) { }
+        public void ModemInfoUpdate(BraleTra.ServiceTypes.Modem.ModemStatusInfo[] infoList) { }
+        public void ReceiverEventUpdate(ReceiverEventInfo[] events) { }
+        public void ReceiverEpochData(BraleTra.ServiceTypes.Messages.EpochData[] epochDataList) { }
+        public void RealTimeStatisticUpdate(string statistic, UUID connection) { }
+        public void RealTimeExited(UUID connection) { }
+        public void RealTimeStatusUpdate(string status, int counter, UUID connectionUuid) { }
+        public void ReceiverSpectrumUpdate(SpectrumUpdate[] spectrumUpdates) { }
+        public void NtripClientStatusUpdate(BraleTra.ServiceTypes.Ntrip.NtripClientUpdate[] ntripClientUpdate) { }
+        public void NtripClientsAdded(BraleTra.ServiceTypes.Ntrip.NtripClient[] ntripClients) { }
+        public void CasterEventUpdate(BraleTra.ServiceTypes.Ntrip.CasterEventInfo[] events) { }
+        public void ConnectionsStatusUpdate(UUID uuid, ConnectionsState state, string message, DateTime time) { }
+        public void ModemSpectrumUpdate(ModemSpectrumUpdate[] modemSpectrumUpdates) { }
+    }
+
+    [CollectionDefinition("Hub")]
+    public class HubCollection : ICollectionFixture<HubFixture>
+    {
+    }
+
+    [Collection("Hub")]
+    public class HubTests
+    {
+        private readonly HubFixture _hub;
+
+        public HubTests(HubFixture hub)
+        {
+            _hub = hub;
+        }
+
+        [Fact]
+        public void ClientLogsInAndSeesTheTenSlots_WrongPasswordIsRefused()
+        {
+            var client = _hub.Login("<password>", new Callback());
+            try
+            {
+                Assert.Equal(10, client.ConnectGetList().ConnectionSet.Length);
+            }
+            finally
+            {
+                client.Abort();
+            }
+
+            var intruder = new ClientPointClient(new InstanceContext(new Callback()), "NetTcpBinding_IClientPoint");
+            try
+            {
+                var refused = Assert.ThrowsAny<FaultException>(() => intruder.ClientLogin(UUID.Random(), "ServiceClient", "wrong"));
+                Assert.Contains("WrongLoginPassw", refused.Message);
+                Assert.ThrowsAny<FaultException>(() => intruder.ConnectGetList());
+            }
+            finally
+            {
+                intruder.Abort();
+            }
+        }
+
+        [Fact]
+        public void ReceiverOnASlotAnswersCommandsAndGivesItsFiles_DisabledSlotDropsIt()
+        {
+            var callback = new Callback();
+            var client = _hub.Login("<password>", callback);
+            try
+            {
+                client.ReceiverStatusSubscribe();
+                var slot = client.ConnectGetList().ConnectionSet[0];
+                slot.Properties[Constants.AddressProperty] = "127.0.0.1";
+                slot.Properties[Constants.PortProperty] = _hub.ReceiverPort.ToString();
+                client.ConnectEdit(slot);
+
+                ReceiverStaticInfo receiver = null;
+                HubFixture.Until(() => (receiver = client.ReceiverGetList().FirstOrDefault()) != null);
+                Assert.NotNull(receiver);
+                Assert.Equal(HubFixture.ReceiverId, receiver.RcSettings.ID);
+                Assert.Equal("TRX", receiver.RcSettings.Model);
+                HubFixture.Until(() => { lock (callback.Updates) return callback.Updates.Any(u => u.Any(s => s.uuid == receiver.uuid)); });
+                lock (callback.Updates) Assert.Contains(callback.Updates, u => u.Any(s => s.uuid == receiver.uuid && s.ConnectionStatus[0].ParentUuid == slot.uuid));
+
+                var pack = new ClientDataPacket { PackId = UUID.Random() };
+                pack.Elements.Add(new ClientPackElement { inputValue = "set,/par/out/rate,42" });
+                pack.Elements.Add(new ClientPackElement { inputValue = "print,/par/out/rate" });
+                pack.Elements.Add(new ClientPackElement { inputValue = "print,/par/no/such" });
+                var reply = client.ReceiverSendPack(receiver.uuid, pack);
+                Assert.Equal(PackElementErrCode.none, reply.Elements[0].ErrCode);
+                Assert.Equal("42", reply.Elements[1].OutValue);
+                Assert.Equal(PackElementErrCode.receiver, reply.Elements[2].ErrCode);
+                Assert.Contains("{2,,wrong 1st parameter}", reply.Elements[2].OutRaw);
+
+                var file = client.ReceiverGetFiles(receiver.uuid, true).Single(f => f.Name == "a.jps");
+                Assert.Equal(_hub.FileBytes.Length, file.Size);
+                var stream = client.FileDownloadCache(file.Uuid).streamUUID;
+                var bytes = new MemoryStream();
+                HubFixture.Until(() =>
+                    {
+                        var streamClient = new StreamPointClient("NetTcpBinding_IStreamPoint", "net.tcp://localhost:48611/StreamPoint");
+                        Stream data = null;
+                        streamClient.DownloadStream(bytes.Length, stream, UUID.Zero, ref data);
+                        data.CopyTo(bytes);
+                        streamClient.Abort();
+                        return bytes.Length >= file.Size;
+                    });
+                Assert.Equal(_hub.FileBytes, bytes.ToArray());
+                Assert.True(client.IsProcessed(file.Uuid));
+
+                slot.Enabled = false;
+                client.ConnectEdit(slot);
+                Assert.Empty(client.ReceiverGetList());
+            }
+            finally
+            {
+                client.Abort();
+            }
+        }
+    }
+}
