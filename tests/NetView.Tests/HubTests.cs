@@ -164,7 +164,7 @@ namespace NetView.Tests
                 Assert.Equal(HubFixture.ReceiverId, receiver.RcSettings.ID);
                 Assert.Equal("TRX", receiver.RcSettings.Model);
                 HubFixture.Until(() => { lock (callback.Updates) return callback.Updates.Any(u => u.Any(s => s.uuid == receiver.uuid)); });
-                lock (callback.Updates) Assert.Contains(callback.Updates, u => u.Any(s => s.uuid == receiver.uuid && s.ConnectionStatus[0].ParentUuid == slot.uuid));
+                lock (callback.Updates) Assert.Contains(callback.Updates, u => u.Any(s => s.uuid == receiver.uuid && s.ConnectionStatus[0].ParentUuid == slot.uuid && s.FileCount == 1));
 
                 var pack = new ClientDataPacket { PackId = UUID.Random() };
                 pack.Elements.Add(new ClientPackElement { inputValue = "set,/par/out/rate,42" });

@@ -27,6 +27,7 @@ namespace BraleTra
     public class Hub : IHub
     {
         private const int ForceTimeout = 30000;
+        private const int StatusInterval = 10000;
 
         public static Hub Instance { get; private set; }
 
@@ -45,6 +46,7 @@ namespace BraleTra
         private int _bltBlock;
         private bool _servicesStarted;
         private UdpClient _udpEcho;
+        private Timer _statusTimer;
 
         private readonly List<ConnectionSet> _connections = new List<ConnectionSet>();
         private readonly Dictionary<UUID, RcConnection> _running = new Dictionary<UUID, RcConnection>();
@@ -80,6 +82,30 @@ namespace BraleTra
             _params.VerMin = asm.Version.Minor.ToString();
             _params.VerBuild = asm.Version.Build.ToString();
             _params.VerRevision = asm.Version.Revision.ToString();
+            _statusTimer = new Timer(_ => UpdateReceiversStatus(), null, StatusInterval, Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// Reads the receivers' status again and tells the clients of a change.
+        /// </summary>
+        private void UpdateReceiversStatus()
+        {
+            Receiver[] receivers;
+            lock (_receivers) receivers = _receivers.Values.ToArray();
+            var changed = false;
+            foreach (var receiver in receivers)
+            {
+                try
+                {
+                    changed |= receiver.UpdateStatus();
+                }
+                catch (Exception ex)
+                {
+                    Log.Write(ex.Message);
+                }
+            }
+            if (changed) ReceiversChanged();
+            _statusTimer.Change(StatusInterval, Timeout.Infinite);
         }
 
         /// <summary>
@@ -136,6 +162,7 @@ namespace BraleTra
         {
             StopServices();
             if (_udpEcho != null) _udpEcho.Close();
+            if (_statusTimer != null) _statusTimer.Dispose();
             lock (_running)
             {
                 foreach (var connection in _running.Values) connection.Stop();
@@ -171,7 +198,10 @@ namespace BraleTra
         /// </summary>
         private static void Notify(Func<Client, bool> subscribed, Action<IClientCallback> call)
         {
-            foreach (var client in ClientManager.Instance.GetAllClients().ToList().Where(subscribed))
+            var all = ClientManager.Instance.GetAllClients();
+            List<Client> clients;
+            lock (all) clients = all.Where(subscribed).ToList();
+            foreach (var client in clients)
             {
                 var callback = client.Callback;
                 ThreadPool.QueueUserWorkItem(_ =>
@@ -269,7 +299,14 @@ namespace BraleTra
 
         public HubParams HubSettGet()
         {
-            _params.TcpIncomingAddresses = Dns.GetHostAddresses(Dns.GetHostName()).Select(a => a.ToString()).ToArray();
+            try
+            {
+                _params.TcpIncomingAddresses = Dns.GetHostAddresses(Dns.GetHostName()).Select(a => a.ToString()).ToArray();
+            }
+            catch (SocketException)
+            {
+                _params.TcpIncomingAddresses = new string[0];
+            }
             return _params;
         }
 
@@ -578,9 +615,9 @@ namespace BraleTra
             lock (_running)
                 if (!_running.ContainsKey(connection.Settings.uuid) || _running[connection.Settings.uuid] != connection)
                     return false;
+            Receiver receiver;
             lock (_receivers)
             {
-                Receiver receiver;
                 if (!_receivers.TryGetValue(info.ID, out receiver))
                 {
                     UUID uuid;
@@ -592,6 +629,7 @@ namespace BraleTra
                 }
                 receiver.AddConnection(connection);
             }
+            receiver.UpdateStatus();
             SystemLog.Write(LogRecordType.Info, Resources.ReceiverId + " " + info.ID);
             ReceiversChanged();
             ConnectionChanged(connection, ConnectionsState.Connected);

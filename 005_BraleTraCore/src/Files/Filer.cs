@@ -47,13 +47,10 @@ namespace BraleTra.Core.Files
             {
                 if (force || !_read)
                 {
-                    var current = new[] { string.Empty, string.Empty };
-                    var cur = _receiver.Command("print,/cur/file");
-                    if (GreisProtocol.IsReply(cur) && GreisProtocol.Body(cur).Contains("{"))
-                        current = FileUtils.CurFilesParse(GreisProtocol.Body(cur));
+                    _receiver.UpdateStatus();
                     var list = _receiver.Command("list,/log");
                     if (!GreisProtocol.IsReply(list)) throw new ClientPointException(list ?? LocalResources.Properties.Resources.ReplyTimeoutString);
-                    var files = FileUtils.FileListParser(list, current[0], current[1]);
+                    var files = FileUtils.FileListParser(list, _receiver.StatusInfo.FileA, _receiver.StatusInfo.FileB);
                     foreach (var name in _workers.Keys.Where(name => files.All(file => file.Name != name)).ToList())
                         _workers.Remove(name);
                     foreach (var file in files)

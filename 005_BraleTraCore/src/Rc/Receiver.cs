@@ -80,6 +80,25 @@ namespace BraleTra.Core.Rc
         public UUID LockedConnection { get; set; }
 
         /// <summary>
+        /// Reads which files the receiver logs to and how many it holds; true when that changed.
+        /// </summary>
+        public bool UpdateStatus()
+        {
+            var current = new[] { string.Empty, string.Empty };
+            var cur = Command("print,/cur/file");
+            if (GreisProtocol.IsReply(cur) && GreisProtocol.Body(cur).Contains("{"))
+                current = FileUtils.CurFilesParse(GreisProtocol.Body(cur));
+            int count;
+            var files = Command("print,/par/dev/blk/a/files");
+            if (!GreisProtocol.IsReply(files) || !int.TryParse(GreisProtocol.Body(files).Trim(), out count)) count = StatusInfo.FileCount;
+            var changed = StatusInfo.FileA != current[0] || StatusInfo.FileB != current[1] || StatusInfo.FileCount != count;
+            StatusInfo.FileA = current[0];
+            StatusInfo.FileB = current[1];
+            StatusInfo.FileCount = count;
+            return changed;
+        }
+
+        /// <summary>
         /// Runs one GREIS command; the reply, or null when none came.
         /// </summary>
         public string Command(string command)

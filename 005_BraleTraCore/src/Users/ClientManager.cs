@@ -67,7 +67,7 @@ namespace BraleTra.Core.Users {
                         BaseAccess = userInfo.Access,
                         Connected = true
                     };
-                _clients.Add(clientSession);
+                lock (_clients) _clients.Add(clientSession);
                 OperationContext.Current.Channel.Faulted += ClientFaulted;
                 OperationContext.Current.Channel.Closing += ChannelClosing;
             }
@@ -104,13 +104,13 @@ namespace BraleTra.Core.Users {
         /// <param name="uuid">Client uuid</param>
         /// <returns>Client</returns>
         public Client GetClientByUUID(UUID uuid) {
-            return _clients.FirstOrDefault(client => client.Uuid == uuid);
+            lock (_clients) return _clients.FirstOrDefault(client => client.Uuid == uuid);
         }
 
         /// <returns>Client connected</returns>
         public Client GetClientBySessionId(string sessionId)
         {
-            return _clients.FirstOrDefault(client => client.SessionId == sessionId);
+            lock (_clients) return _clients.FirstOrDefault(client => client.SessionId == sessionId);
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace BraleTra.Core.Users {
         private void DisconnectClient(Client client)
         {
             client.Connected = false;
-            _clients.Remove(client);
+            lock (_clients) _clients.Remove(client);
 
             if (OnClientDisconnectEvent != null) {
                 OnClientDisconnectEvent(client, new EventArgs());
