@@ -2,6 +2,7 @@ namespace BraleTra
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
     using System.Linq;
     using System.Net;
     using System.Net.Sockets;
@@ -70,9 +71,12 @@ namespace BraleTra
 
         #region Start and stop
 
+        /// <summary>
+        /// Makes the folders the hub keeps its log and its copies of receiver files in.
+        /// </summary>
         public void Init()
         {
-            SystemLog.Write(LogRecordType.Info, Config.AppName);
+            Directory.CreateDirectory(Config.CacheDirectoryName);
         }
 
         public void Start(AssemblyName asm)
@@ -82,6 +86,7 @@ namespace BraleTra
             _params.VerMin = asm.Version.Minor.ToString();
             _params.VerBuild = asm.Version.Build.ToString();
             _params.VerRevision = asm.Version.Revision.ToString();
+            SystemLog.Write(LogRecordType.Info, asm.Name + " " + asm.Version);
             _statusTimer = new Timer(_ => UpdateReceiversStatus(), null, StatusInterval, Timeout.Infinite);
         }
 
