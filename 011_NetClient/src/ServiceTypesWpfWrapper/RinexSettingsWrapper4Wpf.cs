@@ -2,7 +2,6 @@
 
 using System.Collections.Generic;
 using System.Linq;
-using NetClient.Properties;
 using LocalResources;
 using BraleTra.ServiceTypes;
 using System;

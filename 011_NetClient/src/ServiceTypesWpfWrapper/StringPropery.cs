@@ -1,8 +1,6 @@
-using BraleTra.MainBack;
 using System.Runtime.Serialization.Json;
 using BraleTra.ServiceTypes;
 using LocalResources;
-using LocalResources.Messenger;
 using System.Timers;
 using BraleTra;
 using System.ComponentModel;
