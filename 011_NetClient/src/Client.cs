@@ -7,7 +7,6 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading;
 using System.Windows.Threading;
-using BraleTra.GreisStructures;
 using BraleTra.ServiceTypes;
 using BraleTra.ServiceTypes.Messages;
 using BraleTra.ServiceTypes.Modem;
@@ -254,7 +253,7 @@ namespace NetClient
 			{
 				if (newWcfClient != null)
 				{
-					newWcfClient.Close();
+					newWcfClient.Abort();
 				}
 			}
 		}

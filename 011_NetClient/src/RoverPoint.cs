@@ -1,0 +1,29 @@
+using System.ComponentModel;
+using System.Windows;
+
+namespace NetClient
+{
+    /// <summary>
+    /// A rover on the map: an NTRIP client of the caster at the position of its last GGA sentence
+    /// (X the longitude, Y the latitude, as GeoPoint.Point).
+    /// </summary>
+    public class RoverPoint : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private Point _point;
+
+        public string Login { get; set; }
+
+        public Point Point
+        {
+            get { return _point; }
+            set
+            {
+                _point = value;
+                if (PropertyChanged != null)
+                    PropertyChanged(this, new PropertyChangedEventArgs("Point"));
+            }
+        }
+    }
+}
