@@ -25,6 +25,7 @@ namespace NetClient
 		private readonly object _locker = new object();
 		private readonly Dictionary<UUID, ClientDataReceiver> _receivers = new Dictionary<UUID, ClientDataReceiver>();
 		private readonly Dictionary<UUID, ClientDataModem> _modems = new Dictionary<UUID, ClientDataModem>();
+		private readonly Dictionary<UUID, ReceiverStatusInfo> _unknownStatus = new Dictionary<UUID, ReceiverStatusInfo>();
 		private bool _isStarted;
 		private string _status = string.Empty;
 		private int _counter;
@@ -68,8 +69,9 @@ namespace NetClient
 		}
 
 		/// <summary>
-		/// The hub's receiver list: new receivers are added, known ones take the new StaticInfo, and
-		/// those no longer listed are removed. True when the list changed.
+		/// The hub's receiver list: new receivers are added, with the status that came before them,
+		/// known ones take the new StaticInfo, and those no longer listed are removed. True when the
+		/// list changed.
 		/// </summary>
 		public bool ReceiversUpdate(ReceiverStaticInfo[] infoList)
 		{
@@ -86,6 +88,12 @@ namespace NetClient
 						continue;
 					}
 					receiver = new ClientDataReceiver(info);
+					ReceiverStatusInfo status;
+					if (_unknownStatus.TryGetValue(info.uuid, out status))
+					{
+						receiver.StatusInfo = status;
+						_unknownStatus.Remove(info.uuid);
+					}
 					_receivers.Add(info.uuid, receiver);
 					added.Add(receiver);
 				}
@@ -106,7 +114,7 @@ namespace NetClient
 
 		/// <summary>
 		/// Statuses of the receivers. True when one belongs to a receiver not known yet, so that the
-		/// client asks the hub for its list.
+		/// client asks the hub for its list; the receiver takes that status when it comes.
 		/// </summary>
 		public bool ReceiversUpdate(ReceiverStatusInfo[] infoList)
 		{
@@ -114,10 +122,14 @@ namespace NetClient
 			foreach (var info in infoList)
 			{
 				var receiver = FindReceiver(info.uuid);
-				if (receiver == null)
-					unknown = true;
-				else
+				if (receiver != null)
+				{
 					receiver.StatusInfo = info;
+					continue;
+				}
+				unknown = true;
+				lock (_locker)
+					_unknownStatus[info.uuid] = info;
 			}
 			return unknown;
 		}
