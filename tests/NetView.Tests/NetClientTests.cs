@@ -1,0 +1,152 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.ServiceModel.Configuration;
+using System.Threading;
+using System.Windows.Threading;
+using BraleTra.ServiceTypes;
+using NetClient;
+using NetClient.ServiceTypesWpfWrapper;
+using Xunit;
+
+namespace NetView.Tests
+{
+    /// <summary>
+    /// NetClient.Client logged in to the hub that HubFixture starts, over NetTcp as the hub
+    /// administration's ClientPool does it, with its Data on a dispatcher thread of its own.
+    /// </summary>
+    [Collection("Hub")]
+    public class NetClientTests
+    {
+        private readonly HubFixture _hub;
+
+        public NetClientTests(HubFixture hub)
+        {
+            _hub = hub;
+        }
+
+        /// <summary>
+        /// Closing a duplex channel hangs under Mono, aborted or not: the test aborts it and drops
+        /// it before Dispose.
+        /// </summary>
+        private class TestClient : Client
+        {
+            public readonly Dispatcher Dispatcher;
+
+            public TestClient(Dispatcher dispatcher) : base(dispatcher)
+            {
+                Dispatcher = dispatcher;
+            }
+
+            public void Abort()
+            {
+                if (_wcfClient != null)
+                    _wcfClient.Abort();
+                _wcfClient = null;
+                Dispose();
+            }
+        }
+
+        private static Dispatcher StartDispatcher()
+        {
+            Dispatcher dispatcher = null;
+            var ready = new ManualResetEvent(false);
+            new Thread(() =>
+                {
+                    dispatcher = Dispatcher.CurrentDispatcher;
+                    ready.Set();
+                    Dispatcher.Run();
+                }) { IsBackground = true }.Start();
+            ready.WaitOne();
+            return dispatcher;
+        }
+
+        private static T OnDispatcher<T>(Dispatcher dispatcher, Func<T> read)
+        {
+            var result = default(T);
+            var done = new ManualResetEvent(false);
+            dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => { result = read(); done.Set(); }));
+            done.WaitOne();
+            return result;
+        }
+
+        private static TestClient Login(string password, ManualResetEvent logged)
+        {
+            var client = new TestClient(StartDispatcher());
+            client.OnWcfClientLogged += (s, e) => logged.Set();
+            var endpoints = ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints;
+            var address = endpoints.Cast<ChannelEndpointElement>().Single(e => e.Name == client.ClientBinding).Address;
+            client.Login(address.Authority, "ServiceClient", password);
+            return client;
+        }
+
+        [Fact]
+        public void SlotEditedThroughItsWrapperBringsTheReceiverIntoData_FileNumberAndFtpAccountThroughTheClient()
+        {
+            var logged = new ManualResetEvent(false);
+            var client = Login("<password>", logged);
+            Assert.True(logged.WaitOne(20000));
+            var slot = (ConnectionWpfWrapper)new ConnectionWpfWrapper(client).GetWrappersArrayFromServer()[1];
+            try
+            {
+                slot.Edited = false;
+                slot.SlotName = "NetClient test";
+                Assert.True(slot.Edited);
+                slot.Properties[ConnectionChannelType.TCP].Single(p => p.Name == Constants.AddressProperty).Value = "127.0.0.1";
+                slot.Properties[ConnectionChannelType.TCP].Single(p => p.Name == Constants.PortProperty).Value = _hub.ReceiverPort.ToString();
+                slot.EditSetting();
+                var saved = new ConnectionWpfWrapper(client).GetWrappersArrayFromServer().Cast<ConnectionWpfWrapper>()
+                                                            .Single(w => w.Connection.uuid == slot.Connection.uuid);
+                Assert.Equal("NetClient test", saved.SlotName);
+                Assert.Equal(_hub.ReceiverPort.ToString(), saved.Connection.Properties[Constants.PortProperty]);
+
+                ClientDataReceiver receiver = null;
+                HubFixture.Until(() => (receiver = OnDispatcher(client.Dispatcher, () => client.Data.Receivers.FirstOrDefault())) != null &&
+                                       receiver.LastConnections != null);
+                Assert.NotNull(receiver);
+                Assert.Equal(HubFixture.ReceiverId, receiver.StaticInfo.RcSettings.ID);
+                Assert.Contains(slot.Connection.uuid, receiver.LastConnections);
+                Assert.Same(receiver, client.Data.FindReceiverByConnection(slot.Connection.uuid));
+
+                Assert.Equal(1, client.GetFileNumber(receiver.Uuid));
+
+                var account = new FtpAccountWpfWrapper(client);
+                account.FtpAccount.Name = "archive";
+                account.AddSettingsToBase();
+                var edit = new FtpAccountWpfWrapper((FtpAccountWpfWrapper)account.GetWrappersArrayFromServer()
+                                                       .Single(w => ((FtpAccountWpfWrapper)w).FtpAccount.Uuid == account.FtpAccount.Uuid));
+                edit.FtpAccount.Address = "ftp.example";
+                edit.EditSetting();
+                var read = account.GetWrappersArrayFromServer().Cast<FtpAccountWpfWrapper>().Single(w => w.FtpAccount.Uuid == account.FtpAccount.Uuid);
+                Assert.Equal("archive", read.FtpAccount.Name);
+                Assert.Equal("ftp.example", read.FtpAccount.Address);
+                edit.DeleteSettingsFromBase();
+                Assert.DoesNotContain(account.GetWrappersArrayFromServer().Cast<FtpAccountWpfWrapper>(), w => w.FtpAccount.Uuid == account.FtpAccount.Uuid);
+            }
+            finally
+            {
+                slot.Connection.Enabled = false;
+                slot.EditSetting();
+                HubFixture.Until(() => client.WcfClient.ReceiverGetList().Length == 0);
+                client.Abort();
+            }
+        }
+
+        [Fact]
+        public void LoginWithAWrongPasswordLeavesTheClientWithoutAChannel()
+        {
+            var client = Login("wrong", new ManualResetEvent(false));
+            try
+            {
+                HubFixture.Until(() => File.Exists(NetClient.Log.LogFileName) && File.ReadAllText(NetClient.Log.LogFileName).Contains("WrongLoginPassw"));
+                Assert.Contains("WrongLoginPassw", File.ReadAllText(NetClient.Log.LogFileName));
+                Assert.Null(client.WcfClient);
+            }
+            finally
+            {
+                client.Abort();
+            }
+        }
+    }
+}
