@@ -15,13 +15,17 @@ namespace SpectrumControls
     /// The chart of one band's spectrum (Tag = the band's name): level against frequency in MHz,
     /// with the AGC minimum, the band's mid frequency and the harmonics as lines that can be shown
     /// or hidden, and an optional filter that takes the mean, maximum or minimum of every
-    /// "resolution" points.
+    /// "resolution" points. It also draws a modem's radio spectrum (InitRadio), which has no band.
     /// </summary>
     public class SpectrumC1ChartControl : FrameworkElement
     {
         private const double Margin = 40;
+        private static readonly Brush[] LineBrushes = { Brushes.Red, Brushes.Green };
         private readonly List<DoubleOption> _harmonics = new List<DoubleOption>();
+        private readonly List<SmartCollection<SpectrumPoint>> _lines = new List<SmartCollection<SpectrumPoint>>();
         private SpectrumData _data;
+        private RadioParams _radioParams;
+        private SmartCollection<SpectrumPoint> _points;
         private int _nAver;
         private bool _showAgc = true;
         private bool _showHarm = true;
@@ -32,12 +36,34 @@ namespace SpectrumControls
 
         public void Init(SpectrumData spectrumData, int nAver)
         {
-            if (_data != null)
-                _data.SpectrumPoints.CollectionChanged -= PointsChanged;
             _data = spectrumData;
+            _radioParams = null;
             _nAver = nAver;
-            if (_data != null)
-                _data.SpectrumPoints.CollectionChanged += PointsChanged;
+            Plot(_data == null ? null : _data.SpectrumPoints);
+        }
+
+        /// <summary>
+        /// Plots a modem's radio spectrum: the scan's levels, then each further line (its highest
+        /// and mean levels) in its own colour; point n lies at MinFreq + n * Step MHz, or at n
+        /// while the parameters are not known.
+        /// </summary>
+        public void InitRadio(RadioParams radioParams, SmartCollection<SpectrumPoint> points, params SmartCollection<SpectrumPoint>[] lines)
+        {
+            _data = null;
+            _radioParams = radioParams;
+            _nAver = 0;
+            Plot(points, lines);
+        }
+
+        private void Plot(SmartCollection<SpectrumPoint> points, params SmartCollection<SpectrumPoint>[] lines)
+        {
+            foreach (var old in _lines.Concat(new[] { _points }).Where(l => l != null))
+                old.CollectionChanged -= PointsChanged;
+            _points = points;
+            _lines.Clear();
+            _lines.AddRange(lines.Where(l => l != null));
+            foreach (var line in _lines.Concat(new[] { _points }).Where(l => l != null))
+                line.CollectionChanged += PointsChanged;
             InvalidateVisual();
         }
 
@@ -46,7 +72,7 @@ namespace SpectrumControls
         /// </summary>
         public void SetMax()
         {
-            var levels = Points().SelectMany(p => _showAgc ? new[] { p.Spec, p.AgsMin } : new[] { p.Spec }).ToList();
+            var levels = Levels(Points());
             _minY = levels.Count == 0 ? 0 : Math.Floor(levels.Min());
             _maxY = levels.Count == 0 ? 0 : Math.Ceiling(levels.Max());
             InvalidateVisual();
@@ -83,8 +109,13 @@ namespace SpectrumControls
             Init(null, 0);
         }
 
+        /// <summary>
+        /// A harmonic of the same name added before (the view reads them anew on each load) is
+        /// replaced, so the chart draws each harmonic as it is now.
+        /// </summary>
         public void AddHarmonic(DoubleOption harmonic)
         {
+            _harmonics.RemoveAll(h => h.Description == harmonic.Description);
             _harmonics.Add(harmonic);
             InvalidateVisual();
         }
@@ -135,7 +166,7 @@ namespace SpectrumControls
         // The points shown: every point, or one per "resolution" points through the filter.
         private List<SpectrumPoint> Points()
         {
-            var points = _data == null ? new List<SpectrumPoint>() : _data.SpectrumPoints.ToList();
+            var points = _points == null ? new List<SpectrumPoint>() : _points.ToList();
             if (_filterMode == SpectrumMode.Live || _resolution <= 1)
                 return points;
             Func<IEnumerable<double>, double> aggregate = _filterMode == SpectrumMode.max ? Enumerable.Max
@@ -146,13 +177,21 @@ namespace SpectrumControls
                 .ToList();
         }
 
+        // The levels the axis is scaled to: the points' (with the AGC minima when shown) and the
+        // further lines'.
+        private List<double> Levels(List<SpectrumPoint> points)
+        {
+            return points.SelectMany(p => _showAgc ? new[] { p.Spec, p.AgsMin } : new[] { p.Spec })
+                .Concat(_lines.SelectMany(l => l.Select(p => p.Spec))).ToList();
+        }
+
         private void Draw(DrawingContext dc, Size size)
         {
             var plot = new Rect(Margin, 10, Math.Max(1, size.Width - Margin - 10), Math.Max(1, size.Height - Margin - 10));
             var axis = new Pen(Brushes.Gray, 1);
             dc.DrawRectangle(null, axis, plot);
             var points = Points();
-            if (_data == null || points.Count == 0)
+            if (points.Count == 0)
                 return;
             double minX = Frequency(points.Min(p => p.Number)), maxX = Frequency(points.Max(p => p.Number));
             if (minX > maxX)
@@ -164,8 +203,9 @@ namespace SpectrumControls
             double minY = _minY, maxY = _maxY;
             if (maxY <= minY)
             {
-                minY = Math.Floor(points.Min(p => p.Spec));
-                maxY = Math.Max(minY + 1, Math.Ceiling(points.Max(p => p.Spec)));
+                var levels = Levels(points);
+                minY = Math.Floor(levels.Min());
+                maxY = Math.Max(minY + 1, Math.Ceiling(levels.Max()));
             }
             Func<double, double> x = f => plot.Left + (maxX > minX ? (f - minX) / (maxX - minX) : 0.5) * plot.Width;
             Func<double, double> y = v => plot.Bottom - (Math.Max(minY, Math.Min(maxY, v)) - minY) / (maxY - minY) * plot.Height;
@@ -173,24 +213,36 @@ namespace SpectrumControls
             if (_showAgc)
                 DrawLine(dc, points.Select(p => new Point(x(Frequency(p.Number)), y(p.AgsMin))), Brushes.Orange);
             DrawLine(dc, points.Select(p => new Point(x(Frequency(p.Number)), y(p.Spec))), Brushes.Blue);
-            if (_showMid && _data.MidFreq > 0)
+            for (var i = 0; i < _lines.Count; i++)
+            {
+                if (_lines[i].Count > 0)
+                    DrawLine(dc, _lines[i].Select(p => new Point(x(Frequency(p.Number)), y(p.Spec))), LineBrushes[i % LineBrushes.Length]);
+            }
+            if (_showMid && _data != null && _data.MidFreq > 0)
                 dc.DrawLine(new Pen(Brushes.Green, 1), new Point(x(_data.MidFreq), plot.Top), new Point(x(_data.MidFreq), plot.Bottom));
             if (_showHarm)
             {
-                foreach (var harmonic in _harmonics.Where(h => h.Checked))
-                    dc.DrawLine(new Pen(Brushes.Red, 1) { DashStyle = DashStyles.Dash }, new Point(x(harmonic.Value), plot.Top), new Point(x(harmonic.Value), plot.Bottom));
+                // A harmonic of frequency F is drawn at each multiple of F within the band.
+                foreach (var harmonic in _harmonics.Where(h => h.Checked && h.Value > 0))
+                {
+                    for (var k = Math.Ceiling(minX / harmonic.Value); k * harmonic.Value <= maxX; k++)
+                        dc.DrawLine(new Pen(Brushes.Red, 1) { DashStyle = DashStyles.Dash }, new Point(x(k * harmonic.Value), plot.Top), new Point(x(k * harmonic.Value), plot.Bottom));
+                }
             }
             dc.Pop();
             DrawText(dc, maxY.ToString(CultureInfo.CurrentCulture), new Point(2, plot.Top));
             DrawText(dc, minY.ToString(CultureInfo.CurrentCulture), new Point(2, plot.Bottom - 12));
             DrawText(dc, minX.ToString("0.##", CultureInfo.CurrentCulture), new Point(plot.Left, plot.Bottom + 4));
             DrawText(dc, maxX.ToString("0.##", CultureInfo.CurrentCulture) + " MHz", new Point(plot.Right - 70, plot.Bottom + 4));
-            DrawText(dc, string.Format(CultureInfo.CurrentCulture, "{0}  n_aver {1}", _data.Title, _nAver), new Point(plot.Left + 4, plot.Top + 2));
+            if (_data != null)
+                DrawText(dc, string.Format(CultureInfo.CurrentCulture, "{0}  n_aver {1}", _data.Title, _nAver), new Point(plot.Left + 4, plot.Top + 2));
         }
 
         private double Frequency(int number)
         {
-            return _data.MinFreq + number * _data.FreqStep;
+            if (_radioParams != null)
+                return _radioParams.MinFreq + number * _radioParams.Step;
+            return _data == null ? number : _data.MinFreq + number * _data.FreqStep;
         }
 
         private static void DrawLine(DrawingContext dc, IEnumerable<Point> points, Brush brush)
