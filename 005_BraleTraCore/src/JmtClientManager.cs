@@ -59,7 +59,7 @@ namespace BraleTra.Core
 			if (_updateTimer != null)
 				_updateTimer.Stop();
 
-			foreach (MobileInHandle mobileInHandle in _handels.Where(mobileInHandle => mobileInHandle != null))
+			foreach (MobileInHandle mobileInHandle in _handels.Where(mobileInHandle => mobileInHandle != null).ToList())
 			{
 				mobileInHandle.Close();
 			}

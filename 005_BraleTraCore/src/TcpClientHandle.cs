@@ -12,6 +12,7 @@ namespace BraleTra.Core
     {
         private readonly TcpClient _client;
         private readonly byte[] _buffer = new byte[4096];
+        private bool _handedOver;
 
         protected TcpClientHandle(TcpClient client)
         {
@@ -61,12 +62,25 @@ namespace BraleTra.Core
             var data = new byte[count];
             Array.Copy(_buffer, data, count);
             OnData(data);
-            if (_client.Connected) ReadAsync();
+            if (_client.Connected && !_handedOver) ReadAsync();
+        }
+
+        /// <summary>
+        /// Gives the connection away: the handle reads no more and leaves it open.
+        /// </summary>
+        protected TcpClient HandOver()
+        {
+            _handedOver = true;
+            return _client;
         }
 
         protected void Send(string text)
         {
-            var bytes = Encoding.ASCII.GetBytes(text);
+            Send(Encoding.ASCII.GetBytes(text));
+        }
+
+        protected void Send(byte[] bytes)
+        {
             Stream.Write(bytes, 0, bytes.Length);
         }
 

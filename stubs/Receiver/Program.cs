@@ -4,6 +4,9 @@
 //
 // Start: mono Receiver.exe PORT LOGFOLDER [path=value ...]
 //   PORT       TCP port to listen on (any address); each connection is served on its own.
+//              HOST:PORT:LOGIN:PASSWORD instead dials out to a hub's incoming TCP service,
+//              answers its "login:" and "Password:" prompts, and once "Logged" serves that one
+//              connection; the program ends when the hub closes it.
 //   LOGFOLDER  the receiver's /log folder: its files are the receiver's files.
 //   path=value start values of parameters, e.g. rcv/id=RC0001 rcv/sn=RC0001 rcv/model=TRX
 //              rcv/ver/main=4.2 rcv/ver/board=B3 rcv/ver/hw=2 rcv/vendor=DRAVIRIX.
@@ -85,6 +88,13 @@ namespace Receiver
                 Values[pair.Key] = pair.Value;
             }
 
+            string[] dial = args[0].Split(':');
+            if (dial.Length == 4)
+            {
+                Dial(dial[0], Int32.Parse(dial[1], CultureInfo.InvariantCulture), dial[2], dial[3]);
+                return;
+            }
+
             var listener = new TcpListener(IPAddress.Any, Int32.Parse(args[0], CultureInfo.InvariantCulture));
             listener.Start();
             Console.WriteLine("Receiver listening on port " + args[0]);
@@ -95,17 +105,44 @@ namespace Receiver
             }
         }
 
-        private static void Serve(TcpClient client)
+        private static void Dial(string host, int port, string login, string password)
+        {
+            var client = new TcpClient(host, port);
+            NetworkStream stream = client.GetStream();
+            var input = new StringBuilder();
+            var buffer = new byte[4096];
+            int read;
+            while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+            {
+                input.Append(Latin1.GetString(buffer, 0, read));
+                string text = input.ToString();
+                int logged = text.IndexOf("Logged\n", StringComparison.Ordinal);
+                if (logged >= 0)
+                {
+                    Serve(client, text.Substring(logged + 7));
+                    return;
+                }
+                string answer = text.EndsWith("login:") ? login : text.EndsWith("Password:") ? password : null;
+                if (answer != null)
+                {
+                    input.Length = 0;
+                    byte[] line = Latin1.GetBytes(answer + "\r\n");
+                    stream.Write(line, 0, line.Length);
+                }
+            }
+        }
+
+        private static void Serve(TcpClient client, string pending = "")
         {
             using (client)
             using (NetworkStream stream = client.GetStream())
             {
-                var input = new StringBuilder();
+                var input = new StringBuilder(pending);
                 var buffer = new byte[4096];
-                int read;
+                int read = 0;
                 try
                 {
-                    while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                    do
                     {
                         input.Append(Latin1.GetString(buffer, 0, read));
                         int end;
@@ -120,6 +157,7 @@ namespace Receiver
                             }
                         }
                     }
+                    while ((read = stream.Read(buffer, 0, buffer.Length)) > 0);
                 }
                 catch (IOException)
                 {

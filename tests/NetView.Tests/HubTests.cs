@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
+using BraleTra;
 using BraleTra.ServiceTypes;
 using FenvaFen.ServiceReference1;
 using FenvaFen.ServiceReference3;
@@ -16,8 +17,9 @@ using Xunit;
 namespace NetView.Tests
 {
     /// <summary>
-    /// The hub as NetView starts it (Host, InitAsNetView) with its services as the test's
-    /// App.config puts them, and a receiver stand-in on a free loopback port.
+    /// The hub as NetView starts it (Host, InitAsNetView), also in hub mode (InitAsNetHub, its
+    /// incoming services on free ports), with its services as the test's App.config puts them,
+    /// and a receiver stand-in on a free loopback port.
     /// </summary>
     public class HubFixture : IDisposable
     {
@@ -29,20 +31,18 @@ namespace NetView.Tests
 
         public HubFixture()
         {
+            Config.TcpIncomingPort = FreePort();
+            Config.NtripCasterPort = FreePort();
+            Config.MobileIncomingPort = FreePort();
             Host = new Host(typeof(HubFixture).Assembly.GetName());
             Host.InitAsNetView();
+            Host.InitAsNetHub();
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            ReceiverPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            ReceiverPort = FreePort();
             var folder = Path.Combine(Path.GetTempPath(), "receiver" + ReceiverPort);
             Directory.CreateDirectory(folder);
             File.WriteAllBytes(Path.Combine(folder, "a.jps"), FileBytes);
-            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Receiver.exe");
-            var args = string.Format("{0} \"{1}\" rcv/id={2} rcv/model=TRX", ReceiverPort, folder, ReceiverId);
-            var mono = Type.GetType("Mono.Runtime") != null;
-            _receiver = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, mono ? "\"" + exe + "\" " + args : args) { UseShellExecute = false });
+            _receiver = StartReceiver(ReceiverPort.ToString(), folder, ReceiverId);
             Until(() =>
                 {
                     try
@@ -54,6 +54,26 @@ namespace NetView.Tests
                         return false;
                     }
                 });
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// A receiver stand-in: listening on a port, or dialing out ("host:port:login:password").
+        /// </summary>
+        public static Process StartReceiver(string port, string folder, string id)
+        {
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Receiver.exe");
+            var args = string.Format("{0} \"{1}\" rcv/id={2} rcv/model=TRX", port, folder, id);
+            var mono = Type.GetType("Mono.Runtime") != null;
+            return Process.Start(new ProcessStartInfo(mono ? "mono" : exe, mono ? "\"" + exe + "\" " + args : args) { UseShellExecute = false });
         }
 
         public static void Until(Func<bool> done)

@@ -13,6 +13,9 @@ namespace BraleTra
         static Config()
         {
             Instance = new Config();
+            TcpIncomingPort = 8001;
+            NtripCasterPort = 2101;
+            MobileIncomingPort = 8002;
         }
 
         private Config()
@@ -51,6 +54,16 @@ namespace BraleTra
         {
             get { return Path.Combine(ExecutableDirectoryName, "Hatanaka"); }
         }
+
+        /// <summary>
+        /// The ports of the hub's incoming services: receivers dialing in, the NTRIP caster (on
+        /// NTRIP's own port) and mobile clients.
+        /// </summary>
+        public static int TcpIncomingPort { get; set; }
+
+        public static int NtripCasterPort { get; set; }
+
+        public static int MobileIncomingPort { get; set; }
 
         public string CurrentLocale { get; set; }
     }

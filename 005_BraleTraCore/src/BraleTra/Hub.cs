@@ -114,18 +114,31 @@ namespace BraleTra
         }
 
         /// <summary>
-        /// Starts the services that take incoming connections.
+        /// Starts the services that take incoming connections, those the hub's settings switch on.
         /// </summary>
         public void StartServices()
         {
             _servicesStarted = true;
+            var settings = _params.HubSettings;
+            if (settings.EnTcpIncoming) Listen(Config.TcpIncomingPort, new LoginHandleCreator());
+            if (settings.EnNtripCaster) Listen(Config.NtripCasterPort, new NtripClientHandleCreator());
+            if (settings.EnMobileIncoming) Listen(Config.MobileIncomingPort, new MobileInHandleCreator());
         }
 
+        private static void Listen(int port, TcpClientHandleCreator creator)
+        {
+            new TcpListenerWrapper(IPAddress.Any, port, creator).StartTcpClientAccept();
+        }
+
+        /// <summary>
+        /// Stops the listeners (each stops on the Stop event) and closes the mobile clients.
+        /// </summary>
         public void StopServices()
         {
             _servicesStarted = false;
             var stop = Stop;
             if (stop != null) stop(this, EventArgs.Empty);
+            JmtClientManager.Instance.CloseHandles();
         }
 
         /// <summary>
@@ -599,6 +612,18 @@ namespace BraleTra
             }
             connection.Stop();
             ReceiverDetach(connection);
+        }
+
+        /// <summary>
+        /// A receiver that dialed in and logged in with the account: a receiver of the hub while
+        /// its connection lasts.
+        /// </summary>
+        public void ReceiverDialIn(TcpClient client, string account)
+        {
+            var set = new ConnectionSet { uuid = UUID.Random(), Name = account, Enabled = true, Properties = ConnectionSet.GetTcpDictionary() };
+            var connection = new RcConnection(set, new DriverTcp(set, client));
+            lock (_running) _running[set.uuid] = connection;
+            connection.Start();
         }
 
         public ConnectionInfo[] ReceiverConnectList(UUID receiverUuid)

@@ -17,6 +17,14 @@ namespace BraleTra.Core.Channels
         {
         }
 
+        /// <summary>
+        /// A device that dialed in to the hub: its accepted connection is the channel.
+        /// </summary>
+        public DriverTcp(ConnectionSet set, TcpClient client) : base(set)
+        {
+            _client = client;
+        }
+
         protected override CurrTermType TermType
         {
             get { return CurrTermType.tcp; }
@@ -24,6 +32,7 @@ namespace BraleTra.Core.Channels
 
         protected override System.IO.Stream Open()
         {
+            if (_client != null) return _client.GetStream();
             int port;
             var address = Property(Constants.AddressProperty);
             if (string.IsNullOrEmpty(address) || !int.TryParse(Property(Constants.PortProperty), NumberStyles.Integer, CultureInfo.InvariantCulture, out port))

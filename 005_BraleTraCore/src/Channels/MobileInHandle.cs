@@ -4,13 +4,13 @@ using System.Net.Sockets;
 namespace BraleTra.Core.Channels
 {
     /// <summary>
-    /// A mobile client that came in; JmtClientManager closes it once it has been silent for
-    /// five minutes. What it sends is not served yet, so its data closes it.
+    /// A mobile client that came in; JmtClientManager keeps it and closes it once it has been
+    /// silent for five minutes. What it sends keeps it alive.
     /// </summary>
     public class MobileInHandle : TcpClientHandle
     {
         private static readonly TimeSpan Silence = TimeSpan.FromMinutes(5);
-        private readonly DateTime _lastData = DateTime.UtcNow;
+        private DateTime _lastData = DateTime.UtcNow;
 
         public MobileInHandle(TcpClient client) : base(client)
         {
@@ -28,7 +28,7 @@ namespace BraleTra.Core.Channels
 
         protected override void OnData(byte[] data)
         {
-            Close();
+            _lastData = DateTime.UtcNow;
         }
 
         public override void Close()

@@ -16,12 +16,22 @@ namespace BraleTra.Core.Rc
         private readonly ManualResetEvent _stopped = new ManualResetEvent(false);
         private readonly ManualResetEvent _closed = new ManualResetEvent(false);
         private readonly ManualResetEvent _attempted = new ManualResetEvent(false);
+        private readonly Driver _incoming;
         private Driver _driver;
 
         public RcConnection(ConnectionSet set)
         {
             Settings = set;
             Uuid = UUID.Random();
+        }
+
+        /// <summary>
+        /// A receiver that dialed in on the driver's channel: tried once, and gone from the hub
+        /// when its channel closes.
+        /// </summary>
+        public RcConnection(ConnectionSet set, Driver incoming) : this(set)
+        {
+            _incoming = incoming;
         }
 
         /// <summary>
@@ -76,7 +86,7 @@ namespace BraleTra.Core.Rc
                     _closed.Reset();
                     Protocol = new GreisProtocol();
                     Protocol.Closed += (s, e) => _closed.Set();
-                    _driver = CreateDriver(Settings);
+                    _driver = _incoming ?? CreateDriver(Settings);
                     _driver.SetHandler(Protocol);
                     if (!_stopped.WaitOne(0) && _driver.DriverScanActivate())
                     {
@@ -97,7 +107,8 @@ namespace BraleTra.Core.Rc
                     if (_driver != null) _driver.Close();
                     if (attached) Hub.Instance.ReceiverDetach(this);
                 }
-            } while (!_stopped.WaitOne(RetryInterval));
+            } while (_incoming == null && !_stopped.WaitOne(RetryInterval));
+            if (_incoming != null) Hub.Instance.ConnectDisconnect(Settings.uuid, false);
         }
     }
 }
