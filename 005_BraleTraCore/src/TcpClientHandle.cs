@@ -61,7 +61,16 @@ namespace BraleTra.Core
             }
             var data = new byte[count];
             Array.Copy(_buffer, data, count);
-            OnData(data);
+            try
+            {
+                OnData(data);
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex);
+                Close();
+                return;
+            }
             if (_client.Connected && !_handedOver) ReadAsync();
         }
 

@@ -5,13 +5,14 @@ using System.Net.Sockets;
 using System.Text;
 using BraleTra;
 using BraleTra.ServiceTypes;
+using BraleTra.ServiceTypes.Ntrip;
 using Xunit;
 
 namespace NetView.Tests
 {
     /// <summary>
     /// The hub's incoming TCP services, switched on through HubSettSet as the hub administration
-    /// does it: receivers dialing in with a receiver account.
+    /// does it: receivers dialing in with a receiver account, the NTRIP caster.
     /// </summary>
     [Collection("Hub")]
     public class IncomingTests
@@ -45,6 +46,75 @@ namespace NetView.Tests
                     stream.Write(line, 0, line.Length);
                 }
                 return text.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Sends the request; what comes back until the text expected is in or the caster closes.
+        /// </summary>
+        private static string Request(TcpClient client, string request, string expected)
+        {
+            var stream = client.GetStream();
+            stream.ReadTimeout = 20000;
+            var bytes = Encoding.ASCII.GetBytes(request);
+            stream.Write(bytes, 0, bytes.Length);
+            var text = new StringBuilder();
+            var buffer = new byte[1024];
+            int read;
+            while (!text.ToString().Contains(expected) && (read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                text.Append(Encoding.ASCII.GetString(buffer, 0, read));
+            return text.ToString();
+        }
+
+        private static string Get(string mountPoint, string login, string password)
+        {
+            var credentials = Convert.ToBase64String(Encoding.ASCII.GetBytes(login + ":" + password));
+            return string.Format("GET /{0} HTTP/1.0\r\nUser-Agent: NTRIP test\r\nAuthorization: Basic {1}\r\n\r\n", mountPoint, credentials);
+        }
+
+        [Fact]
+        public void NtripClientWithItsAccountGetsTheServersData_AWrongPasswordIsRefused_TheSessionIsListedAndCounted()
+        {
+            var client = _hub.Login("<password>", new Callback());
+            var settings = client.HubSettGet().HubSettings;
+            var period = new TimePeriod { Start = DateTime.Now.AddMinutes(-1) };
+            try
+            {
+                settings.EnNtripCaster = true;
+                client.HubSettSet(settings);
+                client.NtripAdd(new NtripServer { Login = "BASE1", Password = "feed", Enabled = true });
+                client.NtripAdd(new NtripAccount { Login = "surveyor", Password = "pw", Enabled = true });
+                var port = Config.NtripCasterPort;
+
+                using (var server = new TcpClient("127.0.0.1", port))
+                using (var rover = new TcpClient("127.0.0.1", port))
+                {
+                    Assert.StartsWith("ICY 200 OK", Request(server, "SOURCE feed /BASE1\r\nSource-Agent: NTRIP test\r\n\r\n", "\r\n"));
+                    Assert.StartsWith("ICY 200 OK", Request(rover, Get("BASE1", "surveyor", "pw"), "\r\n"));
+                    Assert.True(client.CheckNtripSubcriber("BASE1"));
+                    Assert.Equal("corrections 1", Request(server, "corrections 1", string.Empty) + Request(rover, string.Empty, "1"));
+
+                    using (var intruder = new TcpClient("127.0.0.1", port))
+                        Assert.StartsWith("HTTP/1.0 401", Request(intruder, Get("BASE1", "surveyor", "wrong"), "\r\n\r\n"));
+                    using (var browser = new TcpClient("127.0.0.1", port))
+                        Assert.Contains("STR;BASE1;", Request(browser, Get(string.Empty, "surveyor", "pw"), "ENDSOURCETABLE"));
+                }
+                HubFixture.Until(() => !client.CheckNtripSubcriber("BASE1"));
+                period.Finish = DateTime.Now.AddMinutes(1);
+
+                var session = client.GetLastClients(10).Single(c => c.Login == "surveyor");
+                Assert.Equal("BASE1", session.MountPoint);
+                Assert.False(session.Connected);
+                Assert.Equal(13, session.Traffic);
+                Assert.Equal(session.Uuid, client.GetNtripClients("surveyor", period).Single().Uuid);
+                Assert.Equal(1, client.NtripClientStatistic(period).Single(s => s.Login == "surveyor").ConnectionCount);
+                Assert.Empty(client.GetNtripClients("surveyor", new TimePeriod { Start = period.Finish, Finish = period.Finish.AddDays(1) }));
+            }
+            finally
+            {
+                settings.EnNtripCaster = false;
+                client.HubSettSet(settings);
+                client.Abort();
             }
         }
 

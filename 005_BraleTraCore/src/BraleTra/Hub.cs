@@ -14,6 +14,7 @@ namespace BraleTra
     using BraleTra.Core.Channels;
     using BraleTra.Core.Files;
     using BraleTra.Core.Rc;
+    using BraleTra.Core.Rc.Caster;
     using BraleTra.Core.Users;
     using BraleTra.ServiceTypes;
     using BraleTra.ServiceTypes.Messages;
@@ -1037,9 +1038,12 @@ namespace BraleTra
 
         #region NTRIP caster
 
+        /// <summary>
+        /// True when a client takes the mount point's data.
+        /// </summary>
         public bool CheckNtripSubcriber(string mountPoint)
         {
-            throw new NotImplementedException();
+            return NtripCaster.Instance.HasClients(mountPoint);
         }
 
         public NtripClient[] GetLastClients(int number)
@@ -1048,14 +1052,53 @@ namespace BraleTra
             return clients.Skip(Math.Max(0, clients.Length - number)).ToArray();
         }
 
+        /// <summary>
+        /// By account, the clients that came within the period and the minutes they stayed.
+        /// </summary>
         public NtripAccountStatistic[] NtripClientStatistic(TimePeriod timePeriod)
         {
-            throw new NotImplementedException();
+            return NtripClientsIn(timePeriod).GroupBy(c => c.Login).Select(g => new NtripAccountStatistic
+                {
+                    Login = g.Key,
+                    ConnectionCount = g.Count(),
+                    TimeCount = g.Sum(c => ((c.Connected ? DateTime.UtcNow : c.Finished) - c.Started).TotalMinutes)
+                }).ToArray();
         }
 
         public NtripClient[] GetNtripClients(string login, TimePeriod timePeriod)
         {
-            throw new NotImplementedException();
+            return NtripClientsIn(timePeriod).Where(c => c.Login == login).ToArray();
+        }
+
+        private IEnumerable<NtripClient> NtripClientsIn(TimePeriod period)
+        {
+            return _ntripClients.List().Where(c => c.Started >= period.Start.ToUniversalTime() && c.Started <= period.Finish.ToUniversalTime());
+        }
+
+        internal void NtripClientAdded(NtripClient client)
+        {
+            _ntripClients.Add(client);
+            Notify(c => c.NtripClientSubscribed, callback => callback.NtripClientsAdded(new[] { client }));
+        }
+
+        internal void NtripClientChanged(NtripClient client, string userAgent)
+        {
+            var update = new NtripClientUpdate
+                {
+                    Uuid = client.Uuid,
+                    Connected = client.Connected,
+                    Traffic = client.Traffic,
+                    CurrentMountPoint = client.CurrentMountPoint,
+                    Position = client.Position,
+                    Solution = client.Solution,
+                    UserAgent = userAgent
+                };
+            Notify(c => c.NtripClientSubscribed, callback => callback.NtripClientStatusUpdate(new[] { update }));
+        }
+
+        internal void CasterEvent(CasterEventInfo info)
+        {
+            Notify(c => c.CasterSubscribed, callback => callback.CasterEventUpdate(new[] { info }));
         }
 
         #endregion
