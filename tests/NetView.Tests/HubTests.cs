@@ -97,19 +97,21 @@ namespace NetView.Tests
     }
 
     /// <summary>
-    /// The client's side of the callbacks; keeps the receiver lists the hub sends.
+    /// The client's side of the callbacks; keeps the receiver lists and the task news the hub
+    /// sends.
     /// </summary>
     public class Callback : IClientPointCallback
     {
         public readonly List<ReceiverStatusInfo[]> Updates = new List<ReceiverStatusInfo[]>();
+        public readonly List<object> Tasks = new List<object>();
         public void ReceiverInfoUpdate(ReceiverStatusInfo[] infoList) { lock (Updates) Updates.Add(infoList); }
         public void ConnectForceRead(UUID connection, byte[] data) { }
         public void ConnectionKey(UUID key) { }
         public void ReceiverSatInfoUpdate(EpochInfo infoList) { }
-        public void FileTaskInfoAdd(GroupTaskInfo fileTasks) { }
-        public void FileTaskInfoUpdate(FileElement[] updatedInfo) { }
-        public void SubTaskInfoAdd(SubTaskUpdate subTask) { }
-        public void SubTaskInfoUpdate(SubTaskUpdate[] updatedInfo) { }
+        public void FileTaskInfoAdd(GroupTaskInfo fileTasks) { lock (Tasks) Tasks.Add(fileTasks); }
+        public void FileTaskInfoUpdate(FileElement[] updatedInfo) { lock (Tasks) Tasks.Add(updatedInfo); }
+        public void SubTaskInfoAdd(SubTaskUpdate subTask) { lock (Tasks) Tasks.Add(subTask); }
+        public void SubTaskInfoUpdate(SubTaskUpdate[] updatedInfo) { lock (Tasks) Tasks.AddRange(updatedInfo); }
         public void ModemInfoUpdate(BraleTra.ServiceTypes.Modem.ModemStatusInfo[] infoList) { }
         public void ReceiverEventUpdate(ReceiverEventInfo[] events) { }
         public void ReceiverEpochData(BraleTra.ServiceTypes.Messages.EpochData[] epochDataList) { }

@@ -12,7 +12,8 @@ namespace NetView.Tests
 {
     /// <summary>
     /// The hub's incoming TCP services, switched on through HubSettSet as the hub administration
-    /// does it: receivers dialing in with a receiver account, the NTRIP caster.
+    /// does it: receivers dialing in with a receiver account, the NTRIP caster; the UDP echo that
+    /// lets clients find a hub.
     /// </summary>
     [Collection("Hub")]
     public class IncomingTests
@@ -115,6 +116,18 @@ namespace NetView.Tests
                 settings.EnNtripCaster = false;
                 client.HubSettSet(settings);
                 client.Abort();
+            }
+        }
+
+        [Fact]
+        public void HubModeEchoesADatagramOnTheClientPointsPort()
+        {
+            using (var udp = new UdpClient())
+            {
+                udp.Client.ReceiveTimeout = 10000;
+                udp.Send(new byte[] { 1, 2, 3 }, 3, "127.0.0.1", 48610);
+                var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
+                Assert.Equal(new byte[] { 1, 2, 3 }, udp.Receive(ref from));
             }
         }
 

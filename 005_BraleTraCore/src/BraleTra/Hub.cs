@@ -2,6 +2,7 @@ namespace BraleTra
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Net;
@@ -13,8 +14,10 @@ namespace BraleTra
     using BraleTra.Core;
     using BraleTra.Core.Channels;
     using BraleTra.Core.Files;
+    using BraleTra.Core.Modems;
     using BraleTra.Core.Rc;
     using BraleTra.Core.Rc.Caster;
+    using BraleTra.Core.Tasks;
     using BraleTra.Core.Users;
     using BraleTra.ServiceTypes;
     using BraleTra.ServiceTypes.Messages;
@@ -466,9 +469,12 @@ namespace BraleTra
             _ftpAccounts.Delete(uuid);
         }
 
+        /// <summary>
+        /// Tries the account on its server; the result as text.
+        /// </summary>
         public string FtpCheck(FtpAccount account)
         {
-            throw new NotImplementedException();
+            return FtpClient.Check(account);
         }
 
         public NtripAccount[] NtripGetList()
@@ -981,31 +987,105 @@ namespace BraleTra
 
         public ModemStaticInfo[] ModemGetList()
         {
-            throw new NotImplementedException();
+            return ModemManager.Instance.List();
         }
 
         public ClientDataPacket ModemSendPack(UUID uuid, ClientDataPacket packet)
         {
-            throw new NotImplementedException();
+            return ModemManager.Instance.SendPack(uuid, packet);
         }
 
+        /// <summary>
+        /// Pairs the modem on the hub's serial port with the receiver, or unpairs it; the steps
+        /// come to the clients as the receiver's events.
+        /// </summary>
         public void ModemPairing(string serialPort, string bltPort, UUID receiverUuid, bool pair)
         {
-            throw new NotImplementedException();
+            var receiver = GetReceiver(receiverUuid);
+            new Thread(() => ModemManager.Instance.Pair(serialPort, bltPort, receiver, pair)) { IsBackground = true, Name = "Modem " + serialPort }.Start();
+        }
+
+        internal void ModemsChanged(ModemStatusInfo[] status)
+        {
+            Notify(c => c.ModemStatusSubscribed, callback => callback.ModemInfoUpdate(status));
+        }
+
+        internal void ReceiverEvent(ReceiverEventInfo info)
+        {
+            Notify(c => c.ReceiverStatusSubscribed, callback => callback.ReceiverEventUpdate(new[] { info }));
         }
 
         #endregion
 
         #region Tasks
 
+        private readonly Dictionary<UUID, GroupTask> _groupTasks = new Dictionary<UUID, GroupTask>();
+
+        /// <summary>
+        /// Runs the settings' template on the file of the receiver.
+        /// </summary>
         public void TaskExecute(GroupTaskSettings settings)
         {
-            throw new NotImplementedException();
+            Receiver receiver;
+            lock (_receivers) _receivers.TryGetValue(settings.ReceiverId ?? string.Empty, out receiver);
+            var worker = receiver == null ? null : receiver.Filer.FindWorker(new UUID(settings.FileUuid));
+            if (worker == null) throw new ClientPointException(Resources.FileNotFoundString + " " + settings.FileUuid);
+            worker.Execute(settings.TasksSettings);
         }
 
+        /// <summary>
+        /// Stops the task of the file, runs it again, or stops it and drops it from the list.
+        /// </summary>
         public void ManageTask(UUID uuid, TaskOperation operation)
         {
-            throw new NotImplementedException();
+            GroupTask task;
+            lock (_groupTasks)
+                if (!_groupTasks.TryGetValue(uuid, out task)) throw new ClientPointException(Resources.FileNotFoundString + " " + uuid);
+            switch (operation)
+            {
+                case TaskOperation.Stop:
+                    task.Stop();
+                    break;
+                case TaskOperation.Restart:
+                    task.Restart();
+                    break;
+                case TaskOperation.Cancel:
+                    task.Stop();
+                    RemoveTask(uuid);
+                    break;
+            }
+        }
+
+        internal void TaskAdded(GroupTask task)
+        {
+            RemoveTask(task.Uuid);
+            lock (_groupTasks) _groupTasks[task.Uuid] = task;
+            _activeTasks.Add(task.Info);
+            _taskLog.Add(task.Record);
+            Notify(c => c.TasksStatusSubscribed, callback => callback.FileTaskInfoAdd(task.Info));
+        }
+
+        private void RemoveTask(UUID file)
+        {
+            lock (_groupTasks) _groupTasks.Remove(file);
+            if (_activeTasks.Any(t => t.FileInfo.Uuid == file)) _activeTasks.Delete(file);
+            foreach (var subtask in _subtasks.List().Where(s => s.FileUuid == file)) _subtasks.Delete(subtask);
+        }
+
+        internal void SubTaskAdded(SubTaskUpdate subtask)
+        {
+            _subtasks.Add(subtask);
+            Notify(c => c.TasksStatusSubscribed, callback => callback.SubTaskInfoAdd(subtask));
+        }
+
+        internal void SubTaskUpdated(SubTaskUpdate subtask)
+        {
+            Notify(c => c.TasksStatusSubscribed, callback => callback.SubTaskInfoUpdate(new[] { subtask }));
+        }
+
+        internal void TaskFinished(GroupTask task)
+        {
+            Notify(c => c.TasksStatusSubscribed, callback => callback.FileTaskInfoUpdate(new[] { task.Info.FileInfo }));
         }
 
         public GroupTaskInfo[] GetActiveTasks()
@@ -1018,20 +1098,56 @@ namespace BraleTra
             return _subtasks.List();
         }
 
+        /// <summary>
+        /// The task runs of the filter's receiver, if it names one, that started within its period,
+        /// if it gives one.
+        /// </summary>
         public TaskLogRecord[] TaskLogList(int offset, int count, TaskFilter filter)
         {
-            var records = _taskLog.List().Where(r => filter == null || string.IsNullOrEmpty(filter.ReceiverId) || r.ReceiverId == filter.ReceiverId).Skip(offset);
+            var records = _taskLog.List().Where(r => filter == null || ((string.IsNullOrEmpty(filter.ReceiverId) || r.ReceiverId == filter.ReceiverId) && InPeriod(r, filter.TimePeriod))).Skip(offset);
             return (count > 0 ? records.Take(count) : records).ToArray();
         }
 
-        public AutoTasksStatistic[] GetAutoTasksStatistic(TimePeriod timePeriod)
+        private static bool InPeriod(TaskLogRecord record, TimePeriod period)
         {
-            throw new NotImplementedException();
+            if (period == null) return true;
+            var time = DateTime.ParseExact(record.Info.OperationTimeString, "u", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
+            return time >= period.Start.ToUniversalTime() && time <= period.Finish.ToUniversalTime();
         }
 
+        /// <summary>
+        /// By receiver, the files that tasks ran on within the period, by outcome.
+        /// </summary>
+        public AutoTasksStatistic[] GetAutoTasksStatistic(TimePeriod timePeriod)
+        {
+            return _taskLog.List().Where(r => InPeriod(r, timePeriod)).GroupBy(r => r.ReceiverId).Select(g =>
+                {
+                    Receiver receiver;
+                    lock (_receivers) _receivers.TryGetValue(g.Key, out receiver);
+                    return new AutoTasksStatistic
+                        {
+                            ReceiverId = g.Key,
+                            ReceiverName = receiver == null ? g.Key : receiver.StaticInfo.Name,
+                            FilesCount = g.Count(),
+                            Faulted = g.Count(r => r.State == TaskStatus.Faulted),
+                            InProgress = g.Count(r => r.State == TaskStatus.Progress),
+                            Finished = g.Count(r => r.State == TaskStatus.Finished)
+                        };
+                }).ToArray();
+        }
+
+        /// <summary>
+        /// The task log of the filter as a text file, one run a line, for StreamPoint to give.
+        /// </summary>
         public UUID GetReportStream(TaskFilter filter)
         {
-            throw new NotImplementedException();
+            var report = new FileElement { Uuid = UUID.Random(), Name = "TaskReport.csv", State = TelnerenFileState.Processed, Modified = DateTime.Now };
+            var path = Path.Combine(Config.CacheDirectoryName, report.Uuid.ToString());
+            Directory.CreateDirectory(Config.CacheDirectoryName);
+            File.WriteAllLines(path, TaskLogList(0, 0, filter).Select(r => string.Join(";", r.Info.OperationTimeString, r.ReceiverId, r.FileName, r.FileSize, r.State, r.TaskDescription, r.TaskParameters, r.StatusInfo)));
+            report.Size = new System.IO.FileInfo(path).Length;
+            FileDB.AddFile(report.Uuid, path);
+            return Core.Stream.StreamManager.Instance.AddWorker(new FileWorker(null, report));
         }
 
         #endregion

@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using BraleTra.Core.Channels;
+using BraleTra.Core.Rc;
+using BraleTra.Core.Tasks;
 using BraleTra.ServiceTypes;
 
 namespace BraleTra.Core.Files
@@ -35,6 +38,17 @@ namespace BraleTra.Core.Files
         /// </summary>
         public StreamReply UserDownload()
         {
+            StartFetch();
+            return new StreamReply { streamUUID = Stream.StreamManager.Instance.AddWorker(this), traceUUID = UUID.Random() };
+        }
+
+        public Receiver Receiver
+        {
+            get { return _filer.Receiver; }
+        }
+
+        private Thread StartFetch()
+        {
             lock (this)
             {
                 if (FileDB.GetFile(FileInfo.Uuid) == null && (_fetch == null || !_fetch.IsAlive))
@@ -45,8 +59,19 @@ namespace BraleTra.Core.Files
                     _fetch = new Thread(Fetch) { IsBackground = true, Name = "Fetch " + FileInfo.Name };
                     _fetch.Start();
                 }
+                return _fetch;
             }
-            return new StreamReply { streamUUID = Stream.StreamManager.Instance.AddWorker(this), traceUUID = UUID.Random() };
+        }
+
+        /// <summary>
+        /// The file's copy in the hub's cache, copied first where it is not there; null when the
+        /// copy failed.
+        /// </summary>
+        public string Cached()
+        {
+            var fetch = StartFetch();
+            if (fetch != null) fetch.Join();
+            return FileDB.GetFile(FileInfo.Uuid);
         }
 
         private void Fetch()
@@ -80,11 +105,18 @@ namespace BraleTra.Core.Files
         }
 
         /// <summary>
-        /// Running task templates on a file comes with the hub's tasks.
+        /// Runs the hub's task template on the file.
         /// </summary>
         public void UserExecuteTask(UUID templateUuid)
         {
-            throw new NotImplementedException();
+            var template = Hub.Instance.TaskTemplatesGetList().FirstOrDefault(t => templateUuid.Equals(new UUID(t.TemplateId)));
+            if (template == null) throw new ClientPointException(LocalResources.Properties.Resources.TaskTemplateError);
+            Execute(template);
+        }
+
+        public void Execute(TaskTemplate template)
+        {
+            new GroupTask(this, template).Start();
         }
     }
 }

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using BraleTra.ServiceTypes;
+using Xunit;
+
+namespace NetView.Tests
+{
+    /// <summary>
+    /// Task templates run on a receiver's file through the hub, as the hub administration asks
+    /// for them: the file converted to RINEX by the stand-in converter and saved, the news of the
+    /// run, the task log and its statistic.
+    /// </summary>
+    [Collection("Hub")]
+    public class TaskTests
+    {
+        private readonly HubFixture _hub;
+
+        public TaskTests(HubFixture hub)
+        {
+            _hub = hub;
+        }
+
+        private static IEnumerable<byte> Message(string id, byte[] body)
+        {
+            return Encoding.ASCII.GetBytes(id + (body.Length + 1).ToString("X3")).Concat(body).Concat(new byte[1]);
+        }
+
+        /// <summary>
+        /// Two epochs of a receiver's log: date, time, satellites 3 and 17, their pseudoranges.
+        /// </summary>
+        private static byte[] RawFile()
+        {
+            var date = Message("RD", BitConverter.GetBytes((ushort)2024).Concat(new byte[] { 5, 31, 0 }).ToArray());
+            var epochs = new[] { 43200000, 43201000 }.SelectMany(time => Message("~~", BitConverter.GetBytes(time))
+                .Concat(Message("SI", new byte[] { 3, 17 }))
+                .Concat(Message("RC", BitConverter.GetBytes(0.07).Concat(BitConverter.GetBytes(0.075)).ToArray())));
+            return date.Concat(epochs).ToArray();
+        }
+
+        private static TaskTemplate Template(params TaskSettings[] tasks)
+        {
+            return new TaskTemplate { TemplateId = Guid.NewGuid().ToString(), Name = "test", Tasks = tasks };
+        }
+
+        [Fact]
+        public void TemplateConvertsTheFileAndSavesIt_ARunThatFailsIsLogged_BothCountedInTheirPeriod()
+        {
+            var callback = new Callback();
+            var client = _hub.Login("<password>", callback);
+            var port = HubFixture.FreePort();
+            var folder = Path.Combine(Path.GetTempPath(), "tasks" + port);
+            Directory.CreateDirectory(folder);
+            File.WriteAllBytes(Path.Combine(folder, "site0531.jps"), RawFile());
+            var receiver = HubFixture.StartReceiver(port.ToString(), folder, "TASK01");
+            var slot = client.ConnectGetList().ConnectionSet[2];
+            var period = new TimePeriod { Start = DateTime.Now.AddMinutes(-1), Finish = DateTime.Now.AddMinutes(1) };
+            try
+            {
+                client.TasksStatusSubscribe(0, DateTime.Now, 0);
+                slot.Properties[Constants.AddressProperty] = "127.0.0.1";
+                slot.Properties[Constants.PortProperty] = port.ToString();
+                client.ConnectEdit(slot);
+                ReceiverStaticInfo rc = null;
+                HubFixture.Until(() => (rc = client.ReceiverGetList().FirstOrDefault(r => r.RcSettings.ID == "TASK01")) != null);
+                var file = client.ReceiverGetFiles(rc.uuid, true).Single();
+
+                var output = Path.Combine(folder, "out");
+                var convert = Template(new TaskSettings { Type = TaskType.Save, RinexConvert = true, OutputPath = Path.Combine(output, "%RECEIVER_ID%") });
+                client.TaskTemplateAdd(convert);
+                client.ExecuteTask(file.Uuid, new UUID(convert.TemplateId));
+                HubFixture.Until(() => { lock (callback.Tasks) return callback.Tasks.OfType<FileElement[]>().Any(); });
+                var rinex = File.ReadAllText(Path.Combine(output, "TASK01", "site1520.24o"));
+                Assert.Contains(" 24  5 31 12  0  1.0000000  0  2G03G17", rinex);
+                Assert.Contains("20985472.060", rinex);
+                lock (callback.Tasks)
+                {
+                    Assert.Equal("TASK01", callback.Tasks.OfType<GroupTaskInfo>().Single().ReceiverId);
+                    Assert.Equal(new[] { SubTaskType.Cashing, SubTaskType.Converting, SubTaskType.Storing },
+                                 callback.Tasks.OfType<SubTaskUpdate>().Select(s => s.Type).Distinct().ToArray());
+                }
+                Assert.All(client.GetSubtasks().Where(s => s.FileUuid == file.Uuid), s => Assert.Equal(Result.Finished, s.SubTaskResult));
+
+                var batch = Template(new TaskSettings { Type = TaskType.RunBatFile, OutputPath = "\"" + Path.Combine(folder, "missing.bat") + "\"", Attempts = 1 });
+                client.TaskTemplateAdd(batch);
+                client.ExecuteTask(file.Uuid, new UUID(batch.TemplateId));
+                HubFixture.Until(() => client.TaskLogList(0, 0, new TaskFilter { ReceiverId = "TASK01" }).All(r => r.State != TaskStatus.Progress));
+                var log = client.TaskLogList(0, 0, new TaskFilter { ReceiverId = "TASK01", TimePeriod = period });
+                Assert.Equal(new[] { TaskStatus.Finished, TaskStatus.Faulted }, log.Select(r => r.State).ToArray());
+                Assert.Equal(Result.Faulted, client.GetSubtasks().Single(s => s.FileUuid == file.Uuid && s.Type == SubTaskType.RunBatch).SubTaskResult);
+
+                var statistic = client.GetAutoTasksStatistic(period).Single(s => s.ReceiverId == "TASK01");
+                Assert.Equal(new[] { 2, 1, 1, 0 }, new[] { statistic.FilesCount, statistic.Finished, statistic.Faulted, statistic.InProgress });
+                Assert.DoesNotContain(client.GetAutoTasksStatistic(new TimePeriod { Start = period.Finish, Finish = period.Finish.AddDays(1) }), s => s.ReceiverId == "TASK01");
+            }
+            finally
+            {
+                slot.Enabled = false;
+                client.ConnectEdit(slot);
+                receiver.Kill();
+                client.Abort();
+            }
+        }
+    }
+}
