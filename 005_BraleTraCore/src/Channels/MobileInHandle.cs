@@ -22,6 +22,9 @@ namespace BraleTra.Core.Channels
             get { return DateTime.UtcNow - _lastData >= Silence; }
         }
 
+        /// <summary>
+        /// A mobile client speaks first: it gets no greeting.
+        /// </summary>
         public override void SendGreeting()
         {
         }

@@ -35,6 +35,9 @@ namespace BraleTra.Core.Rc.Caster
             get { return _session == null ? null : _session.CurrentMountPoint; }
         }
 
+        /// <summary>
+        /// An NTRIP client or server speaks first: the caster has no greeting.
+        /// </summary>
         public override void SendGreeting()
         {
         }
