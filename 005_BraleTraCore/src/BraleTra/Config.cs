@@ -42,9 +42,12 @@ namespace BraleTra
             get { return Path.Combine(AppDataPath, "Resources"); }
         }
 
+        /// <summary>
+        /// The program's folder (not a shadow copy's).
+        /// </summary>
         public static string ExecutableDirectoryName
         {
-            get { return Path.GetDirectoryName(typeof(Config).Assembly.Location); }
+            get { return AppDomain.CurrentDomain.BaseDirectory; }
         }
 
         public static string HatanakaDirectory

@@ -14,6 +14,7 @@ namespace BraleTra
     using BraleTra.Core.Channels;
     using BraleTra.Core.Files;
     using BraleTra.Core.Rc;
+    using BraleTra.Core.Stream;
     using BraleTra.Core.Users;
     using BraleTra.ServiceTypes;
     using BraleTra.ServiceTypes.Messages;
@@ -203,10 +204,7 @@ namespace BraleTra
         /// </summary>
         private static void Notify(Func<Client, bool> subscribed, Action<IClientCallback> call)
         {
-            var all = ClientManager.Instance.GetAllClients();
-            List<Client> clients;
-            lock (all) clients = all.Where(subscribed).ToList();
-            foreach (var client in clients)
+            foreach (var client in Clients(subscribed))
             {
                 var callback = client.Callback;
                 ThreadPool.QueueUserWorkItem(_ =>
@@ -221,6 +219,33 @@ namespace BraleTra
                         }
                     });
             }
+        }
+
+        private static List<Client> Clients(Func<Client, bool> subscribed)
+        {
+            var all = ClientManager.Instance.GetAllClients();
+            lock (all) return all.Where(subscribed).ToList();
+        }
+
+        /// <summary>
+        /// Calls back the clients one after the other, so that they get a run's parts in order;
+        /// false when none of them is logged in.
+        /// </summary>
+        private static bool CallBack(Func<Client, bool> subscribed, Action<IClientCallback> call)
+        {
+            var clients = Clients(subscribed);
+            foreach (var client in clients)
+            {
+                try
+                {
+                    call(client.Callback);
+                }
+                catch (Exception ex)
+                {
+                    Log.Write(ex.Message);
+                }
+            }
+            return clients.Count > 0;
         }
 
         public FriendlyHubInfo[] FriendlyHubList()
@@ -243,14 +268,33 @@ namespace BraleTra
             Subscribe(c => c.ConnectionsStatusSubscribed = false);
         }
 
+        private static readonly MessageSpecification[] SatInfoMessages = new[] { "RT", "RD", "PG", "DP", "SI", "NN", "EL", "AZ", "EC", "E1", "E2" }
+            .Select(id => new MessageSpecification { MessageId = id, Rate = 1 }).ToArray();
+
+        /// <summary>
+        /// The receiver's epochs go as EpochInfo to the clients that follow it, while one does.
+        /// </summary>
         public void ReceiverSatInfoSubscribe(UUID receiver)
         {
+            var rc = GetReceiver(receiver);
             Subscribe(c => c.SatInfoReceivers.Add(receiver));
+            if (rc.Feed.Has(receiver)) return;
+            rc.Feed.Subscribe(receiver, SatInfoMessages, messages =>
+                {
+                    var epoch = new Dictionary<string, DecoderBuffElement>();
+                    foreach (var message in messages.Select(NetTelnerenDecoder.Decode).Where(m => m.DataCode == DecoderDataCode.Telneren))
+                        epoch[message.Header] = message;
+                    var info = RcInfoParseMsg.Parse(epoch);
+                    info.RcUUID = receiver;
+                    if (!CallBack(c => c.SatInfoReceivers.Contains(receiver), callback => callback.ReceiverSatInfoUpdate(info)))
+                        rc.Feed.Unsubscribe(receiver);
+                });
         }
 
         public void ReceiverSatInfoUnsubscribe(UUID receiver)
         {
             Subscribe(c => c.SatInfoReceivers.Remove(receiver));
+            if (Clients(c => c.SatInfoReceivers.Contains(receiver)).Count == 0) ReceiverMessagesUnsubscribe(receiver);
         }
 
         public void CasterSubscribe()
@@ -748,14 +792,27 @@ namespace BraleTra
             if (disconnect) StopConnection(rcConnection.Settings.uuid);
         }
 
+        /// <summary>
+        /// The messages go to the calling client an epoch at a time, marked with the id returned.
+        /// </summary>
         public UUID ReceiverMessagesSubscribe(UUID receiver, MessageSpecification[] messages)
         {
-            throw new NotImplementedException();
+            var rc = GetReceiver(receiver);
+            var client = Caller;
+            var subscriber = UUID.Random();
+            rc.Feed.Subscribe(subscriber, messages, data =>
+                {
+                    if (!CallBack(c => c == client, callback => callback.ReceiverEpochData(new[] { new EpochData { Subscriber = subscriber, Messages = data } })))
+                        rc.Feed.Unsubscribe(subscriber);
+                });
+            return subscriber;
         }
 
         public void ReceiverMessagesUnsubscribe(UUID subscriber)
         {
-            throw new NotImplementedException();
+            Receiver[] receivers;
+            lock (_receivers) receivers = _receivers.Values.ToArray();
+            foreach (var receiver in receivers) receiver.Feed.Unsubscribe(subscriber);
         }
 
         #endregion
@@ -894,59 +951,123 @@ namespace BraleTra
 
         #region Firmware, uploads, spectrum, real-time logging
 
+        /// <summary>
+        /// The hub keeps no firmware by version: a client loads one with ReceiverUpdateFwFromFile.
+        /// </summary>
         public void ReceiverUpdateFW(UUID uuid, string version)
         {
-            throw new NotImplementedException();
+            throw new ClientPointException(Resources.FwVersionUnavailable + " " + version);
         }
 
+        /// <summary>
+        /// The firmware the client then uploads to the stream goes into the receiver.
+        /// </summary>
         public StreamReply ReceiverUpdateFwFromFile(UUID uuid)
         {
-            throw new NotImplementedException();
+            var upload = StartUpload(uuid);
+            return UploadStream(upload.Firmware);
         }
 
         public void ReceiverUpdateFwCancel(UUID uuid)
         {
-            throw new NotImplementedException();
+            var upload = GetReceiver(uuid).Upload;
+            if (upload != null) upload.Cancel();
         }
 
         public StreamReply UploadCustomFile(UUID uuid, string fileName, long offset, int blockSize, int timeout)
         {
-            throw new NotImplementedException();
+            var upload = StartUpload(uuid);
+            return UploadStream(file => upload.File(file, fileName, offset, blockSize, timeout));
         }
 
         public void UploadCustomFileCancel(UUID uuid)
         {
-            throw new NotImplementedException();
+            ReceiverUpdateFwCancel(uuid);
+        }
+
+        /// <summary>
+        /// An upload into the receiver; how far it is goes to the clients as the receiver's events.
+        /// </summary>
+        private ReceiverUpload StartUpload(UUID uuid)
+        {
+            var receiver = GetReceiver(uuid);
+            return receiver.Upload = new ReceiverUpload(receiver, (code, message) => CallBack(c => c.ReceiverStatusSubscribed,
+                callback => callback.ReceiverEventUpdate(new[] { new ReceiverEventInfo { uuid = uuid, Code = code, Message = message } })));
+        }
+
+        private static StreamReply UploadStream(Action<string> uploaded)
+        {
+            var stream = StreamManager.Instance.AddUpload(file => ThreadPool.QueueUserWorkItem(_ => uploaded(file)));
+            return new StreamReply { streamUUID = stream, traceUUID = UUID.Random() };
         }
 
         public void ReceiverSpectrumForce(UUID uuid, SpectrumInitParams param)
         {
-            throw new NotImplementedException();
+            var receiver = GetReceiver(uuid);
+            var client = Caller;
+            receiver.Spectrum = new SpectrumRun(receiver, param, (code, parameters, message) => CallBack(c => c == client,
+                callback => callback.ReceiverSpectrumUpdate(new[] { new SpectrumUpdate { uuid = uuid, Code = code, Params = parameters, Message = message } })));
+            receiver.Spectrum.StartReceiver();
         }
 
         public void ReceiverSpectrumCancel(UUID uuid)
         {
-            throw new NotImplementedException();
+            var run = GetReceiver(uuid).Spectrum;
+            if (run != null) run.Stop();
         }
 
         public void ModemSpectrumForce(UUID uuid, SpectrumInitParams param)
         {
-            throw new NotImplementedException();
+            var receiver = GetReceiver(uuid);
+            var client = Caller;
+            receiver.ModemSpectrum = new SpectrumRun(receiver, param, (code, parameters, message) => CallBack(c => c == client,
+                callback => callback.ModemSpectrumUpdate(new[] { new ModemSpectrumUpdate { uuid = uuid, Code = code, Params = parameters, Message = message } })));
+            receiver.ModemSpectrum.StartModem();
         }
 
         public void ModemSpectrumStop(UUID uuid, SpectrumInitParams spectrumInitParams)
         {
-            throw new NotImplementedException();
+            var run = GetReceiver(uuid).ModemSpectrum;
+            if (run != null) run.Stop();
         }
 
+        /// <summary>
+        /// Logs what the receiver sends on the connection (a connection set) into the job's files;
+        /// the calling client gets the logger's status and statistic, and its end.
+        /// </summary>
         public void StartRealTimeLogging(UUID connection, ScheduleJob job)
         {
-            throw new NotImplementedException();
+            var rc = RunningConnection(connection);
+            var receiver = ReceiverOf(rc);
+            if (receiver == null) throw new ClientPointException(Resources.ReceiverDisconnectedString);
+            if (rc.RealTime != null) throw new ClientPointException(Resources.ReceiverBusyString);
+            var client = Caller;
+            var realTime = new RealTimeLogging(receiver, rc, job,
+                statistic => CallBack(c => c == client, callback => callback.RealTimeStatisticUpdate(statistic, connection)),
+                (status, count) => CallBack(c => c == client, callback => callback.RealTimeStatusUpdate(status, count, connection)),
+                () =>
+                    {
+                        rc.RealTime = null;
+                        CallBack(c => c == client, callback => callback.RealTimeExited(connection));
+                    });
+            realTime.Start();
+            rc.RealTime = realTime;
         }
 
         public void StopRealTimeLogging(UUID connection)
         {
-            throw new NotImplementedException();
+            var rc = RunningConnection(connection);
+            var realTime = rc.RealTime;
+            rc.RealTime = null;
+            if (realTime != null) realTime.Stop();
+        }
+
+        private RcConnection RunningConnection(UUID set)
+        {
+            RcConnection connection;
+            lock (_running)
+                if (!_running.TryGetValue(set, out connection)) throw new ClientPointException(Resources.ConnectionNotFoundError);
+            return connection;
         }
 
         #endregion

@@ -9,8 +9,9 @@ namespace BraleTra.Core.Channels
     /// <summary>
     /// GREIS over a channel: one command line at a time, each answered by a reply message "RE" (or
     /// "ER" for an error) with the body length in three hex digits. A body of the full length
-    /// 0xFFF goes on in the next message. While a client holds the channel locked, the bytes read
-    /// go to it as they are instead.
+    /// 0xFFF goes on in the next message. The other messages, those the receiver sends once they
+    /// are enabled ("em"), go to MessageSink. While a client holds the channel locked, the bytes
+    /// read go to it as they are instead.
     /// </summary>
     public class GreisProtocol : IChannelProtocol
     {
@@ -41,6 +42,11 @@ namespace BraleTra.Core.Channels
         /// Receives the bytes read while the channel is locked.
         /// </summary>
         public Action<byte[]> RawSink { get; set; }
+
+        /// <summary>
+        /// Receives each message that is not a reply: its id and its body.
+        /// </summary>
+        public Action<string, byte[]> MessageSink { get; set; }
 
         public event EventHandler Closed;
 
@@ -151,6 +157,11 @@ namespace BraleTra.Core.Channels
             return Latin1.GetBytes(text);
         }
 
+        public static string Text(byte[] bytes)
+        {
+            return Latin1.GetString(bytes);
+        }
+
         public void OnData(byte[] buffer)
         {
             var sink = RawSink;
@@ -170,7 +181,8 @@ namespace BraleTra.Core.Channels
         }
 
         /// <summary>
-        /// Takes one complete message from the input; bytes before a message header are skipped.
+        /// Takes one complete message from the input: a two-character id ('0' to '~') and the body
+        /// length in three hex digits; bytes before a message header are skipped.
         /// </summary>
         private bool TakeMessage()
         {
@@ -179,7 +191,7 @@ namespace BraleTra.Core.Channels
             int length = 0;
             for (int i = 0; i + 5 <= text.Length; i++)
             {
-                if ((text[i] == 'R' || text[i] == 'E') && text[i + 1] == (text[i] == 'R' ? 'E' : 'R')
+                if (text[i] >= '0' && text[i] <= '~' && text[i + 1] >= '0' && text[i + 1] <= '~'
                     && int.TryParse(text.Substring(i + 2, 3), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out length))
                 {
                     start = i;
@@ -198,6 +210,13 @@ namespace BraleTra.Core.Channels
             }
             _input.Remove(0, start + 5 + length);
             var body = text.Substring(start + 5, length);
+            var id = text.Substring(start, 2);
+            if (id != "RE" && id != "ER")
+            {
+                var sink = MessageSink;
+                if (sink != null) sink(id, Latin1.GetBytes(body));
+                return true;
+            }
             _parts++;
             var toPart = _onPart != null && text[start] == 'R';
             if (_reply.Length == 0)

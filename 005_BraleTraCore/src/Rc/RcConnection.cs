@@ -33,6 +33,11 @@ namespace BraleTra.Core.Rc
         public GreisProtocol Protocol { get; private set; }
         public string Message { get; private set; }
 
+        /// <summary>
+        /// The real-time logging that holds the connection, if any.
+        /// </summary>
+        public RealTimeLogging RealTime { get; set; }
+
         public void Start()
         {
             new Thread(Run) { IsBackground = true, Name = "Connection " + Settings.uuid }.Start();

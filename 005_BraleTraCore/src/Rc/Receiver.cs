@@ -21,6 +21,7 @@ namespace BraleTra.Core.Rc
             StaticInfo = new ReceiverStaticInfo { uuid = uuid, Name = settings.ID, RcSettings = settings };
             StatusInfo = new ReceiverStatusInfo { uuid = uuid, State = ReceiverState.Idle };
             Filer = new Filer(this);
+            Feed = new MessageFeed(this);
         }
 
         public UUID Uuid
@@ -31,6 +32,14 @@ namespace BraleTra.Core.Rc
         public ReceiverStaticInfo StaticInfo { get; private set; }
         public ReceiverStatusInfo StatusInfo { get; private set; }
         public Filer Filer { get; private set; }
+        public MessageFeed Feed { get; private set; }
+
+        /// <summary>
+        /// The runs and the upload going on, if any.
+        /// </summary>
+        public SpectrumRun Spectrum { get; set; }
+        public SpectrumRun ModemSpectrum { get; set; }
+        public ReceiverUpload Upload { get; set; }
 
         public RcConnection[] Connections
         {
@@ -67,7 +76,7 @@ namespace BraleTra.Core.Rc
         {
             get
             {
-                var connection = Connections.FirstOrDefault(c => c.Settings.uuid != LockedConnection);
+                var connection = Connections.FirstOrDefault(c => c.Uuid != LockedConnection);
                 if (connection == null)
                     throw new ClientPointException(Connections.Length == 0 ? Resources.ReceiverDisconnectedString : Resources.ReceiverBusyString);
                 return connection.Protocol;
