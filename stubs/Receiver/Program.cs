@@ -1,6 +1,7 @@
 // Stand-in for a GNSS receiver (stubs/Receiver): a console program that answers the GREIS command
 // lines the hub sends over TCP, from its own memory. It is not a receiver: it tracks no
-// satellites and streams no messages; it keeps parameters and log files.
+// satellites; it keeps parameters and log files, and sends as its messages what its parameters
+// hold.
 //
 // Start: mono Receiver.exe PORT LOGFOLDER [path=value ...]
 //   PORT       TCP port to listen on (any address); each connection is served on its own.
@@ -38,8 +39,23 @@
 //   remove,/log/NAME      deletes the file.
 //   get,/log/NAME         the file's bytes, as the body after the id (Latin-1, so bytes pass as is).
 //   event,"TEXT"          writes TEXT as a line to the open log files.
-//   em,... / dm,...       accepted; dm,/cur/file/X closes log X.
+//   em,/cur/term,{G/ID:R,...}  sends the messages ID (two characters, any group G) on this
+//                         connection every R seconds (at least 1), "def:R" all it has; em to
+//                         another target is accepted and does nothing.
+//   dm,/cur/term / dm     stops this connection's messages; dm,/cur/file/X closes log X.
+//   put,PATH,OFFSET,HEX   writes the bytes (hex) at OFFSET into the file: a /log file, or one kept
+//                         in memory (e.g. /fw/NAME).
+//   load,/fw/NAME         takes the image as its firmware and starts again (closes the
+//                         connection). The image: four bytes 0xFF, the hardware version (a byte,
+//                         equal to rcv/ver/hw, else the load is refused), then the firmware
+//                         version as text up to a zero byte; it becomes rcv/ver/main.
 // Values are kept as sent (quotes included); paths are kept as written.
+//
+// Messages: each one "ID" + body length (3 hex digits) + ",field,...,field@CS", CS the two hex
+// digits of the checksum (each byte: rotate left by 2 bits, then xor; at the end rotate once more)
+// of all before it; after each second's messages comes the epoch end "||000". RT holds the time
+// of day in ms and RD the date (year,month,day), from the clock; any other ID the value of the
+// parameter /par/msg/ID (a list "{a,b}" or "a,b").
 namespace Receiver
 {
     using System;
@@ -57,12 +73,18 @@ namespace Receiver
         private const int MaxBody = 0xFFF;
         private const string LogFolder = "/log/";
         private const string CurFile = "/cur/file/";
+        private const string Terminal = "/cur/term";
+        private const string Messages = "/par/msg/";
 
         private static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
         private static readonly object Locker = new object();
         private static readonly SortedDictionary<string, string> StartValues = new SortedDictionary<string, string>(StringComparer.Ordinal);
         private static readonly SortedDictionary<string, string> Values = new SortedDictionary<string, string>(StringComparer.Ordinal);
+        private static readonly Dictionary<string, byte[]> Blobs = new Dictionary<string, byte[]>(StringComparer.Ordinal);
         private static string _folder;
+
+        [ThreadStatic]
+        private static bool _restart;
 
         public static void Main(string[] args)
         {
@@ -97,26 +119,31 @@ namespace Receiver
 
         private static void Serve(TcpClient client)
         {
+            var enabled = new Dictionary<string, int>(StringComparer.Ordinal);
             using (client)
             using (NetworkStream stream = client.GetStream())
             {
+                new Thread(() => Send(stream, enabled)) { IsBackground = true }.Start();
                 var input = new StringBuilder();
                 var buffer = new byte[4096];
                 int read;
                 try
                 {
-                    while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                    while (!_restart && (read = stream.Read(buffer, 0, buffer.Length)) > 0)
                     {
                         input.Append(Latin1.GetString(buffer, 0, read));
                         int end;
-                        while ((end = input.ToString().IndexOf('\n')) >= 0)
+                        while (!_restart && (end = input.ToString().IndexOf('\n')) >= 0)
                         {
                             string line = input.ToString(0, end).TrimEnd('\r');
                             input.Remove(0, end + 1);
-                            byte[] reply = Execute(line);
+                            byte[] reply = Execute(line, enabled);
                             if (reply != null)
                             {
-                                stream.Write(reply, 0, reply.Length);
+                                lock (stream)
+                                {
+                                    stream.Write(reply, 0, reply.Length);
+                                }
                             }
                         }
                     }
@@ -128,7 +155,74 @@ namespace Receiver
             }
         }
 
-        private static byte[] Execute(string line)
+        /// <summary>
+        /// Sends the enabled messages every second, until the connection ends.
+        /// </summary>
+        private static void Send(NetworkStream stream, Dictionary<string, int> enabled)
+        {
+            try
+            {
+                for (int second = 1; ; second++)
+                {
+                    Thread.Sleep(1000);
+                    var epoch = new MemoryStream();
+                    lock (Locker)
+                    {
+                        foreach (var message in enabled.Where(m => second % m.Value == 0))
+                        {
+                            string fields = Fields(message.Key);
+                            if (fields != null)
+                            {
+                                byte[] bytes = Message(message.Key, fields);
+                                epoch.Write(bytes, 0, bytes.Length);
+                            }
+                        }
+                    }
+                    if (epoch.Length > 0)
+                    {
+                        epoch.Write(Latin1.GetBytes("||000"), 0, 5);
+                        lock (stream)
+                        {
+                            stream.Write(epoch.ToArray(), 0, (int)epoch.Length);
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                // The connection is closed.
+            }
+        }
+
+        private static string Fields(string id)
+        {
+            DateTime now = DateTime.UtcNow;
+            string value;
+            switch (id)
+            {
+                case "RT":
+                    return ((long)now.TimeOfDay.TotalMilliseconds).ToString(CultureInfo.InvariantCulture);
+                case "RD":
+                    return String.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", now.Year, now.Month, now.Day);
+                default:
+                    return Values.TryGetValue(Messages + id, out value) ? value.Trim('{', '}') : null;
+            }
+        }
+
+        private static byte[] Message(string id, string fields)
+        {
+            string head = "," + fields + "@";
+            string text = id + (head.Length + 2).ToString("X3", CultureInfo.InvariantCulture) + head;
+            int cs = 0;
+            foreach (byte b in Latin1.GetBytes(text))
+            {
+                cs = ((cs << 2) | (cs >> 6)) & 0xFF ^ b;
+            }
+            cs = ((cs << 2) | (cs >> 6)) & 0xFF;
+            return Latin1.GetBytes(text + cs.ToString("X2", CultureInfo.InvariantCulture));
+        }
+
+        private static byte[] Execute(string line, Dictionary<string, int> enabled)
         {
             string id = String.Empty;
             string command = line;
@@ -150,7 +244,7 @@ namespace Receiver
             {
                 lock (Locker)
                 {
-                    body = Run(command.Split(new[] { ',' }, 3));
+                    body = Run(command.Split(new[] { ',' }, 3), enabled);
                 }
             }
             catch (ArgumentException ex)
@@ -179,20 +273,91 @@ namespace Receiver
             return frames.ToArray();
         }
 
-        private static string Run(string[] fields)
+        private static string Run(string[] fields, Dictionary<string, int> enabled)
         {
             string path = fields.Length > 1 ? FullPath(fields[1].Split(':')[0]) : String.Empty;
+            bool terminal = fields.Length < 2 || fields[1].Trim().Length == 0 || path == Terminal;
             switch (fields[0])
             {
                 case "":
+                    return String.Empty;
                 case "em":
+                    if (terminal && fields.Length > 2)
+                    {
+                        foreach (string item in fields[2].Trim('{', '}').Split(','))
+                        {
+                            string[] nameRate = item.Split(':');
+                            string id = nameRate[0].Substring(nameRate[0].LastIndexOf('/') + 1);
+                            double rate;
+                            int seconds = nameRate.Length > 1 && Double.TryParse(nameRate[1], NumberStyles.Float, CultureInfo.InvariantCulture, out rate)
+                                              ? Math.Max(1, (int)Math.Round(rate)) : 1;
+                            var ids = id == "def"
+                                          ? new[] { "RT", "RD" }.Concat(Values.Keys.Where(key => key.StartsWith(Messages)).Select(key => key.Substring(Messages.Length)))
+                                          : new[] { id };
+                            foreach (string message in ids.Where(message => message.Length == 2))
+                            {
+                                enabled[message] = seconds;
+                            }
+                        }
+                    }
                     return String.Empty;
                 case "dm":
+                    if (terminal)
+                    {
+                        enabled.Clear();
+                    }
                     if (path.StartsWith(CurFile) && Values.ContainsKey(path))
                     {
                         Values[path] = String.Empty;
                     }
                     return String.Empty;
+                case "put":
+                    {
+                        string[] offsetData = fields.Length > 2 ? fields[2].Split(',') : new string[0];
+                        long offset;
+                        if (offsetData.Length != 2 || offsetData[1].Length % 2 != 0
+                            || !Int64.TryParse(offsetData[0], NumberStyles.None, CultureInfo.InvariantCulture, out offset))
+                        {
+                            return Wrong(2);
+                        }
+                        byte[] data = Enumerable.Range(0, offsetData[1].Length / 2)
+                                                .Select(i => Byte.Parse(offsetData[1].Substring(2 * i, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture))
+                                                .ToArray();
+                        if (path.StartsWith(LogFolder))
+                        {
+                            using (var file = new FileStream(FileName(path), FileMode.OpenOrCreate))
+                            {
+                                file.Seek(offset, SeekOrigin.Begin);
+                                file.Write(data, 0, data.Length);
+                            }
+                            return String.Empty;
+                        }
+                        byte[] old;
+                        var blob = new MemoryStream();
+                        if (Blobs.TryGetValue(path, out old))
+                        {
+                            blob.Write(old, 0, old.Length);
+                        }
+                        blob.SetLength(Math.Max(blob.Length, offset));
+                        blob.Seek(offset, SeekOrigin.Begin);
+                        blob.Write(data, 0, data.Length);
+                        Blobs[path] = blob.ToArray();
+                        return String.Empty;
+                    }
+                case "load":
+                    {
+                        byte[] image;
+                        string hw;
+                        if (!Blobs.TryGetValue(path, out image) || image.Length < 5 || image.Take(4).Any(b => b != 0xFF)
+                            || !Values.TryGetValue("/par/rcv/ver/hw", out hw) || hw != image[4].ToString(CultureInfo.InvariantCulture))
+                        {
+                            return Wrong(1);
+                        }
+                        int end = Array.IndexOf(image, (byte)0, 5);
+                        Values["/par/rcv/ver/main"] = StartValues["/par/rcv/ver/main"] = Latin1.GetString(image, 5, (end < 0 ? image.Length : end) - 5);
+                        _restart = true;
+                        return String.Empty;
+                    }
                 case "print":
                     return Print(Snapshot(), path) ?? Wrong(1);
                 case "list":
