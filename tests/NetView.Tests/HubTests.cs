@@ -69,6 +69,31 @@ namespace NetView.Tests
             return client;
         }
 
+        /// <summary>
+        /// Points the slot at the receiver stand-in; the receiver the hub then finds on it.
+        /// </summary>
+        public ReceiverStaticInfo ConnectSlot(ClientPointClient client, int index, out ConnectionSet slot)
+        {
+            slot = client.ConnectGetList().ConnectionSet[index];
+            slot.Properties[Constants.AddressProperty] = "127.0.0.1";
+            slot.Properties[Constants.PortProperty] = ReceiverPort.ToString();
+            client.ConnectEdit(slot);
+            ReceiverStaticInfo receiver = null;
+            Until(() => (receiver = client.ReceiverGetList().FirstOrDefault()) != null);
+            Assert.NotNull(receiver);
+            return receiver;
+        }
+
+        /// <summary>
+        /// Runs GREIS commands on the receiver, each of which must succeed.
+        /// </summary>
+        public static void Send(ClientPointClient client, UUID receiver, params string[] commands)
+        {
+            var pack = new ClientDataPacket { PackId = UUID.Random() };
+            foreach (var command in commands) pack.Elements.Add(new ClientPackElement { inputValue = command });
+            Assert.All(client.ReceiverSendPack(receiver, pack).Elements, e => Assert.Equal(PackElementErrCode.none, e.ErrCode));
+        }
+
         public void Dispose()
         {
             _receiver.Kill();
@@ -77,31 +102,44 @@ namespace NetView.Tests
     }
 
     /// <summary>
-    /// The client's side of the callbacks; keeps the receiver lists the hub sends.
+    /// The client's side of the callbacks; keeps the receiver lists, the epochs, the receivers'
+    /// events and the spectrum parts the hub sends.
     /// </summary>
     public class Callback : IClientPointCallback
     {
         public readonly List<ReceiverStatusInfo[]> Updates = new List<ReceiverStatusInfo[]>();
+        private readonly List<object> _received = new List<object>();
+
+        public T[] Received<T>()
+        {
+            lock (_received) return _received.OfType<T>().ToArray();
+        }
+
+        private void Add(IEnumerable<object> items)
+        {
+            lock (_received) _received.AddRange(items);
+        }
+
         public void ReceiverInfoUpdate(ReceiverStatusInfo[] infoList) { lock (Updates) Updates.Add(infoList); }
         public void ConnectForceRead(UUID connection, byte[] data) { }
         public void ConnectionKey(UUID key) { }
-        public void ReceiverSatInfoUpdate(EpochInfo infoList) { }
+        public void ReceiverSatInfoUpdate(EpochInfo infoList) { Add(new[] { infoList }); }
         public void FileTaskInfoAdd(GroupTaskInfo fileTasks) { }
         public void FileTaskInfoUpdate(FileElement[] updatedInfo) { }
         public void SubTaskInfoAdd(SubTaskUpdate subTask) { }
         public void SubTaskInfoUpdate(SubTaskUpdate[] updatedInfo) { }
         public void ModemInfoUpdate(BraleTra.ServiceTypes.Modem.ModemStatusInfo[] infoList) { }
-        public void ReceiverEventUpdate(ReceiverEventInfo[] events) { }
-        public void ReceiverEpochData(BraleTra.ServiceTypes.Messages.EpochData[] epochDataList) { }
+        public void ReceiverEventUpdate(ReceiverEventInfo[] events) { Add(events); }
+        public void ReceiverEpochData(BraleTra.ServiceTypes.Messages.EpochData[] epochDataList) { Add(epochDataList); }
         public void RealTimeStatisticUpdate(string statistic, UUID connection) { }
         public void RealTimeExited(UUID connection) { }
         public void RealTimeStatusUpdate(string status, int counter, UUID connectionUuid) { }
-        public void ReceiverSpectrumUpdate(SpectrumUpdate[] spectrumUpdates) { }
+        public void ReceiverSpectrumUpdate(SpectrumUpdate[] spectrumUpdates) { Add(spectrumUpdates); }
         public void NtripClientStatusUpdate(BraleTra.ServiceTypes.Ntrip.NtripClientUpdate[] ntripClientUpdate) { }
         public void NtripClientsAdded(BraleTra.ServiceTypes.Ntrip.NtripClient[] ntripClients) { }
         public void CasterEventUpdate(BraleTra.ServiceTypes.Ntrip.CasterEventInfo[] events) { }
         public void ConnectionsStatusUpdate(UUID uuid, ConnectionsState state, string message, DateTime time) { }
-        public void ModemSpectrumUpdate(ModemSpectrumUpdate[] modemSpectrumUpdates) { }
+        public void ModemSpectrumUpdate(ModemSpectrumUpdate[] modemSpectrumUpdates) { Add(modemSpectrumUpdates); }
     }
 
     [CollectionDefinition("Hub")]
@@ -153,14 +191,8 @@ namespace NetView.Tests
             try
             {
                 client.ReceiverStatusSubscribe();
-                var slot = client.ConnectGetList().ConnectionSet[0];
-                slot.Properties[Constants.AddressProperty] = "127.0.0.1";
-                slot.Properties[Constants.PortProperty] = _hub.ReceiverPort.ToString();
-                client.ConnectEdit(slot);
-
-                ReceiverStaticInfo receiver = null;
-                HubFixture.Until(() => (receiver = client.ReceiverGetList().FirstOrDefault()) != null);
-                Assert.NotNull(receiver);
+                ConnectionSet slot;
+                var receiver = _hub.ConnectSlot(client, 0, out slot);
                 Assert.Equal(HubFixture.ReceiverId, receiver.RcSettings.ID);
                 Assert.Equal("TRX", receiver.RcSettings.Model);
                 HubFixture.Until(() => { lock (callback.Updates) return callback.Updates.Any(u => u.Any(s => s.uuid == receiver.uuid)); });

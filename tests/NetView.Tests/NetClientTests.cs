@@ -48,6 +48,10 @@ namespace NetView.Tests
             }
         }
 
+        /// <summary>
+        /// Mono's Dispatcher.Run pushes one frame shared by all threads, so that a second
+        /// dispatcher thread fails: each thread pushes a frame of its own.
+        /// </summary>
         private static Dispatcher StartDispatcher()
         {
             Dispatcher dispatcher = null;
@@ -56,7 +60,7 @@ namespace NetView.Tests
                 {
                     dispatcher = Dispatcher.CurrentDispatcher;
                     ready.Set();
-                    Dispatcher.Run();
+                    Dispatcher.PushFrame(new DispatcherFrame());
                 }) { IsBackground = true }.Start();
             ready.WaitOne();
             return dispatcher;
@@ -129,6 +133,36 @@ namespace NetView.Tests
                 slot.Connection.Enabled = false;
                 slot.EditSetting();
                 HubFixture.Until(() => client.WcfClient.ReceiverGetList().Length == 0);
+                client.Abort();
+            }
+        }
+
+        [Fact]
+        public void RealTimeLoggingReportsToTheClientAndWritesTheReceiversMessages()
+        {
+            var logged = new ManualResetEvent(false);
+            var client = Login("<password>", logged);
+            Assert.True(logged.WaitOne(20000));
+            ConnectionSet slot = null;
+            try
+            {
+                _hub.ConnectSlot(client.WcfClient, 5, out slot);
+                var logs = Path.Combine(Path.GetTempPath(), "realtime" + Guid.NewGuid());
+                client.StartRealTimeLogging(slot.uuid, new ScheduleJob { Path = logs, Prefics = "rt", Interval = 1, Messages = OutputMessages.Telneren });
+                Assert.True(client.Data.IsStarted);
+                HubFixture.Until(() => client.Data.Counter > 0 && client.Data.Statistic.Length > 0);
+                client.StopRealTimeLogging();
+                Assert.False(client.Data.IsStarted);
+                Assert.True(client.Data.Counter > 0);
+                Assert.Matches("^RT0[0-9A-F]{2},[0-9]+@[0-9A-F]{2}RD", File.ReadAllText(Directory.GetFiles(logs).Single()));
+            }
+            finally
+            {
+                if (slot != null)
+                {
+                    slot.Enabled = false;
+                    client.WcfClient.ConnectEdit(slot);
+                }
                 client.Abort();
             }
         }
