@@ -55,7 +55,7 @@ namespace NetView.Tests
             Directory.CreateDirectory(folder);
             File.WriteAllBytes(Path.Combine(folder, "site0531.jps"), RawFile());
             var receiver = HubFixture.StartReceiver(port.ToString(), folder, "TASK01");
-            var slot = client.ConnectGetList().ConnectionSet[2];
+            var slot = client.ConnectGetList().ConnectionSet[6];
             var period = new TimePeriod { Start = DateTime.Now.AddMinutes(-1), Finish = DateTime.Now.AddMinutes(1) };
             try
             {
@@ -100,6 +100,7 @@ namespace NetView.Tests
                 slot.Enabled = false;
                 client.ConnectEdit(slot);
                 receiver.Kill();
+                HubFixture.Until(() => client.ReceiverGetList().Length == 0);
                 client.Abort();
             }
         }
