@@ -119,7 +119,7 @@ namespace NetView.Tests
 
         private static void Upload(StreamReply stream, byte[] bytes)
         {
-            var client = new StreamPointClient("NetTcpBinding_IStreamPoint", "net.tcp://localhost:48611/StreamPoint");
+            var client = HubFixture.Open(() => new StreamPointClient("NetTcpBinding_IStreamPoint", "net.tcp://localhost:48611/StreamPoint"));
             try
             {
                 Assert.True(client.UploadStream(new FileMetaData { streamUUID = stream.streamUUID, traceUUID = stream.traceUUID, Length = bytes.Length }, new MemoryStream(bytes)));

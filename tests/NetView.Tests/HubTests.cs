@@ -83,10 +83,53 @@ namespace NetView.Tests
 
         public ClientPointClient Login(string password, Callback callback)
         {
-            var client = new ClientPointClient(new InstanceContext(callback), "NetTcpBinding_IClientPoint");
+            var client = Open(() => new ClientPointClient(new InstanceContext(callback), "NetTcpBinding_IClientPoint"));
             client.ClientLogin(UUID.Random(), "ServiceClient", password);
             client.ClientRedirect(UUID.Zero);
             return client;
+        }
+
+        /// <summary>
+        /// Does what opens a channel to the hub until done turns true, giving each try two
+        /// seconds, at most ten tries. Mono's NetTcp listener now and then leaves a new connection
+        /// unanswered for good (races in its accept loop); another try gets through.
+        /// </summary>
+        public static bool Retrying(Action open, Func<bool> done)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                open();
+                for (int j = 0; j < 20; j++)
+                {
+                    if (done()) return true;
+                    Thread.Sleep(100);
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// A channel to the hub, opened anew until it is open.
+        /// </summary>
+        public static T Open<T>(Func<T> create) where T : class, ICommunicationObject
+        {
+            T channel = null;
+            Assert.True(Retrying(() =>
+                {
+                    if (channel != null) channel.Abort();
+                    var opening = channel = create();
+                    new Thread(() =>
+                        {
+                            try
+                            {
+                                opening.Open();
+                            }
+                            catch (Exception)
+                            {
+                            }
+                        }) { IsBackground = true }.Start();
+                }, () => channel.State == CommunicationState.Opened));
+            return channel;
         }
 
         /// <summary>
@@ -191,7 +234,7 @@ namespace NetView.Tests
                 client.Abort();
             }
 
-            var intruder = new ClientPointClient(new InstanceContext(new Callback()), "NetTcpBinding_IClientPoint");
+            var intruder = HubFixture.Open(() => new ClientPointClient(new InstanceContext(new Callback()), "NetTcpBinding_IClientPoint"));
             try
             {
                 var refused = Assert.ThrowsAny<FaultException>(() => intruder.ClientLogin(UUID.Random(), "ServiceClient", "wrong"));
@@ -235,7 +278,7 @@ namespace NetView.Tests
                 var bytes = new MemoryStream();
                 HubFixture.Until(() =>
                     {
-                        var streamClient = new StreamPointClient("NetTcpBinding_IStreamPoint", "net.tcp://localhost:48611/StreamPoint");
+                        var streamClient = HubFixture.Open(() => new StreamPointClient("NetTcpBinding_IStreamPoint", "net.tcp://localhost:48611/StreamPoint"));
                         Stream data = null;
                         streamClient.DownloadStream(bytes.Length, stream, UUID.Zero, ref data);
                         data.CopyTo(bytes);

@@ -39,6 +39,11 @@ namespace NetView.Tests
                 Dispatcher = dispatcher;
             }
 
+            public bool Logged
+            {
+                get { return _wcfClient != null; }
+            }
+
             public void Abort()
             {
                 if (_wcfClient != null)
@@ -75,22 +80,22 @@ namespace NetView.Tests
             return result;
         }
 
-        private static TestClient Login(string password, ManualResetEvent logged)
+        /// <summary>
+        /// Logs in as the client does it, on a pool thread, trying again until done turns true.
+        /// </summary>
+        private static TestClient Login(string password, Func<TestClient, bool> done)
         {
             var client = new TestClient(StartDispatcher());
-            client.OnWcfClientLogged += (s, e) => logged.Set();
             var endpoints = ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints;
             var address = endpoints.Cast<ChannelEndpointElement>().Single(e => e.Name == client.ClientBinding).Address;
-            client.Login(address.Authority, "ServiceClient", password);
+            Assert.True(HubFixture.Retrying(() => client.Login(address.Authority, "ServiceClient", password), () => done(client)));
             return client;
         }
 
         [Fact]
         public void SlotEditedThroughItsWrapperBringsTheReceiverIntoData_FileNumberAndFtpAccountThroughTheClient()
         {
-            var logged = new ManualResetEvent(false);
-            var client = Login("<password>", logged);
-            Assert.True(logged.WaitOne(20000));
+            var client = Login("<password>", c => c.Logged);
             var slot = (ConnectionWpfWrapper)new ConnectionWpfWrapper(client).GetWrappersArrayFromServer()[1];
             try
             {
@@ -140,9 +145,7 @@ namespace NetView.Tests
         [Fact]
         public void RealTimeLoggingReportsToTheClientAndWritesTheReceiversMessages()
         {
-            var logged = new ManualResetEvent(false);
-            var client = Login("<password>", logged);
-            Assert.True(logged.WaitOne(20000));
+            var client = Login("<password>", c => c.Logged);
             ConnectionSet slot = null;
             try
             {
@@ -170,11 +173,11 @@ namespace NetView.Tests
         [Fact]
         public void LoginWithAWrongPasswordLeavesTheClientWithoutAChannel()
         {
-            var client = Login("wrong", new ManualResetEvent(false));
+            var before = File.Exists(NetClient.Log.LogFileName) ? File.ReadAllText(NetClient.Log.LogFileName).Length : 0;
+            var client = Login("wrong", c => File.Exists(NetClient.Log.LogFileName) &&
+                                             File.ReadAllText(NetClient.Log.LogFileName).Substring(before).Contains("WrongLoginPassw"));
             try
             {
-                HubFixture.Until(() => File.Exists(NetClient.Log.LogFileName) && File.ReadAllText(NetClient.Log.LogFileName).Contains("WrongLoginPassw"));
-                Assert.Contains("WrongLoginPassw", File.ReadAllText(NetClient.Log.LogFileName));
                 Assert.Null(client.WcfClient);
             }
             finally
