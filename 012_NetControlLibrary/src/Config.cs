@@ -8,11 +8,12 @@ using System.Linq;
 using Ionic.Zip;
 using BraleTra;
 using BraleTra.ServiceTypes;
-using LocalResources = LocalResources.Properties.Resources;
 using Nini.Config;
 
 namespace NetControlLibrary
 {
+	using LocalResources = LocalResources.Properties.Resources;
+
 	public class Config
 	{
 		static Config()

@@ -23,7 +23,7 @@ namespace NetControlLibrary
         {
             // Changes the UI culture of the calling thread to the configured locale before the
             // child nodes read their resource titles.
-            Thread.CurrentThread.CurrentUICulture = new CultureInfo(Config.Instance.CurrentLocale);
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo(BraleTra.Config.Instance.CurrentLocale);
             Context = nav.ReceiverInfo;
             // The child order sets the tree order: parameters, files, manual commands, realtime
             // logging.

@@ -8,7 +8,8 @@ namespace NetFwBase
     public enum Condition
     {
         Equal,
-        NotEqual
+        NotEqual,
+        AND
     }
 
     /// <summary>

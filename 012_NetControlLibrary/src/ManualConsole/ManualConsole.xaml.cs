@@ -194,7 +194,7 @@ namespace NetControlLibrary.ManualConsole
             {
                 switch (descendResult.match)
                 {
-                case MatchRes.NotFound:
+                case MatchRes.None:
                     MyPopup.IsOpen = false;
                     break;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Controls;
-using MarkupBuilder;
+using static NetControlLibrary.Parameters.MarkupBuilder;
 
 namespace NetControlLibrary.Parameters
 {

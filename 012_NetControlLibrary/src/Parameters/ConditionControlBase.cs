@@ -81,11 +81,11 @@ namespace NetControlLibrary.Parameters
                     // With OR, either the own value or the main value matching is enough. With
                     // AND, both must match.
                     bool isOk = control.Value == _conditionItem.OwnValue || mainValue;
-                    if (_conditionItem.Condition == Condition.AND) isOk = control.Value == _conditionItem.OwnValue && mainValue;
+                    if (_conditionItem.Condition == NetFwBase.Condition.AND) isOk = control.Value == _conditionItem.OwnValue && mainValue;
                     if (!isOk)
                     {
                         UIUtilities.ShowErrorMessageBox(
-                            String.Format(CultureInfo.CurrentUICulture, Resources.BlockConditionString, control.Label, _conditionItem.OwnValue.ToUpper()));
+                            String.Format(CultureInfo.CurrentUICulture, LocalResources.Properties.Resources.BlockConditionString, control.Label, _conditionItem.OwnValue.ToUpper()));
 
                         // Reverting re-enters this handler, which returns early because the value
                         // now equals _currentValue. Clearing IsChanged marks the control as

@@ -39,13 +39,13 @@ namespace NetControlLibrary.Parameters {
             if (ok)
                 return true;
             string message = string.Format(CultureInfo.CurrentUICulture, "Parameter {0} will not apply so {1}{2}{3}", title, _conditionControl.Label, eq, _conditionItem.MainValue);
-            // Block refuses, Allow applies only on Yes, and any other level applies without
+            // Block refuses, Confirmation applies only on Yes, and any other level applies without
             // asking.
             switch (_conditionItem.Level) {
                 case ConditionLevel.Block:
                     UIUtilities.ShowErrorMessageBox(message);
                     return false;
-                case ConditionLevel.Allow:
+                case ConditionLevel.Confirmation:
                     return UIUtilities.ShowConfirmationMessageBox(message) == MessageBoxResult.Yes;
                 default:
                     return true;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using MarkupBuilder;
+using static NetControlLibrary.Parameters.MarkupBuilder;
 
 
 namespace NetControlLibrary.Parameters

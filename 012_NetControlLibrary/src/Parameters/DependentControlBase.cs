@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using BraleTra.ServiceTypes;
-using NetControlLibrary.Parameters.ComplexControls;
 using NetFwBase;
 using AuxControls;
 using C1.WPF;

@@ -7,10 +7,11 @@ using AuxControls;
 using BraleTra.ServiceTypes;
 using NetClient;
 using NetClient.ServiceTypesWpfWrapper;
-using LocalResources = LocalResources.Properties.Resources;
 
 namespace NetControlLibrary.Parameters
 {
+	using LocalResources = LocalResources.Properties.Resources;
+
 	/// <summary>
 	/// Логика взаимодействия для ExternalModemWindow.xaml
 	/// </summary>

@@ -10,6 +10,7 @@ using BraleTra.ServiceTypes;
 using LocalResources;
 using NetControlLibrary.Parameters.SingleConrols;
 using NetFwBase;
+using Constants = BraleTra.ServiceTypes.Constants;
 
 namespace NetControlLibrary.Parameters {
     /// <summary>

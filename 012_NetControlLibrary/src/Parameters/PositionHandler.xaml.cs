@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using AuxControls;
 using BraleTra.ServiceTypes;
 using LocalResources.Properties;
-using Button = AuxControls.CoreButton;
 using TextBlock = System.Windows.Controls.TextBlock;
 
 namespace NetControlLibrary.Parameters
@@ -191,7 +190,7 @@ namespace NetControlLibrary.Parameters
                 RefPosition.GetPositionFromArpGeodetic(_geodeticControl.Geodetic);
             }
             else
-                UIUtilities.ShowErrorMessageBox(Resources.FieldsFillString);
+                UIUtilities.ShowErrorMessageBox(LocalResources.Properties.Resources.FieldsFillString);
         }
 
         private void GetPositionFromApcClick(object sender, RoutedEventArgs e)
@@ -208,7 +207,7 @@ namespace NetControlLibrary.Parameters
                 RefPosition.GetPositionFromApcGeodetic(_geodeticControl.Geodetic);
             }
             else
-                UIUtilities.ShowErrorMessageBox(Resources.FieldsFillString);
+                UIUtilities.ShowErrorMessageBox(LocalResources.Properties.Resources.FieldsFillString);
         }
 
         private void SetEllipsoidCartesian()

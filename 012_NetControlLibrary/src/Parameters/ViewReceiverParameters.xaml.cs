@@ -291,7 +291,7 @@ namespace NetControlLibrary.Parameters
                                                          // Pool threads do not inherit the user's locale, so
                                                          // it is set here so that resource strings come out
                                                          // localized.
-                                                         Thread.CurrentThread.CurrentUICulture = new CultureInfo(Config.Instance.CurrentLocale);
+                                                         Thread.CurrentThread.CurrentUICulture = new CultureInfo(BraleTra.Config.Instance.CurrentLocale);
                                                          DispatchedInfo(set.Label + " " + LocalResources.Properties.Resources.SavingString);
 
                                                          // The values are fetched synchronously on this
@@ -769,7 +769,7 @@ namespace NetControlLibrary.Parameters
         /// </summary>
         private void ResetReceiver(string param)
         {
-            Thread.CurrentThread.CurrentUICulture = new CultureInfo(Config.Instance.CurrentLocale);
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo(BraleTra.Config.Instance.CurrentLocale);
             string message;
             if (param.Contains("asic/frq"))
             {

@@ -237,7 +237,7 @@ namespace NetControlLibrary.Views
 
         private static void InitSlotName( ConnectionWpfWrapper conWrap, int index )
         {
-            conWrap.Connection.Name = string.Format( CultureInfo.CurrentUICulture, "{0} {1}", Resources.GridViewColumn275, index );
+            conWrap.Connection.Name = string.Format( CultureInfo.CurrentUICulture, "{0} {1}", LocalResources.Properties.Resources.GridViewColumn275, index );
         }
 
         /// <summary>
@@ -353,7 +353,7 @@ namespace NetControlLibrary.Views
             var settingsSetconnection = ((SettingsWpfWrapper)wrapper).GetSettingsFromWrapper() as ConnectionSet;
             if ( !IsSettingsValid( settingsSetconnection ) )
             {
-                UIUtilities.ShowErrorMessageBox(Resources.IncorrectConnectionSettingsString);
+                UIUtilities.ShowErrorMessageBox(LocalResources.Properties.Resources.IncorrectConnectionSettingsString);
                 return;
             }
             if ( settingsSetconnection == null ) return;
@@ -374,7 +374,7 @@ namespace NetControlLibrary.Views
 
             // The entry must exist before the work item runs, since the reply or error is matched
             // to it by SetUuid.
-            AddNewCurrentConnection( forceConnectionSet, Resources.ConnectingWaitString );
+            AddNewCurrentConnection( forceConnectionSet, LocalResources.Properties.Resources.ConnectingWaitString );
             statusTb.Text = string.Empty;
             ThreadPool.QueueUserWorkItem( a => Connect( forceConnectionSet ) );
         }

@@ -383,7 +383,7 @@ namespace NetControlLibrary.Views
             {
                 // The status is set on the calling thread; reading and parsing the file run on the
                 // thread pool.
-                _nav.ReceiverInfo.RadioSpectrumStatus.SetMessage(Resources.LoadingFromCashString);
+                _nav.ReceiverInfo.RadioSpectrumStatus.SetMessage(LocalResources.Properties.Resources.LoadingFromCashString);
                 _nav.ReceiverInfo.RadioSpectrumStatus.SetStatus(EventCode.ContentLoadingOk.ToString());
                 ThreadPool.QueueUserWorkItem(a =>
                     {
@@ -400,8 +400,8 @@ namespace NetControlLibrary.Views
                             FileLoaded(loaded);
                             // The worker thread gets the configured UI culture so the resource
                             // strings below come out in the user's locale.
-                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(Config.Instance.CurrentLocale);
-                            _nav.ReceiverInfo.RadioSpectrumStatus.SetMessage(Resources.LoadedFromCashString);
+                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(BraleTra.Config.Instance.CurrentLocale);
+                            _nav.ReceiverInfo.RadioSpectrumStatus.SetMessage(LocalResources.Properties.Resources.LoadedFromCashString);
                             _nav.ReceiverInfo.RadioSpectrumStatus.SetStatus(EventCode.DataLoadedFromFile.ToString());
                         }
                         catch (Exception ex)

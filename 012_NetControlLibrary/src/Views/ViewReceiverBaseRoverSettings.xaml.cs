@@ -1,6 +1,4 @@
 using System.Windows;
-using NetControlLibrary.ViewModels;
-using NetControlLibrary.ViewModels.HandTiltUpdateWizard;
 
 namespace NetControlLibrary.Views
 {

@@ -494,7 +494,7 @@ namespace NetControlLibrary.Views
         {
             try
             {
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo(Config.Instance.CurrentLocale);
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(BraleTra.Config.Instance.CurrentLocale);
                 string question;
                 if (((double) errorCounts/optionsCount) > 0.2)
                 {
@@ -592,7 +592,7 @@ namespace NetControlLibrary.Views
             Dispatcher.BeginInvoke(new Action(() =>
                                                   {
                                                       Thread.CurrentThread.CurrentUICulture =
-                                                          new CultureInfo(Config.Instance.CurrentLocale);
+                                                          new CultureInfo(BraleTra.Config.Instance.CurrentLocale);
                                                       FirmwareSure.Text = firmwareVersionString;
                                                       SetFirmwareSureVisibility(true);
                                                   }));

@@ -9,7 +9,6 @@ using System.Windows.Markup;
 using BraleTra.ServiceTypes;
 using NetControlLibrary.Core;
 using NetControlLibrary.Views.Receiver;
-using NetControlLibrary.Views.Receiver.SkyPlot;
 
 namespace NetControlLibrary.Views
 {

@@ -14,6 +14,7 @@ using BraleTra.ServiceTypes;
 using BraleTra.ServiceTypes.Messages;
 
 using NetFwBase;
+using Constants = BraleTra.ServiceTypes.Constants;
 
 namespace NetControlLibrary.Parameters.SingleConrols
 {

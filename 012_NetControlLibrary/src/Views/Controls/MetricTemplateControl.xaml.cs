@@ -143,7 +143,7 @@ namespace NetControlLibrary.Views.Controls
     {
       if (!(sender is Button) || ((Button) sender).Tag == null)
         return;
-      if (UIUtilities.ShowConfirmationMessageBox(string.Format(CultureInfo.CurrentUICulture, Resources.MetricTemplateDeleteConfirmation, ((Button) sender).Tag)) != MessageBoxResult.Yes)
+      if (UIUtilities.ShowConfirmationMessageBox(string.Format(CultureInfo.CurrentUICulture, LocalResources.Properties.Resources.MetricTemplateDeleteConfirmation, ((Button) sender).Tag)) != MessageBoxResult.Yes)
         return;
       // Removes the first template whose name matches the button tag. The selected template name
       // in config is left as it was.

@@ -274,7 +274,7 @@ namespace NetControlLibrary.Views.Controls
         {
             if (string.IsNullOrEmpty(job.Path))
             {
-                UIUtilities.ShowErrorMessageBox(Resources.RTStatisticPath);
+                UIUtilities.ShowErrorMessageBox(LocalResources.Properties.Resources.RTStatisticPath);
                return false;
             }
             return true;
@@ -283,8 +283,8 @@ namespace NetControlLibrary.Views.Controls
         private void BrowseClick(object sender, RoutedEventArgs e)
         {
             var sf = new System.Windows.Forms.SaveFileDialog {
-                Filter = Resources.TextFileString,
-                Title = Resources.SavingFileReportString,
+                Filter = LocalResources.Properties.Resources.TextFileString,
+                Title = LocalResources.Properties.Resources.SavingFileReportString,
                 InitialDirectory = Config.Instance.LastStatisticFile,
                 FileName = ReceiverId
             };

@@ -10,8 +10,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using AuxControls;
-using NetFwBase.CLEngine;
-using NetFwBase.CLEngine.CommandResult;
 
 namespace NetControlLibrary.Views.Controls
 {

@@ -126,7 +126,7 @@ namespace NetControlLibrary.Views.CycleSlips
         {
             if (Columns.Contains(colName))
             {
-                UIUtilities.ShowErrorMessageBox(Resources.ColumnExistsString);
+                UIUtilities.ShowErrorMessageBox(LocalResources.Properties.Resources.ColumnExistsString);
                 return;
             }
 
