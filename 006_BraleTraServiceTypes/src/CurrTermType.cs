@@ -64,8 +64,9 @@ namespace BraleTra.ServiceTypes
     }
 
     /// <summary>
-    /// Members have no explicit values, so adding one anywhere except at the end shifts the numbers
-    /// of all the members after it.
+    /// The members up to CASTER_GGA_ERR take their numbers in order, so adding one among them
+    /// shifts the numbers of all the members after it; the codes from ConnectionTimeout on are
+    /// explicit.
     /// </summary>
     [Serializable]
     [LocalizationDescription("Event Code")]

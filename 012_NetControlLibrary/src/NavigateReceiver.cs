@@ -25,14 +25,16 @@ namespace NetControlLibrary
             // child nodes read their resource titles.
             Thread.CurrentThread.CurrentUICulture = new CultureInfo(BraleTra.Config.Instance.CurrentLocale);
             Context = nav.ReceiverInfo;
-            // The child order sets the tree order: parameters, files, manual commands, realtime
-            // logging.
+            // The child order sets the tree order: parameters, options, files, manual commands,
+            // realtime logging, streaming.
             var items = new List<object>();
             Items = items;
             items.Add(new NavigateReceiverParameters(nav));
+            items.Add(new NavigateReceiverOptions(nav));
             items.Add(new NavigateReceiverFiles(nav));
             items.Add(new NavigateReceiverManualMode(nav));
             items.Add(new NavigateRealtimeLogging(nav));
+            items.Add(new NavigateReceiverStreaming(nav));
             // The node starts expanded only when Controller.IsNetView is true.
             IsExpanded = Controller.IsNetView;
 

@@ -10,12 +10,14 @@ namespace NetControlLibrary
             Title = Resources.OptionsString;
         }
 
+        private Views.ViewReceiverOptions _control;
+
         /// <summary>
-        /// Returns no view, so callers receive null.
+        /// The options view is built on the first load and reused.
         /// </summary>
         public override System.Windows.Controls.UserControl Load()
         {
-            return null;
+            return _control ?? (_control = new Views.ViewReceiverOptions(Nav));
         }
     }
 }

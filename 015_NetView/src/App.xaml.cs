@@ -9,7 +9,7 @@ using VelsaLix;
 
 namespace NetView
 {
-    public class App : Application
+    public partial class App : Application
     {
         private Host _host;
 
@@ -117,7 +117,7 @@ namespace NetView
         /// </summary>
         private void LocaleChange(object sender, LocaleChangeArgs args)
         {
-            if (args.NewLocale == args.OldLocale)
+            if (Equals(args.NewLocale, args.OldLocale))
             {
                 return;
             }

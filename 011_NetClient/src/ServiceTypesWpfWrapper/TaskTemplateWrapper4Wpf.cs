@@ -235,7 +235,7 @@ namespace NetClient.ServiceTypesWpfWrapper
         public TaskSettings CreateNewTaskSettings(TaskType taskType)
         {
             var newTask = new TaskSettings {Type = taskType};
-            // Only SaveToFtp gets the default raw output path; a new RunBat task starts empty and
+            // Only Save gets the default raw output path; a new RunBatFile task starts empty and
             // fails CheckValid until a path is set.
             if (taskType == TaskType.Save)
                 newTask.OutputPath = DefaultOutput();

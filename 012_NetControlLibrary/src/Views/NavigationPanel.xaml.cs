@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
@@ -75,6 +76,7 @@ namespace NetControlLibrary.Views
             NetViewRootList.Add(_navigateReceivers);
 
             var modems = new NavigateModems(par);
+            NetViewRootList.Add(modems);
 
             var help = new NavigateHelp(par);
             NetViewRootList.Add(help);
@@ -136,6 +138,7 @@ namespace NetControlLibrary.Views
 
         public void ShowMetrics()
         {
+            NavigateToTab("Metrics");
         }
 
         /// If we're given a uuid, publish to RS receiver with that uuid
@@ -151,13 +154,41 @@ namespace NetControlLibrary.Views
             NavigateToParams(navReceiver, tab, group);
         }
 
+        /// <summary>
+        /// Selects the first node, depth first from the roots, whose Tag or Title is the tab name.
+        /// </summary>
         public void NavigateToTab(string tab)
         {
+            var roots = TreeViewPanel.DataContext as IEnumerable;
+            var node = roots == null ? null : FindNode(roots, tab);
+            if (node != null)
+                node.IsSelected = true;
         }
 
         #endregion "Mediator"
 
         #region "Helpers"
+
+        /// <summary>
+        /// A node's children are its View when it has one (receivers, modems, terminals, hubs),
+        /// its Items otherwise; the parents of the found node are expanded.
+        /// </summary>
+        private static INavigateItem FindNode(IEnumerable nodes, string tab)
+        {
+            foreach (var node in nodes.OfType<INavigateItem>())
+            {
+                if (node.Tag == tab || node.Title == tab)
+                    return node;
+                var view = node.GetType().GetProperty("View");
+                var children = view != null ? view.GetValue(node, null) as IEnumerable : node.Items;
+                var found = children == null ? null : FindNode(children, tab);
+                if (found == null)
+                    continue;
+                node.IsExpanded = true;
+                return found;
+            }
+            return null;
+        }
 
         public static NavigateReceiver GetNavigateReceiver(UUID uuid, NavigateReceivers navReceivers)
         {
