@@ -21,5 +21,15 @@ namespace NetControlLibrary.Properties
                 return ((string)(this["NetControlLibrary_WebReference_FirmwareService"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://options-server.example/cgi-bin/options")]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        public string NetControlLibrary_OptionsService {
+            get {
+                return ((string)(this["NetControlLibrary_OptionsService"]));
+            }
+        }
     }
 }

@@ -211,7 +211,7 @@ namespace NetControlLibrary.Views
                                                                                                        new
                                                                                                            EndpointAddress
                                                                                                            (
-                                                                                                           "http://options-server.example/cgi-bin/options"));
+                                                                                                           Properties.Settings.Default.NetControlLibrary_OptionsService));
                                                      Status(LocalResources.Properties.Resources.ConnectingToServerString); 
                                                      var oafService = new OAFService()
                                                                           {

@@ -146,7 +146,7 @@ namespace NetControlLibrary.Views.Receiver
 
         private void LoadFwCancel()
         {
-            var receiverInfo = DataContext as ClientDataReceiver;
+            var receiverInfo = _receiverInfo;
 
             if (receiverInfo == null) return;
             if (!receiverInfo.StatusInfo.Connected) return;
@@ -246,7 +246,7 @@ namespace NetControlLibrary.Views.Receiver
             _resultReady.Set();
             ClearAction();
             if (e.Cancelled || e.Error != null)
-                FwErrorDialogShow(e.Error.Message);
+                FwErrorDialogShow(e.Error != null ? e.Error.Message : Res.ConnectionTimeOutString);
             else UploadFirmware(_tempPath);
         }
 
@@ -665,7 +665,7 @@ namespace NetControlLibrary.Views.Receiver
 
                 var uploadStream = _client.WcfClient.ReceiverUpdateFwFromFile(_receiverInfo.Uuid);
                 _receiverInfo.PropertyChanged += ReceiverPropertyChanged;
-                var client = new StreamPointClient();
+                var client = new StreamPointClient(_client.StreamClientBinding, _client.StreamEndpoint);
                 ThreadPool.QueueUserWorkItem(a =>
                                                  {
                                                      try
