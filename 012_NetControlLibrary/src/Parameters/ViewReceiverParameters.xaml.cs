@@ -786,7 +786,7 @@ namespace NetControlLibrary.Parameters
             var result = UIUtilities.ShowConfirmationMessageBox(message, LocalResources.Properties.Resources.ActionQuestionString);
             if (result != MessageBoxResult.Yes)
                 return;
-            Dispatcher.BeginInvoke((Action)(() => _nav.ReceiverInfo.CurrentAction = ReceiverAction.ChangeParam));
+            Dispatcher.BeginInvoke((Action)(() => _nav.ReceiverInfo.CurrentAction = NetClient.ReceiverAction.ChangeParam));
             NetControlLibrary.Views.ClientUtilities.ResetReceiver(_nav.Client, _nav.ReceiverInfo.Uuid);
         }
 
