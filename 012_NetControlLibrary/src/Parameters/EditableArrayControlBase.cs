@@ -86,7 +86,7 @@ namespace NetControlLibrary.Parameters
         {
             string[] vals = Value.Trim(new[] { '{', '}', '\r', '\n' }).Split(',');
             Values= new ObservableCollection<StringObject>(vals.TakeWhile((f) => int.Parse(f) > 0).Select((s) => new StringObject {Value = s}));
-            CheckFreq(Index > Values.Count ? 0 : Index,false);
+            CheckFreq(Index >= Values.Count ? 0 : Index,false);
         }
 
         public override void Apply()

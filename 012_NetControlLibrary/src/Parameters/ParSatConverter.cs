@@ -136,11 +136,11 @@ namespace NetControlLibrary.Parameters
                         // Only an exact "y" after trimming counts as true; "Y" or anything else
                         // gives false.
                         item.Value = result[i].Trim() == "y";
+                        item.Enabled = true;
                     }
                     else
                     {
-                        // Slots beyond the parsed count are disabled, and this method never
-                        // re-enables them.
+                        // Slots beyond the parsed count are disabled until a longer value comes.
                         item.Enabled = false;
                     }
                     // Item edits reach the control only after the first Value change has attached
@@ -190,8 +190,20 @@ namespace NetControlLibrary.Parameters
 
         private List<SatListItem> _items = new List<SatListItem>();
 
+        /// <summary>
+        /// The "All" cell is set when every enabled slot is; _setAll keeps that from being taken as
+        /// the user setting them all.
+        /// </summary>
         private void SetAllControl()
         {
+            if (Control == null)
+            {
+                return;
+            }
+            var enabled = Items.Where(t => t.Enabled).ToList();
+            _setAll = true;
+            AllItems.Value = enabled.Count > 0 && enabled.All(t => t.Value);
+            _setAll = false;
         }
 
         private bool _setAll;

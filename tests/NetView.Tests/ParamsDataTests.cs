@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using NetFwBase;
+using Xunit;
+
+namespace NetView.Tests
+{
+    /// <summary>
+    /// The parameters editor's data files as NetView ships them, read by 013's readers.
+    /// </summary>
+    public class ParamsDataTests
+    {
+        static string ResourceFile(string name)
+        {
+            var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(ParamsDataTests).Assembly.Location));
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "015_NetView", "src", "Resources", name)))
+            {
+                dir = dir.Parent;
+            }
+            Assert.NotNull(dir);
+            return Path.Combine(dir.FullName, "015_NetView", "src", "Resources", name);
+        }
+
+        /// <summary>
+        /// The node a GREIS path names, walked as the editor's MarkupBuilder.FindNodeByPath does:
+        /// folders by name, the last step a parameter by title (or a folder).
+        /// </summary>
+        static object Find(FwPath tree, string path)
+        {
+            var tokens = path.Trim('/').Split('/');
+            var folder = tree;
+            for (var i = 0; i < tokens.Length - 1; i++)
+            {
+                folder = folder.Items.OfType<FwPath>().FirstOrDefault(p => p.Name == tokens[i]);
+                if (folder == null) return null;
+            }
+            var last = tokens.Last();
+            return (object)folder.Items.OfType<FwParameter>().LastOrDefault(p => p.Title == last)
+                   ?? folder.Items.OfType<FwPath>().FirstOrDefault(p => p.Name == last);
+        }
+
+        static IEnumerable<object> Walk(IEnumerable<object> items)
+        {
+            foreach (var item in items)
+            {
+                yield return item;
+                var container = item as IContainer;
+                if (container == null) continue;
+                foreach (var inner in Walk(container.Items)) yield return inner;
+            }
+        }
+
+        [Fact]
+        public void FwBaseHoldsTheParametersTheControlsLookUp()
+        {
+            var tree = new FwBaseBuilder(XDocument.Load(ResourceFile("FwBase.xml"))).FullTree;
+            // Serial ports and jobs come from the rules; the rest is what GroupHandler, DatumControl,
+            // ParSatellites and the Bluetooth check name.
+            foreach (var path in new[] { "/par/dev/ser/a/rate", "/par/dev/ser/f/imode", "/par/sess/job/15/cmds",
+                                         "/par/sess/active/0", "/par/pos/datum/USER", "/par/pos/sys",
+                                         "/par/lock/gpsext/sat", "/par/alm/glo", "/par/modem/c/mode",
+                                         "/par/net/tcpo/port", "/par/blt/mode" })
+            {
+                var parameter = Find(tree, path) as FwParameter;
+                Assert.True(parameter != null, path);
+                Assert.Equal(path, parameter.Name);
+            }
+            Assert.True(((FwParameter)Find(tree, "/par/alm/glo")).AccessRead);
+            Assert.False(((FwParameter)Find(tree, "/par/alm/glo")).AccessWrite);
+        }
+
+        [Fact]
+        public void MarkupNamesTabsHandlersAndOnlyParametersOfFwBase()
+        {
+            var tree = new FwBaseBuilder(XDocument.Load(ResourceFile("FwBase.xml"))).FullTree;
+            var markup = XDocument.Load(ResourceFile("ParamsMarkup.xml"));
+            var categories = new XmlMarkupReader(markup.Root).GetCategories();
+
+            Assert.Equal(new[] { "Ports", "Positioning", "Satellites", "Sessions", "Modems", "Network" },
+                         categories.Cast<Category>().Select(c => c.Name));
+            var all = Walk(categories).ToList();
+            var handlers = all.OfType<IContainer>().Select(c => c.Handler)
+                              .Concat(all.OfType<GroupItem>().Select(i => i.Handler)).ToList();
+            foreach (var handler in new[] { "PortSer", "PortOut", "DatumControl", "PositionSystems", "RefPositionHandler",
+                                            "PositionHandler", "Satellites", "SessionsJobs", "ExpandStack",
+                                            "ModemWithButton", "TCPO_Numbers", "TCPStatIP", "NTRIPSource" })
+            {
+                Assert.Contains(handler, handlers);
+            }
+            // Every parameter path of the markup (items of PortOut and TCPStatIP name a port or
+            // nothing) is found in FwBase.
+            foreach (var item in all.OfType<GroupItem>().Where(i => i.Path.StartsWith("/")))
+            {
+                Assert.True(Find(tree, item.Path) != null, item.Path);
+            }
+        }
+    }
+}
