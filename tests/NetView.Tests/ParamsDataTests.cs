@@ -8,19 +8,32 @@ using Xunit;
 namespace NetView.Tests
 {
     /// <summary>
-    /// The parameters editor's data files as NetView ships them, read by 013's readers.
+    /// The data files as NetView ships them: Copy.Prepare unpacks them into the hub's resources
+    /// folder, where the parameters editor, the console, the options list and 013's readers find them.
     /// </summary>
+    [Collection("Hub")]
     public class ParamsDataTests
     {
+        static ParamsDataTests()
+        {
+            global::NetView.Resources.Copy.Prepare();
+        }
+
         static string ResourceFile(string name)
         {
-            var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(ParamsDataTests).Assembly.Location));
-            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "015_NetView", "src", "Resources", name)))
+            return Path.Combine(BraleTra.Config.ResourcesDirectoryName, name);
+        }
+
+        [Fact]
+        public void CopyPrepareUnpacksTheDataFilesWhereTheirReadersLook()
+        {
+            foreach (var name in new[] { "FwBase.xml", "Options.xml", "ParamsMarkup.xml", "ReceiverConfig.tcl" })
             {
-                dir = dir.Parent;
+                Assert.True(File.Exists(ResourceFile(name)), name);
             }
-            Assert.NotNull(dir);
-            return Path.Combine(dir.FullName, "015_NetView", "src", "Resources", name);
+            Assert.Equal(BraleTra.Config.ResourcesDirectoryName, NetControlLibrary.Config.AppResourcesPath);
+            Assert.Contains(" BOARD ", File.ReadAllText(ResourceFile("ReceiverConfig.tcl")));
+            Assert.Equal("GLONASS", new NetControlLibrary.Views.OptInfo("{GLO", "1", "1", "0").Description);
         }
 
         /// <summary>
