@@ -1,30 +1,36 @@
 using System;
-using System.Collections.Generic;
 using BraleTra.ServiceTypes;
+using LocalResources.Properties;
 
 namespace BraleTra.Core
 {
     /// <summary>
-    /// The hub's system log: what the hub did and what went wrong, the level as its author.
+    /// The hub's system log: what the hub did and what went wrong, the level as its author. Kept
+    /// in the database's SystemLog table.
     /// </summary>
     public static class SystemLog
     {
-        private static readonly List<LogRecord> Records = new List<LogRecord>();
+        private static readonly Store<LogRecord> Records = new Store<LogRecord>(r => r.uuid, Resources.EditRecordError, "SystemLog");
+
+        public static void Load()
+        {
+            Records.Load();
+        }
 
         public static void Write(LogRecordType type, string message)
         {
             var now = DateTime.Now;
-            lock (Records) Records.Add(new LogRecord { uuid = UUID.Random(), AuthorName = type.ToString(), Data = message, CreateTime = now, ModifTime = now });
+            Records.Add(new LogRecord { uuid = UUID.Random(), AuthorName = type.ToString(), Data = message, CreateTime = now, ModifTime = now });
         }
 
         public static LogRecord[] List()
         {
-            lock (Records) return Records.ToArray();
+            return Records.List();
         }
 
         public static void Clear()
         {
-            lock (Records) Records.Clear();
+            Records.Clear();
         }
     }
 }

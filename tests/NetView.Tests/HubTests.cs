@@ -34,6 +34,9 @@ namespace NetView.Tests
             Config.TcpIncomingPort = FreePort();
             Config.NtripCasterPort = FreePort();
             Config.MobileIncomingPort = FreePort();
+            // Each run starts with an empty hub: the database an earlier run left is removed.
+            Config.AppName = typeof(HubFixture).Assembly.GetName().Name;
+            File.Delete(BraleTra.Core.Db.FileName);
             Host = new Host(typeof(HubFixture).Assembly.GetName());
             Host.InitAsNetView();
             Host.InitAsNetHub();
@@ -295,6 +298,42 @@ namespace NetView.Tests
             finally
             {
                 client.Abort();
+            }
+        }
+
+        /// <summary>
+        /// What the hub keeps comes back when its stores are read anew from its database, as at a
+        /// restart (of the same hub: Mono cannot open a second host on the ports), compacted
+        /// before; NetView's start then adds no slots.
+        /// </summary>
+        [Fact]
+        public void SlotAccountAndTemplateComeBackFromTheCompactedDatabase_NetViewAddsNoSlotsThen()
+        {
+            var hub = Hub.Instance;
+            var slot = new ConnectionSet { uuid = UUID.Random(), Name = "kept", Properties = ConnectionSet.GetTcpDictionary() };
+            var account = new RcAccountInfo { uuid = UUID.Random(), Login = "kept", Password = "secret", Enabled = true };
+            var template = new TaskTemplate { TemplateId = Guid.NewGuid().ToString(), Name = "kept", Tasks = new[] { new TaskSettings { Type = TaskType.Save, OutputPath = "out" } } };
+            hub.ConnectAdd(slot);
+            hub.RcAccountAdd(account);
+            hub.TaskTemplateAdd(template);
+            try
+            {
+                var slots = hub.ConnectGetList().ConnectionSet.Length;
+                _hub.Host.CompressDb();
+                hub.Init();
+                var loaded = hub.ConnectGetList().ConnectionSet.Single(c => c.uuid == slot.uuid);
+                Assert.NotSame(slot, loaded);
+                Assert.Equal(new[] { "kept", slot.Properties[Constants.PortProperty] }, new[] { loaded.Name, loaded.Properties[Constants.PortProperty] });
+                Assert.Equal("secret", hub.RcAccountGetList().Single(a => a.uuid == account.uuid).Password);
+                Assert.Equal("out", hub.TaskTemplatesGetList().Single(t => t.TemplateId == template.TemplateId).Tasks.Single().OutputPath);
+                _hub.Host.InitAsNetView();
+                Assert.Equal(slots, hub.ConnectGetList().ConnectionSet.Length);
+            }
+            finally
+            {
+                hub.ConnectDelete(slot.uuid);
+                hub.RcAccountDelete(account.uuid);
+                hub.TaskTemplateDelete(new UUID(template.TemplateId));
             }
         }
     }

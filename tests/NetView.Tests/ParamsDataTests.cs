@@ -14,9 +14,16 @@ namespace NetView.Tests
     [Collection("Hub")]
     public class ParamsDataTests
     {
+        private readonly HubFixture _hub;
+
         static ParamsDataTests()
         {
             global::NetView.Resources.Copy.Prepare();
+        }
+
+        public ParamsDataTests(HubFixture hub)
+        {
+            _hub = hub;
         }
 
         static string ResourceFile(string name)
@@ -34,6 +41,20 @@ namespace NetView.Tests
             Assert.Equal(BraleTra.Config.ResourcesDirectoryName, NetControlLibrary.Config.AppResourcesPath);
             Assert.Contains(" BOARD ", File.ReadAllText(ResourceFile("ReceiverConfig.tcl")));
             Assert.Equal("GLONASS", new NetControlLibrary.Views.OptInfo("{GLO", "1", "1", "0").Description);
+        }
+
+        [Fact]
+        public void AntennaTypesComeFromTheShippedAntennaTable()
+        {
+            var client = _hub.Login("<password>", new Callback());
+            try
+            {
+                Assert.Equal(new[] { "ADVNULLANTENNA", "ASH701945E_M", "LEIAR25.R3", "NOV703GGG.R2", "TRM57971.00" }, client.GetAntennaTypes());
+            }
+            finally
+            {
+                client.Abort();
+            }
         }
 
         /// <summary>

@@ -28,7 +28,8 @@ namespace BraleTra
 
     /// <summary>
     /// The hub: its settings, accounts and logs, the connection slots and the receivers found on
-    /// them, and the clients that follow them. Everything is kept in memory.
+    /// them, and the clients that follow them. Its records are kept in memory, with the hub's
+    /// database behind them (Db), so that they survive a restart.
     /// </summary>
     public class Hub : IHub
     {
@@ -48,25 +49,29 @@ namespace BraleTra
         public event EventHandler Stop;
 
         private readonly HubParams _params = new HubParams { uuid = UUID.Random(), HubSettings = new HubSettings() };
-        private NotifSettings _notif = new NotifSettings();
         private int _bltBlock;
         private bool _servicesStarted;
         private UdpClient _udpEcho;
         private Timer _statusTimer;
 
-        private readonly List<ConnectionSet> _connections = new List<ConnectionSet>();
         private readonly Dictionary<UUID, RcConnection> _running = new Dictionary<UUID, RcConnection>();
         private readonly Dictionary<string, Receiver> _receivers = new Dictionary<string, Receiver>();
-        private readonly Dictionary<string, UUID> _receiverUuids = new Dictionary<string, UUID>();
+        private Dictionary<string, UUID> _receiverUuids = new Dictionary<string, UUID>();
 
-        private readonly Store<RcAccountInfo> _rcAccounts = new Store<RcAccountInfo>(a => a.uuid, Resources.RcAccountNotFoundError);
-        private readonly Store<FtpAccount> _ftpAccounts = new Store<FtpAccount>(a => a.Uuid, Resources.EditRecordError);
-        private readonly Store<NtripAccount> _ntripAccounts = new Store<NtripAccount>(a => a.Login, Resources.EditRecordError);
-        private readonly Store<TaskTemplate> _templates = new Store<TaskTemplate>(t => new UUID(t.TemplateId), Resources.TaskTemplateError);
-        private readonly Store<FriendlyHubInfo> _friendlyHubs = new Store<FriendlyHubInfo>(h => h.recordUuid, Resources.HubNotFound);
-        private readonly Store<LogRecord> _userLog = new Store<LogRecord>(r => r.uuid, Resources.EditRecordError);
-        private readonly Store<NtripClient> _ntripClients = new Store<NtripClient>(c => c.Uuid, Resources.EditRecordError);
-        private readonly Store<TaskLogRecord> _taskLog = new Store<TaskLogRecord>(r => r, Resources.EditRecordError);
+        /// <summary>
+        /// The hub's settings records (HubSettings, NotifSettings, the receivers' uuids by id), one
+        /// of each type.
+        /// </summary>
+        private readonly Store<object> _settings = new Store<object>(s => s.GetType(), Resources.EditRecordError, "Settings");
+        private readonly Store<ConnectionSet> _connections = new Store<ConnectionSet>(c => c.uuid, Resources.ConnectionNotFoundError, "Connections");
+        private readonly Store<RcAccountInfo> _rcAccounts = new Store<RcAccountInfo>(a => a.uuid, Resources.RcAccountNotFoundError, "RcAccounts");
+        private readonly Store<FtpAccount> _ftpAccounts = new Store<FtpAccount>(a => a.Uuid, Resources.EditRecordError, "FtpAccounts");
+        private readonly Store<NtripAccount> _ntripAccounts = new Store<NtripAccount>(a => a.Login, Resources.EditRecordError, "NtripAccounts");
+        private readonly Store<TaskTemplate> _templates = new Store<TaskTemplate>(t => new UUID(t.TemplateId), Resources.TaskTemplateError, "TaskTemplates");
+        private readonly Store<FriendlyHubInfo> _friendlyHubs = new Store<FriendlyHubInfo>(h => h.recordUuid, Resources.HubNotFound, "FriendlyHubs");
+        private readonly Store<LogRecord> _userLog = new Store<LogRecord>(r => r.uuid, Resources.EditRecordError, "UserLog");
+        private readonly Store<NtripClient> _ntripClients = new Store<NtripClient>(c => c.Uuid, Resources.EditRecordError, "NtripClients");
+        private readonly Store<TaskLogRecord> _taskLog = new Store<TaskLogRecord>(r => r, Resources.EditRecordError, "Tasks");
         private readonly Store<GroupTaskInfo> _activeTasks = new Store<GroupTaskInfo>(t => t.FileInfo.Uuid, Resources.EditRecordError);
         private readonly Store<SubTaskUpdate> _subtasks = new Store<SubTaskUpdate>(s => s, Resources.EditRecordError);
 
@@ -77,11 +82,32 @@ namespace BraleTra
         #region Start and stop
 
         /// <summary>
-        /// Makes the folders the hub keeps its log and its copies of receiver files in.
+        /// Makes the folders the hub keeps its log, database and copies of receiver files in, and
+        /// takes its records from the database.
         /// </summary>
         public void Init()
         {
             Directory.CreateDirectory(Config.CacheDirectoryName);
+            Db.Open();
+            foreach (var load in new Action[] { _settings.Load, _connections.Load, _rcAccounts.Load, _ftpAccounts.Load, _ntripAccounts.Load, _templates.Load,
+                                                _friendlyHubs.Load, _userLog.Load, _ntripClients.Load, _taskLog.Load, SystemLog.Load, UserManager.Instance.Load, RcDb.Load })
+                load();
+            _params.HubSettings = Setting<HubSettings>();
+            lock (_receivers) _receiverUuids = Setting<Dictionary<string, UUID>>();
+        }
+
+        /// <summary>
+        /// The hub's settings record of the type; a new one when none is kept.
+        /// </summary>
+        private T Setting<T>() where T : class, new()
+        {
+            return _settings.List().OfType<T>().FirstOrDefault() ?? new T();
+        }
+
+        private void SaveSetting(object setting)
+        {
+            if (_settings.Any(s => s.GetType() == setting.GetType())) _settings.Edit(setting);
+            else _settings.Add(setting);
         }
 
         public void Start(AssemblyName asm)
@@ -92,6 +118,7 @@ namespace BraleTra
             _params.VerBuild = asm.Version.Build.ToString();
             _params.VerRevision = asm.Version.Revision.ToString();
             SystemLog.Write(LogRecordType.Info, asm.Name + " " + asm.Version);
+            foreach (var set in _connections.List()) Restart(set);
             _statusTimer = new Timer(_ => UpdateReceiversStatus(), null, StatusInterval, Timeout.Infinite);
         }
 
@@ -147,10 +174,11 @@ namespace BraleTra
         }
 
         /// <summary>
-        /// The hub keeps its records in memory: there is no database file to compact.
+        /// Compacts the hub's database file.
         /// </summary>
         public void CompressDb()
         {
+            Db.Execute("VACUUM");
         }
 
         /// <summary>
@@ -382,6 +410,7 @@ namespace BraleTra
         public void HubSettSet(HubSettings sett)
         {
             _params.HubSettings = sett;
+            SaveSetting(sett);
             if (!_servicesStarted) return;
             StopServices();
             StartServices();
@@ -389,12 +418,12 @@ namespace BraleTra
 
         public NotifSettings NotifGet()
         {
-            return _notif;
+            return Setting<NotifSettings>();
         }
 
         public void NotifSave(NotifSettings settings)
         {
-            _notif = settings;
+            SaveSetting(settings);
         }
 
         /// <summary>
@@ -578,32 +607,25 @@ namespace BraleTra
         public ConnectionParams ConnectGetList()
         {
             var list = Channeler.Instance.UpdateAvailablePorts();
-            lock (_connections) list.ConnectionSet = _connections.ToArray();
+            list.ConnectionSet = _connections.List();
             return list;
         }
 
         public void ConnectAdd(ConnectionSet Params)
         {
-            lock (_connections) _connections.Add(Params);
+            _connections.Add(Params);
             Restart(Params);
         }
 
         public void ConnectEdit(ConnectionSet Params)
         {
-            lock (_connections)
-            {
-                var index = _connections.FindIndex(c => c.uuid == Params.uuid);
-                if (index < 0) throw new ClientPointException(Resources.ConnectionNotFoundError);
-                _connections[index] = Params;
-            }
+            _connections.Edit(Params);
             Restart(Params);
         }
 
         public void ConnectDelete(UUID uuid)
         {
-            lock (_connections)
-                if (_connections.RemoveAll(c => c.uuid == uuid) == 0)
-                    throw new ClientPointException(Resources.ConnectionNotFoundError);
+            _connections.Delete(uuid);
             StopConnection(uuid);
         }
 
@@ -613,11 +635,8 @@ namespace BraleTra
         public ForcedConnectionReply ConnectForce(ConnectionSet Params)
         {
             Params.Enabled = true;
-            lock (_connections)
-            {
-                _connections.RemoveAll(c => c.uuid == Params.uuid);
-                _connections.Add(Params);
-            }
+            if (_connections.Any(c => c.uuid == Params.uuid)) _connections.Delete(Params.uuid);
+            _connections.Add(Params);
             var connection = Restart(Params);
             var receiver = connection.WaitAttempt(ForceTimeout) ? ReceiverOf(connection) : null;
             if (receiver == null) throw new ClientPointException(connection.Message ?? Resources.ConnectionTimeout);
@@ -635,8 +654,11 @@ namespace BraleTra
         public void ConnectDisconnect(UUID uuid, bool disable)
         {
             if (disable)
-                lock (_connections)
-                    foreach (var set in _connections.Where(c => c.uuid == uuid)) set.Enabled = false;
+                foreach (var set in _connections.List().Where(c => c.uuid == uuid))
+                {
+                    set.Enabled = false;
+                    _connections.Update(set);
+                }
             StopConnection(uuid);
         }
 
@@ -702,7 +724,11 @@ namespace BraleTra
                 if (!_receivers.TryGetValue(info.ID, out receiver))
                 {
                     UUID uuid;
-                    if (!_receiverUuids.TryGetValue(info.ID, out uuid)) _receiverUuids[info.ID] = uuid = UUID.Random();
+                    if (!_receiverUuids.TryGetValue(info.ID, out uuid))
+                    {
+                        _receiverUuids[info.ID] = uuid = UUID.Random();
+                        SaveSetting(_receiverUuids);
+                    }
                     receiver = new Receiver(uuid, info);
                     var name = RcDb.Load<RcUserSettings>(uuid).Name;
                     if (!string.IsNullOrEmpty(name)) receiver.StaticInfo.Name = name;
@@ -967,16 +993,21 @@ namespace BraleTra
         }
 
         /// <summary>
-        /// The hub has no antenna table, so it knows no antennas.
+        /// The antenna types of the antenna table, antennas.db3 in the program's folder; none
+        /// without it.
         /// </summary>
         public string[] GetAntennaTypes()
         {
-            return new string[0];
+            var file = Path.Combine(Config.ExecutableDirectoryName, "antennas.db3");
+            return File.Exists(file) ? Db.ReadFile(file, "SELECT Type FROM Antennas ORDER BY rowid").Select(row => (string)row[0]).ToArray() : new string[0];
         }
 
+        /// <summary>
+        /// An antenna for each type of the antenna table.
+        /// </summary>
         public Antenna[] GetAntennas()
         {
-            return new Antenna[0];
+            return GetAntennaTypes().Select(type => new Antenna()).ToArray();
         }
 
         #endregion
@@ -1205,6 +1236,7 @@ namespace BraleTra
 
         internal void TaskFinished(GroupTask task)
         {
+            _taskLog.Update(task.Record);
             Notify(c => c.TasksStatusSubscribed, callback => callback.FileTaskInfoUpdate(new[] { task.Info.FileInfo }));
         }
 
@@ -1319,6 +1351,7 @@ namespace BraleTra
 
         internal void NtripClientChanged(NtripClient client, string userAgent)
         {
+            _ntripClients.Update(client);
             var update = new NtripClientUpdate
                 {
                     Uuid = client.Uuid,

@@ -20,10 +20,18 @@ namespace BraleTra.Core.Users
             Instance = new UserManager();
         }
 
-        private readonly Store<UserInfo> _users = new Store<UserInfo>(user => user.uuid, Resources.UserAccountNotFoundError);
+        private readonly Store<UserInfo> _users = new Store<UserInfo>(user => user.uuid, Resources.UserAccountNotFoundError, "Users");
 
         private UserManager()
         {
+        }
+
+        /// <summary>
+        /// Takes the users anew from the hub's database.
+        /// </summary>
+        public void Load()
+        {
+            _users.Load();
         }
 
         /// <summary>
