@@ -364,6 +364,24 @@ namespace NetControlLibrary
 			}
 		}
 
+		/// <summary>
+		/// Whether the general hub settings show the mobile clients' incoming service; off unless
+		/// the config file turns it on.
+		/// </summary>
+		public bool MobileServerVisible
+		{
+			get
+			{
+				if (!KeyExists(KeyMobileServerVisible))
+					MobileServerVisible = false;
+				return Configuration.GetBoolean(KeyMobileServerVisible);
+			}
+			set
+			{
+				Configuration.Set(KeyMobileServerVisible, value);
+			}
+		}
+
 		public bool MetricsVisible
 		{
 			get
@@ -508,6 +526,7 @@ namespace NetControlLibrary
 
 		private const string
 			KeyMetricsVisible = "MetricsVisible",
+			KeyMobileServerVisible = "MobileServerVisible",
 			//       Antenna
 			KeyAntennaEvents = "AntennaFreeEvents",
 

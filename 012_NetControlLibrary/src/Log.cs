@@ -78,6 +78,18 @@ namespace NetControlLibrary
         }
 
         /// <summary>
+        /// Empties the log file; a missing file stays missing.
+        /// </summary>
+        public static void Clear()
+        {
+            lock (SyncRoot)
+            {
+                if (File.Exists(LogFileName))
+                    File.WriteAllText(LogFileName, String.Empty);
+            }
+        }
+
+        /// <summary>
         /// Writes error message to the log file.
         /// </summary>
         /// <param name="error">Error to be written.</param>

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows;
 
@@ -8,6 +10,9 @@ namespace NetHubControls
     {
         public NetMonitor(Assembly asm)
         {
+            // The receiver screens and the log find their files under the program's name, where
+            // the hub keeps its own.
+            NetControlLibrary.Config.AppName = asm.GetName().Name;
             InitializeComponent();
         }
 
@@ -17,6 +22,26 @@ namespace NetHubControls
         private void WindowLoaded(object sender, RoutedEventArgs e)
         {
             HubController.Instance.Create(Dispatcher, NavigatePanel, Control);
+        }
+
+        private void WindowClosed(object sender, EventArgs e)
+        {
+            HubController.Instance.Stop();
+        }
+
+        /// <summary>
+        /// Selects the map of the first hub and centres it on the point.
+        /// </summary>
+        public void NavigateToMap(Point center)
+        {
+            var map = HubController.Instance.Hubs.SelectMany(hub => hub.Items).OfType<NavigateMap>().FirstOrDefault();
+            if (map == null)
+                return;
+            // The map's view exists from here on, so it can be centred whether or not the
+            // selection below has shown it yet.
+            map.Load();
+            NavigatePanel.NavigateToTab(map.Tag);
+            map.CenterTo(center);
         }
     }
 }

@@ -11,6 +11,7 @@ namespace NetHubControls.Core
     {
         private readonly Dispatcher _dispatcher;
         public readonly ObservableCollection<NavigateHub> Collection = new ObservableCollection<NavigateHub>();
+        private readonly System.Collections.Generic.List<NetClient.Client> _clients = new System.Collections.Generic.List<NetClient.Client>();
 
         public ClientPool(Dispatcher dispatcher)
         {
@@ -33,7 +34,9 @@ namespace NetHubControls.Core
                 {
                     try
                     {
-                        var client = new NetClient.Client(dispatcher);
+                        var client = new HubClient(dispatcher);
+                        lock (_clients)
+                            _clients.Add(client);
                         client.Login(account1.Endpoint, account1.Login, account1.Password);
                         var nav = new NetControlLibrary.NavigateParams() { Client = client };
                         dispatcher.Invoke(() =>
@@ -48,7 +51,17 @@ namespace NetHubControls.Core
                 });
             }
         }
-        
+
+        /// <summary>
+        /// Stops the clients of the hubs.
+        /// </summary>
+        public void Stop()
+        {
+            lock (_clients)
+                foreach (var client in _clients)
+                    client.Stop();
+        }
+
         private class ClientAccount
         {
             public string Login;

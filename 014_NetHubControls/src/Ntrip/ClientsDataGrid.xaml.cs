@@ -77,7 +77,7 @@ namespace NetHubControls.Ntrip
 				}
 				catch (Exception ex)
 				{
-					Log.Write(ex);
+					NetClient.Log.Write(ex);
 				}
 			});
 		}
@@ -119,7 +119,7 @@ namespace NetHubControls.Ntrip
 				}
 				catch (Exception ex)
 				{
-					Log.Write(ex);
+					NetClient.Log.Write(ex);
 				}
 			});
 		}
@@ -150,7 +150,7 @@ namespace NetHubControls.Ntrip
 						{
 							new DataGridAggregateCount
 										{
-											ResultTemplate = DataGridAggregate.GetDataTemplateFromString(Resources.ConnectionsString + ": {0}")
+											ResultTemplate = DataGridAggregate.GetDataTemplateFromString(LocalResources.Properties.Resources.ConnectionsString + ": {0}")
 										}
 						});
 					break;
@@ -215,7 +215,7 @@ namespace NetHubControls.Ntrip
 				}
 				catch (Exception ex)
 				{
-					Log.Write(ex);
+					NetClient.Log.Write(ex);
 				}
 			}
 		}
@@ -245,7 +245,7 @@ namespace NetHubControls.Ntrip
 			if(position==null)
 				return;
 
-			var hub = Application.Current.MainWindow as NetHub;
+			var hub = Application.Current.MainWindow as NetMonitor;
 			if (hub != null)
 			{
 				// The position's Y becomes the point's X and its X becomes the point's Y.

@@ -18,6 +18,15 @@ namespace NetHubControls.Ntrip
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Both tabs list the accounts of this client's hub.
+        /// </summary>
+        public void Init(NetClient.Client client)
+        {
+            clients.Init(client);
+            servers.Init(client);
+        }
+
         private void TabControlSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 

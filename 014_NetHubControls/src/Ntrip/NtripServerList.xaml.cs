@@ -30,7 +30,7 @@ namespace NetHubControls.Ntrip
             }
             catch (System.Exception ex)
             {
-                Log.Write(ex);
+                NetControlLibrary.Log.Write(ex);
             }
         }
 

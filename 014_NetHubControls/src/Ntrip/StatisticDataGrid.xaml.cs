@@ -73,7 +73,7 @@ namespace NetHubControls.Ntrip
             Dispatcher.Invoke(new Action(() => reportProgress.IsProgress = false));
         }
 
-        private void GridCategoriesLoadedRowDetailsPresenter(object sender, DataGridRowDetailsEventArgs e)
+        private void GridCategoriesLoadedRowDetailsPresenter(object sender, C1.WPF.DataGrid.DataGridRowDetailsEventArgs e)
         {
             Console.WriteLine("GridCategoriesLoadedRowDetailsPresenter " + DateTime.UtcNow);
 
@@ -162,7 +162,7 @@ namespace NetHubControls.Ntrip
             gridStatistics.Save(fullFileName, FileFormat.OpenXml);
         }
 
-        private void GridAutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
+        private void GridAutoGeneratingColumn(object sender, C1.WPF.DataGrid.DataGridAutoGeneratingColumnEventArgs e)
         {
             if (e.Property.Name == "Login")
             {
@@ -216,7 +216,7 @@ namespace NetHubControls.Ntrip
             public event PropertyChangedEventHandler PropertyChanged;
         }
 
-        private void gridStatistics_RowDetailsVisibilityChanged(object sender, DataGridRowEventArgs e)
+        private void gridStatistics_RowDetailsVisibilityChanged(object sender, C1.WPF.DataGrid.DataGridRowEventArgs e)
         {
             Console.WriteLine("gridStatistics_RowDetailsVisibilityChanged");
         }

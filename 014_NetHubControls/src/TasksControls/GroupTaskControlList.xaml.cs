@@ -8,7 +8,6 @@ using C1.WPF.DataGrid;
 using BraleTra.ServiceTypes;
 using NetClient;
 using NetClient.Subscribers;
-using NetClient.SubscribersMulti;
 using NetControlLibrary;
 using NetHubControls.Ntrip;
 

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using C1.WPF.DataGrid;
 using C1.WPF.Toolbar;
 
-using AuxControls.Master;
 using NetClient.ServiceTypesWpfWrapper;
 using NetControlLibrary;
 using NetControlLibrary.Types;

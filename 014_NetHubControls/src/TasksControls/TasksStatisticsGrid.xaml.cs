@@ -133,7 +133,7 @@ namespace NetHubControls.TasksControls
 					// SetStatus posts through BeginInvoke, so it can be called from this worker
 					// thread.
 					SetStatus(LocalResources.Properties.Resources.StatisticsErrorString);
-					Log.Write(e);
+					NetClient.Log.Write(e);
 				}
 				finally
 				{

@@ -138,7 +138,7 @@ namespace NetHubControls.Views
                             }
                             catch (Exception ex)
                             {
-                                Log.Write(ex);
+                                NetControlLibrary.Log.Write(ex);
                             }
                         });
                     }
@@ -173,7 +173,7 @@ namespace NetHubControls.Views
             }
             catch (Exception ex)
             {
-                Log.Write(ex);
+                NetControlLibrary.Log.Write(ex);
             }
         }
 

@@ -46,7 +46,7 @@ namespace NetHubControls.Views
                     {
                         Dispatcher.Invoke(() => { progress.Visibility = Visibility.Visible; });
                         _nav.Client.WcfClient.NotifTest(settings);
-                        Dispatcher.Invoke(() => UIUtilities.ShowInfoMessageBox(Resources.SuccessfullyString));
+                        Dispatcher.Invoke(() => UIUtilities.ShowInfoMessageBox(LocalResources.Properties.Resources.SuccessfullyString));
                     }
                     catch (Exception ex)
                     {

@@ -193,7 +193,7 @@ namespace NetHubControls.Views
             }
             catch (Exception exc)
             {
-                Log.Write(exc);
+                NetControlLibrary.Log.Write(exc);
             }
         }
 
