@@ -9,7 +9,7 @@ namespace NetHubControls
 	/// <summary>
 	/// Forwards service callbacks to the subscribers held in Data.
 	/// </summary>
-	class HubClient : Client
+	public class HubClient : Client
 	{
 		public HubClient(System.Windows.Threading.Dispatcher dispatcher) : base(dispatcher)
 		{

@@ -57,7 +57,7 @@ namespace NetView.Tests
         /// Mono's Dispatcher.Run pushes one frame shared by all threads, so that a second
         /// dispatcher thread fails: each thread pushes a frame of its own.
         /// </summary>
-        private static Dispatcher StartDispatcher()
+        internal static Dispatcher StartDispatcher()
         {
             Dispatcher dispatcher = null;
             var ready = new ManualResetEvent(false);
@@ -71,7 +71,7 @@ namespace NetView.Tests
             return dispatcher;
         }
 
-        private static T OnDispatcher<T>(Dispatcher dispatcher, Func<T> read)
+        internal static T OnDispatcher<T>(Dispatcher dispatcher, Func<T> read)
         {
             var result = default(T);
             var done = new ManualResetEvent(false);
