@@ -77,6 +77,8 @@ namespace NetHubControls
         public void Init(NavigateParams nav)
         {
             _nav = nav;
+            // The rover layer's binding can read GgaPoints from here on.
+            RaisePropertyChanged("GgaPoints");
 
             // Centres on the first receiver with a non-zero position and returns. If none
             // qualifies, zoom 2 gives a wide view instead.
