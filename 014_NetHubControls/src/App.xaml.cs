@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using System.Windows;
 using VelsaLix;
@@ -27,7 +26,7 @@ namespace NetHubControls
 				_host = new Host(asm.GetName());
 				_host.InitAsNetHub();
 				HubController.Instance.Host = _host;
-				PrepareResources(asm);
+				NetView.Resources.Copy.Prepare();
 			}
 			catch (Exception exception)
 			{
@@ -39,26 +38,6 @@ namespace NetHubControls
 
 			Exit += (s, args) => _host.Close();
 			new NetMonitor(asm).Show();
-		}
-
-		/// <summary>
-		/// Unpacks the data files embedded in the program into the hub's resources folder,
-		/// replacing the copies of an earlier start.
-		/// </summary>
-		private static void PrepareResources(Assembly asm)
-		{
-			var folder = BraleTra.Config.ResourcesDirectoryName;
-			Directory.CreateDirectory(folder);
-			foreach (var file in new[] { "FwBase.xml", "Options.xml", "ParamsMarkup.xml", "ReceiverConfig.tcl" })
-			{
-				using (var stream = asm.GetManifestResourceStream("NetHubControls.Resources." + file))
-				{
-					if (stream == null)
-						throw new FileNotFoundException(file);
-					using (var copy = File.Create(Path.Combine(folder, file)))
-						stream.CopyTo(copy);
-				}
-			}
 		}
 	}
 }
