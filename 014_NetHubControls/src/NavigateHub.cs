@@ -32,12 +32,20 @@ namespace NetHubControls
 
             // The same receivers item is shared with the map page created just above.
             Items.Add(navReceivers);
+
+            // The receivers' metrics ("go to metrics" of a receiver's cycle slips selects this
+            // node by its title) and their automatic spectrum tests.
+            Items.Add(new NavigateMetrics(nav));
+
+            Items.Add(new NavigateTests(nav));
     
             Items.Add(new NavigateGeneralSettings(nav));
 
             Items.Add(new NavigateConnectionsSettings(nav));
 
             Items.Add(new NavigateTasks(nav));    
+
+            Items.Add(new NavigateFtpAccountsSettings(nav));
 
             Items.Add(new NavigateNtripCaster(nav));
 

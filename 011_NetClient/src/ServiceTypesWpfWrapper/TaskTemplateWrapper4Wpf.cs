@@ -40,11 +40,21 @@ namespace NetClient.ServiceTypesWpfWrapper
             }
         }
 
+        public string Name
+        {
+            get { return TaskTemplate.Name; }
+            set
+            {
+                TaskTemplate.Name = value;
+                RaisePropertyChanged("Name");
+            }
+        }
+
         // Daily
         public bool Daily
         {
             get { return TaskTemplate.Daily; }
-            set { TaskTemplate.Daily = value; }
+            set { TaskTemplate.Daily = value; RaisePropertyChanged("Daily"); }
         }
 
 

@@ -18,6 +18,18 @@ namespace NetHubControls.Controls
 				Finish = DateTime.UtcNow
 			};
 		}
+
+		/// <summary>
+		/// A picked day is its midnight: the period ends at the end of that day, so that the day's
+		/// records are in it.
+		/// </summary>
+		private void FinishChanged(object sender, SelectionChangedEventArgs e)
+		{
+			var picker = (DatePicker)sender;
+			var period = DataContext as TimePeriod;
+			if (period != null && picker.SelectedDate.HasValue)
+				period.Finish = picker.SelectedDate.Value.Date.AddDays(1).AddTicks(-1);
+		}
 	}
 
 

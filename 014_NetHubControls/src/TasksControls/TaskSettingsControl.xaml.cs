@@ -70,6 +70,11 @@ namespace NetHubControls.TasksControls
 		{
 			_numberEdited = false;
 		}
+
+		private void CheckBoxClick(object sender, RoutedEventArgs e)
+		{
+			SetEdited(true);
+		}
 		#endregion
 		#region << UserControl Events >>
 

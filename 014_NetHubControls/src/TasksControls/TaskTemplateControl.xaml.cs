@@ -1,7 +1,10 @@
+using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using BraleTra.ServiceTypes;
 using NetClient.ServiceTypesWpfWrapper;
+using NetControlLibrary;
 
 namespace NetHubControls.TasksControls
 {
@@ -22,6 +25,15 @@ namespace NetHubControls.TasksControls
         private TaskTemplateWrapper4Wpf Template
         {
             get { return DataContext as TaskTemplateWrapper4Wpf; }
+        }
+
+        /// <summary>
+        /// A batch file task offers the files chosen before on this computer.
+        /// </summary>
+        private void UserControlDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            if (Template != null)
+                Template.BatPathes = Config.Instance.DefaultBatFilesPaths.Cast<object>().ToArray();
         }
 
         /// <summary>

@@ -1,6 +1,9 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
+using NetClient.ServiceTypesWpfWrapper;
 
 namespace NetHubControls.TasksControls {
     public partial class TasksList : UserControl {
@@ -13,6 +16,32 @@ namespace NetHubControls.TasksControls {
         #region Events
 
         private void ListViewItemPreviewMouseDown(object sender, MouseButtonEventArgs e) {
+        }
+
+        /// <summary>
+        /// The hub's FTP accounts arrive after the task's editor is shown, so the list is read
+        /// again when it opens.
+        /// </summary>
+        private void FtpAccountsDropDownOpened(object sender, EventArgs e) {
+            var binding = BindingOperations.GetBindingExpression((ComboBox)sender, ItemsControl.ItemsSourceProperty);
+            if (binding != null)
+                binding.UpdateTarget();
+        }
+
+        private void FtpAccountsDropDownClosed(object sender, EventArgs e) {
+            SetEdited(sender);
+        }
+
+        private void OutputPathTextChanged(object sender, TextChangedEventArgs e) {
+            // Only typing changes the task; the text shown at first does not.
+            if (((TextBox)sender).IsKeyboardFocusWithin)
+                SetEdited(sender);
+        }
+
+        private static void SetEdited(object sender) {
+            var task = ((FrameworkElement)sender).DataContext as TaskSettingsWrapper;
+            if (task != null)
+                task.Edit(true);
         }
 
         #endregion
