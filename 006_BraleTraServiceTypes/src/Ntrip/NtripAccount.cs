@@ -10,9 +10,32 @@ namespace BraleTra.ServiceTypes.Ntrip
     [KnownType(typeof(NtripServer))]
     public class NtripAccount : NtripAccountBase
     {
+        [DataMember]
+        private NtripOptions _ntripOptions = new NtripOptions();
+
+        /// <summary>
+        /// The account's limits (expiry date, connections); an account stored without them gets
+        /// the defaults, switched off.
+        /// </summary>
+        public NtripOptions NtripOptions
+        {
+            get { return _ntripOptions ?? (_ntripOptions = new NtripOptions()); }
+            set { _ntripOptions = value; }
+        }
+
         public override EditedSettings CopySettings()
         {
-            return CopySettingProperties(new NtripAccount());
+            return CopyWithOptions(new NtripAccount());
+        }
+
+        /// <summary>
+        /// The copy has options of its own, so that editing it leaves the source's as they are.
+        /// </summary>
+        protected EditedSettings CopyWithOptions(NtripAccount copy)
+        {
+            CopySettingProperties(copy);
+            copy.NtripOptions = (NtripOptions)Utilities.JsonDeserializeFromString(typeof(NtripOptions), Utilities.JsonSerializeToString(NtripOptions));
+            return copy;
         }
     }
 }

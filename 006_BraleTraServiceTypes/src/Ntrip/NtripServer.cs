@@ -10,7 +10,7 @@ namespace BraleTra.ServiceTypes.Ntrip
     {
         public override EditedSettings CopySettings()
         {
-            return CopySettingProperties(new NtripServer());
+            return CopyWithOptions(new NtripServer());
         }
     }
 }

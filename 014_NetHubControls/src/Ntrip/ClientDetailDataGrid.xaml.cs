@@ -20,7 +20,7 @@ namespace NetHubControls.Ntrip
         private readonly SmartCollection<NtripClient> _items = new SmartCollection<NtripClient>();
 
         /// <summary>
-        /// The grid is bound to Items only here.
+        /// The grid is bound to Items here and again at each Loaded.
         /// </summary>
         public ClientDetailDataGrid()
         {
@@ -172,13 +172,15 @@ namespace NetHubControls.Ntrip
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             System.Console.WriteLine("Detail Loaded");
+            grid.ItemsSource = Items;
         }
 
+        /// <summary>
+        /// The grid lets go of Items while the row's details are away; Loaded binds it again.
+        /// </summary>
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
             System.Console.WriteLine("Detail Unloaded");
-            // The binding to Items is made only in the constructor, so after this the grid stays
-            // unbound even if the control is loaded again.
             grid.ItemsSource = null;
         }
     }

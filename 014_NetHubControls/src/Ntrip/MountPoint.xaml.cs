@@ -13,6 +13,8 @@ namespace NetHubControls.Ntrip
         public MountPoint()
         {
             InitializeComponent();
+            expDate.OptionChanged += OptionChanged;
+            connCount.OptionChanged += OptionChanged;
         }
 
         private void TextBoxTextChanged(object sender, TextChangedEventArgs e)

@@ -9,9 +9,22 @@ namespace NetHubControls.Ntrip
     /// </summary>
     public partial class NtripAccountControl : UserControl
     {
+        private bool _loadingPassword;
+
         public NtripAccountControl()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The box shows the account's password without marking the account edited.
+        /// </summary>
+        private void UserControlDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            var wrapper = DataContext as NtripAccountBaseWpfWrapper;
+            _loadingPassword = true;
+            PasswordBox.Password = wrapper == null || wrapper.NtripAccount == null ? string.Empty : wrapper.NtripAccount.Password ?? string.Empty;
+            _loadingPassword = false;
         }
 
         private void TextBoxTextChanged(object sender, TextChangedEventArgs e)
@@ -26,6 +39,10 @@ namespace NetHubControls.Ntrip
 
         private void PasswordBoxTextChanged(object sender, RoutedEventArgs e)
         {
+            var wrapper = DataContext as NtripAccountBaseWpfWrapper;
+            if (_loadingPassword || wrapper == null || wrapper.NtripAccount == null)
+                return;
+            wrapper.NtripAccount.Password = PasswordBox.Password;
             SetEdited(true,true);
         }
 

@@ -7,7 +7,7 @@ using NetControlLibrary.Views.Controls;
 namespace NetHubControls.Ntrip
 {
     /// <summary>
-    /// The caster's client accounts, each with its editor.
+    /// The caster's client accounts in their grid, each with its editor in its row.
     /// </summary>
     public partial class NtripAccountsList : UserControl
     {
@@ -18,14 +18,15 @@ namespace NetHubControls.Ntrip
 
         /// <summary>
         /// Must be called after construction; on failure the exception is logged and the list is
-        /// left without buttons.
+        /// left without buttons. The grid and its buttons share one SettingGrid.
         /// </summary>
         public void Init(Client client)
         {
             try
             {
-                SettingsList.Init(new NtripAccountSettingsControlFactory(), new NtripAccountWpfWrapper(client), client);
-                buttons.Content = new SettingsButtons(SettingsList);
+                var accounts = new Controls.SettingGrid(new NtripAccountSettingsControlFactory(), new NtripAccountWpfWrapper(client), client, SettingsList);
+                SettingsList.SetStrategy(accounts);
+                buttons.Content = new SettingsButtons(accounts);
             }
             catch (System.Exception ex)
             {

@@ -96,7 +96,7 @@ namespace NetHubControls.Ntrip
 
         private void GetStatisticPartly(ClientDetailDataGrid detailGrid)
         {
-            // Loads one day per work item. Each step asks for the single day at Start, advances
+            // Loads one day per work item. Each step asks for the day from Start on, advances
             // Start by one day on the UI thread, and queues the next step until Start passes
             // Period.Finish. The chain stops after the first failure because the next step is only
             // queued on success.
@@ -109,7 +109,7 @@ namespace NetHubControls.Ntrip
                     Dispatcher.Invoke(new Action(() => reportProgress.IsProgress = true));
                     Console.WriteLine("Get Details " + detailGrid.Start + DateTime.UtcNow);
                     temp = _client.WcfClient.GetNtripClients(detailGrid.Login,
-                        new TimePeriod { Start = detailGrid.Start, Finish = detailGrid.Start });
+                        new TimePeriod { Start = detailGrid.Start, Finish = detailGrid.Start + TimeSpan.FromDays(1) });
                     Console.WriteLine("Get Details finished " + temp.Length + " " + DateTime.UtcNow);
 
                     Dispatcher.Invoke(new Action(() =>

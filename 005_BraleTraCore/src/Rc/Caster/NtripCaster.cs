@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -49,6 +50,11 @@ namespace BraleTra.Core.Rc.Caster
         public bool HasClients(string mountPoint)
         {
             lock (_clients) return _clients.Any(c => c.MountPoint == mountPoint);
+        }
+
+        public int CountClients(Func<NtripClientHandle, bool> which)
+        {
+            lock (_clients) return _clients.Count(which);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net.Sockets;
@@ -19,6 +20,7 @@ namespace BraleTra.Core.Rc.Caster
     {
         private static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
         private readonly StringBuilder _input = new StringBuilder();
+        private readonly List<byte> _rtcm = new List<byte>();
         private NtripClient _session;
         private string _source;
         private string _userAgent;
@@ -35,6 +37,11 @@ namespace BraleTra.Core.Rc.Caster
             get { return _session == null ? null : _session.CurrentMountPoint; }
         }
 
+        public string Login
+        {
+            get { return _session == null ? null : _session.Login; }
+        }
+
         /// <summary>
         /// An NTRIP client or server speaks first: the caster has no greeting.
         /// </summary>
@@ -47,6 +54,7 @@ namespace BraleTra.Core.Rc.Caster
             if (_source != null)
             {
                 NtripCaster.Instance.Publish(_source, data);
+                CheckRtcm(data);
                 return;
             }
             _input.Append(Latin1.GetString(data));
@@ -71,7 +79,8 @@ namespace BraleTra.Core.Rc.Caster
 
         private void Source(string password, string mountPoint)
         {
-            if (!Hub.Instance.NtripServerGetList().Any(a => a.Enabled && a.Login == mountPoint && a.Password == password))
+            var server = Hub.Instance.NtripServerGetList().FirstOrDefault(a => a.Enabled && a.Login == mountPoint && a.Password == password);
+            if (server == null || Expired(server.NtripOptions))
             {
                 Refuse("ERROR - Bad Password\r\n", mountPoint);
                 return;
@@ -83,7 +92,10 @@ namespace BraleTra.Core.Rc.Caster
             }
             _source = mountPoint;
             Send("ICY 200 OK\r\n");
-            if (_input.Length > 0) NtripCaster.Instance.Publish(_source, Latin1.GetBytes(_input.ToString()));
+            if (_input.Length == 0) return;
+            var data = Latin1.GetBytes(_input.ToString());
+            NtripCaster.Instance.Publish(_source, data);
+            CheckRtcm(data);
         }
 
         private void Get(string mountPoint, string[] header)
@@ -100,7 +112,9 @@ namespace BraleTra.Core.Rc.Caster
             }
             var credentials = Header(header, Constants.AutorizationHeader).Split(' ');
             var pair = credentials.Length > 1 ? Latin1.GetString(Convert.FromBase64String(credentials[1])).Split(new[] { ':' }, 2) : new string[0];
-            if (pair.Length < 2 || !Hub.Instance.NtripGetList().Any(a => a.Enabled && a.Login == pair[0] && a.Password == pair[1]))
+            var account = pair.Length < 2 ? null : Hub.Instance.NtripGetList().FirstOrDefault(a => a.Enabled && a.Login == pair[0] && a.Password == pair[1]);
+            var server = Hub.Instance.NtripServerGetList().First(a => a.Enabled && a.Login == mountPoint);
+            if (account == null || !Allows(account.NtripOptions, c => c.Login == account.Login) || !Allows(server.NtripOptions, c => c.MountPoint == mountPoint))
             {
                 Refuse("HTTP/1.0 401 Unauthorized\r\n\r\n", pair.FirstOrDefault());
                 return;
@@ -110,6 +124,67 @@ namespace BraleTra.Core.Rc.Caster
             NtripCaster.Instance.AddClient(this);
             Hub.Instance.NtripClientAdded(_session);
             ReadGga();
+        }
+
+        /// <summary>
+        /// An account's limits that are switched on: its expiry date, and how many of its clients
+        /// (an NTRIP account's logins, a mount point's clients) may be connected at once.
+        /// </summary>
+        private static bool Allows(NtripOptions options, Func<NtripClientHandle, bool> clients)
+        {
+            return !Expired(options) && !(options.ConnectCount.Option.Checked && NtripCaster.Instance.CountClients(clients) >= options.ConnectCount.Value);
+        }
+
+        private static bool Expired(NtripOptions options)
+        {
+            return options.ExpirDate.Option.Checked && options.ExpirDate.Value.ToUniversalTime() <= DateTime.UtcNow;
+        }
+
+        /// <summary>
+        /// The RTCM 3 messages of a server's data (0xD3, 10 bits of length, the message, a CRC-24Q):
+        /// one whose CRC does not match is a caster event that names the mount point and the
+        /// message's number. Bytes outside messages are passed on unchecked.
+        /// </summary>
+        private void CheckRtcm(byte[] data)
+        {
+            _rtcm.AddRange(data);
+            while (true)
+            {
+                var start = _rtcm.IndexOf(0xD3);
+                if (start < 0)
+                {
+                    _rtcm.Clear();
+                    return;
+                }
+                _rtcm.RemoveRange(0, start);
+                if (_rtcm.Count < 3) return;
+                var length = ((_rtcm[1] & 0x03) << 8) | _rtcm[2];
+                if (_rtcm.Count < length + 6) return;
+                var crc = (_rtcm[length + 3] << 16) | (_rtcm[length + 4] << 8) | _rtcm[length + 5];
+                if (Crc24Q(_rtcm, length + 3) == crc)
+                {
+                    _rtcm.RemoveRange(0, length + 6);
+                    continue;
+                }
+                var number = length >= 2 ? (_rtcm[3] << 4) | (_rtcm[4] >> 4) : 0;
+                Hub.Instance.CasterEvent(new CasterEventInfo { Code = EventCode.NTR_RTCM_MSG_CORRUPTED, Time = DateTime.UtcNow, Login = _source, Message = number.ToString(CultureInfo.InvariantCulture) });
+                _rtcm.RemoveAt(0);
+            }
+        }
+
+        private static int Crc24Q(List<byte> bytes, int count)
+        {
+            var crc = 0;
+            for (var i = 0; i < count; i++)
+            {
+                crc ^= bytes[i] << 16;
+                for (var bit = 0; bit < 8; bit++)
+                {
+                    crc <<= 1;
+                    if ((crc & 0x1000000) != 0) crc ^= 0x1864CFB;
+                }
+            }
+            return crc & 0xFFFFFF;
         }
 
         private static string Header(string[] header, string name)
