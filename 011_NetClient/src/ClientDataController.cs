@@ -397,7 +397,8 @@ namespace NetClient
 		}
 
 		/// <summary>
-		/// Positions of rovers: each event's Message is the rover's GGA sentence.
+		/// Positions of rovers: each event's Message is the rover's GGA sentence (the parser gives
+		/// west and south negative), kept in the rover's track.
 		/// </summary>
 		public void CasterGgaUpdate(CasterEventInfo[] events)
 		{
@@ -406,13 +407,13 @@ namespace NetClient
 				foreach (var casterEvent in events)
 				{
 					var gga = NmeaGgaParser.Parse(casterEvent.Message);
-					var point = new Point(gga.LongitudeHemisphere == 'W' ? -gga.Longitude : gga.Longitude,
-					                      gga.LattitudeHemisphere == 'S' ? -gga.Lattitude : gga.Lattitude);
+					var point = new Point(gga.Longitude, gga.Lattitude);
 					var rover = GgaPoints.FirstOrDefault(r => r.Login == casterEvent.Login);
 					if (rover == null)
-						GgaPoints.Add(new RoverPoint { Login = casterEvent.Login, Point = point });
+						GgaPoints.Add(rover = new RoverPoint { Login = casterEvent.Login, Point = point });
 					else
 						rover.Point = point;
+					rover.Track.Add(casterEvent.Message);
 				}
 			});
 		}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 
@@ -13,7 +14,17 @@ namespace NetClient
 
         private Point _point;
 
+        private readonly List<string> _track = new List<string>();
+
         public string Login { get; set; }
+
+        /// <summary>
+        /// The GGA sentences the rover sent, one for each position in the order they came.
+        /// </summary>
+        public List<string> Track
+        {
+            get { return _track; }
+        }
 
         public Point Point
         {

@@ -82,7 +82,7 @@ namespace NetHubControls
 
             // Centres on the first receiver with a non-zero position and returns. If none
             // qualifies, zoom 2 gives a wide view instead.
-            foreach (var rec in _nav.Client.Data.Receivers.Where(rec =>Math.Abs(rec.StaticInfo.RcSettings.GeoPoint.Point.X - 0) > double.Epsilon || rec.StaticInfo.RcSettings.GeoPoint.Point.Y - 0 > double.Epsilon))
+            foreach (var rec in _nav.Client.Data.Receivers.Where(rec =>Math.Abs(rec.StaticInfo.RcSettings.GeoPoint.Point.X - 0) > double.Epsilon || Math.Abs(rec.StaticInfo.RcSettings.GeoPoint.Point.Y - 0) > double.Epsilon))
             {
                C1Maps1.TargetCenter = rec.StaticInfo.RcSettings.GeoPoint.Point;
                return;
@@ -184,20 +184,23 @@ namespace NetHubControls
 
        #region Операции с треком
 
+       /// <summary>
+       /// Writes the rover's GGA sentences, one a line, to a file the user chooses.
+       /// </summary>
        private void SaveTrack(object sender, RoutedEventArgs e)
        {
-          AuxControls.UIUtilities.ShowInfoMessageBox("SaveTracks");
-          const string track = @"$GPGGA,150106.00,5553.8125798,N,03725.4132076,E,1,15,1.5,0.0,M,363.252,M,,*54
-$GPGGA,100956.00,5548.678846,N,03732.6641842,E,5,15,1.5,0.0,M,363.252,M,,*65";
-
           var btn = sender as FrameworkElement;
           if (btn == null)
              return;
           var rPoint = btn.DataContext as RoverPoint;
           if (rPoint == null)
              return;
-          var fileName = @"D:\Temp\" + rPoint.Login;
+          var fileName = AuxControls.UIUtilities.GetSaveFilePath(rPoint.Login + ".nmea", "Save Track",
+             Environment.GetFolderPath(Environment.SpecialFolder.Personal), "NMEA files (*.nmea)|*.nmea|All files (*.*)|*.*");
+          if (string.IsNullOrEmpty(fileName))
+             return;
 
+          var track = string.Join(Environment.NewLine, rPoint.Track) + Environment.NewLine;
 
           SaveTrack(track, fileName);
        }

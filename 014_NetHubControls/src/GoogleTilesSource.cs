@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using C1.WPF.Maps;
 
 namespace NetHubControls
@@ -13,5 +15,14 @@ namespace NetHubControls
         }
 
         public string Layers { get; private set; }
+
+        /// <summary>
+        /// The tile at column x and row y of zoom level zoom, from one of the four tile servers.
+        /// </summary>
+        public override Uri GetTileAddress(int zoom, int x, int y)
+        {
+            return new Uri(string.Format(CultureInfo.InvariantCulture, "http://mt{0}.google.com/vt/lyrs={1}&x={2}&y={3}&z={4}",
+                (x + y) % 4, Layers, x, y, zoom));
+        }
     }
 }

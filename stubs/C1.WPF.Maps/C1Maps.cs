@@ -1,7 +1,7 @@
 // Stand-in for the vendor library C1.WPF.Maps: the map control. It draws its layers in the Web
 // Mercator projection around Center at Zoom (a zoom of z shows the world 256 * 2^z pixels wide),
-// pans when dragged and zooms with the mouse wheel. The base map's tiles are not drawn: Source
-// only names the tile source, and the map shows a plain background under its layers.
+// pans when dragged and zooms with the mouse wheel. The base map's tiles are not fetched nor
+// drawn: Source forms their addresses, and the map shows a plain background under its layers.
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -115,7 +115,20 @@ namespace C1.WPF.Maps
                 var visual = layer as UIElement;
                 if (visual != null)
                     visual.InvalidateVisual();
+                var element = layer as DependencyObject;
+                if (element != null)
+                    PlaceAgain(element);
             }
+        }
+
+        // The element layers place their elements anew for the map's new view.
+        private static void PlaceAgain(DependencyObject element)
+        {
+            var canvas = element as C1MapCanvas;
+            if (canvas != null)
+                canvas.InvalidateArrange();
+            for (var i = 0; i < VisualTreeHelper.GetChildrenCount(element); i++)
+                PlaceAgain(VisualTreeHelper.GetChild(element, i));
         }
     }
 }

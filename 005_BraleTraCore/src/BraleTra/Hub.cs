@@ -719,10 +719,12 @@ namespace BraleTra
                 if (!_running.ContainsKey(connection.Settings.uuid) || _running[connection.Settings.uuid] != connection)
                     return false;
             Receiver receiver;
+            var attached = false;
             lock (_receivers)
             {
                 if (!_receivers.TryGetValue(info.ID, out receiver))
                 {
+                    attached = true;
                     UUID uuid;
                     if (!_receiverUuids.TryGetValue(info.ID, out uuid))
                     {
@@ -740,6 +742,7 @@ namespace BraleTra
             SystemLog.Write(LogRecordType.Info, Resources.ReceiverId + " " + info.ID);
             ReceiversChanged();
             ConnectionChanged(connection, ConnectionsState.Connected);
+            if (attached) ThreadPool.QueueUserWorkItem(_ => receiver.ReadPosition());
             return true;
         }
 

@@ -61,12 +61,14 @@ namespace BraleTra.Core.Rc
         /// </summary>
         private void Enable()
         {
-            string list;
-            lock (_messages)
-                list = string.Join(",", _messages.Values.SelectMany(m => m).GroupBy(m => m.MessageId)
-                    .Select(m => string.Format(CultureInfo.InvariantCulture, "telneren/{0}:{1}", m.Key, m.Min(s => s.Rate > 0 ? s.Rate : 1))));
             lock (this)
             {
+                // The list is taken under the same lock as it is sent, so that the last one sent
+                // is the one that holds now.
+                string list;
+                lock (_messages)
+                    list = string.Join(",", _messages.Values.SelectMany(m => m).GroupBy(m => m.MessageId)
+                        .Select(m => string.Format(CultureInfo.InvariantCulture, "telneren/{0}:{1}", m.Key, m.Min(s => s.Rate > 0 ? s.Rate : 1))));
                 var protocol = _receiver.Protocol;
                 if (_protocol != null && _protocol != protocol) _protocol.MessageSink = null;
                 _protocol = protocol;

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using BraleTra.Core.Channels;
 using BraleTra.Core.Files;
 using BraleTra.ServiceTypes;
+using BraleTra.ServiceTypes.Messages;
 using LocalResources.Properties;
 
 namespace BraleTra.Core.Rc
@@ -105,6 +107,51 @@ namespace BraleTra.Core.Rc
             StatusInfo.FileB = current[1];
             StatusInfo.FileCount = count;
             return changed;
+        }
+
+        private const int PositionTimeout = 10000;
+
+        private static readonly MessageSpecification[] PositionMessages = new[] { "RT", "PG" }
+            .Select(id => new MessageSpecification { MessageId = id, Rate = 1 }).ToArray();
+
+        /// <summary>
+        /// Takes the receiver's position (StaticInfo's GeoPoint) from one epoch of its messages:
+        /// the geodetic position PG, when the receiver has one. A receiver that ends no epoch in
+        /// time keeps the position it had.
+        /// </summary>
+        public void ReadPosition()
+        {
+            var subscriber = UUID.Random();
+            var read = new ManualResetEvent(false);
+            try
+            {
+                Feed.Subscribe(subscriber, PositionMessages, messages =>
+                    {
+                        var epoch = new Dictionary<string, DecoderBuffElement>();
+                        foreach (var message in messages.Select(NetTelnerenDecoder.Decode).Where(m => m.DataCode == DecoderDataCode.Telneren))
+                            epoch[message.Header] = message;
+                        var info = RcInfoParseMsg.Parse(epoch);
+                        if (info.Pg)
+                            StaticInfo.RcSettings.GeoPoint = new GeoPoint { LatDouble = info.DecLatDouble, LonDouble = info.DecLonDouble, Alt = info.Alt };
+                        read.Set();
+                    });
+                read.WaitOne(PositionTimeout);
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex);
+            }
+            finally
+            {
+                try
+                {
+                    Feed.Unsubscribe(subscriber);
+                }
+                catch (Exception ex)
+                {
+                    Log.Write(ex);
+                }
+            }
         }
 
         /// <summary>

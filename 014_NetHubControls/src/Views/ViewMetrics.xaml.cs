@@ -41,6 +41,7 @@ namespace NetHubControls.Views
         private bool _first = true;
         private DateTime _lastTime;
         private decimal _sec;
+        private readonly DispatcherTimer _clock = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
 
         public bool Running { get; set; }
 
@@ -80,6 +81,13 @@ namespace NetHubControls.Views
             expGrid.Grid1.AddEmptyRow();
 
             templates.Content = new MetricTemplateControl(expGrid.Grid1, MetricStatus);
+
+            // The run's time, in whole seconds since Start.
+            _clock.Tick += (s, e) =>
+            {
+                _sec++;
+                timer.Text = TimeSpan.FromSeconds((double)_sec).ToString();
+            };
         }
 
         private void ReceiversChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -106,9 +114,12 @@ namespace NetHubControls.Views
                                         // Checked again on the pool thread, because Start or
                                         // another queued item may add this key between queuing and
                                         // running.
-                                        if (_subscribers.ContainsKey(rec.Uuid)) return;
-                                        _subscribers.Add(rec.Uuid, _nav.Client.WcfClient.ReceiverMessagesSubscribe(rec.Uuid, CycleSlipSnrInfo.Messages.ToArray()));
-                                        _epochs.Add(rec.Uuid, new AccEpoch());
+                                        lock (_subscribers)
+                                        {
+                                            if (_subscribers.ContainsKey(rec.Uuid)) return;
+                                            _subscribers.Add(rec.Uuid, _nav.Client.WcfClient.ReceiverMessagesSubscribe(rec.Uuid, CycleSlipSnrInfo.Messages.ToArray()));
+                                            _epochs.Add(rec.Uuid, new AccEpoch());
+                                        }
                                     });
                             }
                         }
@@ -127,14 +138,17 @@ namespace NetHubControls.Views
                         {
                             try
                             {
-                                // Dictionary keys are unique, so at most one subscription matches
-                                // here.
-                                foreach (var client in _subscribers.Where(s => s.Key == closedRec.Uuid))
-                                    _nav.Client.WcfClient.ReceiverMessagesUnsubscribe(client.Value);
-                                // If unsubscribing throws, the exception is logged and both map
-                                // entries stay.
-                                _subscribers.Remove(closedRec.Uuid);
-                                _epochs.Remove(closedRec.Uuid);
+                                lock (_subscribers)
+                                {
+                                    // Dictionary keys are unique, so at most one subscription
+                                    // matches here.
+                                    foreach (var client in _subscribers.Where(s => s.Key == closedRec.Uuid))
+                                        _nav.Client.WcfClient.ReceiverMessagesUnsubscribe(client.Value);
+                                    // If unsubscribing throws, the exception is logged and both
+                                    // map entries stay.
+                                    _subscribers.Remove(closedRec.Uuid);
+                                    _epochs.Remove(closedRec.Uuid);
+                                }
                             }
                             catch (Exception ex)
                             {
@@ -179,12 +193,17 @@ namespace NetHubControls.Views
 
         private void StartClick(object sender, RoutedEventArgs e)
         {
-            foreach (var reciever in _nav.Client.Data.Receivers)
-            {
-                var m = _nav.Client.WcfClient.ReceiverMessagesSubscribe(reciever.Uuid, CycleSlipSnrInfo.Messages.ToArray());
-                _subscribers.Add(reciever.Uuid, m);
-                _epochs.Add(reciever.Uuid, new AccEpoch());
-            }
+            // A run already going on goes on.
+            if (MetricStatus.State == MetricState.Started || MetricStatus.State == MetricState.Accumulation)
+                return;
+            _lastTime = DateTime.UtcNow;
+            lock (_subscribers)
+                foreach (var reciever in _nav.Client.Data.Receivers)
+                {
+                    var m = _nav.Client.WcfClient.ReceiverMessagesSubscribe(reciever.Uuid, CycleSlipSnrInfo.Messages.ToArray());
+                    _subscribers.Add(reciever.Uuid, m);
+                    _epochs.Add(reciever.Uuid, new AccEpoch());
+                }
             // The handler is attached only after every receiver has a subscription and an AccEpoch
             // entry.
             _nav.Client.EpochEvent += ClientEpochEvent;
@@ -193,6 +212,7 @@ namespace NetHubControls.Views
             // Closing the client connection ends the run the same way as pressing Stop.
             _nav.Client.WcfClientClosing += StopByClosing;
             MetricStatus.State = MetricState.Started;
+            _clock.Start();
         }
 
         private void StopByClosing(object sender, EventArgs e)
@@ -204,12 +224,16 @@ namespace NetHubControls.Views
         {
             _nav.Client.EpochEvent -= ClientEpochEvent;
             MetricStatus.Stop();
+            Dispatcher.BeginInvoke(new Action(_clock.Stop));
 
             // Stop empties both maps, so the next Start can add every receiver again.
-            foreach (var sbs in _subscribers)
-                _nav.Client.WcfClient.ReceiverMessagesUnsubscribe(sbs.Value);
-            _subscribers.Clear();
-            _epochs.Clear();
+            lock (_subscribers)
+            {
+                foreach (var sbs in _subscribers)
+                    _nav.Client.WcfClient.ReceiverMessagesUnsubscribe(sbs.Value);
+                _subscribers.Clear();
+                _epochs.Clear();
+            }
 
             _nav.Client.WcfClientClosing -= StopByClosing;
         }
@@ -223,7 +247,10 @@ namespace NetHubControls.Views
                 foreach (var epoch in epochDataArgs.Epoches)
                 {
                     var e = epoch;
-                    foreach (var curSubscriber in _subscribers.Where(s => s.Value == e.Subscriber))
+                    KeyValuePair<UUID, UUID>[] subscribers;
+                    lock (_subscribers)
+                        subscribers = _subscribers.Where(s => s.Value == e.Subscriber).ToArray();
+                    foreach (var curSubscriber in subscribers)
                     {
                         // The batch is matched to a receiver by its subscription ID.
                         var epochInfo = OnEpoch(epoch);
@@ -261,9 +288,9 @@ namespace NetHubControls.Views
         private EpochInfo OnEpoch(EpochData epochData)
         {
             var now = DateTime.UtcNow;
-            // If _lastTime is more than 30 minutes after the current time, the run stops and no
-            // epoch info is returned.
-            if (_lastTime - now > TimeSpan.FromMinutes(30))
+            // If no epoch came for more than 30 minutes since the last one (or the start), the run
+            // stops and no epoch info is returned.
+            if (now - _lastTime > TimeSpan.FromMinutes(30))
             {
                 Stop();
                 return null;
