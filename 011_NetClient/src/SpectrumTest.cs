@@ -484,6 +484,9 @@ namespace NetClient
 			{
 				message = Resources.ReplyTimeoutString;
 			}
+			// An automatic test may run while no receiver screen shows its state.
+			if (ClientDataReceiver.SpectrumStatus == null)
+				return;
 			ClientDataReceiver.SpectrumStatus.SetStatus(code);
 			ClientDataReceiver.SpectrumStatus.SetMessage(message);
 		}

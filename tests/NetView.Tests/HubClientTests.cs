@@ -10,6 +10,8 @@ using System.Windows.Threading;
 using BraleTra;
 using BraleTra.ServiceTypes;
 using BraleTra.ServiceTypes.Ntrip;
+using NetClient;
+using NetClient.ServiceTypesWpfWrapper;
 using NetClient.Subscribers;
 using NetHubControls;
 using Xunit;
@@ -95,13 +97,30 @@ namespace NetView.Tests
             return text.ToString();
         }
 
-        [Fact]
-        public void TaskNewsAndTheCastersClientsWithTheirPositionsReachWhatSubscribed()
+        private static TestHubClient Login()
         {
             var client = new TestHubClient(NetClientTests.StartDispatcher());
             var endpoints = ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints;
             var address = endpoints.Cast<ChannelEndpointElement>().Single(e => e.Name == client.ClientBinding).Address;
             Assert.True(HubFixture.Retrying(() => client.Login(address.Authority, "ServiceClient", "<password>"), () => client.Logged));
+            return client;
+        }
+
+        private static string Get(string mountPoint, string login, string password)
+        {
+            var credentials = Convert.ToBase64String(Encoding.ASCII.GetBytes(login + ":" + password));
+            return "GET /" + mountPoint + " HTTP/1.0\r\nAuthorization: Basic " + credentials + "\r\n\r\n";
+        }
+
+        private static T OnDispatcher<T>(TestHubClient client, Func<T> read)
+        {
+            return NetClientTests.OnDispatcher(client.Dispatcher, read);
+        }
+
+        [Fact]
+        public void TaskNewsAndTheCastersClientsWithTheirPositionsReachWhatSubscribed()
+        {
+            var client = Login();
             var hub = client.WcfClient;
             var settings = hub.HubSettGet().HubSettings;
             var subscriber = new Subscriber();
@@ -113,14 +132,24 @@ namespace NetView.Tests
 
                 var receiver = _hub.ConnectSlot(hub, 7, out slot);
                 var file = hub.ReceiverGetFiles(receiver.uuid, true).Single(f => f.Name == "a.jps");
-                var output = Path.Combine(Path.GetTempPath(), "hubclient" + HubFixture.FreePort());
-                var template = new TaskTemplate { TemplateId = Guid.NewGuid().ToString(), Name = "hub client", Tasks = new[] { new TaskSettings { Type = TaskType.Save, OutputPath = output } } };
-                hub.TaskTemplateAdd(template);
-                hub.ExecuteTask(file.Uuid, new UUID(template.TemplateId));
+                // The template as its editor makes it: a task to save into the hub's folder for raw
+                // files, separated by receiver.
+                var output = "hubclient" + HubFixture.FreePort();
+                settings.DefaultRawPath = Path.GetTempPath();
+                settings.SeparateBy = Path.Combine(output, "%RECEIVER_ID%");
+                hub.HubSettSet(settings);
+                client.HubSettGet();
+                HubFixture.Until(() => client.HubParams.HubSettings != null && client.HubParams.HubSettings.DefaultRawPath != null);
+                var template = new TaskTemplateWrapper4Wpf(client) { Name = "hub client" };
+                template.AddNewTaskSettingsWrapper(TaskType.Save);
+                template.AddSettingsToBase();
+                var saved = template.GetWrappersArrayFromServer().Cast<TaskTemplateWrapper4Wpf>().Single(t => t.TaskTemplate.TemplateId == template.TaskTemplate.TemplateId);
+                Assert.Equal("hub client", saved.Name);
+                hub.ExecuteTask(file.Uuid, new UUID(saved.TaskTemplate.TemplateId));
                 HubFixture.Until(() => subscriber.Received<FileElement[]>().Any());
                 Assert.Equal(HubFixture.ReceiverId, subscriber.Received<GroupTaskInfo>().Single().ReceiverId);
                 Assert.Contains(subscriber.Received<SubTaskUpdate>(), s => s.FileUuid == file.Uuid && s.Type == SubTaskType.Storing);
-                Assert.Equal(_hub.FileBytes, File.ReadAllBytes(Path.Combine(output, "a.jps")));
+                Assert.Equal(_hub.FileBytes, File.ReadAllBytes(Path.Combine(Path.GetTempPath(), output, HubFixture.ReceiverId, "a.jps")));
 
                 settings.EnNtripCaster = true;
                 hub.HubSettSet(settings);
@@ -138,6 +167,15 @@ namespace NetView.Tests
                     var point = NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Single(p => p.Login == "hubrover").Point);
                     Assert.Equal(55.8969, point.Y, 4);
                     Assert.Equal(37.4236, point.X, 4);
+                    // West and south are negative on the map, and the rover's track keeps its
+                    // sentences.
+                    const string southWest = "$GPGGA,150107.00,3351.6000,S,15112.6000,W,1,15,1.5,0.0,M,363.252,M,,*54";
+                    Request(stream, southWest + "\r\n", string.Empty);
+                    HubFixture.Until(() => NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Single().Track.Count == 2));
+                    var track = NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Single());
+                    Assert.Equal(-33.86, track.Point.Y, 4);
+                    Assert.Equal(-151.21, track.Point.X, 4);
+                    Assert.Equal(southWest, track.Track.Last());
                     var session = subscriber.Received<NtripClient>().Single(c => c.Login == "hubrover");
                     Assert.Equal("HUBMP", session.CurrentMountPoint);
                     Assert.Contains(subscriber.Received<NtripClientUpdate>(), u => u.Uuid == session.Uuid && u.Connected && u.Solution == NmeaSolution.StandAlone);
@@ -151,6 +189,7 @@ namespace NetView.Tests
             finally
             {
                 settings.EnNtripCaster = false;
+                settings.DefaultRawPath = settings.SeparateBy = null;
                 hub.HubSettSet(settings);
                 if (slot != null)
                 {
@@ -158,6 +197,135 @@ namespace NetView.Tests
                     hub.ConnectEdit(slot);
                     HubFixture.Until(() => hub.ReceiverGetList().Length == 0);
                 }
+                client.Abort();
+            }
+        }
+
+        [Fact]
+        public void CasterAccountsKeepTheLimitsTheirEditorsSave_TheCasterHoldsToThem_ACorruptedRtcmMessageIsAnErrorUntilCleared()
+        {
+            var client = Login();
+            var hub = client.WcfClient;
+            var settings = hub.HubSettGet().HubSettings;
+            var server = new NtripServerWpfWrapper(client);
+            var account = new NtripAccountWpfWrapper(client);
+            try
+            {
+                settings.EnNtripCaster = true;
+                hub.HubSettSet(settings);
+                server.NtripAccount.Login = "LIMITMP";
+                server.NtripAccount.Password = "feed";
+                server.NtripAccount.Enabled = true;
+                var count = ((NtripAccount)server.NtripAccount).NtripOptions.ConnectCount;
+                count.Option.Checked = true;
+                count.Value = 1;
+                server.AddSettingsToBase();
+                account.NtripAccount.Login = "limited";
+                account.NtripAccount.Password = "pw";
+                account.NtripAccount.Enabled = true;
+                account.AddSettingsToBase();
+                var listed = server.GetWrappersArrayFromServer().Cast<NtripServerWpfWrapper>().Single(w => w.NtripAccount.Login == "LIMITMP");
+                Assert.True(((NtripAccount)listed.NtripAccount).NtripOptions.ConnectCount.Option.Checked);
+                Assert.Equal(1, ((NtripAccount)listed.NtripAccount).NtripOptions.ConnectCount.Value);
+
+                using (var source = new TcpClient("127.0.0.1", Config.NtripCasterPort))
+                {
+                    var feed = source.GetStream();
+                    feed.ReadTimeout = 20000;
+                    Assert.StartsWith("ICY 200 OK", Request(feed, "SOURCE feed /LIMITMP\r\n\r\n", "\r\n"));
+                    using (var first = new TcpClient("127.0.0.1", Config.NtripCasterPort))
+                    using (var second = new TcpClient("127.0.0.1", Config.NtripCasterPort))
+                    {
+                        first.GetStream().ReadTimeout = second.GetStream().ReadTimeout = 20000;
+                        Assert.StartsWith("ICY 200 OK", Request(first.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n"));
+                        // The mount point takes one client at a time.
+                        Assert.StartsWith("HTTP/1.0 401", Request(second.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
+                    }
+                    HubFixture.Until(() => !hub.CheckNtripSubcriber("LIMITMP"));
+
+                    // The account expired in an edited copy, as its editor saves it; the listed one
+                    // keeps its options until read again.
+                    var shown = account.GetWrappersArrayFromServer().Cast<NtripAccountWpfWrapper>().Single(w => w.NtripAccount.Login == "limited");
+                    var edit = new NtripAccountWpfWrapper(shown);
+                    var expiry = ((NtripAccount)edit.NtripAccount).NtripOptions.ExpirDate;
+                    expiry.Option.Checked = true;
+                    expiry.Value = DateTime.UtcNow.AddDays(-1);
+                    edit.EditSetting();
+                    Assert.False(((NtripAccount)shown.NtripAccount).NtripOptions.ExpirDate.Option.Checked);
+                    using (var third = new TcpClient("127.0.0.1", Config.NtripCasterPort))
+                    {
+                        third.GetStream().ReadTimeout = 20000;
+                        Assert.StartsWith("HTTP/1.0 401", Request(third.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
+                    }
+
+                    // An empty RTCM 3 message with its CRC, then a message 1005 whose CRC is wrong.
+                    var rtcm = new byte[] { 0xD3, 0x00, 0x00, 0x47, 0xEA, 0x4B, 0xD3, 0x00, 0x02, 0x3E, 0xD0, 0x00, 0x00, 0x00 };
+                    feed.Write(rtcm, 0, rtcm.Length);
+                    HubFixture.Until(() => OnDispatcher(client, () => client.Data.Events.Count) > 0);
+                    var error = OnDispatcher(client, () => client.Data.Events.Single());
+                    Assert.Equal(EventCode.NTR_RTCM_MSG_CORRUPTED, error.Code);
+                    Assert.Equal("LIMITMP", error.Login);
+                    Assert.Equal("1005", error.Message);
+                    client.Data.ClearEvents();
+                    Assert.Equal(0, OnDispatcher(client, () => client.Data.Events.Count));
+                }
+            }
+            finally
+            {
+                settings.EnNtripCaster = false;
+                hub.HubSettSet(settings);
+                foreach (var added in hub.NtripGetList().Concat(hub.NtripServerGetList()).Where(a => a.Login == "limited" || a.Login == "LIMITMP"))
+                    hub.NtripDelete(added);
+                client.Abort();
+            }
+        }
+
+        [Fact]
+        public void AReceiversPositionFromItsGeodeticMessageComesToTheMapsReceivers()
+        {
+            var client = Login();
+            var hub = client.WcfClient;
+            var port = HubFixture.FreePort();
+            var folder = Path.Combine(Path.GetTempPath(), "map" + port);
+            Directory.CreateDirectory(folder);
+            // 0.9755 and 0.6536 radians.
+            var receiver = HubFixture.StartReceiver(port.ToString(), folder, "MAP01", "msg/PG=0.9755,0.6536,150.5,0.01,1");
+            var slot = hub.ConnectGetList().ConnectionSet[8];
+            try
+            {
+                HubFixture.Until(() =>
+                    {
+                        try
+                        {
+                            using (new TcpClient("127.0.0.1", port)) return true;
+                        }
+                        catch (SocketException)
+                        {
+                            return false;
+                        }
+                    });
+                slot.Properties[Constants.AddressProperty] = "127.0.0.1";
+                slot.Properties[Constants.PortProperty] = port.ToString();
+                hub.ConnectEdit(slot);
+                GeoPoint position = null;
+                HubFixture.Until(() =>
+                    {
+                        client.UpdateReceiverInfo();
+                        position = OnDispatcher(client, () => client.Data.Receivers.Where(r => r.StaticInfo.RcSettings.ID == "MAP01")
+                                                                    .Select(r => r.StaticInfo.RcSettings.GeoPoint).FirstOrDefault());
+                        return position != null && position.LatDouble != 0;
+                    });
+                Assert.NotNull(position);
+                Assert.Equal(55.892, position.LatDouble, 4);
+                Assert.Equal(37.4485, position.LonDouble, 4);
+                Assert.Equal("150.5", position.Alt);
+            }
+            finally
+            {
+                slot.Enabled = false;
+                hub.ConnectEdit(slot);
+                HubFixture.Until(() => hub.ReceiverGetList().All(r => r.RcSettings.ID != "MAP01"));
+                receiver.Kill();
                 client.Abort();
             }
         }

@@ -69,12 +69,13 @@ namespace NetView.Tests
         }
 
         /// <summary>
-        /// A receiver stand-in: listening on a port, or dialing out ("host:port:login:password").
+        /// A receiver stand-in: listening on a port, or dialing out ("host:port:login:password"),
+        /// with start values of parameters ("path=value") besides its id and model.
         /// </summary>
-        public static Process StartReceiver(string port, string folder, string id)
+        public static Process StartReceiver(string port, string folder, string id, params string[] values)
         {
             var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Receiver.exe");
-            var args = string.Format("{0} \"{1}\" rcv/id={2} rcv/model=TRX", port, folder, id);
+            var args = string.Format("{0} \"{1}\" rcv/id={2} rcv/model=TRX", port, folder, id) + string.Concat(values.Select(v => " " + v));
             var mono = Type.GetType("Mono.Runtime") != null;
             return Process.Start(new ProcessStartInfo(mono ? "mono" : exe, mono ? "\"" + exe + "\" " + args : args) { UseShellExecute = false });
         }

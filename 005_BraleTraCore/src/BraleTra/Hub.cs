@@ -719,12 +719,10 @@ namespace BraleTra
                 if (!_running.ContainsKey(connection.Settings.uuid) || _running[connection.Settings.uuid] != connection)
                     return false;
             Receiver receiver;
-            var attached = false;
             lock (_receivers)
             {
                 if (!_receivers.TryGetValue(info.ID, out receiver))
                 {
-                    attached = true;
                     UUID uuid;
                     if (!_receiverUuids.TryGetValue(info.ID, out uuid))
                     {
@@ -742,7 +740,8 @@ namespace BraleTra
             SystemLog.Write(LogRecordType.Info, Resources.ReceiverId + " " + info.ID);
             ReceiversChanged();
             ConnectionChanged(connection, ConnectionsState.Connected);
-            if (attached) ThreadPool.QueueUserWorkItem(_ => receiver.ReadPosition());
+            // Each channel that attaches reads the position anew, on its own epoch.
+            ThreadPool.QueueUserWorkItem(_ => receiver.ReadPosition());
             return true;
         }
 
