@@ -178,7 +178,10 @@ namespace NetView.Tests
                     Assert.Equal(southWest, track.Track.Last());
                     var session = subscriber.Received<NtripClient>().Single(c => c.Login == "hubrover");
                     Assert.Equal("HUBMP", session.CurrentMountPoint);
-                    Assert.Contains(subscriber.Received<NtripClientUpdate>(), u => u.Uuid == session.Uuid && u.Connected && u.Solution == NmeaSolution.StandAlone);
+                    // The client's position in the sentence's order, latitude first, as the clients'
+                    // grid reads it.
+                    Assert.Contains(subscriber.Received<NtripClientUpdate>(), u => u.Uuid == session.Uuid && u.Connected && u.Solution == NmeaSolution.StandAlone &&
+                                                                                   Math.Abs(u.Position.X - 55.8969) < 1e-4 && Math.Abs(u.Position.Y - 37.4236) < 1e-4);
 
                     // A sentence without a position takes the rover off the map.
                     Request(stream, "$GPGGA,150107.00,,,,,0,0,,,M,,M,,*61\r\n", string.Empty);
@@ -307,14 +310,10 @@ namespace NetView.Tests
                 slot.Properties[Constants.AddressProperty] = "127.0.0.1";
                 slot.Properties[Constants.PortProperty] = port.ToString();
                 hub.ConnectEdit(slot);
-                GeoPoint position = null;
-                HubFixture.Until(() =>
-                    {
-                        client.UpdateReceiverInfo();
-                        position = OnDispatcher(client, () => client.Data.Receivers.Where(r => r.StaticInfo.RcSettings.ID == "MAP01")
-                                                                    .Select(r => r.StaticInfo.RcSettings.GeoPoint).FirstOrDefault());
-                        return position != null && position.LatDouble != 0;
-                    });
+                HubFixture.Until(() => hub.ReceiverGetList().Any(r => r.RcSettings.ID == "MAP01" && r.RcSettings.GeoPoint.LatDouble != 0));
+                client.UpdateReceiverInfo();
+                var position = OnDispatcher(client, () => client.Data.Receivers.Where(r => r.StaticInfo.RcSettings.ID == "MAP01")
+                                                                 .Select(r => r.StaticInfo.RcSettings.GeoPoint).FirstOrDefault());
                 Assert.NotNull(position);
                 Assert.Equal(55.892, position.LatDouble, 4);
                 Assert.Equal(37.4485, position.LonDouble, 4);

@@ -740,8 +740,9 @@ namespace BraleTra
             SystemLog.Write(LogRecordType.Info, Resources.ReceiverId + " " + info.ID);
             ReceiversChanged();
             ConnectionChanged(connection, ConnectionsState.Connected);
-            // Each channel that attaches reads the position anew, on its own epoch.
-            ThreadPool.QueueUserWorkItem(_ => receiver.ReadPosition());
+            // Each channel that attaches reads the position anew, on its own epoch; the wait for it
+            // has a thread of its own.
+            new Thread(receiver.ReadPosition) { IsBackground = true, Name = "Position " + info.ID }.Start();
             return true;
         }
 

@@ -224,7 +224,9 @@ namespace BraleTra.Core.Rc.Caster
                 var valid = gga != null && !gga.Invalid;
                 if (valid)
                 {
-                    _session.Position = new NmeaPoint { X = gga.Longitude, Y = gga.Lattitude };
+                    // In the sentence's order, X the latitude and Y the longitude, as the clients'
+                    // grid reads it when it centres the map on the client.
+                    _session.Position = new NmeaPoint { X = gga.Lattitude, Y = gga.Longitude };
                     _session.Solution = gga.PositionFixIndicator <= (int)NmeaSolution.Simulator ? (NmeaSolution)gga.PositionFixIndicator : NmeaSolution.Invalid;
                     Hub.Instance.NtripClientChanged(_session, _userAgent);
                 }
