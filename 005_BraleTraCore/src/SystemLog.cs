@@ -6,7 +6,7 @@ namespace BraleTra.Core
 {
     /// <summary>
     /// The hub's system log: what the hub did and what went wrong, the level as its author. Kept
-    /// in the database's SystemLog table.
+    /// in the database's SystemLog table; the notifications mail its records out.
     /// </summary>
     public static class SystemLog
     {
@@ -20,7 +20,9 @@ namespace BraleTra.Core
         public static void Write(LogRecordType type, string message)
         {
             var now = DateTime.Now;
-            Records.Add(new LogRecord { uuid = UUID.Random(), AuthorName = type.ToString(), Data = message, CreateTime = now, ModifTime = now });
+            var record = new LogRecord { uuid = UUID.Random(), AuthorName = type.ToString(), Data = message, CreateTime = now, ModifTime = now };
+            Records.Add(record);
+            Mailer.Notify(type, record);
         }
 
         public static LogRecord[] List()

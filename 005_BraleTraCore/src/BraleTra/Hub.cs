@@ -427,12 +427,19 @@ namespace BraleTra
         }
 
         /// <summary>
-        /// The notification settings name no address to send to, so the test is told in the
-        /// system log.
+        /// Sends a test mail with the settings, saved or not; the SMTP server's error goes to the
+        /// client.
         /// </summary>
         public void NotifTest(NotifSettings settings)
         {
-            SystemLog.Write(LogRecordType.Info, Resources.SuccessfullyString);
+            try
+            {
+                Mailer.Send(settings, Resources.NotifEvent, Resources.SuccessfullyString);
+            }
+            catch (Exception ex)
+            {
+                throw new ClientPointException(ex.Message);
+            }
         }
 
         public void LocaleSetCurrent(string locale)
