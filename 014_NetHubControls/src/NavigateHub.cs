@@ -43,7 +43,11 @@ namespace NetHubControls
 
             Items.Add(new NavigateReceiversAccounts(nav));
 
+            Items.Add(new NavigateUsersSettings(nav));
+
             Items.Add(new NavigateSystemLog(nav));
+
+            Items.Add(new NavigateUserLog(nav));
 
             Items.Add(new NavigateNotifications(nav));
 

@@ -14,6 +14,7 @@ namespace NetHubControls.Controls
 		/// </summary>
 		public BaseController()
 		{
+			InitializeComponent();
 		}
 		#endregion
 	}

@@ -6,7 +6,7 @@ namespace NetHubControls.Controls {
     /// </summary>
     public partial class ConnectionsStatusBar : UserControl {
         /// <summary>
-        /// The XAML declares no content, so construction only runs InitializeComponent.
+        /// Shows the connection state of the client's data, which the owner sets as DataContext.
         /// </summary>
         public ConnectionsStatusBar() {
             InitializeComponent();

@@ -37,6 +37,8 @@ namespace NetHubControls.Controls {
 
 			InitializeComponent();
 			Settings.Content = settingsFactory.CreateControl(SettingGridItem.Settings);
+			// The editor binds to the item's settings, not to the grid item.
+			DataContext = SettingGridItem.Settings;
 			_settingsFactory = settingsFactory;
 			CashDataContext();
 			_add = add;
@@ -108,11 +110,12 @@ namespace NetHubControls.Controls {
 		}
 
 		/// <summary>
-		/// After the cached copy becomes the item's settings, a new copy is cached. Otherwise the
-		/// item and the cache would be the same object.
+		/// After the cached copy becomes the item's settings and the editor's, a new copy is
+		/// cached. Otherwise the item and the cache would be the same object.
 		/// </summary>
 		private void ResetDataContext() {
 			SettingGridItem.Settings = _cashedSettingsWrapper;
+			DataContext = SettingGridItem.Settings;
 			CashDataContext();
 		}
 

@@ -37,12 +37,27 @@ namespace NetHubControls.Core
                         var client = new HubClient(dispatcher);
                         lock (_clients)
                             _clients.Add(client);
+                        // The hub's node, whose screens call the hub, appears once the login has
+                        // completed (Login returns before); logging in again adds no second one.
+                        EventHandler<EventArgs> logged = null;
+                        logged = (s, e) =>
+                        {
+                            client.OnWcfClientLogged -= logged;
+                            try
+                            {
+                                var nav = new NetControlLibrary.NavigateParams() { Client = client };
+                                dispatcher.Invoke(() =>
+                                {
+                                    Collection.Add(new NavigateHub(nav, new NavigateReceivers(nav) { IsExpanded = true }) { IsExpanded = true });
+                                });
+                            }
+                            catch (Exception ex)
+                            {
+                                NetControlLibrary.Log.Write(ex);
+                            }
+                        };
+                        client.OnWcfClientLogged += logged;
                         client.Login(account1.Endpoint, account1.Login, account1.Password);
-                        var nav = new NetControlLibrary.NavigateParams() { Client = client };
-                        dispatcher.Invoke(() =>
-                        { 
-                            Collection.Add(new NavigateHub(nav, new NavigateReceivers(nav) { IsExpanded = true }) { IsExpanded = true });
-                        });
                     }
                     catch (Exception e)
                     {

@@ -20,9 +20,12 @@ namespace NetHubControls.Views
         {
             _nav = nav;
             InitializeComponent();
+            NotifLevel.ItemsSource = Enum.GetValues(typeof(LogRecordType));
 
             var settings = _nav.Client.WcfClient.NotifGet();
             DataContext = settings;
+            // A PasswordBox cannot be bound.
+            Password.Password = settings.Password;
         }
 
         private void UserControlLoaded(object sender, RoutedEventArgs e)
@@ -99,8 +102,11 @@ namespace NetHubControls.Views
 
         private NotifSettings GetSettings()
         {
-            // Null if DataContext is not a NotifSettings.
-            return DataContext as NotifSettings;
+            // Null if DataContext is not a NotifSettings. The password typed is taken in.
+            var settings = DataContext as NotifSettings;
+            if (settings != null)
+                settings.Password = Password.Password;
+            return settings;
         }
 
         private static void CheckEmailAddress(string emailAddress)

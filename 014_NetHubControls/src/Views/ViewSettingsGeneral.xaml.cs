@@ -146,7 +146,8 @@ namespace NetHubControls.Views
 
 		void WcfClientLogged(object sender, EventArgs e)
 		{
-			LoadParams();
+			// Raised on the thread that logged in; the view is loaded on its own.
+			Dispatcher.Invoke(new Action(LoadParams));
 		}
 
 		/// <summary>
@@ -166,8 +167,10 @@ namespace NetHubControls.Views
 
 		private void LoadParams()
 		{
-			// Replaces the whole DataContext, then raises change notifications for the path names
-			// so bindings to them read the values again.
+			// The settings are read from the hub, which the login reads them from only after it
+			// has completed. Replaces the whole DataContext, then raises change notifications for
+			// the path names so bindings to them read the values again.
+			Nav.Client.HubParams = Nav.Client.WcfClient.HubSettGet();
 			DataContext = Nav.Client.HubParams;
 			RaisePropertyChanged("DefaultPaths");
 			RaisePropertyChanged("DefaultPath");
@@ -222,9 +225,11 @@ namespace NetHubControls.Views
 				var hubSettings = hubParams.HubSettings;
 				if (hubSettings == null)
 					return;
-				if (!hubSettings.DefaultRawPaths.Contains(defaultPath))
+				// A hub that never had a path keeps none.
+				var defaultPaths = hubSettings.DefaultRawPaths ?? new string[0];
+				if (!defaultPaths.Contains(defaultPath))
 				{
-					hubSettings.DefaultRawPaths.ToList().Add(defaultPath);
+					hubSettings.DefaultRawPaths = defaultPaths.Concat(new[] { defaultPath }).ToArray();
 				}
 			}
 			catch (Exception ex)

@@ -168,6 +168,16 @@ namespace NetHubControls.Views
             sendbox.Password = record.Password;
             record.Edited = false;
         }
+
+        /// <summary>
+        /// A typed password goes into the row, which it marks edited.
+        /// </summary>
+        private void UserPassword_Changed(object sender, RoutedEventArgs e)
+        {
+            var sendbox = sender as PasswordBox;
+            var record = sendbox.Tag as Record;
+            record.Password = sendbox.Password;
+        }
     }
 
     /// <summary>

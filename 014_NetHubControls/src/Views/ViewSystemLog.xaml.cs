@@ -71,9 +71,8 @@ namespace NetHubControls.Views
 				switch (key)
 				{
 					case "cmdClearAll":
+						// The page is read again once the clear has run.
 						ClearAll();
-						// The refresh also runs when the confirmation is declined.
-						Execute("cmdRefresh");
 						break;
 					case "cmdRefresh":
 						GetRecords(dc);
@@ -147,8 +146,8 @@ namespace NetHubControls.Views
 				return;
 
 			progress.IsProgress = true;
-			// The clear runs on a pool thread, so error messages and the progress reset go back
-			// through the Dispatcher.
+			// The clear runs on a pool thread, so error messages, the progress reset and the refresh
+			// go back through the Dispatcher.
 			ThreadPool.QueueUserWorkItem(c =>
 			{
 				try
@@ -161,7 +160,7 @@ namespace NetHubControls.Views
 				}
 				finally
 				{
-					Dispatcher.Invoke(new Action(() => { progress.IsProgress = false; }));
+					Dispatcher.Invoke(new Action(() => { progress.IsProgress = false; Execute("cmdRefresh"); }));
 				}
 			});
 		}
