@@ -34,7 +34,7 @@ namespace NetView.Tests
         /// Closing a duplex channel hangs under Mono: the test aborts it and drops it before
         /// Dispose.
         /// </summary>
-        private class TestHubClient : HubClient
+        internal class TestHubClient : HubClient
         {
             public readonly Dispatcher Dispatcher;
 
@@ -95,13 +95,22 @@ namespace NetView.Tests
             return text.ToString();
         }
 
-        [Fact]
-        public void TaskNewsAndTheCastersClientsWithTheirPositionsReachWhatSubscribed()
+        /// <summary>
+        /// A HubClient logged in with the service account, as the ClientPool logs in.
+        /// </summary>
+        internal static TestHubClient Login()
         {
             var client = new TestHubClient(NetClientTests.StartDispatcher());
             var endpoints = ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints;
             var address = endpoints.Cast<ChannelEndpointElement>().Single(e => e.Name == client.ClientBinding).Address;
             Assert.True(HubFixture.Retrying(() => client.Login(address.Authority, "ServiceClient", "<password>"), () => client.Logged));
+            return client;
+        }
+
+        [Fact]
+        public void TaskNewsAndTheCastersClientsWithTheirPositionsReachWhatSubscribed()
+        {
+            var client = Login();
             var hub = client.WcfClient;
             var settings = hub.HubSettGet().HubSettings;
             var subscriber = new Subscriber();
