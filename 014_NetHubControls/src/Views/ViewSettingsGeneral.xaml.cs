@@ -146,7 +146,7 @@ namespace NetHubControls.Views
 
 		void WcfClientLogged(object sender, EventArgs e)
 		{
-			// Raised on the thread that logged in; the view is loaded on its own.
+			// Raised on the login's pool thread; the view is filled on its own thread.
 			Dispatcher.Invoke(new Action(LoadParams));
 		}
 
