@@ -62,6 +62,12 @@ namespace BraleTra.ServiceTypes
         [DataMember]
         public bool UseAuth { get; set; }
 
+        /// <summary>
+        /// The caster's password when UseAuth is set (any login with it is let in).
+        /// </summary>
+        [DataMember]
+        public string NtripPassword { get; set; }
+
         [DataMember]
         public DoubleOption[] Harmonics { get; set; }
 

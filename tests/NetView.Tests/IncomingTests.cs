@@ -110,9 +110,21 @@ namespace NetView.Tests
                 Assert.Equal(session.Uuid, client.GetNtripClients("surveyor", period).Single().Uuid);
                 Assert.Equal(1, client.NtripClientStatistic(period).Single(s => s.Login == "surveyor").ConnectionCount);
                 Assert.Empty(client.GetNtripClients("surveyor", new TimePeriod { Start = period.Finish, Finish = period.Finish.AddDays(1) }));
+
+                // "Use password": the caster's password lets any login in, an account's does not.
+                settings.UseAuth = true;
+                settings.NtripPassword = "cast";
+                client.HubSettSet(settings);
+                using (var guest = new TcpClient("127.0.0.1", Config.NtripCasterPort))
+                using (var account = new TcpClient("127.0.0.1", Config.NtripCasterPort))
+                {
+                    Assert.StartsWith("ICY 200 OK", Request(guest, Get("BASE1", "guest", "cast"), "\r\n"));
+                    Assert.StartsWith("HTTP/1.0 401", Request(account, Get("BASE1", "surveyor", "pw"), "\r\n\r\n"));
+                }
             }
             finally
             {
+                settings.UseAuth = false;
                 settings.EnNtripCaster = false;
                 client.HubSettSet(settings);
                 client.Abort();

@@ -172,6 +172,7 @@ namespace NetHubControls.Views
 			// the path names so bindings to them read the values again.
 			Nav.Client.HubParams = Nav.Client.WcfClient.HubSettGet();
 			DataContext = Nav.Client.HubParams;
+			PasswordBox.Password = Nav.Client.HubParams.HubSettings.NtripPassword ?? string.Empty;
 			RaisePropertyChanged("DefaultPaths");
 			RaisePropertyChanged("DefaultPath");
 			RaisePropertyChanged("DefaultSpectrumsPath");
@@ -214,6 +215,7 @@ namespace NetHubControls.Views
 				return;
 			hubSettings.NtripAccounts = useAccounts.IsChecked.GetValueOrDefault();
 			hubSettings.UseAuth = useAuth.IsChecked.GetValueOrDefault();
+			hubSettings.NtripPassword = PasswordBox.Password;
 			Nav.Client.HubSettSet(hubSettings);
 		}
 

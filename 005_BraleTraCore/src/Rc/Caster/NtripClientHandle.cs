@@ -12,7 +12,8 @@ namespace BraleTra.Core.Rc.Caster
     /// <summary>
     /// A connection to the hub's NTRIP caster. An NTRIP server ("SOURCE password /mountpoint")
     /// feeds the mount point of its NTRIP server account; an NTRIP client ("GET /mountpoint"
-    /// with Basic authorization by an NTRIP account) gets that mount point's data and may send its
+    /// with Basic authorization by an NTRIP account, or the caster's password when the hub settings
+    /// say so) gets that mount point's data and may send its
     /// position as GGA sentences. A request for no or an unknown mount point gets the source table.
     /// </summary>
     public class NtripClientHandle : TcpClientHandle
@@ -100,7 +101,11 @@ namespace BraleTra.Core.Rc.Caster
             }
             var credentials = Header(header, Constants.AutorizationHeader).Split(' ');
             var pair = credentials.Length > 1 ? Latin1.GetString(Convert.FromBase64String(credentials[1])).Split(new[] { ':' }, 2) : new string[0];
-            if (pair.Length < 2 || !Hub.Instance.NtripGetList().Any(a => a.Enabled && a.Login == pair[0] && a.Password == pair[1]))
+            // With "use password" any login with the caster's password is let in, otherwise an
+            // enabled NTRIP account's login and password.
+            var settings = Hub.Instance.HubSettGet().HubSettings;
+            if (pair.Length < 2 || (settings.UseAuth ? pair[1] != settings.NtripPassword
+                                                      : !Hub.Instance.NtripGetList().Any(a => a.Enabled && a.Login == pair[0] && a.Password == pair[1])))
             {
                 Refuse("HTTP/1.0 401 Unauthorized\r\n\r\n", pair.FirstOrDefault());
                 return;
