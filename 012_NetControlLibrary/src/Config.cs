@@ -365,15 +365,15 @@ namespace NetControlLibrary
 		}
 
 		/// <summary>
-		/// Whether the general hub settings show the mobile clients' incoming service; off unless
-		/// the config file turns it on.
+		/// Whether the general hub settings show the mobile clients' incoming service; on unless
+		/// the config file turns it off.
 		/// </summary>
 		public bool MobileServerVisible
 		{
 			get
 			{
 				if (!KeyExists(KeyMobileServerVisible))
-					MobileServerVisible = false;
+					MobileServerVisible = true;
 				return Configuration.GetBoolean(KeyMobileServerVisible);
 			}
 			set
