@@ -32,7 +32,7 @@
 //   list,PATH             a folder one child a line: "{\r\nname=value,\r\n...\r\nname=value\r\n}";
 //                         list,/log gives "name={size,2024Y5M31D23h59m58s}" lines: the whole
 //                         frame, sent without %id%, is what FileUtils.FileListParser reads (its
-//                         six dropped characters are "RE" + length + "{").
+//                         six dropped characters are "RE" + length + "{"); an empty /log is "{}".
 //   set,PATH,VALUE        stores VALUE (creating the parameter); empty body. set,/par/reset,on
 //                         closes both log files instead. set,/cur/file/X,NAME points log X at
 //                         /log/NAME.
@@ -43,9 +43,12 @@
 //   get,/log/NAME         the file's bytes, as the body after the id (Latin-1, so bytes pass as is).
 //   event,"TEXT"          writes TEXT as a line to the open log files.
 //   em,/cur/term,{G/ID:R,...}  sends the messages ID (two characters, any group G) on this
-//                         connection every R seconds (at least 1), "def:R" all it has; em to
-//                         another target is accepted and does nothing.
-//   dm,/cur/term / dm     stops this connection's messages; dm,/cur/file/X closes log X.
+//                         connection every R seconds (at least 1), "def:R" all it has;
+//                         em,/cur/file/X,... writes them into the open log file X instead (the
+//                         same bytes as on a connection); em to another target is accepted and
+//                         does nothing.
+//   dm,/cur/term / dm     stops this connection's messages; dm,/cur/file/X closes log X and stops
+//                         its messages.
 //   put,PATH,OFFSET,HEX   writes the bytes (hex) at OFFSET into the file: a /log file, or one kept
 //                         in memory (e.g. /fw/NAME).
 //   load,/fw/NAME         takes the image as its firmware and starts again (closes the
@@ -84,6 +87,11 @@ namespace Receiver
         private static readonly SortedDictionary<string, string> StartValues = new SortedDictionary<string, string>(StringComparer.Ordinal);
         private static readonly SortedDictionary<string, string> Values = new SortedDictionary<string, string>(StringComparer.Ordinal);
         private static readonly Dictionary<string, byte[]> Blobs = new Dictionary<string, byte[]>(StringComparer.Ordinal);
+        private static readonly Dictionary<string, Dictionary<string, int>> Logged = new Dictionary<string, Dictionary<string, int>>
+            {
+                { CurFile + "a", new Dictionary<string, int>(StringComparer.Ordinal) },
+                { CurFile + "b", new Dictionary<string, int>(StringComparer.Ordinal) }
+            };
         private static string _folder;
 
         [ThreadStatic]
@@ -110,6 +118,7 @@ namespace Receiver
                 Values[pair.Key] = pair.Value;
             }
 
+            new Thread(LogFiles) { IsBackground = true }.Start();
             string[] dial = args[0].Split(':');
             if (dial.Length == 4)
             {
@@ -203,25 +212,16 @@ namespace Receiver
                 for (int second = 1; ; second++)
                 {
                     Thread.Sleep(1000);
-                    var epoch = new MemoryStream();
+                    byte[] epoch;
                     lock (Locker)
                     {
-                        foreach (var message in enabled.Where(m => second % m.Value == 0))
-                        {
-                            string fields = Fields(message.Key);
-                            if (fields != null)
-                            {
-                                byte[] bytes = Message(message.Key, fields);
-                                epoch.Write(bytes, 0, bytes.Length);
-                            }
-                        }
+                        epoch = Epoch(enabled, second);
                     }
                     if (epoch.Length > 0)
                     {
-                        epoch.Write(Latin1.GetBytes("||000"), 0, 5);
                         lock (stream)
                         {
-                            stream.Write(epoch.ToArray(), 0, (int)epoch.Length);
+                            stream.Write(epoch, 0, epoch.Length);
                         }
                     }
                 }
@@ -230,6 +230,50 @@ namespace Receiver
             {
                 // The connection is closed.
             }
+        }
+
+        /// <summary>
+        /// Writes the messages of the open log files into them every second.
+        /// </summary>
+        private static void LogFiles()
+        {
+            for (int second = 1; ; second++)
+            {
+                Thread.Sleep(1000);
+                lock (Locker)
+                {
+                    foreach (var log in Logged.Where(log => Values[log.Key].Length > 0))
+                    {
+                        byte[] epoch = Epoch(log.Value, second);
+                        using (var file = new FileStream(FileName(Values[log.Key]), FileMode.Append))
+                        {
+                            file.Write(epoch, 0, epoch.Length);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The messages due in this second, ended by the epoch end; empty when none is due.
+        /// </summary>
+        private static byte[] Epoch(Dictionary<string, int> enabled, int second)
+        {
+            var epoch = new MemoryStream();
+            foreach (var message in enabled.Where(m => second % m.Value == 0))
+            {
+                string fields = Fields(message.Key);
+                if (fields != null)
+                {
+                    byte[] bytes = Message(message.Key, fields);
+                    epoch.Write(bytes, 0, bytes.Length);
+                }
+            }
+            if (epoch.Length > 0)
+            {
+                epoch.Write(Latin1.GetBytes("||000"), 0, 5);
+            }
+            return epoch.ToArray();
         }
 
         private static string Fields(string id)
@@ -320,8 +364,12 @@ namespace Receiver
                 case "":
                     return String.Empty;
                 case "em":
-                    if (terminal && fields.Length > 2)
+                    if ((terminal || Logged.ContainsKey(path)) && fields.Length > 2)
                     {
+                        if (!terminal)
+                        {
+                            enabled = Logged[path];
+                        }
                         foreach (string item in fields[2].Trim('{', '}').Split(','))
                         {
                             string[] nameRate = item.Split(':');
@@ -347,6 +395,7 @@ namespace Receiver
                     if (path.StartsWith(CurFile) && Values.ContainsKey(path))
                     {
                         Values[path] = String.Empty;
+                        Logged[path].Clear();
                     }
                     return String.Empty;
                 case "put":
@@ -399,7 +448,7 @@ namespace Receiver
                 case "print":
                     return Print(Snapshot(), path) ?? Wrong(1);
                 case "list":
-                    return List(Snapshot(), path) ?? Wrong(1);
+                    return List(Snapshot(), path) ?? (path + "/" == LogFolder ? "{}" : Wrong(1));
                 case "set":
                     if (fields.Length < 3)
                     {
@@ -407,8 +456,11 @@ namespace Receiver
                     }
                     if (path == "/par/reset")
                     {
-                        Values[CurFile + "a"] = String.Empty;
-                        Values[CurFile + "b"] = String.Empty;
+                        foreach (var log in Logged)
+                        {
+                            Values[log.Key] = String.Empty;
+                            log.Value.Clear();
+                        }
                         return String.Empty;
                     }
                     string value = fields[2];

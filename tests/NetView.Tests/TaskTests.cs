@@ -23,9 +23,14 @@ namespace NetView.Tests
             _hub = hub;
         }
 
-        private static IEnumerable<byte> Message(string id, byte[] body)
+        /// <summary>
+        /// A message as a receiver sends and logs it: id, body length, ",fields@" and the checksum.
+        /// </summary>
+        private static string Message(string id, string fields)
         {
-            return Encoding.ASCII.GetBytes(id + (body.Length + 1).ToString("X3")).Concat(body).Concat(new byte[1]);
+            var text = id + (fields.Length + 4).ToString("X3") + "," + fields + "@";
+            var bytes = Encoding.ASCII.GetBytes(text);
+            return text + BraleTra.Core.Channels.CRC8.ComputeChecksum(bytes, bytes.Length).ToString("X2");
         }
 
         /// <summary>
@@ -33,11 +38,9 @@ namespace NetView.Tests
         /// </summary>
         private static byte[] RawFile()
         {
-            var date = Message("RD", BitConverter.GetBytes((ushort)2024).Concat(new byte[] { 5, 31, 0 }).ToArray());
-            var epochs = new[] { 43200000, 43201000 }.SelectMany(time => Message("~~", BitConverter.GetBytes(time))
-                .Concat(Message("SI", new byte[] { 3, 17 }))
-                .Concat(Message("RC", BitConverter.GetBytes(0.07).Concat(BitConverter.GetBytes(0.075)).ToArray())));
-            return date.Concat(epochs).ToArray();
+            var epochs = new[] { 43200000, 43201000 }.Select(time => Message("RD", "2024,5,31") + Message("RT", time.ToString())
+                + Message("SI", "3,17") + Message("RC", "0.07,0.075") + "||000");
+            return Encoding.ASCII.GetBytes(string.Concat(epochs));
         }
 
         private static TaskTemplate Template(params TaskSettings[] tasks)
