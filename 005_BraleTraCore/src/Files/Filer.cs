@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using BraleTra.Core.Channels;
@@ -30,6 +31,29 @@ namespace BraleTra.Core.Files
         public void Unregister()
         {
             FileCore.Instance.UnregisterFiler(this);
+        }
+
+        /// <summary>
+        /// Runs the templates that the receiver's user settings name for the files of log A
+        /// (AutoRunTemplates) or B (AutoRunTemplates_b) on a file it has finished logging.
+        /// </summary>
+        public void AutoRun(string name, bool fileA)
+        {
+            try
+            {
+                var settings = RcDb.Load<RcUserSettings>(_receiver.Uuid);
+                var templates = (fileA ? settings.AutoRunTemplates : settings.AutoRunTemplates_b) ?? new UUID[0];
+                if (templates.Length == 0) return;
+                var file = GetFiles(true).FirstOrDefault(f => f.Name == name);
+                if (file == null) return;
+                var worker = FindWorker(file.Uuid);
+                foreach (var template in Hub.Instance.TaskTemplatesGetList().Where(t => templates.Contains(new UUID(t.TemplateId))))
+                    worker.Execute(template);
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex);
+            }
         }
 
         public FileWorker FindWorker(UUID uuid)

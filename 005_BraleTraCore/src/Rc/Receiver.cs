@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using BraleTra.Core.Channels;
 using BraleTra.Core.Files;
 using BraleTra.ServiceTypes;
@@ -15,6 +16,7 @@ namespace BraleTra.Core.Rc
     public class Receiver
     {
         private readonly List<RcConnection> _connections = new List<RcConnection>();
+        private readonly object _statusLocker = new object();
 
         public Receiver(UUID uuid, RcSettings settings)
         {
@@ -90,21 +92,33 @@ namespace BraleTra.Core.Rc
 
         /// <summary>
         /// Reads which files the receiver logs to and how many it holds; true when that changed.
+        /// A file that log A or B has stopped writing to gets the receiver's auto-run templates.
         /// </summary>
         public bool UpdateStatus()
         {
-            var current = new[] { string.Empty, string.Empty };
-            var cur = Command("print,/cur/file");
-            if (GreisProtocol.IsReply(cur) && GreisProtocol.Body(cur).Contains("{"))
-                current = FileUtils.CurFilesParse(GreisProtocol.Body(cur));
-            int count;
-            var files = Command("print,/par/dev/blk/a/files");
-            if (!GreisProtocol.IsReply(files) || !int.TryParse(GreisProtocol.Body(files).Trim(), out count)) count = StatusInfo.FileCount;
-            var changed = StatusInfo.FileA != current[0] || StatusInfo.FileB != current[1] || StatusInfo.FileCount != count;
-            StatusInfo.FileA = current[0];
-            StatusInfo.FileB = current[1];
-            StatusInfo.FileCount = count;
-            return changed;
+            lock (_statusLocker)
+            {
+                var current = new[] { string.Empty, string.Empty };
+                var cur = Command("print,/cur/file");
+                if (GreisProtocol.IsReply(cur) && GreisProtocol.Body(cur).Contains("{"))
+                    current = FileUtils.CurFilesParse(GreisProtocol.Body(cur));
+                int count;
+                var files = Command("print,/par/dev/blk/a/files");
+                if (!GreisProtocol.IsReply(files) || !int.TryParse(GreisProtocol.Body(files).Trim(), out count)) count = StatusInfo.FileCount;
+                var logged = new[] { StatusInfo.FileA, StatusInfo.FileB };
+                var changed = StatusInfo.FileA != current[0] || StatusInfo.FileB != current[1] || StatusInfo.FileCount != count;
+                StatusInfo.FileA = current[0];
+                StatusInfo.FileB = current[1];
+                StatusInfo.FileCount = count;
+                for (int i = 0; i < logged.Length; i++)
+                {
+                    var file = logged[i];
+                    var fileA = i == 0;
+                    if (!string.IsNullOrEmpty(file) && file != current[i])
+                        ThreadPool.QueueUserWorkItem(_ => Filer.AutoRun(file, fileA));
+                }
+                return changed;
+            }
         }
 
         /// <summary>
