@@ -48,18 +48,18 @@ namespace NetControlLibrary.Views
 // Others Logic
 		public void StartDownloading ()
 		{
-			// Failures here only set Info. The timer never starts, so ProcessFinished never fires.
+			// A failure here sets Info and finishes at once, so that the next download starts.
 			try {
 				var reply = _nav.Client.WcfClient.FileDownloadCache (FileUuid);
 				_streamUuid = reply.streamUUID;
 				_client = new StreamPointClient (_nav.Client.StreamClientBinding, _nav.Client.StreamEndpoint);
 				_client.Open ();
-				// Append keeps existing bytes in the file, while _offset starts at 0.
-				_currentFile = new FileStream (_savePath, FileMode.Append, FileAccess.Write);
+				_currentFile = new FileStream (_savePath, FileMode.Create, FileAccess.Write);
 				_waitTimer.Elapsed += WaitTimerElapsed;
 				_waitTimer.Start ();
 			} catch (Exception ex) {
 				Info = ex.Message;
+				FinishDownloading ();
 			}
 		}
 

@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows;
+using System.Windows.Threading;
 using AuxControls;
 using BraleTra.ServiceTypes;
 using NetControlLibrary.Views.Controls;
@@ -10,17 +15,22 @@ namespace NetControlLibrary.Views
 {
     /// <summary>
     /// The files of a receiver: its log files A and B (CurrentFile starts a new one or stops one)
-    /// and the list of the files it holds.
+    /// and the list of the files it holds, which are downloaded one after the other into a folder
+    /// (DownloadMaster) or removed.
     /// </summary>
     public partial class ViewReceiverFiles
     {
         private readonly NavigateParams _nav;
         private readonly CurrentFile _currentFile;
+        private readonly DownloadMaster _downloadMaster = new DownloadMaster();
+        private readonly List<Downloader> _downloads = new List<Downloader>();
+        private readonly DispatcherTimer _downloadTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
 
         public ViewReceiverFiles(NavigateParams nav)
         {
             _nav = nav;
             InitializeComponent();
+            _downloadTimer.Tick += DownloadTimerTick;
             _currentFile = new CurrentFile(nav, this);
             CurrentFileContainer.Content = _currentFile;
             ShowCurrentFiles();
@@ -133,6 +143,64 @@ namespace NetControlLibrary.Views
         private void RefreshClick(object sender, RoutedEventArgs e)
         {
             ThreadPool.QueueUserWorkItem(delegate { LoadFiles(true); });
+        }
+
+        /// <summary>
+        /// Downloads the selected files into a folder the user chooses, each under its own name.
+        /// A file the receiver is logging to goes on downloading until it is cancelled.
+        /// </summary>
+        private void DownloadClick(object sender, RoutedEventArgs e)
+        {
+            var files = FilesList.SelectedItems.Cast<FileElement>().ToList();
+            if (files.Count == 0)
+                return;
+            var dialog = new System.Windows.Forms.FolderBrowserDialog { SelectedPath = Config.Instance.LastPathDownloadedFile };
+            if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                return;
+            Config.Instance.LastPathDownloadedFile = dialog.SelectedPath;
+            _downloads.RemoveAll(d => d.Canceled || d.Finished);
+            foreach (var file in files)
+            {
+                var downloader = new Downloader(_nav, file.Uuid, file.Size, file.IsRecA || file.IsRecB, Path.Combine(dialog.SelectedPath, file.Name));
+                _downloads.Add(downloader);
+                _downloadMaster.StartDownload(downloader);
+            }
+            _downloadTimer.Start();
+        }
+
+        private void CancelClick(object sender, RoutedEventArgs e)
+        {
+            foreach (var downloader in _downloads.Where(d => !d.Canceled && !d.Finished))
+                downloader.Cancel();
+        }
+
+        /// <summary>
+        /// Shows how each download stands; stops when none goes on.
+        /// </summary>
+        private void DownloadTimerTick(object sender, EventArgs e)
+        {
+            DownloadStatus.Text = string.Join(Environment.NewLine, _downloads.Select(d => d.Info).Where(info => !string.IsNullOrEmpty(info)));
+            if (_downloads.All(d => d.Canceled || d.Finished))
+                _downloadTimer.Stop();
+        }
+
+        private void RemoveClick(object sender, RoutedEventArgs e)
+        {
+            var names = FilesList.SelectedItems.Cast<FileElement>().Select(f => f.Name).ToArray();
+            if (names.Length == 0)
+                return;
+            if (UIUtilities.ShowConfirmationMessageBox(string.Format(CultureInfo.CurrentCulture, LocalResources.Properties.Resources.FileDeleteConfirmation, string.Join(", ", names))) != MessageBoxResult.Yes ||
+                !UIUtilities.LongRemovalOperation(names.Length))
+                return;
+            RunFileCommand(() => _nav.Client.WcfClient.ReceiverRemoveFile(_nav.ReceiverInfo.Uuid, names));
+        }
+
+        private void RemoveAllClick(object sender, RoutedEventArgs e)
+        {
+            var files = FilesList.ItemsSource as FileElement[];
+            if (files == null || files.Length == 0 || !UIUtilities.DeleteAllConfirmation(files.Length))
+                return;
+            RunFileCommand(() => _nav.Client.WcfClient.ReceiverRemoveAllFiles(_nav.ReceiverInfo.Uuid));
         }
     }
 }
