@@ -12,7 +12,7 @@ namespace WpfFwUploadTest.WebReference {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://xml.dravirix.example/schemas/soap/FirmwareService")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://xml.dravirix.com/schemas/soap/FirmwareService")]
     public class payload {
         
         private string serialField;
@@ -117,7 +117,7 @@ namespace WpfFwUploadTest.WebReference {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://xml.dravirix.example/schemas/soap/FirmwareService")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://xml.dravirix.com/schemas/soap/FirmwareService")]
     public class URLResponse {
         
         private URLResponseBODY uRLResponseBODYField;
