@@ -91,6 +91,7 @@ namespace NetControlLibrary.Views
             }
 
             NaverValue.ItemsSource = Nav.ReceiverInfo.NAverRange;
+            ModeValue.ItemsSource = Enum.GetValues(typeof(SpectrumMode));
             StatusGrid.DataContext = Nav.ReceiverInfo;
 
             filter.Content = new FilterControl(Spectrums);

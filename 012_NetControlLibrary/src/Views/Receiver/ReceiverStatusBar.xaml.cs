@@ -18,11 +18,14 @@ namespace NetControlLibrary.Views.Receiver
 
     /// <summary>
     /// Sets the receiver as data context, so every binding inside this bar reads from that
-    /// receiver.
+    /// receiver, and gives it the two status controls, where its spectrum and radio spectrum
+    /// runs show their state.
     /// </summary>
     public void Init(ClientDataReceiver receiverInfo)
     {
       DataContext = receiverInfo;
+      receiverInfo.SpectrumStatus = statusControl;
+      receiverInfo.RadioSpectrumStatus = radioStatusControl;
     }
   }
 }
