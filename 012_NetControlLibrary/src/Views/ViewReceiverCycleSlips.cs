@@ -73,7 +73,7 @@ namespace NetControlLibrary.Views
         void OnEpoch(EpochData epochData)
         {
             var utcNow = DateTime.UtcNow;
-            if (_lastTime - utcNow > TimeSpan.FromMinutes(30))
+            if (utcNow - _lastTime > TimeSpan.FromMinutes(30))
             {
                 Stop();
                 return;
@@ -158,6 +158,7 @@ namespace NetControlLibrary.Views
             if (!Nav.ReceiverInfo.StatusInfo.Connected)
                 return;
 
+            _lastTime = DateTime.UtcNow;
             Nav.Client.EpochEvent += ClientEpochEvent;
             _subscriber = Nav.Client.WcfClient.ReceiverMessagesSubscribe(Nav.ReceiverInfo.Uuid, CycleSlipSnrInfo.Messages.ToArray());
             MetricStatus.Start();
