@@ -1,0 +1,99 @@
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using BraleTra.Core.Channels;
+using BraleTra.ServiceTypes;
+using Xunit;
+
+namespace NetView.Tests
+{
+    /// <summary>
+    /// The terminal screen's direct connection, as ViewTerminal opens it: a channel driver of the
+    /// hub's core with the terminal as its handler, to a receiver stand-in over TCP.
+    /// </summary>
+    public class TerminalTests
+    {
+        /// <summary>
+        /// What TerminalControl does with the channel, without its window: keeps what it reads.
+        /// </summary>
+        private class Terminal : IChannelProtocol
+        {
+            public readonly StringBuilder Output = new StringBuilder();
+            public IChannelProtocolCallback Channel;
+            public string Info;
+            public bool Closed;
+
+            public void SetCallback(IChannelProtocolCallback callback)
+            {
+                Channel = callback;
+            }
+
+            public bool Scan()
+            {
+                return true;
+            }
+
+            public void setInfo(UUID uuid, UUID connectionUuid, CurrTermType termType, string info)
+            {
+                Info = string.IsNullOrEmpty(info) ? termType.ToString() : info;
+            }
+
+            public void OnData(byte[] buffer)
+            {
+                lock (Output) Output.Append(Encoding.ASCII.GetString(buffer));
+            }
+
+            public void OnClose()
+            {
+                Closed = true;
+            }
+
+            public string Text
+            {
+                get { lock (Output) return Output.ToString(); }
+            }
+        }
+
+        [Fact]
+        public void TypedLinesReachTheReceiverAndItsRepliesComeBack_ClosingEndsTheChannel()
+        {
+            var port = HubFixture.FreePort();
+            var folder = Path.Combine(Path.GetTempPath(), "terminal" + port);
+            var receiver = HubFixture.StartReceiver(port.ToString(), folder, "TERM01");
+            try
+            {
+                HubFixture.Until(() =>
+                    {
+                        try
+                        {
+                            using (new TcpClient("127.0.0.1", port)) return true;
+                        }
+                        catch (SocketException)
+                        {
+                            return false;
+                        }
+                    });
+                var set = new ConnectionSet { uuid = UUID.Random(), Enabled = true, Properties = ConnectionSet.GetTcpDictionary(), ChannelType = ConnectionChannelType.TCP, ProtocolType = ConnectionProtocolType.Terminal };
+                set.Properties[Constants.AddressProperty] = "127.0.0.1";
+                set.Properties[Constants.PortProperty] = port.ToString();
+                var terminal = new Terminal();
+                var driver = new DriverTcp(set);
+                driver.SetHandler(terminal);
+                Assert.True(driver.DriverScanActivate());
+                Assert.Equal("tcp", terminal.Info);
+
+                terminal.Channel.Send(Encoding.ASCII.GetBytes("print,rcv/id\r\n"));
+                HubFixture.Until(() => terminal.Text.Contains("TERM01"));
+                Assert.Equal("RE006TERM01\r\n", terminal.Text);
+
+                terminal.Channel.Close();
+                HubFixture.Until(() => terminal.Closed);
+                Assert.True(terminal.Closed);
+            }
+            finally
+            {
+                receiver.Kill();
+            }
+        }
+    }
+}
