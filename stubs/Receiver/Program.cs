@@ -36,7 +36,9 @@
 //   set,PATH,VALUE        stores VALUE (creating the parameter); empty body. set,/par/reset,on
 //                         closes both log files instead. set,/cur/file/X,NAME points log X at
 //                         /log/NAME.
-//   init,PATH             parameters under PATH back to their start values.
+//   init,PATH             parameters under PATH back to their start values; init,/dev/nvm/a
+//                         (clear NVRAM) all of them; both it and init,/dev/blk/a (the file
+//                         system, whose files it removes) close the log files.
 //   create,/log/NAME:X    creates the file and opens it as log X (a or b); an empty NAME gets
 //                         a name from the time.
 //   remove,/log/NAME      deletes the file.
@@ -471,6 +473,25 @@ namespace Receiver
                     Values[path] = value;
                     return String.Empty;
                 case "init":
+                    if (path == "/dev/blk/a" || path == "/dev/nvm/a")
+                    {
+                        foreach (var log in Logged)
+                        {
+                            Values[log.Key] = String.Empty;
+                            log.Value.Clear();
+                        }
+                    }
+                    if (path == "/dev/blk/a")
+                    {
+                        foreach (var file in Directory.GetFiles(_folder))
+                        {
+                            File.Delete(file);
+                        }
+                    }
+                    else if (path == "/dev/nvm/a")
+                    {
+                        path = String.Empty;
+                    }
                     foreach (var key in Values.Keys.Where(key => Under(key, path)).ToList())
                     {
                         Values.Remove(key);
