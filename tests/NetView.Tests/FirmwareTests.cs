@@ -17,17 +17,30 @@ namespace NetView.Tests
     public class FirmwareTests
     {
         /// <summary>
-        /// Mono's settings provider reads application settings from the config of the entry
-        /// assembly, which a test run has none of: the address that .NET takes from the tests'
-        /// App.config is put into the settings here.
+        /// Asks the service through FwUploadUtils in an application domain of its own: under Mono
+        /// the first SOAP call puts System.Web's configuration in place of the application's, so
+        /// that the hub's and the clients' WCF settings would be gone for the other tests.
         /// </summary>
-        private static void PointTheProxyAtTheStandIn()
+        public class Asker : MarshalByRefObject
         {
-            const string Name = "NetControlLibrary_WebReference_FirmwareService";
-            var section = (ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/NetControlLibrary.Properties.Settings");
-            var settings = (ApplicationSettingsBase)typeof(NetControlLibrary.Config).Assembly.GetType("NetControlLibrary.Properties.Settings")
-                                                                                     .GetProperty("Default").GetValue(null, null);
-            settings[Name] = section.Settings.Get(Name).Value.ValueXml.InnerText;
+            /// <summary>
+            /// Mono's settings provider reads application settings from the config of the entry
+            /// assembly, which a test run has none of: the address that .NET takes from the
+            /// tests' App.config is put into the settings here.
+            /// </summary>
+            public Asker()
+            {
+                const string Name = "NetControlLibrary_WebReference_FirmwareService";
+                var section = (ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/NetControlLibrary.Properties.Settings");
+                var settings = (ApplicationSettingsBase)typeof(NetControlLibrary.Config).Assembly.GetType("NetControlLibrary.Properties.Settings")
+                                                                                         .GetProperty("Default").GetValue(null, null);
+                settings[Name] = section.Settings.Get(Name).Value.ValueXml.InnerText;
+            }
+
+            public string FirmwareUrl(string model, bool release, bool stable)
+            {
+                return FwUploadUtils.GetFirmwareUrl(model, "SN0042", "RC0042", null, null, release, stable);
+            }
         }
 
         [Fact]
@@ -58,12 +71,22 @@ namespace NetView.Tests
                         }
                     });
 
-                PointTheProxyAtTheStandIn();
-                var stable = FwUploadUtils.GetFirmwareUrl("TRX", "SN0042", "RC0042", null, null, true, true);
+                string stable, latest, none;
+                var domain = AppDomain.CreateDomain("firmware", null, AppDomain.CurrentDomain.SetupInformation);
+                try
+                {
+                    var asker = (Asker)domain.CreateInstanceAndUnwrap(typeof(Asker).Assembly.FullName, typeof(Asker).FullName);
+                    stable = asker.FirmwareUrl("TRX", true, true);
+                    latest = asker.FirmwareUrl("TRX", false, false);
+                    none = asker.FirmwareUrl("NONE", true, true);
+                }
+                finally
+                {
+                    AppDomain.Unload(domain);
+                }
                 Assert.Equal("http://localhost:48617/Stable/TRX_4.2.zip", stable);
-                var latest = FwUploadUtils.GetFirmwareUrl("TRX", "SN0042", "RC0042", null, null, false, false);
                 Assert.Equal("http://localhost:48617/Latest/TRX_5.1.zip", latest);
-                Assert.Equal(string.Empty, FwUploadUtils.GetFirmwareUrl("NONE", "SN0042", "RC0042", null, null, true, true));
+                Assert.Equal(string.Empty, none);
 
                 using (var client = new WebClient())
                     Assert.Equal(File.ReadAllBytes(Path.Combine(folder, files[2])), client.DownloadData(latest));
