@@ -91,14 +91,15 @@ namespace BraleTra.Core.Rc
         public UUID LockedConnection { get; set; }
 
         /// <summary>
-        /// Reads which files the receiver logs to and how many it holds; true when that changed.
-        /// A file that log A or B has stopped writing to gets the receiver's auto-run templates.
+        /// Reads which files the receiver logs to and how many it holds (what it last told, when it
+        /// does not answer); true when that changed. A file that log A or B has stopped writing to
+        /// gets the receiver's auto-run templates.
         /// </summary>
         public bool UpdateStatus()
         {
             lock (_statusLocker)
             {
-                var current = new[] { string.Empty, string.Empty };
+                var current = new[] { StatusInfo.FileA, StatusInfo.FileB };
                 var cur = Command("print,/cur/file");
                 if (GreisProtocol.IsReply(cur) && GreisProtocol.Body(cur).Contains("{"))
                     current = FileUtils.CurFilesParse(GreisProtocol.Body(cur));
