@@ -29,7 +29,7 @@ namespace NetView.Tests
         }
 
         /// <summary>
-        /// A receiver stand-in of its own (its folder its files) on slot 7, logged in through
+        /// A receiver stand-in of its own (its folder holds its files) on slot 7, logged in through
         /// NetClient.Client; it sends satellites 3 and 17 and their pseudoranges.
         /// </summary>
         private void OnReceiver(string id, Action<NetClientTests.TestClient, ReceiverStaticInfo, string> test)
