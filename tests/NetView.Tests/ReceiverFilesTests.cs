@@ -15,8 +15,8 @@ namespace NetView.Tests
 {
     /// <summary>
     /// The receiver's files as the files screen handles them through NetClient.Client: its log
-    /// files A and B (LogFilesUtilities) and the files removed; the hub's auto-run templates on a
-    /// file the receiver has finished logging.
+    /// files A and B (LogFilesUtilities) and the files removed; the hub's auto-run templates, as
+    /// the receiver settings mark them, on a file the receiver has finished logging.
     /// </summary>
     [Collection("Hub")]
     public class ReceiverFilesTests
@@ -131,10 +131,12 @@ namespace NetView.Tests
                         }).ToArray();
                     foreach (var template in templates)
                         client.WcfClient.TaskTemplateAdd(template);
-                    client.WcfClient.RcUserSettingsSave(rc.uuid, new RcUserSettings
-                        {
-                            AutoRunTemplates = new[] { new UUID(templates[0].TemplateId) }, AutoRunTemplates_b = new[] { new UUID(templates[1].TemplateId) }
-                        });
+                    var settings = client.WcfClient.RcUserSettingsLoad(rc.uuid);
+                    settings.TaskSettings.Single(t => t.Uuid == templates[0].TemplateId).IsAutoRun = true;
+                    settings.TaskSettings.Single(t => t.Uuid == templates[1].TemplateId).IsAutoRun_b = true;
+                    client.WcfClient.RcUserSettingsSave(rc.uuid, settings);
+                    settings = client.WcfClient.RcUserSettingsLoad(rc.uuid);
+                    Assert.Equal(new[] { templates[0].TemplateId }, settings.TaskSettings.Where(t => t.IsAutoRun).Select(t => t.Uuid));
 
                     LogFilesUtilities.StartFileACommand(client, rc.uuid, "alog", 5, 1);
                     LogFilesUtilities.StartFileBCommand(client, rc.uuid, "blog", 5, 1);

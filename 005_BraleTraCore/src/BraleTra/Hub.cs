@@ -909,13 +909,35 @@ namespace BraleTra
 
         #region Receiver settings
 
+        /// <summary>
+        /// The receiver's settings with the hub's templates in TaskSettings, each marked as one of
+        /// its auto-run templates for log A (IsAutoRun) and for log B (IsAutoRun_b) or not.
+        /// </summary>
         public RcUserSettings RcUserSettingsLoad(UUID uuid)
         {
-            return RcDb.Load<RcUserSettings>(uuid);
+            var settings = RcDb.Load<RcUserSettings>(uuid);
+            var auto = settings.AutoRunTemplates ?? new UUID[0];
+            var autoB = settings.AutoRunTemplates_b ?? new UUID[0];
+            settings.TaskSettings = TaskTemplatesGetList().Select(t => new UserTaskSettings
+                {
+                    Name = t.Name,
+                    Uuid = t.TemplateId,
+                    IsAutoRun = auto.Contains(new UUID(t.TemplateId)),
+                    IsAutoRun_b = autoB.Contains(new UUID(t.TemplateId))
+                }).ToArray();
+            return settings;
         }
 
+        /// <summary>
+        /// Settings that carry TaskSettings take their auto-run templates from its marks.
+        /// </summary>
         public void RcUserSettingsSave(UUID uuid, RcUserSettings uSet)
         {
+            if (uSet.TaskSettings != null)
+            {
+                uSet.AutoRunTemplates = uSet.TaskSettings.Where(t => t.IsAutoRun).Select(t => new UUID(t.Uuid)).ToArray();
+                uSet.AutoRunTemplates_b = uSet.TaskSettings.Where(t => t.IsAutoRun_b).Select(t => new UUID(t.Uuid)).ToArray();
+            }
             RcDb.Save(uuid, uSet);
             lock (_receivers)
                 foreach (var receiver in _receivers.Values.Where(r => r.Uuid == uuid && !string.IsNullOrEmpty(uSet.Name)))
