@@ -141,6 +141,7 @@ namespace NetView.Tests
         public ReceiverStaticInfo ConnectSlot(ClientPointClient client, int index, out ConnectionSet slot)
         {
             slot = client.ConnectGetList().ConnectionSet[index];
+            slot.Enabled = true;
             slot.Properties[Constants.AddressProperty] = "127.0.0.1";
             slot.Properties[Constants.PortProperty] = ReceiverPort.ToString();
             client.ConnectEdit(slot);
