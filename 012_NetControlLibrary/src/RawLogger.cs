@@ -24,7 +24,7 @@ namespace NetControlLibrary
         throw new ArgumentException("fileName");
       }
       Config.Instance.LastPathLogFile = Path.GetDirectoryName(fileName);
-      _logFile = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write);
+      _logFile = new FileStream(fileName, FileMode.Create, FileAccess.Write);
     }
 
     public void StopLog()

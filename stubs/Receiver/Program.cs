@@ -7,7 +7,10 @@
 //   PORT       TCP port to listen on (any address); each connection is served on its own.
 //              HOST:PORT:LOGIN:PASSWORD instead dials out to a hub's incoming TCP service,
 //              answers its "login:" and "Password:" prompts, and once "Logged" serves that one
-//              connection; the program ends when the hub closes it.
+//              connection; the program ends when the hub closes it. HOST:PORT dials out to a
+//              hub that listens for the receiver as a TCP client (a TCPCL slot), trying for 20 s,
+//              and serves that connection at once. Listening on PORT, it also answers on UDP
+//              there: each datagram's lines, each reply a datagram back to the sender (no messages).
 //   LOGFOLDER  the receiver's /log folder: its files are the receiver's files.
 //   path=value start values of parameters, e.g. rcv/id=RC0001 rcv/sn=RC0001 rcv/model=TRX
 //              rcv/ver/main=4.2 rcv/ver/board=B3 rcv/ver/hw=2 rcv/vendor=DRAVIRIX.
@@ -25,7 +28,9 @@
 //
 // Commands (field 1, then comma-separated parameters; text after ':' in a path is ignored):
 //   (empty)               "%id%" alone: RE with the id only (a marker that earlier replies are in).
-//   print,PATH            a parameter's value; a folder as "{name=value,sub={...}}" on one line,
+//   print,PATH            a parameter's value; a folder as "{name=value,sub={...}}" on one line;
+//                         with ":on" after the path the reply is "PATH=value" (e.g. print,/par/opts:on
+//                         gives "/par/opts={GPS={cur=1,...},...}");
 //                         e.g. print,/cur/file gives "{a=/log/x,b=}" (FileUtils.CurFilesParse);
 //                         print,/log/NAME gives "{size,2024Y5M31D23h59m58s}" (FileAttributeParse);
 //                         print,/par/dev/blk/a/files gives the number of files.
@@ -35,7 +40,8 @@
 //                         six dropped characters are "RE" + length + "{").
 //   set,PATH,VALUE        stores VALUE (creating the parameter); empty body. set,/par/reset,on
 //                         closes both log files instead. set,/cur/file/X,NAME points log X at
-//                         /log/NAME.
+//                         /log/NAME. set,codedopt,ID,CUR,PURCHASED,LEASED,DATE sets the option ID:
+//                         /par/opts/ID becomes "{cur=CUR,purchased=PURCHASED,leased=LEASED,date=DATE}".
 //   init,PATH             parameters under PATH back to their start values.
 //   create,/log/NAME:X    creates the file and opens it as log X (a or b); an empty NAME gets
 //                         a name from the time.
@@ -44,7 +50,9 @@
 //   event,"TEXT"          writes TEXT as a line to the open log files.
 //   em,/cur/term,{G/ID:R,...}  sends the messages ID (two characters, any group G) on this
 //                         connection every R seconds (at least 1), "def:R" all it has; em to
-//                         another target is accepted and does nothing.
+//                         another target is accepted and does nothing, but em,dev/PORT,{T/ID:R,...}
+//                         (or /dev/PORT) adds the messages to the port's output list, which
+//                         /par/out/dev/PORT holds as "{T/ID={R,0},...}"; dm,dev/PORT empties it ("{}").
 //   dm,/cur/term / dm     stops this connection's messages; dm,/cur/file/X closes log X.
 //   put,PATH,OFFSET,HEX   writes the bytes (hex) at OFFSET into the file: a /log file, or one kept
 //                         in memory (e.g. /fw/NAME).
@@ -116,9 +124,15 @@ namespace Receiver
                 Dial(dial[0], Int32.Parse(dial[1], CultureInfo.InvariantCulture), dial[2], dial[3]);
                 return;
             }
+            if (dial.Length == 2)
+            {
+                Serve(Connect(dial[0], Int32.Parse(dial[1], CultureInfo.InvariantCulture)));
+                return;
+            }
 
             var listener = new TcpListener(IPAddress.Any, Int32.Parse(args[0], CultureInfo.InvariantCulture));
             listener.Start();
+            new Thread(() => ServeUdp(Int32.Parse(args[0], CultureInfo.InvariantCulture))) { IsBackground = true }.Start();
             Console.WriteLine("Receiver listening on port " + args[0]);
             while (true)
             {
@@ -320,6 +334,10 @@ namespace Receiver
                 case "":
                     return String.Empty;
                 case "em":
+                    if (Port(fields) != null)
+                    {
+                        return Output(Port(fields), fields.Length > 2 ? fields[2] : String.Empty);
+                    }
                     if (terminal && fields.Length > 2)
                     {
                         foreach (string item in fields[2].Trim('{', '}').Split(','))
@@ -340,6 +358,10 @@ namespace Receiver
                     }
                     return String.Empty;
                 case "dm":
+                    if (Port(fields) != null)
+                    {
+                        Values["/par/out" + Port(fields)] = "{}";
+                    }
                     if (terminal)
                     {
                         enabled.Clear();
@@ -397,13 +419,17 @@ namespace Receiver
                         return String.Empty;
                     }
                 case "print":
-                    return Print(Snapshot(), path) ?? Wrong(1);
+                    return (fields.Length > 1 && fields[1].Trim().EndsWith(":on") ? path + "=" : String.Empty) + (Print(Snapshot(), path) ?? Wrong(1));
                 case "list":
                     return List(Snapshot(), path) ?? Wrong(1);
                 case "set":
                     if (fields.Length < 3)
                     {
                         return Wrong(2);
+                    }
+                    if (path == "/par/codedopt")
+                    {
+                        return CodedOption(fields[2]);
                     }
                     if (path == "/par/reset")
                     {
@@ -514,6 +540,99 @@ namespace Receiver
         private static bool Under(string key, string path)
         {
             return key == path || key.StartsWith(path + "/");
+        }
+
+        /// <summary>
+        /// A receiver with a TCP client port: connects to the hub that waits for it, trying again
+        /// while the hub does not listen yet.
+        /// </summary>
+        private static TcpClient Connect(string host, int port)
+        {
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    return new TcpClient(host, port);
+                }
+                catch (SocketException)
+                {
+                    if (attempt == 200)
+                    {
+                        throw;
+                    }
+                    Thread.Sleep(100);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Answers the command lines of each datagram with one datagram back.
+        /// </summary>
+        private static void ServeUdp(int port)
+        {
+            var udp = new UdpClient(port);
+            while (true)
+            {
+                var from = new IPEndPoint(IPAddress.Any, 0);
+                string[] lines = Latin1.GetString(udp.Receive(ref from)).Split('\n');
+                var reply = new MemoryStream();
+                foreach (string line in lines.Take(lines.Length - 1))
+                {
+                    byte[] answer = Execute(line.TrimEnd('\r'), new Dictionary<string, int>());
+                    if (answer != null)
+                    {
+                        reply.Write(answer, 0, answer.Length);
+                    }
+                }
+                if (reply.Length > 0)
+                {
+                    udp.Send(reply.ToArray(), (int)reply.Length, from);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The port an em or dm names ("dev/ser/a" or "/dev/ser/a" gives "/dev/ser/a"); null for
+        /// any other target.
+        /// </summary>
+        private static string Port(string[] fields)
+        {
+            string target = fields.Length > 1 ? fields[1].Split(':')[0].Trim().TrimStart('/') : String.Empty;
+            return target.StartsWith("dev/") ? "/" + target : null;
+        }
+
+        /// <summary>
+        /// Adds the messages of an em list to the port's outputs; a message already there takes
+        /// the new rate.
+        /// </summary>
+        private static string Output(string port, string list)
+        {
+            string key = "/par/out" + port;
+            string old;
+            var outputs = Values.TryGetValue(key, out old)
+                              ? System.Text.RegularExpressions.Regex.Matches(old, "[^,{}]+=\\{[^}]*\\}").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value).ToList()
+                              : new List<string>();
+            foreach (string item in list.Trim('{', '}').Split(',').Where(item => item.Trim().Length > 0))
+            {
+                string[] nameRate = item.Split(':');
+                string name = nameRate[0].Trim();
+                outputs.RemoveAll(output => output.StartsWith(name + "="));
+                outputs.Add(name + "={" + (nameRate.Length > 1 ? nameRate[1].Trim() : "1") + ",0}");
+            }
+            Values[key] = "{" + String.Join(",", outputs) + "}";
+            return String.Empty;
+        }
+
+        private static string CodedOption(string option)
+        {
+            string[] parts = option.Split(',');
+            if (parts.Length != 5 || parts[0].Trim().Length == 0)
+            {
+                return Wrong(2);
+            }
+            Values["/par/opts/" + parts[0].Trim()] = String.Format(CultureInfo.InvariantCulture, "{{cur={0},purchased={1},leased={2},date={3}}}",
+                                                                   parts[1].Trim(), parts[2].Trim(), parts[3].Trim(), parts[4].Trim());
+            return String.Empty;
         }
 
         /// <summary>

@@ -21,6 +21,7 @@ namespace BraleTra
     using BraleTra.Core.Stream;
     using BraleTra.Core.Users;
     using BraleTra.ServiceTypes;
+    using BraleTra.ServiceTypes.Helpers;
     using BraleTra.ServiceTypes.Messages;
     using BraleTra.ServiceTypes.Modem;
     using BraleTra.ServiceTypes.Ntrip;
@@ -608,19 +609,28 @@ namespace BraleTra
         }
 
         /// <summary>
-        /// Connects the set now and tells what answers on it; it then stays connected.
+        /// Connects the set now and tells what answers on it; it then stays connected. A slot of
+        /// the same uuid takes the set; any other set (NetView connects a copy of a slot under a
+        /// uuid of its own) is connected without becoming a slot.
         /// </summary>
         public ForcedConnectionReply ConnectForce(ConnectionSet Params)
         {
             Params.Enabled = true;
+            bool slot;
             lock (_connections)
             {
-                _connections.RemoveAll(c => c.uuid == Params.uuid);
-                _connections.Add(Params);
+                var index = _connections.FindIndex(c => c.uuid == Params.uuid);
+                slot = index >= 0;
+                if (slot) _connections[index] = Params;
             }
             var connection = Restart(Params);
             var receiver = connection.WaitAttempt(ForceTimeout) ? ReceiverOf(connection) : null;
-            if (receiver == null) throw new ClientPointException(connection.Message ?? Resources.ConnectionTimeout);
+            if (receiver == null)
+            {
+                // A slot keeps trying; a set that is no slot is not tried again.
+                if (!slot) StopConnection(Params.uuid);
+                throw new ClientPointException(connection.Message ?? Resources.ConnectionTimeout);
+            }
             return new ForcedConnectionReply
                 {
                     ReceiverStaticInfo = receiver.StaticInfo,
@@ -679,7 +689,7 @@ namespace BraleTra
 
         public ConnectionInfo[] ReceiverConnectList(UUID receiverUuid)
         {
-            return GetReceiver(receiverUuid).Connections.Select(c => new ConnectionInfo()).ToArray();
+            return GetReceiver(receiverUuid).Connections.Select(c => c.Info).ToArray();
         }
 
         #endregion
@@ -909,9 +919,17 @@ namespace BraleTra
 
         #region Receiver settings
 
+        /// <summary>
+        /// A receiver without saved settings gets empty lists (no protected ports, no auto-run
+        /// templates), which the settings screen fills in.
+        /// </summary>
         public RcUserSettings RcUserSettingsLoad(UUID uuid)
         {
-            return RcDb.Load<RcUserSettings>(uuid);
+            var settings = RcDb.Load<RcUserSettings>(uuid);
+            settings.ProtectedChannels = settings.ProtectedChannels ?? new string[0];
+            settings.AutoRunTemplates = settings.AutoRunTemplates ?? new UUID[0];
+            settings.AutoRunTemplates_b = settings.AutoRunTemplates_b ?? new UUID[0];
+            return settings;
         }
 
         public void RcUserSettingsSave(UUID uuid, RcUserSettings uSet)
@@ -933,9 +951,23 @@ namespace BraleTra
             RcDb.Save(uuid, scSet);
         }
 
+        /// <summary>
+        /// With the bases a rover can take corrections from: the other receivers that are bases,
+        /// with the sets they send.
+        /// </summary>
         public RcSettingsBaseRover RcSettingsBaseRoverLoad(UUID uuid)
         {
-            return RcDb.Load<RcSettingsBaseRover>(uuid);
+            var settings = RcDb.Load<RcSettingsBaseRover>(uuid);
+            settings.EnabledBaseCorrections = settings.EnabledBaseCorrections ?? new BaseCorrectionSet[0];
+            settings.Bases = RcDb.All<RcSettingsBaseRover>()
+                                 .Where(pair => pair.Key != uuid && pair.Value.IsBase)
+                                 .Select(pair => new BaseStationInfo
+                                     {
+                                         Uuid = pair.Key,
+                                         EnabledBaseCorrections = pair.Value.EnabledBaseCorrections ?? new BaseCorrectionSet[0],
+                                         EnabledBaseCorrectionsFreq = pair.Value.EnabledBaseCorrectionsFreq
+                                     }).ToArray();
+            return settings;
         }
 
         public void RcSettingsBaseRoverSave(UUID uuid, RcSettingsBaseRover brSet)
@@ -953,9 +985,16 @@ namespace BraleTra
             RcDb.Save(uuid, scSet);
         }
 
+        /// <summary>
+        /// Forgets the receiver: its settings, and its uuid unless it is connected; when it is
+        /// found again it comes as a new receiver.
+        /// </summary>
         public void RcParamsDelete(UUID uuid)
         {
             RcDb.Delete(uuid);
+            lock (_receivers)
+                foreach (var id in _receiverUuids.Where(pair => pair.Value == uuid && !_receivers.ContainsKey(pair.Key)).Select(pair => pair.Key).ToList())
+                    _receiverUuids.Remove(id);
         }
 
         /// <summary>

@@ -40,6 +40,11 @@ namespace BraleTra.Core.Rc
         public UUID Uuid { get; private set; }
 
         public ConnectionSet Settings { get; private set; }
+
+        public ConnectionInfo Info
+        {
+            get { return new ConnectionInfo { Name = string.IsNullOrEmpty(Settings.Name) ? Settings.ChannelType.ToString() : Settings.Name }; }
+        }
         public GreisProtocol Protocol { get; private set; }
         public string Message { get; private set; }
 
@@ -68,6 +73,10 @@ namespace BraleTra.Core.Rc
             if (driver != null) driver.Close();
         }
 
+        /// <summary>
+        /// The driver of the set's channel type. The hub has no CAN adapter to reach a device on a
+        /// CAN port, so such a slot fails with its error.
+        /// </summary>
         public static Driver CreateDriver(ConnectionSet set)
         {
             switch (set.ChannelType)
@@ -76,6 +85,14 @@ namespace BraleTra.Core.Rc
                     return new DriverSer(set);
                 case ConnectionChannelType.USB:
                     return new DriverUsbIo(set);
+                case ConnectionChannelType.UDP:
+                    return new DriverUdp(set);
+                case ConnectionChannelType.TCPCL:
+                    return new DriverTcpCl(set);
+                case ConnectionChannelType.Remote:
+                    return new DriverRemote(set);
+                case ConnectionChannelType.CAN:
+                    throw new BraleTraException(Resources.CanConnectionError);
                 default:
                     return new DriverTcp(set);
             }

@@ -68,7 +68,8 @@ namespace BraleTra.Core.Rc
                 {
                     Uuid = c.Uuid,
                     ParentUuid = c.Settings.uuid,
-                    TermPort = c.Protocol.TermType.ToString()
+                    TermPort = c.Protocol.TermType.ToString(),
+                    Info = c.Info
                 }).ToArray();
         }
 

@@ -285,6 +285,8 @@ namespace NetClient.ServiceTypesWpfWrapper
                     parameters = ConnectionSet.GetSerDictionary();
                     break;
                 case ConnectionChannelType.TCP:
+                case ConnectionChannelType.UDP:
+                case ConnectionChannelType.TCPCL:
                     parameters = ConnectionSet.GetTcpDictionary();
                     break;
                 case ConnectionChannelType.USB:

@@ -112,6 +112,7 @@ namespace NetControlLibrary.ManualConsole
                 if (success != TCL_OK)
                 {
                     DispachedOut("Stops by error");
+                    ShowErrorInfo(this, EventArgs.Empty);
                 }
             }
             catch (Exception err)

@@ -315,6 +315,8 @@ namespace NetControlLibrary.Parameters {
                                     mountPointsPath.Value = dialog.MountPoint;
                             }
                         };
+                        // After the group's items, which keep their places.
+                        ((System.Collections.IList)stackPanel1.ItemsSource).Add(btn);
                     }
                     return container;
                 case "BltB":

@@ -30,8 +30,8 @@ namespace NetControlLibrary.Parameters
 
         private void OkClose()
         {
-            // Before any table has loaded, ItemsSource is null, and so is MountPoints.
-            MountPoints = (List<List<string>>) grid.ItemsSource;
+            // Before any table has loaded, ItemsSource is null and MountPoints stays empty.
+            MountPoints = (List<List<string>>) grid.ItemsSource ?? MountPoints;
            
             DialogResult = true;
         }        

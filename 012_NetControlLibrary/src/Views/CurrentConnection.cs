@@ -23,11 +23,11 @@ namespace NetControlLibrary.Views
         }
 
         /// <summary>
-        /// A connection a receiver reports: the hub's ConnectionInfo holds nothing to show, so the
-        /// row is known by its port and status.
+        /// A connection a receiver reports: the row is named after the connection set it was
+        /// opened from, as the hub tells it.
         /// </summary>
         public CurrentConnection(ConnectionInfo info)
-            : this(string.Empty)
+            : this(info == null ? string.Empty : info.Name)
         {
         }
 

@@ -19,12 +19,12 @@ namespace NetControlLibrary.Views
         private static Dictionary<string, string> _descriptions;
 
         /// <summary>
-        /// The receiver prints the options as one group, "{ID={...},ID={...}}", so an id comes with
-        /// the brace or comma before it; they are dropped here.
+        /// The receiver prints the options as one group, "/par/opts={ID={...},ID={...}}", so an id
+        /// comes with what stands before it up to a brace or comma; that is dropped here.
         /// </summary>
         public OptInfo(string option, string cur, string purchased, string leased)
         {
-            Option = option.Trim('{', ',', ' ', '\r', '\n');
+            Option = option.Substring(option.LastIndexOfAny(new[] { '{', ',' }) + 1).Trim(' ', '\r', '\n');
             CurrentRaw = cur;
             PurchasedRaw = purchased;
             LeasedRaw = leased;

@@ -350,13 +350,14 @@ namespace NetControlLibrary.Views
             if ( currentConnection == null ) return;
 
             ConnectionWpfWrapper wrapper = GetCurrentConnection( currentConnection );
+            if ( wrapper == null ) return;
             var settingsSetconnection = ((SettingsWpfWrapper)wrapper).GetSettingsFromWrapper() as ConnectionSet;
+            if ( settingsSetconnection == null ) return;
             if ( !IsSettingsValid( settingsSetconnection ) )
             {
                 UIUtilities.ShowErrorMessageBox(LocalResources.Properties.Resources.IncorrectConnectionSettingsString);
                 return;
             }
-            if ( settingsSetconnection == null ) return;
             // The copy receives a fresh uuid, so each forced connection from the same slot is
             // tracked as its own entry and the saved slot keeps its uuid.
             var forceConnectionSet = settingsSetconnection.CopySettings() as ConnectionSet;
@@ -401,9 +402,9 @@ namespace NetControlLibrary.Views
             var connection = ConnectionControl.DataContext as ConnectionWpfWrapper;
             if ( connection == null ) return;
 
-            // Requires a slot selected in saveSlotCombo. An index of -1 would throw on the
-            // indexer.
+            // Saves into the slot selected in saveSlotCombo; with none selected nothing is saved.
             int index = saveSlotCombo.SelectedIndex;
+            if ( index < 0 ) return;
             ConnectionWpfWrapper sourceConnection = ActualConnections[ index ];
             if ( sourceConnection == null ) return;
 
@@ -438,6 +439,7 @@ namespace NetControlLibrary.Views
             if ( connection == null ) throw new ArgumentNullException( "connection" );
 
             int index = saveSlotCombo.SelectedIndex;
+            if ( index < 0 ) return null;
             ConnectionWpfWrapper sourceConnection = ActualConnections[ index ];
             if ( sourceConnection == null ) return null;
 

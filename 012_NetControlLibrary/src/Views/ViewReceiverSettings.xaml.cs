@@ -77,10 +77,14 @@ namespace NetControlLibrary.Views
                                                                                                              Nav.
                                                                                                                 ReceiverInfo.
                                                                                                                 Uuid));
+                                                 var templates = TasksAvailable ? Nav.Client.WcfClient.TaskTemplatesGetList() : new TaskTemplate[0];
 
                                                  Dispatcher.Invoke(() =>
                                                                    {
                                                                        userSettings.DataContext = settings;
+                                                                       var user = ((RcUserSettingsWpfWrapper) settings).RcUserSettings;
+                                                                       ShowTemplates(Tasks, templates, user.AutoRunTemplates);
+                                                                       ShowTemplates(Tasks_b, templates, user.AutoRunTemplates_b);
                                                                        siteConfigurationControl.LoadParams(Nav.Client,
                                                                                                            Nav.
                                                                                                               ReceiverInfo.
@@ -107,6 +111,14 @@ namespace NetControlLibrary.Views
             if (settings == null)
                 return;
 
+            // The ticked ports and the chosen templates go into the settings before they are sent.
+            settings.SetProtectedChannels();
+            if (TasksAvailable)
+            {
+                settings.RcUserSettings.AutoRunTemplates = ChosenTemplates(Tasks);
+                settings.RcUserSettings.AutoRunTemplates_b = ChosenTemplates(Tasks_b);
+            }
+
             ThreadPool.QueueUserWorkItem(delegate
                                          {
                                              try
@@ -122,6 +134,22 @@ namespace NetControlLibrary.Views
             siteConfigurationControl.SaveParams();
 
             ((SettingsWpfWrapper) userSettings.DataContext).Edited = false;
+        }
+
+        /// <summary>
+        /// The templates, with those the settings run automatically selected.
+        /// </summary>
+        private static void ShowTemplates(ListBox list, TaskTemplate[] templates, UUID[] autoRun)
+        {
+            list.ItemsSource = templates;
+            list.SelectedItems.Clear();
+            foreach (var template in templates.Where(t => autoRun.Any(uuid => uuid == new UUID(t.TemplateId))))
+                list.SelectedItems.Add(template);
+        }
+
+        private static UUID[] ChosenTemplates(ListBox list)
+        {
+            return list.SelectedItems.Cast<TaskTemplate>().Select(t => new UUID(t.TemplateId)).ToArray();
         }
 
         #endregion

@@ -10,8 +10,13 @@ namespace NetControlLibrary.Views
     {
         public ViewReceiverStreaming(NavigateParams nav)
         {
-            // The view has no content of its own; its XAML holds an empty grid.
+            // The view has no content of its own: it shows the parameters editor on the tab of
+            // the ports' outputs (PortOutput), where they are read, enabled (em) and disabled
+            // (dm); the TCP output and its connections are on the editor's Network tab.
             InitializeComponent();
+            var parameters = new Parameters.ViewReceiverParameters(nav);
+            parameters.SelectTab("Outputs");
+            host.Children.Add(parameters);
         }
     }
 }
