@@ -30,7 +30,7 @@ namespace NetView.Tests
         /// Closing a duplex channel hangs under Mono, aborted or not: the test aborts it and drops
         /// it before Dispose.
         /// </summary>
-        private class TestClient : Client
+        internal class TestClient : Client
         {
             public readonly Dispatcher Dispatcher;
 
@@ -83,7 +83,7 @@ namespace NetView.Tests
         /// <summary>
         /// Logs in as the client does it, on a pool thread, trying again until done turns true.
         /// </summary>
-        private static TestClient Login(string password, Func<TestClient, bool> done)
+        internal static TestClient Login(string password, Func<TestClient, bool> done)
         {
             var client = new TestClient(StartDispatcher());
             var endpoints = ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints;
