@@ -7,6 +7,7 @@ using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using BraleTra.ServiceTypes;
@@ -37,11 +38,18 @@ namespace NetView.Tests
 
         private void OnReceiver(int slotIndex, Action<ClientPointClient, ReceiverStaticInfo> test)
         {
-            var client = _hub.Login("<password>", new Callback());
+            OnReceiver(slotIndex, (client, callback, receiver) => test(client, receiver));
+        }
+
+        private void OnReceiver(int slotIndex, Action<ClientPointClient, Callback, ReceiverStaticInfo> test)
+        {
+            var callback = new Callback();
+            var client = _hub.Login("<password>", callback);
             ConnectionSet slot = null;
             try
             {
-                test(client, _hub.ConnectSlot(client, slotIndex, out slot));
+                client.ReceiverStatusSubscribe();
+                test(client, callback, _hub.ConnectSlot(client, slotIndex, out slot));
             }
             finally
             {
@@ -106,7 +114,8 @@ namespace NetView.Tests
                 Assert.Equal(CurrTermType.tcpcl.ToString(), reply.ConnectionStatus.TermPort);
 
                 Assert.Equal(slots, client.ConnectGetList().ConnectionSet.Length);
-                client.ConnectDisconnect(tcpClient.uuid, false);
+                // As the receiver's status screen disconnects it: by the connection's own uuid.
+                client.ConnectDisconnect(reply.ConnectionStatus.Uuid, false);
                 Assert.True(dialing.WaitForExit(10000));
             }
             finally
@@ -193,11 +202,31 @@ namespace NetView.Tests
         }
 
         [Fact]
-        public void SavedConfigurationRunsAsTclScriptAgainstTheReceiver_AFailingScriptShowsItsError()
+        public void ConsoleCommandGoesOnTheLockedConnection_SavedConfigurationRunsAsTclScript_AFailingScriptShowsItsError()
         {
             global::NetView.Resources.Copy.Prepare();
-            OnReceiver(7, (client, receiver) =>
+            OnReceiver(7, (client, callback, receiver) =>
                 {
+                    // The GREIS commands screen takes a connection for its console and types on it.
+                    Func<ReceiverStatusInfo> status = () =>
+                        {
+                            lock (callback.Updates) return callback.Updates.SelectMany(u => u).LastOrDefault(s => s.uuid == receiver.uuid);
+                        };
+                    HubFixture.Until(() => status() != null);
+                    var connection = status().ConnectionStatus.Single().Uuid;
+                    // The receiver's replies go back to the console's client in a two-way callback,
+                    // which Mono breaks: that client is dropped once it has typed.
+                    var typing = _hub.Login("<password>", new Callback());
+                    typing.ReceiverConnectLock(connection);
+                    HubFixture.Until(() => status().ConnectionStatus.Single().Mode == ConnectionBufferMode.Exclusively);
+                    Assert.False(status().HasChannels);
+                    typing.ReceiverConnectLockSend(connection, Encoding.ASCII.GetBytes("set,/par/dev/ser/d/rate,4800\n"));
+                    Thread.Sleep(500);
+                    typing.Abort();
+                    client.ReceiverConnectRelease(connection, false);
+                    HubFixture.Until(() => status().HasChannels);
+                    Assert.Equal("4800", Print(client, receiver.uuid, "print,/par/dev/ser/d/rate"));
+
                     // The script as the parameters editor saves it: the template, then a block a
                     // tab, its lines "%key% set,key,value" sent with sendBlock.
                     var script = File.ReadAllText(Path.Combine(BraleTra.Config.ResourcesDirectoryName, "ReceiverConfig.tcl"))

@@ -640,10 +640,14 @@ namespace BraleTra
         }
 
         /// <summary>
-        /// Closes the set's channel; a disabled set stays closed when the hub starts again.
+        /// Closes the set's channel; a disabled set stays closed when the hub starts again. The
+        /// uuid is the set's or its channel's (the receiver's status lists its channels).
         /// </summary>
         public void ConnectDisconnect(UUID uuid, bool disable)
         {
+            lock (_running)
+                foreach (var channel in _running.Values.Where(c => c.Uuid == uuid).ToList())
+                    uuid = channel.Settings.uuid;
             if (disable)
                 lock (_connections)
                     foreach (var set in _connections.Where(c => c.uuid == uuid)) set.Enabled = false;
@@ -818,6 +822,7 @@ namespace BraleTra
                             Log.Write(ex.Message);
                         }
                     });
+            ReceiversChanged();
         }
 
         public void ReceiverConnectLockSend(UUID connection, byte[] data)
@@ -831,6 +836,7 @@ namespace BraleTra
             var rcConnection = receiver.Connections.First(c => c.Uuid == connection);
             rcConnection.Protocol.RawSink = null;
             receiver.LockedConnection = null;
+            ReceiversChanged();
             if (disconnect) StopConnection(rcConnection.Settings.uuid);
         }
 

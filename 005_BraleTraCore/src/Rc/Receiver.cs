@@ -69,7 +69,8 @@ namespace BraleTra.Core.Rc
                     Uuid = c.Uuid,
                     ParentUuid = c.Settings.uuid,
                     TermPort = c.Protocol.TermType.ToString(),
-                    Info = c.Info
+                    Info = c.Info,
+                    Mode = c.Uuid == LockedConnection ? ConnectionBufferMode.Exclusively : ConnectionBufferMode.Normal
                 }).ToArray();
         }
 
@@ -84,10 +85,20 @@ namespace BraleTra.Core.Rc
             }
         }
 
+        private UUID _lockedConnection;
+
         /// <summary>
-        /// The connection a client holds for its terminal, if any.
+        /// The connection a client holds for its terminal, if any; the status shows it exclusive.
         /// </summary>
-        public UUID LockedConnection { get; set; }
+        public UUID LockedConnection
+        {
+            get { return _lockedConnection; }
+            set
+            {
+                _lockedConnection = value;
+                UpdateConnectionStatus();
+            }
+        }
 
         /// <summary>
         /// Reads which files the receiver logs to and how many it holds; true when that changed.
