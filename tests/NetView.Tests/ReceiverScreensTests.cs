@@ -253,6 +253,28 @@ namespace NetView.Tests
         }
 
         [Fact]
+        public void ConsoleCompletesTheTypedCommandFromTheFirmwareBase()
+        {
+            global::NetView.Resources.Copy.Prepare();
+            var tree = new NetFwBase.FwBaseBuilder(System.Xml.Linq.XDocument.Load(Path.Combine(BraleTra.Config.ResourcesDirectoryName, "FwBase.xml"))).FullTree;
+            // As the console in the parameters view offers print and set of the tree's parameters.
+            Func<string, DescendResult> complete = command => new PlaceHolder(new PlaceItem(new PlaceItemContent(string.Empty, new List<object>
+                {
+                    new PlaceItemContent("print", tree.Items) { SepB = ",/", SendOnSelect = false },
+                    new PlaceItemContent("set", tree.Items) { SepB = ",/", SendOnSelect = false, SetValues = true }
+                })) { Command = command, CPath = string.Empty }).Descend();
+
+            var rate = complete("print,/par/dev/ser/a/ra");
+            Assert.Equal(MatchRes.Part, rate.match);
+            Assert.Equal("print,/par/dev/ser/a/rate", ((PlaceItem)rate.selectedHelpTip).Replace);
+            Assert.Contains(rate.helpTip, item => item.Display == "rate" && item.ToolTip == "Baud rate");
+
+            var value = complete("set,/par/dev/ser/a/parity,");
+            Assert.Equal(new[] { "E", "N", "O" }, value.helpTip.Select(item => item.Display));
+            Assert.Equal("set,/par/dev/ser/a/parity,E", value.helpTip[0].Replace);
+        }
+
+        [Fact]
         public void OptionsFromTheOptionsServiceAreLoadedIntoTheReceiver()
         {
             OnReceiver(8, (client, receiver) =>
