@@ -574,7 +574,16 @@ namespace Receiver
             while (true)
             {
                 var from = new IPEndPoint(IPAddress.Any, 0);
-                string[] lines = Latin1.GetString(udp.Receive(ref from)).Split('\n');
+                string[] lines;
+                try
+                {
+                    lines = Latin1.GetString(udp.Receive(ref from)).Split('\n');
+                }
+                catch (SocketException)
+                {
+                    // A reply that found no one (the hub closed its side) is reported here.
+                    continue;
+                }
                 var reply = new MemoryStream();
                 foreach (string line in lines.Take(lines.Length - 1))
                 {
