@@ -132,11 +132,9 @@ namespace NetView.Tests
                     foreach (var template in templates)
                         client.WcfClient.TaskTemplateAdd(template);
                     var settings = client.WcfClient.RcUserSettingsLoad(rc.uuid);
-                    settings.TaskSettings.Single(t => t.Uuid == templates[0].TemplateId).IsAutoRun = true;
-                    settings.TaskSettings.Single(t => t.Uuid == templates[1].TemplateId).IsAutoRun_b = true;
+                    settings.AutoRunTemplates = new[] { new UUID(templates[0].TemplateId) };
+                    settings.AutoRunTemplates_b = new[] { new UUID(templates[1].TemplateId) };
                     client.WcfClient.RcUserSettingsSave(rc.uuid, settings);
-                    settings = client.WcfClient.RcUserSettingsLoad(rc.uuid);
-                    Assert.Equal(new[] { templates[0].TemplateId }, settings.TaskSettings.Where(t => t.IsAutoRun).Select(t => t.Uuid));
 
                     LogFilesUtilities.StartFileACommand(client, rc.uuid, "alog", 5, 1);
                     LogFilesUtilities.StartFileBCommand(client, rc.uuid, "blog", 5, 1);

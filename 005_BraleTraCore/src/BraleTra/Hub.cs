@@ -21,6 +21,7 @@ namespace BraleTra
     using BraleTra.Core.Stream;
     using BraleTra.Core.Users;
     using BraleTra.ServiceTypes;
+    using BraleTra.ServiceTypes.Helpers;
     using BraleTra.ServiceTypes.Messages;
     using BraleTra.ServiceTypes.Modem;
     using BraleTra.ServiceTypes.Ntrip;
@@ -637,16 +638,23 @@ namespace BraleTra
         }
 
         /// <summary>
-        /// Connects the set now and tells what answers on it; it then stays connected.
+        /// Connects the set now and tells what answers on it; it then stays connected. A slot of
+        /// the same uuid takes the set; any other set (NetView connects a copy of a slot under a
+        /// uuid of its own) is connected without becoming a slot.
         /// </summary>
         public ForcedConnectionReply ConnectForce(ConnectionSet Params)
         {
             Params.Enabled = true;
-            if (_connections.Any(c => c.uuid == Params.uuid)) _connections.Delete(Params.uuid);
-            _connections.Add(Params);
+            bool slot = _connections.Any(c => c.uuid == Params.uuid);
+            if (slot) _connections.Edit(Params);
             var connection = Restart(Params);
             var receiver = connection.WaitAttempt(ForceTimeout) ? ReceiverOf(connection) : null;
-            if (receiver == null) throw new ClientPointException(connection.Message ?? Resources.ConnectionTimeout);
+            if (receiver == null)
+            {
+                // A slot keeps trying; a set that is no slot is not tried again.
+                if (!slot) StopConnection(Params.uuid);
+                throw new ClientPointException(connection.Message ?? Resources.ConnectionTimeout);
+            }
             return new ForcedConnectionReply
                 {
                     ReceiverStaticInfo = receiver.StaticInfo,
@@ -656,10 +664,14 @@ namespace BraleTra
         }
 
         /// <summary>
-        /// Closes the set's channel; a disabled set stays closed when the hub starts again.
+        /// Closes the set's channel; a disabled set stays closed when the hub starts again. The
+        /// uuid is the set's or its channel's (the receiver's status lists its channels).
         /// </summary>
         public void ConnectDisconnect(UUID uuid, bool disable)
         {
+            lock (_running)
+                foreach (var channel in _running.Values.Where(c => c.Uuid == uuid).ToList())
+                    uuid = channel.Settings.uuid;
             if (disable)
                 foreach (var set in _connections.List().Where(c => c.uuid == uuid))
                 {
@@ -708,7 +720,7 @@ namespace BraleTra
 
         public ConnectionInfo[] ReceiverConnectList(UUID receiverUuid)
         {
-            return GetReceiver(receiverUuid).Connections.Select(c => new ConnectionInfo()).ToArray();
+            return GetReceiver(receiverUuid).Connections.Select(c => c.Info).ToArray();
         }
 
         #endregion
@@ -841,6 +853,7 @@ namespace BraleTra
                             Log.Write(ex.Message);
                         }
                     });
+            ReceiversChanged();
         }
 
         public void ReceiverConnectLockSend(UUID connection, byte[] data)
@@ -854,6 +867,7 @@ namespace BraleTra
             var rcConnection = receiver.Connections.First(c => c.Uuid == connection);
             rcConnection.Protocol.RawSink = null;
             receiver.LockedConnection = null;
+            ReceiversChanged();
             if (disconnect) StopConnection(rcConnection.Settings.uuid);
         }
 
@@ -943,34 +957,20 @@ namespace BraleTra
         #region Receiver settings
 
         /// <summary>
-        /// The receiver's settings with the hub's templates in TaskSettings, each marked as one of
-        /// its auto-run templates for log A (IsAutoRun) and for log B (IsAutoRun_b) or not.
+        /// A receiver without saved settings gets empty lists (no protected ports, no auto-run
+        /// templates), which the settings screen fills in.
         /// </summary>
         public RcUserSettings RcUserSettingsLoad(UUID uuid)
         {
             var settings = RcDb.Load<RcUserSettings>(uuid);
-            var auto = settings.AutoRunTemplates ?? new UUID[0];
-            var autoB = settings.AutoRunTemplates_b ?? new UUID[0];
-            settings.TaskSettings = TaskTemplatesGetList().Select(t => new UserTaskSettings
-                {
-                    Name = t.Name,
-                    Uuid = t.TemplateId,
-                    IsAutoRun = auto.Contains(new UUID(t.TemplateId)),
-                    IsAutoRun_b = autoB.Contains(new UUID(t.TemplateId))
-                }).ToArray();
+            settings.ProtectedChannels = settings.ProtectedChannels ?? new string[0];
+            settings.AutoRunTemplates = settings.AutoRunTemplates ?? new UUID[0];
+            settings.AutoRunTemplates_b = settings.AutoRunTemplates_b ?? new UUID[0];
             return settings;
         }
 
-        /// <summary>
-        /// Settings that carry TaskSettings take their auto-run templates from its marks.
-        /// </summary>
         public void RcUserSettingsSave(UUID uuid, RcUserSettings uSet)
         {
-            if (uSet.TaskSettings != null)
-            {
-                uSet.AutoRunTemplates = uSet.TaskSettings.Where(t => t.IsAutoRun).Select(t => new UUID(t.Uuid)).ToArray();
-                uSet.AutoRunTemplates_b = uSet.TaskSettings.Where(t => t.IsAutoRun_b).Select(t => new UUID(t.Uuid)).ToArray();
-            }
             RcDb.Save(uuid, uSet);
             lock (_receivers)
                 foreach (var receiver in _receivers.Values.Where(r => r.Uuid == uuid && !string.IsNullOrEmpty(uSet.Name)))
@@ -988,9 +988,23 @@ namespace BraleTra
             RcDb.Save(uuid, scSet);
         }
 
+        /// <summary>
+        /// With the bases a rover can take corrections from: the other receivers that are bases,
+        /// with the sets they send.
+        /// </summary>
         public RcSettingsBaseRover RcSettingsBaseRoverLoad(UUID uuid)
         {
-            return RcDb.Load<RcSettingsBaseRover>(uuid);
+            var settings = RcDb.Load<RcSettingsBaseRover>(uuid);
+            settings.EnabledBaseCorrections = settings.EnabledBaseCorrections ?? new BaseCorrectionSet[0];
+            settings.Bases = RcDb.All<RcSettingsBaseRover>()
+                                 .Where(pair => pair.Key != uuid && pair.Value.IsBase)
+                                 .Select(pair => new BaseStationInfo
+                                     {
+                                         Uuid = pair.Key,
+                                         EnabledBaseCorrections = pair.Value.EnabledBaseCorrections ?? new BaseCorrectionSet[0],
+                                         EnabledBaseCorrectionsFreq = pair.Value.EnabledBaseCorrectionsFreq
+                                     }).ToArray();
+            return settings;
         }
 
         public void RcSettingsBaseRoverSave(UUID uuid, RcSettingsBaseRover brSet)
@@ -1008,9 +1022,16 @@ namespace BraleTra
             RcDb.Save(uuid, scSet);
         }
 
+        /// <summary>
+        /// Forgets the receiver: its settings, and its uuid unless it is connected; when it is
+        /// found again it comes as a new receiver.
+        /// </summary>
         public void RcParamsDelete(UUID uuid)
         {
             RcDb.Delete(uuid);
+            lock (_receivers)
+                foreach (var id in _receiverUuids.Where(pair => pair.Value == uuid && !_receivers.ContainsKey(pair.Key)).Select(pair => pair.Key).ToList())
+                    _receiverUuids.Remove(id);
         }
 
         /// <summary>

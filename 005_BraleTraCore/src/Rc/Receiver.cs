@@ -70,7 +70,9 @@ namespace BraleTra.Core.Rc
                 {
                     Uuid = c.Uuid,
                     ParentUuid = c.Settings.uuid,
-                    TermPort = c.Protocol.TermType.ToString()
+                    TermPort = c.Protocol.TermType.ToString(),
+                    Info = c.Info,
+                    Mode = c.Uuid == LockedConnection ? ConnectionBufferMode.Exclusively : ConnectionBufferMode.Normal
                 }).ToArray();
         }
 
@@ -85,10 +87,20 @@ namespace BraleTra.Core.Rc
             }
         }
 
+        private UUID _lockedConnection;
+
         /// <summary>
-        /// The connection a client holds for its terminal, if any.
+        /// The connection a client holds for its terminal, if any; the status shows it exclusive.
         /// </summary>
-        public UUID LockedConnection { get; set; }
+        public UUID LockedConnection
+        {
+            get { return _lockedConnection; }
+            set
+            {
+                _lockedConnection = value;
+                UpdateConnectionStatus();
+            }
+        }
 
         /// <summary>
         /// Reads which files the receiver logs to and how many it holds (what it last told, when it
