@@ -36,7 +36,7 @@ namespace NetView.Tests
         /// Closing a duplex channel hangs under Mono: the test aborts it and drops it before
         /// Dispose.
         /// </summary>
-        private class TestHubClient : HubClient
+        internal class TestHubClient : HubClient
         {
             public readonly Dispatcher Dispatcher;
 
@@ -97,7 +97,10 @@ namespace NetView.Tests
             return text.ToString();
         }
 
-        private static TestHubClient Login()
+        /// <summary>
+        /// A HubClient logged in with the service account, as the ClientPool logs in.
+        /// </summary>
+        internal static TestHubClient Login()
         {
             var client = new TestHubClient(NetClientTests.StartDispatcher());
             var endpoints = ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints;
@@ -307,6 +310,7 @@ namespace NetView.Tests
                             return false;
                         }
                     });
+                slot.Enabled = true;
                 slot.Properties[Constants.AddressProperty] = "127.0.0.1";
                 slot.Properties[Constants.PortProperty] = port.ToString();
                 hub.ConnectEdit(slot);

@@ -17,6 +17,7 @@ namespace BraleTra.Core.Rc
     public class Receiver
     {
         private readonly List<RcConnection> _connections = new List<RcConnection>();
+        private readonly object _statusLocker = new object();
 
         public Receiver(UUID uuid, RcSettings settings)
         {
@@ -70,7 +71,9 @@ namespace BraleTra.Core.Rc
                 {
                     Uuid = c.Uuid,
                     ParentUuid = c.Settings.uuid,
-                    TermPort = c.Protocol.TermType.ToString()
+                    TermPort = c.Protocol.TermType.ToString(),
+                    Info = c.Info,
+                    Mode = c.Uuid == LockedConnection ? ConnectionBufferMode.Exclusively : ConnectionBufferMode.Normal
                 }).ToArray();
         }
 
@@ -85,28 +88,51 @@ namespace BraleTra.Core.Rc
             }
         }
 
-        /// <summary>
-        /// The connection a client holds for its terminal, if any.
-        /// </summary>
-        public UUID LockedConnection { get; set; }
+        private UUID _lockedConnection;
 
         /// <summary>
-        /// Reads which files the receiver logs to and how many it holds; true when that changed.
+        /// The connection a client holds for its terminal, if any; the status shows it exclusive.
+        /// </summary>
+        public UUID LockedConnection
+        {
+            get { return _lockedConnection; }
+            set
+            {
+                _lockedConnection = value;
+                UpdateConnectionStatus();
+            }
+        }
+
+        /// <summary>
+        /// Reads which files the receiver logs to and how many it holds (what it last told, when it
+        /// does not answer); true when that changed. A file that log A or B has stopped writing to
+        /// gets the receiver's auto-run templates.
         /// </summary>
         public bool UpdateStatus()
         {
-            var current = new[] { string.Empty, string.Empty };
-            var cur = Command("print,/cur/file");
-            if (GreisProtocol.IsReply(cur) && GreisProtocol.Body(cur).Contains("{"))
-                current = FileUtils.CurFilesParse(GreisProtocol.Body(cur));
-            int count;
-            var files = Command("print,/par/dev/blk/a/files");
-            if (!GreisProtocol.IsReply(files) || !int.TryParse(GreisProtocol.Body(files).Trim(), out count)) count = StatusInfo.FileCount;
-            var changed = StatusInfo.FileA != current[0] || StatusInfo.FileB != current[1] || StatusInfo.FileCount != count;
-            StatusInfo.FileA = current[0];
-            StatusInfo.FileB = current[1];
-            StatusInfo.FileCount = count;
-            return changed;
+            lock (_statusLocker)
+            {
+                var current = new[] { StatusInfo.FileA, StatusInfo.FileB };
+                var cur = Command("print,/cur/file");
+                if (GreisProtocol.IsReply(cur) && GreisProtocol.Body(cur).Contains("{"))
+                    current = FileUtils.CurFilesParse(GreisProtocol.Body(cur));
+                int count;
+                var files = Command("print,/par/dev/blk/a/files");
+                if (!GreisProtocol.IsReply(files) || !int.TryParse(GreisProtocol.Body(files).Trim(), out count)) count = StatusInfo.FileCount;
+                var logged = new[] { StatusInfo.FileA, StatusInfo.FileB };
+                var changed = StatusInfo.FileA != current[0] || StatusInfo.FileB != current[1] || StatusInfo.FileCount != count;
+                StatusInfo.FileA = current[0];
+                StatusInfo.FileB = current[1];
+                StatusInfo.FileCount = count;
+                for (int i = 0; i < logged.Length; i++)
+                {
+                    var file = logged[i];
+                    var fileA = i == 0;
+                    if (!string.IsNullOrEmpty(file) && file != current[i])
+                        ThreadPool.QueueUserWorkItem(_ => Filer.AutoRun(file, fileA));
+                }
+                return changed;
+            }
         }
 
         private const int PositionTimeout = 10000;

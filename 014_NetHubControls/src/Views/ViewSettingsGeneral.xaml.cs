@@ -146,7 +146,8 @@ namespace NetHubControls.Views
 
 		void WcfClientLogged(object sender, EventArgs e)
 		{
-			LoadParams();
+			// Raised on the login's pool thread; the view is filled on its own thread.
+			Dispatcher.Invoke(new Action(LoadParams));
 		}
 
 		/// <summary>
@@ -166,9 +167,12 @@ namespace NetHubControls.Views
 
 		private void LoadParams()
 		{
-			// Replaces the whole DataContext, then raises change notifications for the path names
-			// so bindings to them read the values again.
+			// The settings are read from the hub, which the login reads them from only after it
+			// has completed. Replaces the whole DataContext, then raises change notifications for
+			// the path names so bindings to them read the values again.
+			Nav.Client.HubParams = Nav.Client.WcfClient.HubSettGet();
 			DataContext = Nav.Client.HubParams;
+			PasswordBox.Password = Nav.Client.HubParams.HubSettings.NtripPassword ?? string.Empty;
 			RaisePropertyChanged("DefaultPaths");
 			RaisePropertyChanged("DefaultPath");
 			RaisePropertyChanged("DefaultSpectrumsPath");
@@ -211,6 +215,7 @@ namespace NetHubControls.Views
 				return;
 			hubSettings.NtripAccounts = useAccounts.IsChecked.GetValueOrDefault();
 			hubSettings.UseAuth = useAuth.IsChecked.GetValueOrDefault();
+			hubSettings.NtripPassword = PasswordBox.Password;
 			Nav.Client.HubSettSet(hubSettings);
 		}
 
@@ -222,9 +227,11 @@ namespace NetHubControls.Views
 				var hubSettings = hubParams.HubSettings;
 				if (hubSettings == null)
 					return;
-				if (!hubSettings.DefaultRawPaths.Contains(defaultPath))
+				// A hub that never had a path keeps none.
+				var defaultPaths = hubSettings.DefaultRawPaths ?? new string[0];
+				if (!defaultPaths.Contains(defaultPath))
 				{
-					hubSettings.DefaultRawPaths.ToList().Add(defaultPath);
+					hubSettings.DefaultRawPaths = defaultPaths.Concat(new[] { defaultPath }).ToArray();
 				}
 			}
 			catch (Exception ex)

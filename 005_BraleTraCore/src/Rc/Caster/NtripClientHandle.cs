@@ -13,7 +13,8 @@ namespace BraleTra.Core.Rc.Caster
     /// <summary>
     /// A connection to the hub's NTRIP caster. An NTRIP server ("SOURCE password /mountpoint")
     /// feeds the mount point of its NTRIP server account; an NTRIP client ("GET /mountpoint"
-    /// with Basic authorization by an NTRIP account) gets that mount point's data and may send its
+    /// with Basic authorization by an NTRIP account, or the caster's password when the hub settings
+    /// say so) gets that mount point's data and may send its
     /// position as GGA sentences. A request for no or an unknown mount point gets the source table.
     /// </summary>
     public class NtripClientHandle : TcpClientHandle
@@ -112,9 +113,15 @@ namespace BraleTra.Core.Rc.Caster
             }
             var credentials = Header(header, Constants.AutorizationHeader).Split(' ');
             var pair = credentials.Length > 1 ? Latin1.GetString(Convert.FromBase64String(credentials[1])).Split(new[] { ':' }, 2) : new string[0];
-            var account = pair.Length < 2 ? null : Hub.Instance.NtripGetList().FirstOrDefault(a => a.Enabled && a.Login == pair[0] && a.Password == pair[1]);
+            // With "use password" any login with the caster's password is let in, otherwise an
+            // enabled NTRIP account's login and password; the limits switched on of the account and
+            // of the mount point hold either way.
+            var settings = Hub.Instance.HubSettGet().HubSettings;
+            var account = pair.Length < 2 || settings.UseAuth ? null : Hub.Instance.NtripGetList().FirstOrDefault(a => a.Enabled && a.Login == pair[0] && a.Password == pair[1]);
             var server = Hub.Instance.NtripServerGetList().First(a => a.Enabled && a.Login == mountPoint);
-            if (account == null || !Allows(account.NtripOptions, c => c.Login == account.Login) || !Allows(server.NtripOptions, c => c.MountPoint == mountPoint))
+            if (pair.Length < 2 || (settings.UseAuth ? pair[1] != settings.NtripPassword
+                                                      : account == null || !Allows(account.NtripOptions, c => c.Login == account.Login))
+                || !Allows(server.NtripOptions, c => c.MountPoint == mountPoint))
             {
                 Refuse("HTTP/1.0 401 Unauthorized\r\n\r\n", pair.FirstOrDefault());
                 return;
