@@ -142,7 +142,7 @@ namespace NetView.Tests
                 settings.SeparateBy = Path.Combine(output, "%RECEIVER_ID%");
                 hub.HubSettSet(settings);
                 client.HubSettGet();
-                HubFixture.Until(() => client.HubParams.HubSettings != null && client.HubParams.HubSettings.DefaultRawPath != null);
+                HubFixture.Until(() => client.HubParams.HubSettings != null && client.HubParams.HubSettings.DefaultRawPath == settings.DefaultRawPath);
                 var template = new TaskTemplateWrapper4Wpf(client) { Name = "hub client" };
                 template.AddNewTaskSettingsWrapper(TaskType.Save);
                 template.AddSettingsToBase();

@@ -94,6 +94,14 @@ namespace BraleTra
                                                 _friendlyHubs.Load, _userLog.Load, _ntripClients.Load, _taskLog.Load, SystemLog.Load, UserManager.Instance.Load, RcDb.Load })
                 load();
             _params.HubSettings = Setting<HubSettings>();
+            // A hub never set up keeps the files its tasks save in its data folder, a folder per
+            // receiver ID, until the general settings choose another.
+            if (_params.HubSettings.DefaultRawPath == null)
+            {
+                _params.HubSettings.DefaultRawPath = Path.Combine(Config.AppDataPath, "Raw");
+                _params.HubSettings.DefaultRawPaths = new[] { _params.HubSettings.DefaultRawPath };
+                _params.HubSettings.SeparateBy = "%RECEIVER_ID%";
+            }
             lock (_receivers) _receiverUuids = Setting<Dictionary<string, UUID>>();
         }
 

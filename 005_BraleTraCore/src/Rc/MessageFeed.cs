@@ -78,6 +78,10 @@ namespace BraleTra.Core.Rc
             }
         }
 
+        /// <summary>
+        /// Each subscription takes its epoch on a thread of its own: an epoch does not wait behind
+        /// the pool's work (the clients' callbacks) nor behind another subscription.
+        /// </summary>
         private void OnMessage(string id, byte[] body)
         {
             if (id != EpochEnd)
@@ -93,7 +97,7 @@ namespace BraleTra.Core.Rc
             {
                 var onEpoch = handler.Item2;
                 var wanted = epoch.Where(m => handler.Item1.Contains(m.MessageId)).ToArray();
-                ThreadPool.QueueUserWorkItem(_ =>
+                new Thread(_ =>
                     {
                         try
                         {
@@ -103,7 +107,7 @@ namespace BraleTra.Core.Rc
                         {
                             Log.Write(ex);
                         }
-                    });
+                    }) { IsBackground = true }.Start();
             }
         }
     }
