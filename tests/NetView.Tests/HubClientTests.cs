@@ -85,17 +85,6 @@ namespace NetView.Tests
             public void CasterEventUpdate(CasterEventInfo[] events) { Add(events.Cast<object>().ToArray()); }
         }
 
-        private static string Request(NetworkStream stream, string request, string expected)
-        {
-            var bytes = Encoding.ASCII.GetBytes(request);
-            stream.Write(bytes, 0, bytes.Length);
-            var text = new StringBuilder();
-            var buffer = new byte[1024];
-            int read;
-            while (!text.ToString().Contains(expected) && (read = stream.Read(buffer, 0, buffer.Length)) > 0)
-                text.Append(Encoding.ASCII.GetString(buffer, 0, read));
-            return text.ToString();
-        }
 
         /// <summary>
         /// A HubClient logged in with the service account, as the ClientPool logs in.
@@ -163,8 +152,8 @@ namespace NetView.Tests
                     var stream = rover.GetStream();
                     stream.ReadTimeout = 20000;
                     var credentials = Convert.ToBase64String(Encoding.ASCII.GetBytes("hubrover:pw"));
-                    Assert.StartsWith("ICY 200 OK", Request(stream, "GET /HUBMP HTTP/1.0\r\nAuthorization: Basic " + credentials + "\r\n\r\n", "\r\n"));
-                    Request(stream, "$GPGGA,150106.00,5553.8125798,N,03725.4132076,E,1,15,1.5,0.0,M,363.252,M,,*54\r\n", string.Empty);
+                    Assert.StartsWith("ICY 200 OK", IncomingTests.Request(stream, "GET /HUBMP HTTP/1.0\r\nAuthorization: Basic " + credentials + "\r\n\r\n", "\r\n"));
+                    IncomingTests.Request(stream, "$GPGGA,150106.00,5553.8125798,N,03725.4132076,E,1,15,1.5,0.0,M,363.252,M,,*54\r\n", string.Empty);
                     HubFixture.Until(() => subscriber.Received<NtripClientUpdate>().Any() &&
                                            NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Any(p => p.Login == "hubrover")));
                     var point = NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Single(p => p.Login == "hubrover").Point);
@@ -173,7 +162,7 @@ namespace NetView.Tests
                     // West and south are negative on the map, and the rover's track keeps its
                     // sentences.
                     const string southWest = "$GPGGA,150107.00,3351.6000,S,15112.6000,W,1,15,1.5,0.0,M,363.252,M,,*54";
-                    Request(stream, southWest + "\r\n", string.Empty);
+                    IncomingTests.Request(stream, southWest + "\r\n", string.Empty);
                     HubFixture.Until(() => NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Single().Track.Count == 2));
                     var track = NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Single());
                     Assert.Equal(-33.86, track.Point.Y, 4);
@@ -187,7 +176,7 @@ namespace NetView.Tests
                                                                                    Math.Abs(u.Position.X - 55.8969) < 1e-4 && Math.Abs(u.Position.Y - 37.4236) < 1e-4);
 
                     // A sentence without a position takes the rover off the map.
-                    Request(stream, "$GPGGA,150107.00,,,,,0,0,,,M,,M,,*61\r\n", string.Empty);
+                    IncomingTests.Request(stream, "$GPGGA,150107.00,,,,,0,0,,,M,,M,,*61\r\n", string.Empty);
                     HubFixture.Until(() => NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Count == 0));
                     Assert.Equal(0, NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Count));
                 }
@@ -238,14 +227,14 @@ namespace NetView.Tests
                 {
                     var feed = source.GetStream();
                     feed.ReadTimeout = 20000;
-                    Assert.StartsWith("ICY 200 OK", Request(feed, "SOURCE feed /LIMITMP\r\n\r\n", "\r\n"));
+                    Assert.StartsWith("ICY 200 OK", IncomingTests.Request(feed, "SOURCE feed /LIMITMP\r\n\r\n", "\r\n"));
                     using (var first = new TcpClient("127.0.0.1", Config.NtripCasterPort))
                     using (var second = new TcpClient("127.0.0.1", Config.NtripCasterPort))
                     {
                         first.GetStream().ReadTimeout = second.GetStream().ReadTimeout = 20000;
-                        Assert.StartsWith("ICY 200 OK", Request(first.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n"));
+                        Assert.StartsWith("ICY 200 OK", IncomingTests.Request(first.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n"));
                         // The mount point takes one client at a time.
-                        Assert.StartsWith("HTTP/1.0 401", Request(second.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
+                        Assert.StartsWith("HTTP/1.0 401", IncomingTests.Request(second.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
                     }
                     HubFixture.Until(() => !hub.CheckNtripSubcriber("LIMITMP"));
 
@@ -261,7 +250,7 @@ namespace NetView.Tests
                     using (var third = new TcpClient("127.0.0.1", Config.NtripCasterPort))
                     {
                         third.GetStream().ReadTimeout = 20000;
-                        Assert.StartsWith("HTTP/1.0 401", Request(third.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
+                        Assert.StartsWith("HTTP/1.0 401", IncomingTests.Request(third.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
                     }
 
                     // An empty RTCM 3 message with its CRC, then a message 1005 whose CRC is wrong.

@@ -57,6 +57,11 @@ namespace NetView.Tests
         {
             var stream = client.GetStream();
             stream.ReadTimeout = 20000;
+            return Request(stream, request, expected);
+        }
+
+        internal static string Request(NetworkStream stream, string request, string expected)
+        {
             var bytes = Encoding.ASCII.GetBytes(request);
             stream.Write(bytes, 0, bytes.Length);
             var text = new StringBuilder();
