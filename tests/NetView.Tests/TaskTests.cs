@@ -74,7 +74,13 @@ namespace NetView.Tests
                 var convert = Template(new TaskSettings { Type = TaskType.Save, RinexConvert = true, OutputPath = Path.Combine(output, "%RECEIVER_ID%") });
                 client.TaskTemplateAdd(convert);
                 client.ExecuteTask(file.Uuid, new UUID(convert.TemplateId));
-                HubFixture.Until(() => { lock (callback.Tasks) return callback.Tasks.OfType<FileElement[]>().Any(); });
+                // The hub calls each piece of news back on its own, so they may come in any order.
+                HubFixture.Until(() =>
+                    {
+                        lock (callback.Tasks)
+                            return callback.Tasks.OfType<FileElement[]>().Any() && callback.Tasks.OfType<GroupTaskInfo>().Any()
+                                   && callback.Tasks.OfType<SubTaskUpdate>().Any(u => u.Type == SubTaskType.Storing);
+                    });
                 var rinex = File.ReadAllText(Path.Combine(output, "TASK01", "site1520.24o"));
                 Assert.Contains(" 24  5 31 12  0  1.0000000  0  2G03G17", rinex);
                 Assert.Contains("20985472.060", rinex);
