@@ -12,8 +12,9 @@ namespace NetControlLibrary.Parameters
     /// <summary>
     /// Container of a leaf category or of a group: its items in markup order, a control per
     /// parameter and a container per nested group. Content is an ItemsControl over the same
-    /// list, so the templates show it and Items.CurrentItem follows a tab strip bound to it. The
-    /// style is the one named by Panel, when the resources hold it.
+    /// list, so the templates show it and Items.CurrentItem follows a tab strip bound to it; it
+    /// starts at the first nested group container (none when there is none), as the refresh reads
+    /// it. The style is the one named by Panel, when the resources hold it.
     /// </summary>
     private ControlContainer GetContent(IContainer cat)
     {
@@ -45,6 +46,7 @@ namespace NetControlLibrary.Parameters
         Items = items,
         Content = new ItemsControl { ItemsSource = items }
       };
+      ((ItemsControl)container.Content).Items.MoveCurrentTo(items.OfType<ControlContainer>().FirstOrDefault());
       var style = _resources[cat.Panel ?? string.Empty] as Style;
       if (style != null)
       {
