@@ -15,6 +15,8 @@
 //   path=value start values of parameters, e.g. rcv/id=RC0001 rcv/sn=RC0001 rcv/model=TRX
 //              rcv/ver/main=4.2 rcv/ver/board=B3 rcv/ver/hw=2 rcv/vendor=DRAVIRIX.
 //              A path without a leading '/' lies under /par/ (as the hub's "print,rcv/id").
+//              Every other parameter of NetView's firmware base (FwBase.xml, which the build
+//              copies beside the program; read as NetFwBase expands it) starts at its DefaultValue.
 //
 // Input: lines ended by "\n" (a "\r" before it is dropped), Latin-1. A line may start with
 // "%id%"; the id, with its percent signs, starts the reply's body. Empty lines and lines that
@@ -83,6 +85,8 @@ namespace Receiver
     using System.Net.Sockets;
     using System.Text;
     using System.Threading;
+    using System.Xml.Linq;
+    using NetFwBase;
 
     public static class Program
     {
@@ -118,6 +122,7 @@ namespace Receiver
             _folder = Directory.CreateDirectory(args[1]).FullName;
             StartValues[CurFile + "a"] = String.Empty;
             StartValues[CurFile + "b"] = String.Empty;
+            AddDefaults(new FwBaseBuilder(XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FwBase.xml"))).FullTree);
             foreach (var arg in args.Skip(2))
             {
                 int i = arg.IndexOf('=');
@@ -149,6 +154,22 @@ namespace Receiver
             {
                 TcpClient client = listener.AcceptTcpClient();
                 new Thread(() => Serve(client)) { IsBackground = true }.Start();
+            }
+        }
+
+        private static void AddDefaults(FwPath folder)
+        {
+            foreach (var item in folder.Items)
+            {
+                var parameter = item as FwParameter;
+                if (parameter != null)
+                {
+                    StartValues[parameter.Name] = parameter.DefaultValue;
+                }
+                else
+                {
+                    AddDefaults((FwPath)item);
+                }
             }
         }
 

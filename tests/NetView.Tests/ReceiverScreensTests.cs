@@ -130,6 +130,8 @@ namespace NetView.Tests
         {
             OnReceiver(9, (client, receiver) =>
                 {
+                    // A parameter it was not started with has FwBase's default, so the editor enables it.
+                    Assert.Equal("cmd", Print(client, receiver.uuid, "print,/par/dev/ser/c/imode"));
                     // As the parameters editor applies an edit and reads it back.
                     HubFixture.Send(client, receiver.uuid, "set,/par/dev/ser/a/rate,9600\r\n");
                     Assert.Equal("9600", Print(client, receiver.uuid, "print,/par/dev/ser/a/rate"));
