@@ -16,7 +16,7 @@ namespace BraleTra
     /// The hub's WCF service, one instance a client session. The client logs in first; then every
     /// operation goes to the hub its session is redirected to.
     /// </summary>
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, ConcurrencyMode = ConcurrencyMode.Multiple)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
     public class ClientPoint : IClientPoint
     {
         private static IHub Hub

@@ -17,7 +17,7 @@ namespace BraleTra
     /// confirms (onConnect), hands in what the device sends (onData) and tells of its end
     /// (onClose); the hub writes and closes through the program's callback.
     /// </summary>
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, ConcurrencyMode = ConcurrencyMode.Multiple)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
     public class RemoteConnectPoint : IRemoteConnectPoint
     {
         private static readonly Dictionary<UUID, RemoteConnectPoint> Owners = new Dictionary<UUID, RemoteConnectPoint>();
