@@ -117,6 +117,11 @@ namespace NetView.Tests
                 Assert.Equal(HubFixture.ReceiverId, receiver.StaticInfo.RcSettings.ID);
                 Assert.Contains(slot.Connection.uuid, receiver.LastConnections);
                 Assert.Same(receiver, client.Data.FindReceiverByConnection(slot.Connection.uuid));
+                var late = Login("<password>", c => c.Logged);
+                HubFixture.Until(() => late.Data.FindReceiverByConnection(slot.Connection.uuid) != null);
+                var seen = late.Data.FindReceiverByConnection(slot.Connection.uuid);
+                late.Abort();
+                Assert.True(seen != null && seen.StatusInfo.Connected);
 
                 Assert.Equal(1, client.GetFileNumber(receiver.Uuid));
 

@@ -307,9 +307,15 @@ namespace BraleTra
             return _friendlyHubs.List();
         }
 
+        /// <summary>
+        /// The subscriber gets the statuses of the receivers attached now, then their changes.
+        /// </summary>
         public void ReceiverStatusSubscribe()
         {
             Subscribe(c => c.ReceiverStatusSubscribed = true);
+            var caller = Caller;
+            var list = ReceiverStatusList();
+            Notify(c => c == caller, callback => callback.ReceiverInfoUpdate(list));
         }
 
         public void ConnectionsStatusSubscribe()
