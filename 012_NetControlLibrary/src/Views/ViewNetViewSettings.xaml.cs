@@ -428,6 +428,8 @@ namespace NetControlLibrary.Views
             editedConnectionWrapper.Connection.uuid = sourceConnection.Connection.uuid;
             editedConnectionWrapper.SlotName = slotName.Text;
             editedConnectionWrapper.EditSetting();
+            // Saved, it is no unsaved edit that the selection change would undo.
+            editedConnectionWrapper.Edited = false;
 
             // Replacing the item resets the list selection, so it is selected again below.
             ActualConnections[ index ] = editedConnectionWrapper;
