@@ -70,8 +70,8 @@ namespace NetClient
 
 		/// <summary>
 		/// The hub's receiver list: new receivers are added, with the status that came before them,
-		/// known ones take the new StaticInfo, and those no longer listed are removed. True when the
-		/// list changed.
+		/// known ones take the new StaticInfo, and those no longer listed are removed, left with no
+		/// connection. True when the list changed.
 		/// </summary>
 		public bool ReceiversUpdate(ReceiverStaticInfo[] infoList)
 		{
@@ -101,6 +101,8 @@ namespace NetClient
 				foreach (var receiver in removed)
 					_receivers.Remove(receiver.Uuid);
 			}
+			foreach (var receiver in removed)
+				receiver.StatusInfo = new ReceiverStatusInfo { uuid = receiver.Uuid };
 			if (added.Count > 0 || removed.Count > 0)
 				OnDispatcher(() =>
 				{

@@ -137,6 +137,11 @@ namespace NetView.Tests
                 Assert.Equal("ftp.example", read.FtpAccount.Address);
                 edit.DeleteSettingsFromBase();
                 Assert.DoesNotContain(account.GetWrappersArrayFromServer().Cast<FtpAccountWpfWrapper>(), w => w.FtpAccount.Uuid == account.FtpAccount.Uuid);
+
+                slot.Connection.Enabled = false;
+                slot.EditSetting();
+                HubFixture.Until(() => { client.UpdateReceiverInfo(); return !receiver.StatusInfo.Connected; });
+                Assert.False(receiver.StatusInfo.Connected);
             }
             finally
             {
