@@ -237,6 +237,7 @@ namespace NetClient
 				newWcfClient.ReceiverStatusSubscribe();
 				newWcfClient.ConnectionsStatusSubscribe();
 				newWcfClient.CasterSubscribe();
+				newWcfClient.ModemStatusSubscribe();
 				_wcfClient = newWcfClient;
 				Console.WriteLine("_wcfClient ready");
 				if (OnWcfClientLogged != null)
@@ -244,6 +245,7 @@ namespace NetClient
 				newWcfClient = null;
 				UpdateReceiverInfo();
 				HubSettGet();
+				ScanModem();
 			}
 			catch (Exception e)
 			{

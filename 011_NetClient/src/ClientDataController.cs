@@ -26,6 +26,7 @@ namespace NetClient
 		private readonly Dictionary<UUID, ClientDataReceiver> _receivers = new Dictionary<UUID, ClientDataReceiver>();
 		private readonly Dictionary<UUID, ClientDataModem> _modems = new Dictionary<UUID, ClientDataModem>();
 		private readonly Dictionary<UUID, ReceiverStatusInfo> _unknownStatus = new Dictionary<UUID, ReceiverStatusInfo>();
+		private readonly Dictionary<UUID, ModemStatusInfo> _unknownModemStatus = new Dictionary<UUID, ModemStatusInfo>();
 		private bool _isStarted;
 		private string _status = string.Empty;
 		private int _counter;
@@ -243,6 +244,12 @@ namespace NetClient
 						added.Add(modem);
 					}
 					modem.Init(info);
+					ModemStatusInfo status;
+					if (_unknownModemStatus.TryGetValue(info.uuid, out status))
+					{
+						modem.Init(status);
+						_unknownModemStatus.Remove(info.uuid);
+					}
 				}
 				removed = _modems.Where(m => infoList.All(info => info.uuid != m.Key)).ToList();
 				foreach (var modem in removed)
@@ -260,7 +267,8 @@ namespace NetClient
 		}
 
 		/// <summary>
-		/// Statuses of the modems; true when one belongs to a modem not known yet.
+		/// Statuses of the modems; true when one belongs to a modem not known yet, which takes its
+		/// status when the modem list brings it.
 		/// </summary>
 		public bool ModemsUpdate(ModemStatusInfo[] infoList)
 		{
@@ -269,7 +277,8 @@ namespace NetClient
 			{
 				ClientDataModem modem;
 				lock (_locker)
-					_modems.TryGetValue(info.UUID, out modem);
+					if (!_modems.TryGetValue(info.UUID, out modem))
+						_unknownModemStatus[info.UUID] = info;
 				if (modem == null)
 					unknown = true;
 				else

@@ -68,6 +68,17 @@ namespace BraleTra.Core.Modems
         }
 
         /// <summary>
+        /// Closes the modem's port; the clients see the modem disconnected.
+        /// </summary>
+        private void Close(ModemSerialChannel channel)
+        {
+            channel.Close();
+            UUID uuid;
+            lock (_modems) uuid = _channels.Where(c => c.Value.Port == channel.Port).Select(c => c.Key).First();
+            ReceiverStatusUpdate(new ModemStatusInfo { UUID = uuid, Connected = false });
+        }
+
+        /// <summary>
         /// Pairs the modem on the serial port with the receiver's Bluetooth port (the modem is
         /// the master and dials the receiver's address), or unpairs it; the steps reach the
         /// clients as the receiver's events.
@@ -108,7 +119,7 @@ namespace BraleTra.Core.Modems
             }
             finally
             {
-                if (channel != null) channel.Close();
+                if (channel != null) Close(channel);
             }
         }
 
@@ -140,7 +151,7 @@ namespace BraleTra.Core.Modems
             }
             finally
             {
-                channel.Close();
+                Close(channel);
             }
             return packet;
         }
