@@ -26,6 +26,7 @@ namespace NetClient
 		private readonly Dictionary<UUID, ClientDataReceiver> _receivers = new Dictionary<UUID, ClientDataReceiver>();
 		private readonly Dictionary<UUID, ClientDataModem> _modems = new Dictionary<UUID, ClientDataModem>();
 		private readonly Dictionary<UUID, ReceiverStatusInfo> _unknownStatus = new Dictionary<UUID, ReceiverStatusInfo>();
+		private readonly Dictionary<UUID, ModemStatusInfo> _unknownModemStatus = new Dictionary<UUID, ModemStatusInfo>();
 		private bool _isStarted;
 		private string _status = string.Empty;
 		private int _counter;
@@ -70,8 +71,8 @@ namespace NetClient
 
 		/// <summary>
 		/// The hub's receiver list: new receivers are added, with the status that came before them,
-		/// known ones take the new StaticInfo, and those no longer listed are removed. True when the
-		/// list changed.
+		/// known ones take the new StaticInfo, and those no longer listed are removed, left with no
+		/// connection. True when the list changed.
 		/// </summary>
 		public bool ReceiversUpdate(ReceiverStaticInfo[] infoList)
 		{
@@ -101,6 +102,8 @@ namespace NetClient
 				foreach (var receiver in removed)
 					_receivers.Remove(receiver.Uuid);
 			}
+			foreach (var receiver in removed)
+				receiver.StatusInfo = new ReceiverStatusInfo { uuid = receiver.Uuid };
 			if (added.Count > 0 || removed.Count > 0)
 				OnDispatcher(() =>
 				{
@@ -241,6 +244,12 @@ namespace NetClient
 						added.Add(modem);
 					}
 					modem.Init(info);
+					ModemStatusInfo status;
+					if (_unknownModemStatus.TryGetValue(info.uuid, out status))
+					{
+						modem.Init(status);
+						_unknownModemStatus.Remove(info.uuid);
+					}
 				}
 				removed = _modems.Where(m => infoList.All(info => info.uuid != m.Key)).ToList();
 				foreach (var modem in removed)
@@ -258,7 +267,8 @@ namespace NetClient
 		}
 
 		/// <summary>
-		/// Statuses of the modems; true when one belongs to a modem not known yet.
+		/// Statuses of the modems; true when one belongs to a modem not known yet, which takes its
+		/// status when the modem list brings it.
 		/// </summary>
 		public bool ModemsUpdate(ModemStatusInfo[] infoList)
 		{
@@ -267,7 +277,8 @@ namespace NetClient
 			{
 				ClientDataModem modem;
 				lock (_locker)
-					_modems.TryGetValue(info.UUID, out modem);
+					if (!_modems.TryGetValue(info.UUID, out modem))
+						_unknownModemStatus[info.UUID] = info;
 				if (modem == null)
 					unknown = true;
 				else
