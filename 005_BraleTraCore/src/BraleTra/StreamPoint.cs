@@ -5,7 +5,7 @@ namespace BraleTra
     using BraleTra.Core.Stream;
     using BraleTra.ServiceTypes;
 
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall, ConcurrencyMode = ConcurrencyMode.Multiple)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
     public class StreamPoint : IStreamPoint
     {
         public StreamInfo DownloadStream(StreamRequest request)
