@@ -8,6 +8,15 @@ namespace BraleTra.ServiceTypes
     [DataContract]
     public class AutoTasksStatistic
     {
+        /// <summary>
+        /// The receiver by name and ID, the first column: the statistics grid shows it in place of
+        /// ReceiverId and ReceiverName, which it shows only in the Excel export.
+        /// </summary>
+        public string Receiver
+        {
+            get { return ReceiverName + " (" + ReceiverId + ")"; }
+        }
+
         [DataMember]
         public string ReceiverId { get; set; }
 

@@ -102,6 +102,7 @@ namespace NetView.Tests
 
                 var statistic = client.GetAutoTasksStatistic(period).Single(s => s.ReceiverId == "TASK01");
                 Assert.Equal(new[] { 2, 1, 1, 0 }, new[] { statistic.FilesCount, statistic.Finished, statistic.Faulted, statistic.InProgress });
+                Assert.Equal(rc.Name + " (TASK01)", statistic.Receiver);
                 Assert.DoesNotContain(client.GetAutoTasksStatistic(new TimePeriod { Start = period.Finish, Finish = period.Finish.AddDays(1) }), s => s.ReceiverId == "TASK01");
             }
             finally
