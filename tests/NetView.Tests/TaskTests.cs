@@ -74,21 +74,16 @@ namespace NetView.Tests
                 var convert = Template(new TaskSettings { Type = TaskType.Save, RinexConvert = true, OutputPath = Path.Combine(output, "%RECEIVER_ID%") });
                 client.TaskTemplateAdd(convert);
                 client.ExecuteTask(file.Uuid, new UUID(convert.TemplateId));
-                // The hub calls each piece of news back on its own, so they may come in any order.
-                HubFixture.Until(() =>
-                    {
-                        lock (callback.Tasks)
-                            return callback.Tasks.OfType<FileElement[]>().Any() && callback.Tasks.OfType<GroupTaskInfo>().Any()
-                                   && callback.Tasks.OfType<SubTaskUpdate>().Any(u => u.Type == SubTaskType.Storing);
-                    });
+                HubFixture.Until(() => { lock (callback.Tasks) return callback.Tasks.OfType<FileElement[]>().Any(); });
                 var rinex = File.ReadAllText(Path.Combine(output, "TASK01", "site1520.24o"));
                 Assert.Contains(" 24  5 31 12  0  1.0000000  0  2G03G17", rinex);
                 Assert.Contains("20985472.060", rinex);
                 lock (callback.Tasks)
                 {
                     Assert.Equal("TASK01", callback.Tasks.OfType<GroupTaskInfo>().Single().ReceiverId);
-                    Assert.Equal(new[] { SubTaskType.Cashing, SubTaskType.Converting, SubTaskType.Storing },
-                                 callback.Tasks.OfType<SubTaskUpdate>().Select(s => s.Type).Distinct().ToArray());
+                    // In the order they happen: the task, each step added and updated, the task's end.
+                    Assert.Matches("^GroupTaskInfo( Cashing)+( Converting)+( Storing)+ FileElement\\[]$",
+                                   string.Join(" ", callback.Tasks.Select(t => t is SubTaskUpdate ? ((SubTaskUpdate)t).Type.ToString() : t.GetType().Name)));
                 }
                 Assert.All(client.GetSubtasks().Where(s => s.FileUuid == file.Uuid), s => Assert.Equal(Result.Finished, s.SubTaskResult));
 

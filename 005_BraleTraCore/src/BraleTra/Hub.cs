@@ -254,22 +254,37 @@ namespace BraleTra
 
         /// <summary>
         /// Calls back every client that subscribed, each on its own, so that a slow or lost client
-        /// holds up nobody.
+        /// holds up nobody; a client gets its news in the order they come, one after the other.
         /// </summary>
         private static void Notify(Func<Client, bool> subscribed, Action<IClientCallback> call)
         {
             foreach (var client in Clients(subscribed))
             {
                 var callback = client.Callback;
+                var news = client.News;
+                lock (news)
+                {
+                    news.Enqueue(call);
+                    // A pool thread still calls back the news before this one; it takes this one after them.
+                    if (news.Count > 1) continue;
+                }
                 ThreadPool.QueueUserWorkItem(_ =>
                     {
-                        try
+                        for (var next = call; next != null; )
                         {
-                            call(callback);
-                        }
-                        catch (Exception ex)
-                        {
-                            Log.Write(ex.Message);
+                            try
+                            {
+                                next(callback);
+                            }
+                            catch (Exception ex)
+                            {
+                                Log.Write(ex.Message);
+                            }
+                            lock (news)
+                            {
+                                news.Dequeue();
+                                next = news.Count > 0 ? news.Peek() : null;
+                            }
                         }
                     });
             }

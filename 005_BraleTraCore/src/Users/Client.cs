@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using BraleTra.ServiceTypes;
 
@@ -13,6 +14,7 @@ namespace BraleTra.Core.Users
         {
             Callback = callback;
             SatInfoReceivers = new HashSet<UUID>();
+            News = new Queue<Action<IClientCallback>>();
         }
 
         public IClientCallback Callback { get; private set; }
@@ -30,5 +32,10 @@ namespace BraleTra.Core.Users
         public bool NtripClientSubscribed { get; set; }
         public bool ModemStatusSubscribed { get; set; }
         public HashSet<UUID> SatInfoReceivers { get; private set; }
+
+        /// <summary>
+        /// The news not yet called back, in the order they came; Hub.Notify calls back the first.
+        /// </summary>
+        public Queue<Action<IClientCallback>> News { get; private set; }
     }
 }
