@@ -95,7 +95,7 @@ namespace BraleTra.ServiceTypes
     [Db] public string FileName { get { return _fileName; } set { _fileName = value; } }
     [Db] public long FileSize { get { return _fileSize; } set { _fileSize = value; } }
     [XmlField, Db] public TaskInfo Info { get { return _info; } set { _info = value; } }
-    [Db] public string ReceiverId { get; set; }
+    [DataMember, Db] public string ReceiverId { get; set; }
 
     /// <summary>
     /// For example, FileSize 1536 gives "name (1.50 KB)". It is read-only, so it is excluded from

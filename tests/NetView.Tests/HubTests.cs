@@ -318,8 +318,14 @@ namespace NetView.Tests
             hub.ConnectAdd(slot);
             hub.RcAccountAdd(account);
             hub.TaskTemplateAdd(template);
+            var client = _hub.Login("<password>", new Callback());
+            ConnectionSet used;
             try
             {
+                hub.ExecuteTask(client.ReceiverGetFiles(_hub.ConnectSlot(client, 0, out used).uuid, true).Single(f => f.Name == "a.jps").Uuid, new UUID(template.TemplateId));
+                HubFixture.Until(() => hub.TaskLogList(0, 0, null).Any(r => r.TaskDescription == "kept" && r.State != TaskStatus.Progress));
+                used.Enabled = false;
+                client.ConnectEdit(used);
                 var slots = hub.ConnectGetList().ConnectionSet.Length;
                 _hub.Host.CompressDb();
                 hub.Init();
@@ -328,6 +334,7 @@ namespace NetView.Tests
                 Assert.Equal(new[] { "kept", slot.Properties[Constants.PortProperty] }, new[] { loaded.Name, loaded.Properties[Constants.PortProperty] });
                 Assert.Equal("secret", hub.RcAccountGetList().Single(a => a.uuid == account.uuid).Password);
                 Assert.Equal("out", hub.TaskTemplatesGetList().Single(t => t.TemplateId == template.TemplateId).Tasks.Single().OutputPath);
+                Assert.Contains(hub.TaskLogList(0, 0, new TaskFilter { ReceiverId = HubFixture.ReceiverId }), r => r.TaskDescription == "kept");
                 _hub.Host.InitAsNetView();
                 Assert.Equal(slots, hub.ConnectGetList().ConnectionSet.Length);
             }
@@ -336,6 +343,7 @@ namespace NetView.Tests
                 hub.ConnectDelete(slot.uuid);
                 hub.RcAccountDelete(account.uuid);
                 hub.TaskTemplateDelete(new UUID(template.TemplateId));
+                client.Abort();
             }
         }
     }
