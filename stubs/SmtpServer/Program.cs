@@ -10,9 +10,9 @@
 //           dot-stuffing undone). The file appears whole, once the mail is in.
 //
 // Commands (RFC 5321, a line each, ended by "\r\n"): EHLO (offers AUTH LOGIN PLAIN, no STARTTLS),
-// HELO, AUTH LOGIN (user and password asked in base64), AUTH PLAIN [credentials], MAIL FROM:,
-// RCPT TO:, DATA (ended by a line "."), RSET, NOOP, QUIT. Any login is taken. RCPT before MAIL,
-// or DATA before RCPT, gets 503; an unknown command 502.
+// HELO, AUTH LOGIN [user] (the user, unless given, and the password asked in base64), AUTH PLAIN
+// [credentials], MAIL FROM:, RCPT TO:, DATA (ended by a line "."), RSET, NOOP, QUIT. Any login is
+// taken. RCPT before MAIL, or DATA before RCPT, gets 503; an unknown command 502.
 namespace SmtpServer
 {
     using System;
@@ -139,8 +139,13 @@ namespace SmtpServer
             switch (parts[0].ToUpperInvariant())
             {
                 case "LOGIN":
-                    writer.WriteLine("334 " + Base64("Username:"));
-                    login = Decode(reader.ReadLine());
+                    var user = parts.Length > 1 ? parts[1] : null;
+                    if (user == null)
+                    {
+                        writer.WriteLine("334 " + Base64("Username:"));
+                        user = reader.ReadLine();
+                    }
+                    login = Decode(user);
                     writer.WriteLine("334 " + Base64("Password:"));
                     reader.ReadLine();
                     break;
