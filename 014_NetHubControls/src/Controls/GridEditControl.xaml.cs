@@ -72,7 +72,8 @@ namespace NetHubControls.Controls {
 				settings.AddSettingsToBase();
 			} catch (Exception ex) {
 				Log.Write(ex);
-				UIUtilities.ShowErrorMessageBox(ex.Message);
+				// A refused add goes on to Save, which shows it; the entry stays one to add.
+				throw;
 			}
 		}
 
