@@ -129,8 +129,9 @@ namespace NetHubControls.Controls {
 				try {
 					if (_add) {
 						AddSettings(SettingGridItem.Settings);
-						// Later saves of this entry edit it instead of adding it again.
-						_add = false;
+						// Later saves of this entry edit it instead of adding it again, and removing it
+						// deletes it in the hub.
+						_add = SettingGridItem.Added = false;
 					} else if (SettingGridItem.Settings.Replace) {
 						Replace(SettingGridItem.Settings);
 					} else {

@@ -8,5 +8,10 @@ namespace NetHubControls.Controls
 	public interface ISettingItem
 	{
 		SettingsWpfWrapper Settings { get; set; }
+
+		/// <summary>
+		/// True while the item was added in the grid and not yet saved in the hub.
+		/// </summary>
+		bool Added { get; set; }
 	}
 }

@@ -72,14 +72,14 @@ namespace NetHubControls.Controls
 		}
 
 		/// <summary>
-		/// Deletes the item's settings in the hub, then from the list; a failure is logged and
-		/// shown, and the item stays.
+		/// Deletes the item's settings in the hub (an item not yet saved there is only dropped), then
+		/// from the list; a failure is logged and shown, and the item stays.
 		/// </summary>
 		public void RemoveSetting(GridSettingItem item)
 		{
 			try
 			{
-				item.Settings.DeleteSettingsFromBase();
+				if (!item.Added) item.Settings.DeleteSettingsFromBase();
 				_dispatcher.Invoke(new Action(() => SettingList.Remove(item)));
 			}
 			catch (Exception ex)
