@@ -113,9 +113,9 @@ namespace BraleTra.Core.Rc.Caster
             }
             var credentials = Header(header, Constants.AutorizationHeader).Split(' ');
             var pair = credentials.Length > 1 ? Latin1.GetString(Convert.FromBase64String(credentials[1])).Split(new[] { ':' }, 2) : new string[0];
-            // With "use password" any login with the caster's password is let in, otherwise an
-            // enabled NTRIP account's login and password; the limits switched on of the account and
-            // of the mount point hold either way.
+            // With "use password" any login with the caster's password is let in, and no account is
+            // looked up, so only the mount point's limits hold; otherwise an enabled NTRIP account's
+            // login and password, and the limits switched on of the account and of the mount point.
             var settings = Hub.Instance.HubSettGet().HubSettings;
             var account = pair.Length < 2 || settings.UseAuth ? null : Hub.Instance.NtripGetList().FirstOrDefault(a => a.Enabled && a.Login == pair[0] && a.Password == pair[1]);
             var server = Hub.Instance.NtripServerGetList().First(a => a.Enabled && a.Login == mountPoint);
