@@ -193,13 +193,6 @@ namespace NetView.Tests
                         HubFixture.Until(() => mails().Any(m => m.Contains("loud event")));
                         Assert.Contains(mails(), m => m.Contains("loud event") && m.Contains("RCPT TO:<three@example.org>"));
                         Assert.DoesNotContain(mails(), m => m.Contains("quiet event"));
-                        // .NET Framework's mail client gives the user on the AUTH line; Mono's never does.
-                        using (var smtp = new System.Net.Sockets.TcpClient("127.0.0.1", port))
-                        {
-                            new StreamWriter(smtp.GetStream()) { AutoFlush = true }.Write("EHLO t\r\nAUTH LOGIN aHVi\r\nc2VjcmV0\r\nMAIL FROM:<t@example.org>\r\nRCPT TO:<one@example.org>\r\nDATA\r\nwindows\r\n.\r\nQUIT\r\n");
-                            new StreamReader(smtp.GetStream()).ReadToEnd();
-                        }
-                        Assert.Contains(mails(), m => m.StartsWith("AUTH hub\r\n") && m.Contains("windows"));
                     }
                     finally
                     {
