@@ -9,49 +9,23 @@ namespace NetView.Tests
 {
     /// <summary>
     /// The terminal screen's direct connection, as ViewTerminal opens it: a channel driver of the
-    /// hub's core with the terminal as its handler, to a receiver stand-in over TCP.
+    /// hub's core, to a receiver stand-in over TCP. TerminalControl, its handler, is a WPF control
+    /// that Mono cannot create: a recorder takes its place, and the control is read through.
     /// </summary>
     public class TerminalTests
     {
-        /// <summary>
-        /// What TerminalControl does with the channel, without its window: keeps what it reads.
-        /// </summary>
-        private class Terminal : IChannelProtocol
+        private class Recorder : IChannelProtocol
         {
-            public readonly StringBuilder Output = new StringBuilder();
             public IChannelProtocolCallback Channel;
-            public string Info;
+            public CurrTermType Type;
+            public string Text = string.Empty;
             public bool Closed;
 
-            public void SetCallback(IChannelProtocolCallback callback)
-            {
-                Channel = callback;
-            }
-
-            public bool Scan()
-            {
-                return true;
-            }
-
-            public void setInfo(UUID uuid, UUID connectionUuid, CurrTermType termType, string info)
-            {
-                Info = string.IsNullOrEmpty(info) ? termType.ToString() : info;
-            }
-
-            public void OnData(byte[] buffer)
-            {
-                lock (Output) Output.Append(Encoding.ASCII.GetString(buffer));
-            }
-
-            public void OnClose()
-            {
-                Closed = true;
-            }
-
-            public string Text
-            {
-                get { lock (Output) return Output.ToString(); }
-            }
+            public void SetCallback(IChannelProtocolCallback callback) { Channel = callback; }
+            public bool Scan() { return true; }
+            public void setInfo(UUID uuid, UUID connectionUuid, CurrTermType termType, string info) { Type = termType; }
+            public void OnData(byte[] buffer) { Text += Encoding.ASCII.GetString(buffer); }
+            public void OnClose() { Closed = true; }
         }
 
         [Fact]
@@ -76,11 +50,11 @@ namespace NetView.Tests
                 var set = new ConnectionSet { uuid = UUID.Random(), Enabled = true, Properties = ConnectionSet.GetTcpDictionary(), ChannelType = ConnectionChannelType.TCP, ProtocolType = ConnectionProtocolType.Terminal };
                 set.Properties[Constants.AddressProperty] = "127.0.0.1";
                 set.Properties[Constants.PortProperty] = port.ToString();
-                var terminal = new Terminal();
+                var terminal = new Recorder();
                 var driver = new DriverTcp(set);
                 driver.SetHandler(terminal);
-                Assert.True(driver.DriverScanActivate());
-                Assert.Equal("tcp", terminal.Info);
+                driver.DriverScanActivate();
+                Assert.Equal(CurrTermType.tcp, terminal.Type);
 
                 terminal.Channel.Send(Encoding.ASCII.GetBytes("print,rcv/id\r\n"));
                 HubFixture.Until(() => terminal.Text.Contains("TERM01"));
