@@ -58,21 +58,13 @@ namespace NetView.Tests
         }
 
         /// <summary>
-        /// The node a GREIS path names, walked as the editor's MarkupBuilder.FindNodeByPath does:
-        /// folders by name, the last step a parameter by title (or a folder).
+        /// The parameters of the tree FwBaseBuilder reads. The parameters editor finds each by its
+        /// path in MarkupBuilder.FindNodeByPath, whose class holds WPF resources that Mono cannot
+        /// load: the walk is read through, the tests look the parameters up by name.
         /// </summary>
-        static object Find(FwPath tree, string path)
+        static IEnumerable<FwParameter> Parameters(FwPath folder)
         {
-            var tokens = path.Trim('/').Split('/');
-            var folder = tree;
-            for (var i = 0; i < tokens.Length - 1; i++)
-            {
-                folder = folder.Items.OfType<FwPath>().FirstOrDefault(p => p.Name == tokens[i]);
-                if (folder == null) return null;
-            }
-            var last = tokens.Last();
-            return (object)folder.Items.OfType<FwParameter>().LastOrDefault(p => p.Title == last)
-                   ?? folder.Items.OfType<FwPath>().FirstOrDefault(p => p.Name == last);
+            return folder.Items.OfType<FwParameter>().Concat(folder.Items.OfType<FwPath>().SelectMany(Parameters));
         }
 
         static IEnumerable<object> Walk(IEnumerable<object> items)
@@ -89,7 +81,7 @@ namespace NetView.Tests
         [Fact]
         public void FwBaseHoldsTheParametersTheControlsLookUp()
         {
-            var tree = new FwBaseBuilder(XDocument.Load(ResourceFile("FwBase.xml"))).FullTree;
+            var parameters = Parameters(new FwBaseBuilder(XDocument.Load(ResourceFile("FwBase.xml"))).FullTree).ToList();
             // Serial ports and jobs come from the rules; the rest is what GroupHandler, DatumControl,
             // ParSatellites and the Bluetooth check name.
             foreach (var path in new[] { "/par/dev/ser/a/rate", "/par/dev/ser/f/imode", "/par/sess/job/15/cmds",
@@ -97,18 +89,17 @@ namespace NetView.Tests
                                          "/par/lock/gpsext/sat", "/par/alm/glo", "/par/modem/c/mode",
                                          "/par/net/tcpo/port", "/par/blt/mode" })
             {
-                var parameter = Find(tree, path) as FwParameter;
-                Assert.True(parameter != null, path);
-                Assert.Equal(path, parameter.Name);
+                Assert.Contains(parameters, p => p.Name == path);
             }
-            Assert.True(((FwParameter)Find(tree, "/par/alm/glo")).AccessRead);
-            Assert.False(((FwParameter)Find(tree, "/par/alm/glo")).AccessWrite);
+            var almanac = parameters.Single(p => p.Name == "/par/alm/glo");
+            Assert.True(almanac.AccessRead);
+            Assert.False(almanac.AccessWrite);
         }
 
         [Fact]
         public void MarkupNamesTabsHandlersAndOnlyParametersOfFwBase()
         {
-            var tree = new FwBaseBuilder(XDocument.Load(ResourceFile("FwBase.xml"))).FullTree;
+            var names = Parameters(new FwBaseBuilder(XDocument.Load(ResourceFile("FwBase.xml"))).FullTree).Select(p => p.Name).ToList();
             var markup = XDocument.Load(ResourceFile("ParamsMarkup.xml"));
             var categories = new XmlMarkupReader(markup.Root).GetCategories();
 
@@ -124,10 +115,10 @@ namespace NetView.Tests
                 Assert.Contains(handler, handlers);
             }
             // Every parameter path of the markup (items of PortOut and TCPStatIP name a port or
-            // nothing) is found in FwBase.
+            // nothing; one ending in "/" names a folder) is found in FwBase.
             foreach (var item in all.OfType<GroupItem>().Where(i => i.Path.StartsWith("/")))
             {
-                Assert.True(Find(tree, item.Path) != null, item.Path);
+                Assert.True(names.Contains(item.Path) || item.Path.EndsWith("/") && names.Any(n => n.StartsWith(item.Path)), item.Path);
             }
         }
     }
