@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.ServiceModel.Configuration;
-using System.Text;
 using System.Windows.Threading;
 using BraleTra;
 using BraleTra.ServiceTypes;
@@ -98,12 +97,6 @@ namespace NetView.Tests
             return client;
         }
 
-        private static string Get(string mountPoint, string login, string password)
-        {
-            var credentials = Convert.ToBase64String(Encoding.ASCII.GetBytes(login + ":" + password));
-            return "GET /" + mountPoint + " HTTP/1.0\r\nAuthorization: Basic " + credentials + "\r\n\r\n";
-        }
-
         private static T OnDispatcher<T>(TestHubClient client, Func<T> read)
         {
             return NetClientTests.OnDispatcher(client.Dispatcher, read);
@@ -151,8 +144,7 @@ namespace NetView.Tests
                 {
                     var stream = rover.GetStream();
                     stream.ReadTimeout = 20000;
-                    var credentials = Convert.ToBase64String(Encoding.ASCII.GetBytes("hubrover:pw"));
-                    Assert.StartsWith("ICY 200 OK", IncomingTests.Request(stream, "GET /HUBMP HTTP/1.0\r\nAuthorization: Basic " + credentials + "\r\n\r\n", "\r\n"));
+                    Assert.StartsWith("ICY 200 OK", IncomingTests.Request(stream, IncomingTests.Get("HUBMP", "hubrover", "pw"), "\r\n"));
                     IncomingTests.Request(stream, "$GPGGA,150106.00,5553.8125798,N,03725.4132076,E,1,15,1.5,0.0,M,363.252,M,,*54\r\n", string.Empty);
                     HubFixture.Until(() => subscriber.Received<NtripClientUpdate>().Any() &&
                                            NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Any(p => p.Login == "hubrover")));
@@ -232,9 +224,9 @@ namespace NetView.Tests
                     using (var second = new TcpClient("127.0.0.1", Config.NtripCasterPort))
                     {
                         first.GetStream().ReadTimeout = second.GetStream().ReadTimeout = 20000;
-                        Assert.StartsWith("ICY 200 OK", IncomingTests.Request(first.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n"));
+                        Assert.StartsWith("ICY 200 OK", IncomingTests.Request(first.GetStream(), IncomingTests.Get("LIMITMP", "limited", "pw"), "\r\n"));
                         // The mount point takes one client at a time.
-                        Assert.StartsWith("HTTP/1.0 401", IncomingTests.Request(second.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
+                        Assert.StartsWith("HTTP/1.0 401", IncomingTests.Request(second.GetStream(), IncomingTests.Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
                     }
                     HubFixture.Until(() => !hub.CheckNtripSubcriber("LIMITMP"));
 
@@ -250,7 +242,7 @@ namespace NetView.Tests
                     using (var third = new TcpClient("127.0.0.1", Config.NtripCasterPort))
                     {
                         third.GetStream().ReadTimeout = 20000;
-                        Assert.StartsWith("HTTP/1.0 401", IncomingTests.Request(third.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
+                        Assert.StartsWith("HTTP/1.0 401", IncomingTests.Request(third.GetStream(), IncomingTests.Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
                     }
 
                     // An empty RTCM 3 message with its CRC, then a message 1005 whose CRC is wrong.

@@ -72,7 +72,7 @@ namespace NetView.Tests
             return text.ToString();
         }
 
-        private static string Get(string mountPoint, string login, string password)
+        internal static string Get(string mountPoint, string login, string password)
         {
             var credentials = Convert.ToBase64String(Encoding.ASCII.GetBytes(login + ":" + password));
             return string.Format("GET /{0} HTTP/1.0\r\nUser-Agent: NTRIP test\r\nAuthorization: Basic {1}\r\n\r\n", mountPoint, credentials);
