@@ -316,21 +316,16 @@ namespace NetView.Tests
                                            .DownloadLatestOAFResponseBODY.OAFFile.root.options.Select(o => o.data).ToArray();
                         Assert.Equal(2, lines.Length);
 
-                        // As it sends them: each line's command, tagged with the option's name.
+                        // ViewReceiverOptions, a WPF control that Mono cannot create, makes each line an
+                        // element (UploadOptions1) and parses the list (SendParamPack): read through. The
+                        // packet it sends and the list it reads go through the hub here.
                         var pack = new ClientDataPacket { PackId = UUID.Random() };
-                        foreach (var match in lines.Select(line => Regex.Match(line, @"%(\w*)%(set,codedopt,.+)")))
-                            pack.Elements.Add(new ClientPackElement { inputValue = match.Groups[2].Value, userComment = match.Groups[1].Value });
-                        pack.Elements.Add(new ClientPackElement { inputValue = "set,codedopt,broken", userComment = "X" });
+                        foreach (var option in new[] { "GLO,1,1,0,311226", "GAL,0,1,1,150327", "broken" })
+                            pack.Elements.Add(new ClientPackElement { inputValue = "set,codedopt," + option });
                         var sent = client.ReceiverSendPack(receiver.uuid, pack).Elements;
                         Assert.Equal(new[] { PackElementErrCode.none, PackElementErrCode.none, PackElementErrCode.receiver }, sent.Select(e => e.ErrCode).ToArray());
-
-                        // As it lists them.
-                        var listed = Regex.Matches(Print(client, receiver.uuid, "print,/par/opts:on"), @"(.+?)={cur=(.+?),purchased=(.+?),leased=(.+?),date=(.+?)}").Cast<Match>()
-                                          .Select(m => new OptInfo(m.Groups[1].Value, m.Groups[2].Value, m.Groups[3].Value, m.Groups[4].Value)).ToList();
-                        Assert.Equal(new[] { "GAL", "GLO" }, listed.Select(o => o.Option));
-                        Assert.Equal(new[] { "Galileo", "GLONASS" }, listed.Select(o => o.Description));
-                        Assert.Equal("0", listed[0].CurrentRaw);
-                        Assert.Equal("1", listed[0].LeasedRaw);
+                        Assert.Equal("/par/opts={GAL={cur=0,purchased=1,leased=1,date=150327},GLO={cur=1,purchased=1,leased=0,date=311226}}",
+                                     Print(client, receiver.uuid, "print,/par/opts:on"));
                     }
                     finally
                     {
