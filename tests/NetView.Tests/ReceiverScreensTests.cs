@@ -8,7 +8,6 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using BraleTra.ServiceTypes;
 using BraleTra.ServiceTypes.Messages;
@@ -138,11 +137,10 @@ namespace NetView.Tests
                     // disables it.
                     var set = new OutMsgSet(BaseCorrectionSet.dgps_rtcm_41_3);
                     HubFixture.Send(client, receiver.uuid, "dm,dev/ser/b", set.BuildCustomRequest("ser/b", "1"));
-                    var outputs = Print(client, receiver.uuid, "print,/par/out/dev/ser/b:on");
-                    Assert.Equal("/par/out/dev/ser/b={rtcm/41={1,0},rtcm/3={10,0}}", outputs);
-                    var messages = Regex.Matches(outputs.Substring(outputs.IndexOf('=') + 1), "([A-Za-z0-9]+?)/([A-Za-z0-9]+?)={(.+?),(.+?)}").Cast<Match>()
-                                        .Select(m => new OutMsg { Type = (MessageType)Enum.Parse(typeof(MessageType), m.Groups[1].Value), MsgID = m.Groups[2].Value, Rate = m.Groups[3].Value })
-                                        .ToList();
+                    Assert.Equal("/par/out/dev/ser/b={rtcm/41={1,0},rtcm/3={10,0}}", Print(client, receiver.uuid, "print,/par/out/dev/ser/b:on"));
+                    // PortOutput, a WPF control, parses the list into these (read through); the set
+                    // knows them as its own.
+                    var messages = new List<OutMsg> { new OutMsg { Type = MessageType.rtcm, MsgID = "41", Rate = "1" }, new OutMsg { Type = MessageType.rtcm, MsgID = "3", Rate = "10" } };
                     double period;
                     Assert.True(set.Compare(messages, out period));
                     Assert.Equal(1, period);
