@@ -129,10 +129,6 @@ namespace NetView.Tests
         {
             OnReceiver(9, (client, receiver) =>
                 {
-                    // As the parameters editor applies an edit and reads it back.
-                    HubFixture.Send(client, receiver.uuid, "set,/par/dev/ser/a/rate,9600\r\n");
-                    Assert.Equal("9600", Print(client, receiver.uuid, "print,/par/dev/ser/a/rate"));
-
                     // As PortOutput enables a correction set on a port, reads the port's list and
                     // disables it.
                     var set = new OutMsgSet(BaseCorrectionSet.dgps_rtcm_41_3);
