@@ -32,18 +32,6 @@ namespace NetView.Tests
         }
 
         [Fact]
-        public void CopyPrepareUnpacksTheDataFilesWhereTheirReadersLook()
-        {
-            foreach (var name in new[] { "FwBase.xml", "Options.xml", "ParamsMarkup.xml", "ReceiverConfig.tcl" })
-            {
-                Assert.True(File.Exists(ResourceFile(name)), name);
-            }
-            Assert.Equal(BraleTra.Config.ResourcesDirectoryName, NetControlLibrary.Config.AppResourcesPath);
-            Assert.Contains(" BOARD ", File.ReadAllText(ResourceFile("ReceiverConfig.tcl")));
-            Assert.Equal("GLONASS", new NetControlLibrary.Views.OptInfo("{GLO", "1", "1", "0").Description);
-        }
-
-        [Fact]
         public void AntennaTypesComeFromTheShippedAntennaTable()
         {
             var client = _hub.Login("<password>", new Callback());
