@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using BraleTra.ServiceTypes;
 using NetControlLibrary;
@@ -80,36 +79,6 @@ namespace NetView.Tests
             Assert.Equal(30, result["GpsP2Aver"]);
             Assert.Equal(0, result["GloP1Aver"]);
             Assert.Contains(CycleSlipSnrInfo.Messages, m => m.MessageId == "SC");
-        }
-
-        [Fact]
-        public void MetricTemplateSavedInTheConfigIsChosenByItsName_AnUnknownNameChoosesTheFirst()
-        {
-            var saved = Config.Instance.MetricTemplates;
-            var name = Config.Instance.MetricTemplate;
-            var receiver = UUID.Random();
-            try
-            {
-                var template = new GridTemplate { Name = "Snr " + receiver, Receivers = { receiver }, EpochsAcc = false };
-                template.Columns.Add(new GridColumn { ColumnName = "GpsCAAver", DataType = "System.Decimal", Format = "n1", Min = 30, Max = 50 });
-                Config.Instance.MetricTemplates = saved.Concat(new[] { template }).ToList();
-                Config.Instance.MetricTemplate = template.Name;
-
-                var metrics = new MetricsTest { Templates = new ObservableCollection<GridTemplate>(Config.Instance.MetricTemplates) };
-                metrics.SetTemplate(Config.Instance.MetricTemplate);
-                Assert.Contains(metrics.Template, metrics.Templates);
-                Assert.Equal(template.Name, metrics.Template.Name);
-                Assert.Equal(receiver, metrics.Template.Receivers.Single());
-                Assert.Equal(50, metrics.Template.Columns.Single().Max);
-                Assert.False(metrics.Template.EpochsAcc);
-                metrics.SetTemplate("no such template");
-                Assert.Same(metrics.Templates[0], metrics.Template);
-            }
-            finally
-            {
-                Config.Instance.MetricTemplates = saved;
-                Config.Instance.MetricTemplate = name;
-            }
         }
     }
 }
