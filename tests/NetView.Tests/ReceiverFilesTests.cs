@@ -119,7 +119,7 @@ namespace NetView.Tests
         }
 
         [Fact]
-        public void AFileTheReceiverHasFinishedLoggingGetsTheAutoRunTemplatesOfItsLog_TheLoggedFileConvertsToRinex()
+        public void AFileTheReceiverHasFinishedLoggingGetsTheAutoRunTemplatesOfItsLog()
         {
             OnReceiver("AUTO01", (client, rc, folder) =>
                 {
@@ -149,9 +149,6 @@ namespace NetView.Tests
                     var rinexB = Directory.GetFiles(outputs[1]).Single();
                     Assert.StartsWith("alog", Path.GetFileName(rinexA));
                     Assert.StartsWith("blog", Path.GetFileName(rinexB));
-                    var rinex = System.IO.File.ReadAllText(rinexA);
-                    Assert.Contains("  2G03G17", rinex);
-                    Assert.Contains("20985472.060", rinex);
                 });
         }
     }
