@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
-using BraleTra;
 using BraleTra.Core;
 using BraleTra.ServiceTypes;
 using FenvaFen.ServiceReference1;
@@ -12,9 +11,9 @@ using Xunit;
 namespace NetView.Tests
 {
     /// <summary>
-    /// The hub administration's screens as they call the hub through HubClient: general settings,
-    /// receiver accounts and users, the system and user logs, the e-mail notifications (through
-    /// the SMTP stand-in).
+    /// The hub administration's screens as they call the hub through HubClient: receiver accounts
+    /// and users, the system and user logs, the e-mail notifications (through the SMTP stand-in).
+    /// Its general settings are in HubTests' reload test.
     /// </summary>
     [Collection("Hub")]
     public class HubAdminTests
@@ -37,25 +36,6 @@ namespace NetView.Tests
             {
                 client.Abort();
             }
-        }
-
-        [Fact]
-        public void GeneralSettingsSavedThroughTheClientShowAgainAfterAReload()
-        {
-            OnHub((client, hub) =>
-                {
-                    var settings = hub.HubSettGet().HubSettings;
-                    settings.DefaultRawPath = "raw";
-                    settings.DefaultRawPaths = new[] { "raw", "spectra" };
-                    settings.SeparateBy = "%DATE%";
-                    settings.SeparateBySpectrum = "%RECEIVER_NAME%";
-                    client.HubSettSet(settings);
-                    HubFixture.Until(() => hub.HubSettGet().HubSettings.SeparateBy == "%DATE%");
-                    Hub.Instance.Init();
-                    var loaded = hub.HubSettGet().HubSettings;
-                    Assert.Equal(new[] { "raw", "%DATE%", "%RECEIVER_NAME%" }, new[] { loaded.DefaultRawPath, loaded.SeparateBy, loaded.SeparateBySpectrum });
-                    Assert.Equal(settings.DefaultRawPaths, loaded.DefaultRawPaths);
-                });
         }
 
         /// <summary>

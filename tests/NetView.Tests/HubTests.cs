@@ -306,7 +306,8 @@ namespace NetView.Tests
         /// <summary>
         /// What the hub keeps comes back when its stores are read anew from its database, as at a
         /// restart (of the same hub: Mono cannot open a second host on the ports), compacted
-        /// before; NetView's start then adds no slots.
+        /// before; NetView's start then adds no slots. The general settings are saved as their
+        /// screen saves them, through the hub administration's client.
         /// </summary>
         [Fact]
         public void SlotAccountAndTemplateComeBackFromTheCompactedDatabase_NetViewAddsNoSlotsThen()
@@ -320,6 +321,15 @@ namespace NetView.Tests
             hub.TaskTemplateAdd(template);
             try
             {
+                var admin = HubClientTests.Login();
+                var settings = admin.WcfClient.HubSettGet().HubSettings;
+                settings.DefaultRawPath = "raw";
+                settings.DefaultRawPaths = new[] { "raw", "spectra" };
+                settings.SeparateBy = "%DATE%";
+                settings.SeparateBySpectrum = "%RECEIVER_NAME%";
+                admin.HubSettSet(settings);
+                HubFixture.Until(() => hub.HubSettGet().HubSettings.SeparateBy == "%DATE%");
+                admin.Abort();
                 var slots = hub.ConnectGetList().ConnectionSet.Length;
                 _hub.Host.CompressDb();
                 hub.Init();
@@ -328,6 +338,9 @@ namespace NetView.Tests
                 Assert.Equal(new[] { "kept", slot.Properties[Constants.PortProperty] }, new[] { loaded.Name, loaded.Properties[Constants.PortProperty] });
                 Assert.Equal("secret", hub.RcAccountGetList().Single(a => a.uuid == account.uuid).Password);
                 Assert.Equal("out", hub.TaskTemplatesGetList().Single(t => t.TemplateId == template.TemplateId).Tasks.Single().OutputPath);
+                settings = hub.HubSettGet().HubSettings;
+                Assert.Equal(new[] { "raw", "%DATE%", "%RECEIVER_NAME%", "raw", "spectra" },
+                             new[] { settings.DefaultRawPath, settings.SeparateBy, settings.SeparateBySpectrum }.Concat(settings.DefaultRawPaths));
                 _hub.Host.InitAsNetView();
                 Assert.Equal(slots, hub.ConnectGetList().ConnectionSet.Length);
             }
