@@ -19,7 +19,8 @@ namespace NetView.Tests
 {
     /// <summary>
     /// The hub administration's client (HubClient, as its ClientPool logs in), on the hub that
-    /// HubFixture starts in hub mode: what it subscribes to reaches the views it hands it to.
+    /// HubFixture starts in hub mode: what it subscribes to reaches the views it hands it to (the
+    /// task news in TaskTests).
     /// </summary>
     [Collection("Hub")]
     public class HubClientTests
@@ -61,7 +62,7 @@ namespace NetView.Tests
         /// <summary>
         /// A view of the task list and of the caster's clients: keeps what it is told.
         /// </summary>
-        private class Subscriber : ITaskStatusSubscriber, INtripSubscriber
+        internal class Subscriber : ITaskStatusSubscriber, INtripSubscriber
         {
             public readonly List<object> News = new List<object>();
 
@@ -103,38 +104,15 @@ namespace NetView.Tests
         }
 
         [Fact]
-        public void TaskNewsAndTheCastersClientsWithTheirPositionsReachWhatSubscribed()
+        public void TheCastersClientsWithTheirPositionsReachWhatSubscribed()
         {
             var client = Login();
             var hub = client.WcfClient;
             var settings = hub.HubSettGet().HubSettings;
             var subscriber = new Subscriber();
-            ConnectionSet slot = null;
             try
             {
-                client.TaskStatuseSubscribe(subscriber);
                 client.NtripClientSubscribe(subscriber);
-
-                var receiver = _hub.ConnectSlot(hub, 7, out slot);
-                var file = hub.ReceiverGetFiles(receiver.uuid, true).Single(f => f.Name == "a.jps");
-                // The template as its editor makes it: a task to save into the hub's folder for raw
-                // files, separated by receiver.
-                var output = "hubclient" + HubFixture.FreePort();
-                settings.DefaultRawPath = Path.GetTempPath();
-                settings.SeparateBy = Path.Combine(output, "%RECEIVER_ID%");
-                hub.HubSettSet(settings);
-                client.HubSettGet();
-                HubFixture.Until(() => client.HubParams.HubSettings != null && client.HubParams.HubSettings.DefaultRawPath == settings.DefaultRawPath);
-                var template = new TaskTemplateWrapper4Wpf(client) { Name = "hub client" };
-                template.AddNewTaskSettingsWrapper(TaskType.Save);
-                template.AddSettingsToBase();
-                var saved = template.GetWrappersArrayFromServer().Cast<TaskTemplateWrapper4Wpf>().Single(t => t.TaskTemplate.TemplateId == template.TaskTemplate.TemplateId);
-                Assert.Equal("hub client", saved.Name);
-                hub.ExecuteTask(file.Uuid, new UUID(saved.TaskTemplate.TemplateId));
-                HubFixture.Until(() => subscriber.Received<FileElement[]>().Any());
-                Assert.Equal(HubFixture.ReceiverId, subscriber.Received<GroupTaskInfo>().Single().ReceiverId);
-                Assert.Contains(subscriber.Received<SubTaskUpdate>(), s => s.FileUuid == file.Uuid && s.Type == SubTaskType.Storing);
-                Assert.Equal(_hub.FileBytes, File.ReadAllBytes(Path.Combine(Path.GetTempPath(), output, HubFixture.ReceiverId, "a.jps")));
 
                 settings.EnNtripCaster = true;
                 hub.HubSettSet(settings);
@@ -176,14 +154,7 @@ namespace NetView.Tests
             finally
             {
                 settings.EnNtripCaster = false;
-                settings.DefaultRawPath = settings.SeparateBy = null;
                 hub.HubSettSet(settings);
-                if (slot != null)
-                {
-                    slot.Enabled = false;
-                    hub.ConnectEdit(slot);
-                    HubFixture.Until(() => hub.ReceiverGetList().Length == 0);
-                }
                 client.Abort();
             }
         }

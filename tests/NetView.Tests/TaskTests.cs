@@ -4,14 +4,16 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using BraleTra.ServiceTypes;
+using NetClient.ServiceTypesWpfWrapper;
 using Xunit;
 
 namespace NetView.Tests
 {
     /// <summary>
     /// Task templates run on a receiver's file through the hub, as the hub administration asks
-    /// for them: the file converted to RINEX by the stand-in converter and saved, the news of the
-    /// run, the task log and its statistic.
+    /// for them: the template as its editor makes it, the file converted to RINEX by the stand-in
+    /// converter and saved, the news of the run (also as HubClient hands them to the task list),
+    /// the task log and its statistic.
     /// </summary>
     [Collection("Hub")]
     public class TaskTests
@@ -53,6 +55,9 @@ namespace NetView.Tests
         {
             var callback = new Callback();
             var client = _hub.Login("<password>", callback);
+            var admin = HubClientTests.Login();
+            var news = new HubClientTests.Subscriber();
+            var before = client.HubSettGet().HubSettings;
             var port = HubFixture.FreePort();
             var folder = Path.Combine(Path.GetTempPath(), "tasks" + port);
             Directory.CreateDirectory(folder);
@@ -63,6 +68,7 @@ namespace NetView.Tests
             try
             {
                 client.TasksStatusSubscribe(0, DateTime.Now, 0);
+                admin.TaskStatuseSubscribe(news);
                 slot.Properties[Constants.AddressProperty] = "127.0.0.1";
                 slot.Properties[Constants.PortProperty] = port.ToString();
                 client.ConnectEdit(slot);
@@ -70,9 +76,20 @@ namespace NetView.Tests
                 HubFixture.Until(() => (rc = client.ReceiverGetList().FirstOrDefault(r => r.RcSettings.ID == "TASK01")) != null);
                 var file = client.ReceiverGetFiles(rc.uuid, true).Single();
 
+                // The template as its editor makes it: a task that saves into the hub's folder for
+                // raw files, by receiver, here converted to RINEX.
                 var output = Path.Combine(folder, "out");
-                var convert = Template(new TaskSettings { Type = TaskType.Save, RinexConvert = true, OutputPath = Path.Combine(output, "%RECEIVER_ID%") });
-                client.TaskTemplateAdd(convert);
+                var settings = client.HubSettGet().HubSettings;
+                settings.DefaultRawPath = output;
+                settings.SeparateBy = "%RECEIVER_ID%";
+                client.HubSettSet(settings);
+                admin.HubSettGet();
+                HubFixture.Until(() => admin.HubParams.HubSettings?.DefaultRawPath == output);
+                var editor = new TaskTemplateWrapper4Wpf(admin) { Name = "convert" };
+                editor.AddNewTaskSettingsWrapper(TaskType.Save);
+                editor.TaskSettingsWrappers.Single().TaskSettings.RinexConvert = true;
+                editor.AddSettingsToBase();
+                var convert = editor.GetWrappersArrayFromServer().Cast<TaskTemplateWrapper4Wpf>().Single(t => t.Name == "convert").TaskTemplate;
                 client.ExecuteTask(file.Uuid, new UUID(convert.TemplateId));
                 // The hub calls each piece of news back on its own, so they may come in any order.
                 HubFixture.Until(() =>
@@ -91,14 +108,20 @@ namespace NetView.Tests
                                  callback.Tasks.OfType<SubTaskUpdate>().Select(s => s.Type).Distinct().ToArray());
                 }
                 Assert.All(client.GetSubtasks().Where(s => s.FileUuid == file.Uuid), s => Assert.Equal(Result.Finished, s.SubTaskResult));
+                HubFixture.Until(() => news.Received<GroupTaskInfo>().Any() && news.Received<SubTaskUpdate>().Any(u => u.Type == SubTaskType.Storing));
+                Assert.Equal("TASK01", news.Received<GroupTaskInfo>().Single().ReceiverId);
+                Assert.Contains(news.Received<SubTaskUpdate>(), u => u.FileUuid == file.Uuid && u.Type == SubTaskType.Storing);
 
-                var batch = Template(new TaskSettings { Type = TaskType.RunBatFile, OutputPath = "\"" + Path.Combine(folder, "missing.bat") + "\"", Attempts = 1 });
+                // A file saved as it is, then a batch file that is missing.
+                var batch = Template(new TaskSettings { Type = TaskType.Save, OutputPath = Path.Combine(folder, "raw") },
+                                     new TaskSettings { Type = TaskType.RunBatFile, OutputPath = "\"" + Path.Combine(folder, "missing.bat") + "\"", Attempts = 1 });
                 client.TaskTemplateAdd(batch);
                 client.ExecuteTask(file.Uuid, new UUID(batch.TemplateId));
                 HubFixture.Until(() => client.TaskLogList(0, 0, new TaskFilter { ReceiverId = "TASK01" }).All(r => r.State != TaskStatus.Progress));
                 var log = client.TaskLogList(0, 0, new TaskFilter { ReceiverId = "TASK01", TimePeriod = period });
                 Assert.Equal(new[] { TaskStatus.Finished, TaskStatus.Faulted }, log.Select(r => r.State).ToArray());
                 Assert.Equal(Result.Faulted, client.GetSubtasks().Single(s => s.FileUuid == file.Uuid && s.Type == SubTaskType.RunBatch).SubTaskResult);
+                Assert.Equal(RawFile(), File.ReadAllBytes(Path.Combine(folder, "raw", "site0531.jps")));
 
                 var statistic = client.GetAutoTasksStatistic(period).Single(s => s.ReceiverId == "TASK01");
                 Assert.Equal(new[] { 2, 1, 1, 0 }, new[] { statistic.FilesCount, statistic.Finished, statistic.Faulted, statistic.InProgress });
@@ -106,6 +129,8 @@ namespace NetView.Tests
             }
             finally
             {
+                client.HubSettSet(before);
+                admin.Abort();
                 slot.Enabled = false;
                 client.ConnectEdit(slot);
                 receiver.Kill();
