@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.ServiceModel.Configuration;
-using System.Text;
 using System.Windows.Threading;
 using BraleTra;
 using BraleTra.ServiceTypes;
@@ -20,7 +19,8 @@ namespace NetView.Tests
 {
     /// <summary>
     /// The hub administration's client (HubClient, as its ClientPool logs in), on the hub that
-    /// HubFixture starts in hub mode: what it subscribes to reaches the views it hands it to.
+    /// HubFixture starts in hub mode: what it subscribes to reaches the views it hands it to (the
+    /// task news in TaskTests).
     /// </summary>
     [Collection("Hub")]
     public class HubClientTests
@@ -62,7 +62,7 @@ namespace NetView.Tests
         /// <summary>
         /// A view of the task list and of the caster's clients: keeps what it is told.
         /// </summary>
-        private class Subscriber : ITaskStatusSubscriber, INtripSubscriber
+        internal class Subscriber : ITaskStatusSubscriber, INtripSubscriber
         {
             public readonly List<object> News = new List<object>();
 
@@ -98,50 +98,21 @@ namespace NetView.Tests
             return client;
         }
 
-        private static string Get(string mountPoint, string login, string password)
-        {
-            var credentials = Convert.ToBase64String(Encoding.ASCII.GetBytes(login + ":" + password));
-            return "GET /" + mountPoint + " HTTP/1.0\r\nAuthorization: Basic " + credentials + "\r\n\r\n";
-        }
-
         private static T OnDispatcher<T>(TestHubClient client, Func<T> read)
         {
             return NetClientTests.OnDispatcher(client.Dispatcher, read);
         }
 
         [Fact]
-        public void TaskNewsAndTheCastersClientsWithTheirPositionsReachWhatSubscribed()
+        public void TheCastersClientsWithTheirPositionsReachWhatSubscribed()
         {
             var client = Login();
             var hub = client.WcfClient;
             var settings = hub.HubSettGet().HubSettings;
             var subscriber = new Subscriber();
-            ConnectionSet slot = null;
             try
             {
-                client.TaskStatuseSubscribe(subscriber);
                 client.NtripClientSubscribe(subscriber);
-
-                var receiver = _hub.ConnectSlot(hub, 7, out slot);
-                var file = hub.ReceiverGetFiles(receiver.uuid, true).Single(f => f.Name == "a.jps");
-                // The template as its editor makes it: a task to save into the hub's folder for raw
-                // files, separated by receiver.
-                var output = "hubclient" + HubFixture.FreePort();
-                settings.DefaultRawPath = Path.GetTempPath();
-                settings.SeparateBy = Path.Combine(output, "%RECEIVER_ID%");
-                hub.HubSettSet(settings);
-                client.HubSettGet();
-                HubFixture.Until(() => client.HubParams.HubSettings != null && client.HubParams.HubSettings.DefaultRawPath == settings.DefaultRawPath);
-                var template = new TaskTemplateWrapper4Wpf(client) { Name = "hub client" };
-                template.AddNewTaskSettingsWrapper(TaskType.Save);
-                template.AddSettingsToBase();
-                var saved = template.GetWrappersArrayFromServer().Cast<TaskTemplateWrapper4Wpf>().Single(t => t.TaskTemplate.TemplateId == template.TaskTemplate.TemplateId);
-                Assert.Equal("hub client", saved.Name);
-                hub.ExecuteTask(file.Uuid, new UUID(saved.TaskTemplate.TemplateId));
-                HubFixture.Until(() => subscriber.Received<FileElement[]>().Any());
-                Assert.Equal(HubFixture.ReceiverId, subscriber.Received<GroupTaskInfo>().Single().ReceiverId);
-                Assert.Contains(subscriber.Received<SubTaskUpdate>(), s => s.FileUuid == file.Uuid && s.Type == SubTaskType.Storing);
-                Assert.Equal(_hub.FileBytes, File.ReadAllBytes(Path.Combine(Path.GetTempPath(), output, HubFixture.ReceiverId, "a.jps")));
 
                 settings.EnNtripCaster = true;
                 hub.HubSettSet(settings);
@@ -151,8 +122,7 @@ namespace NetView.Tests
                 {
                     var stream = rover.GetStream();
                     stream.ReadTimeout = 20000;
-                    var credentials = Convert.ToBase64String(Encoding.ASCII.GetBytes("hubrover:pw"));
-                    Assert.StartsWith("ICY 200 OK", IncomingTests.Request(stream, "GET /HUBMP HTTP/1.0\r\nAuthorization: Basic " + credentials + "\r\n\r\n", "\r\n"));
+                    Assert.StartsWith("ICY 200 OK", IncomingTests.Request(stream, IncomingTests.Get("HUBMP", "hubrover", "pw"), "\r\n"));
                     IncomingTests.Request(stream, "$GPGGA,150106.00,5553.8125798,N,03725.4132076,E,1,15,1.5,0.0,M,363.252,M,,*54\r\n", string.Empty);
                     HubFixture.Until(() => subscriber.Received<NtripClientUpdate>().Any() &&
                                            NetClientTests.OnDispatcher(client.Dispatcher, () => client.Data.GgaPoints.Any(p => p.Login == "hubrover")));
@@ -184,14 +154,7 @@ namespace NetView.Tests
             finally
             {
                 settings.EnNtripCaster = false;
-                settings.DefaultRawPath = settings.SeparateBy = null;
                 hub.HubSettSet(settings);
-                if (slot != null)
-                {
-                    slot.Enabled = false;
-                    hub.ConnectEdit(slot);
-                    HubFixture.Until(() => hub.ReceiverGetList().Length == 0);
-                }
                 client.Abort();
             }
         }
@@ -232,9 +195,9 @@ namespace NetView.Tests
                     using (var second = new TcpClient("127.0.0.1", Config.NtripCasterPort))
                     {
                         first.GetStream().ReadTimeout = second.GetStream().ReadTimeout = 20000;
-                        Assert.StartsWith("ICY 200 OK", IncomingTests.Request(first.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n"));
+                        Assert.StartsWith("ICY 200 OK", IncomingTests.Request(first.GetStream(), IncomingTests.Get("LIMITMP", "limited", "pw"), "\r\n"));
                         // The mount point takes one client at a time.
-                        Assert.StartsWith("HTTP/1.0 401", IncomingTests.Request(second.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
+                        Assert.StartsWith("HTTP/1.0 401", IncomingTests.Request(second.GetStream(), IncomingTests.Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
                     }
                     HubFixture.Until(() => !hub.CheckNtripSubcriber("LIMITMP"));
 
@@ -250,7 +213,7 @@ namespace NetView.Tests
                     using (var third = new TcpClient("127.0.0.1", Config.NtripCasterPort))
                     {
                         third.GetStream().ReadTimeout = 20000;
-                        Assert.StartsWith("HTTP/1.0 401", IncomingTests.Request(third.GetStream(), Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
+                        Assert.StartsWith("HTTP/1.0 401", IncomingTests.Request(third.GetStream(), IncomingTests.Get("LIMITMP", "limited", "pw"), "\r\n\r\n"));
                     }
 
                     // An empty RTCM 3 message with its CRC, then a message 1005 whose CRC is wrong.

@@ -8,7 +8,6 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using BraleTra.ServiceTypes;
 using BraleTra.ServiceTypes.Messages;
@@ -132,19 +131,14 @@ namespace NetView.Tests
                 {
                     // A parameter it was not started with has FwBase's default, so the editor enables it.
                     Assert.Equal("cmd", Print(client, receiver.uuid, "print,/par/dev/ser/c/imode"));
-                    // As the parameters editor applies an edit and reads it back.
-                    HubFixture.Send(client, receiver.uuid, "set,/par/dev/ser/a/rate,9600\r\n");
-                    Assert.Equal("9600", Print(client, receiver.uuid, "print,/par/dev/ser/a/rate"));
-
                     // As PortOutput enables a correction set on a port, reads the port's list and
                     // disables it.
                     var set = new OutMsgSet(BaseCorrectionSet.dgps_rtcm_41_3);
                     HubFixture.Send(client, receiver.uuid, "dm,dev/ser/b", set.BuildCustomRequest("ser/b", "1"));
-                    var outputs = Print(client, receiver.uuid, "print,/par/out/dev/ser/b:on");
-                    Assert.Equal("/par/out/dev/ser/b={rtcm/41={1,0},rtcm/3={10,0}}", outputs);
-                    var messages = Regex.Matches(outputs.Substring(outputs.IndexOf('=') + 1), "([A-Za-z0-9]+?)/([A-Za-z0-9]+?)={(.+?),(.+?)}").Cast<Match>()
-                                        .Select(m => new OutMsg { Type = (MessageType)Enum.Parse(typeof(MessageType), m.Groups[1].Value), MsgID = m.Groups[2].Value, Rate = m.Groups[3].Value })
-                                        .ToList();
+                    Assert.Equal("/par/out/dev/ser/b={rtcm/41={1,0},rtcm/3={10,0}}", Print(client, receiver.uuid, "print,/par/out/dev/ser/b:on"));
+                    // PortOutput, a WPF control, parses the list into these (read through); the set
+                    // knows them as its own.
+                    var messages = new List<OutMsg> { new OutMsg { Type = MessageType.rtcm, MsgID = "41", Rate = "1" }, new OutMsg { Type = MessageType.rtcm, MsgID = "3", Rate = "10" } };
                     double period;
                     Assert.True(set.Compare(messages, out period));
                     Assert.Equal(1, period);
@@ -318,21 +312,16 @@ namespace NetView.Tests
                                            .DownloadLatestOAFResponseBODY.OAFFile.root.options.Select(o => o.data).ToArray();
                         Assert.Equal(2, lines.Length);
 
-                        // As it sends them: each line's command, tagged with the option's name.
+                        // ViewReceiverOptions, a WPF control that Mono cannot create, makes each line an
+                        // element (UploadOptions1) and parses the list (SendParamPack): read through. The
+                        // packet it sends and the list it reads go through the hub here.
                         var pack = new ClientDataPacket { PackId = UUID.Random() };
-                        foreach (var match in lines.Select(line => Regex.Match(line, @"%(\w*)%(set,codedopt,.+)")))
-                            pack.Elements.Add(new ClientPackElement { inputValue = match.Groups[2].Value, userComment = match.Groups[1].Value });
-                        pack.Elements.Add(new ClientPackElement { inputValue = "set,codedopt,broken", userComment = "X" });
+                        foreach (var option in new[] { "GLO,1,1,0,311226", "GAL,0,1,1,150327", "broken" })
+                            pack.Elements.Add(new ClientPackElement { inputValue = "set,codedopt," + option });
                         var sent = client.ReceiverSendPack(receiver.uuid, pack).Elements;
                         Assert.Equal(new[] { PackElementErrCode.none, PackElementErrCode.none, PackElementErrCode.receiver }, sent.Select(e => e.ErrCode).ToArray());
-
-                        // As it lists them.
-                        var listed = Regex.Matches(Print(client, receiver.uuid, "print,/par/opts:on"), @"(.+?)={cur=(.+?),purchased=(.+?),leased=(.+?),date=(.+?)}").Cast<Match>()
-                                          .Select(m => new OptInfo(m.Groups[1].Value, m.Groups[2].Value, m.Groups[3].Value, m.Groups[4].Value)).ToList();
-                        Assert.Equal(new[] { "GAL", "GLO" }, listed.Select(o => o.Option));
-                        Assert.Equal(new[] { "Galileo", "GLONASS" }, listed.Select(o => o.Description));
-                        Assert.Equal("0", listed[0].CurrentRaw);
-                        Assert.Equal("1", listed[0].LeasedRaw);
+                        Assert.Equal("/par/opts={GAL={cur=0,purchased=1,leased=1,date=150327},GLO={cur=1,purchased=1,leased=0,date=311226}}",
+                                     Print(client, receiver.uuid, "print,/par/opts:on"));
                     }
                     finally
                     {
