@@ -116,8 +116,9 @@ namespace NetClient
 		}
 
 		/// <summary>
-		/// Statuses of the receivers. True when one belongs to a receiver not known yet, so that the
-		/// client asks the hub for its list; the receiver takes that status when it comes.
+		/// Statuses of the receivers. True when one belongs to a receiver not known yet, or a known
+		/// one is not listed (it left the hub), so that the client asks the hub for its list; the
+		/// receiver takes that status when it comes.
 		/// </summary>
 		public bool ReceiversUpdate(ReceiverStatusInfo[] infoList)
 		{
@@ -134,7 +135,8 @@ namespace NetClient
 				lock (_locker)
 					_unknownStatus[info.uuid] = info;
 			}
-			return unknown;
+			lock (_locker)
+				return unknown || _receivers.Keys.Any(uuid => infoList.All(info => info.uuid != uuid));
 		}
 
 		public ClientDataReceiver FindReceiverByConnection(UUID connection)

@@ -140,7 +140,7 @@ namespace NetView.Tests
 
                 slot.Connection.Enabled = false;
                 slot.EditSetting();
-                HubFixture.Until(() => { client.UpdateReceiverInfo(); return !receiver.StatusInfo.Connected; });
+                HubFixture.Until(() => !receiver.StatusInfo.Connected);
                 Assert.False(receiver.StatusInfo.Connected);
             }
             finally
