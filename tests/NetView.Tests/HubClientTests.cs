@@ -36,7 +36,7 @@ namespace NetView.Tests
         /// Closing a duplex channel hangs under Mono: the test aborts it and drops it before
         /// Dispose.
         /// </summary>
-        internal class TestHubClient : HubClient
+        internal class TestHubClient : HubClient, NetClientTests.ITestClient
         {
             public readonly Dispatcher Dispatcher;
 
@@ -91,11 +91,7 @@ namespace NetView.Tests
         /// </summary>
         internal static TestHubClient Login()
         {
-            var client = new TestHubClient(NetClientTests.StartDispatcher());
-            var endpoints = ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints;
-            var address = endpoints.Cast<ChannelEndpointElement>().Single(e => e.Name == client.ClientBinding).Address;
-            Assert.True(HubFixture.Retrying(() => client.Login(address.Authority, "ServiceClient", "<password>"), () => client.Logged));
-            return client;
+            return NetClientTests.Login(dispatcher => new TestHubClient(dispatcher), "<password>", client => client.Logged);
         }
 
         private static T OnDispatcher<T>(TestHubClient client, Func<T> read)

@@ -328,6 +328,8 @@ namespace NetView.Tests
                 used.Enabled = false;
                 client.ConnectEdit(used);
                 var admin = HubClientTests.Login();
+                // As the general settings screen, only once the client's own read has come.
+                HubFixture.Until(() => admin.HubParams.HubSettings != null);
                 var settings = admin.WcfClient.HubSettGet().HubSettings;
                 settings.DefaultRawPath = "raw";
                 settings.DefaultRawPaths = new[] { "raw", "spectra" };

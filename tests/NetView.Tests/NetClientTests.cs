@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.ServiceModel.Configuration;
 using System.Threading;
 using System.Windows.Threading;
@@ -30,7 +32,7 @@ namespace NetView.Tests
         /// Closing a duplex channel hangs under Mono, aborted or not: the test aborts it and drops
         /// it before Dispose.
         /// </summary>
-        internal class TestClient : Client
+        internal class TestClient : Client, ITestClient
         {
             public readonly Dispatcher Dispatcher;
 
@@ -71,24 +73,66 @@ namespace NetView.Tests
             return dispatcher;
         }
 
+        /// <summary>
+        /// Reads on the dispatcher's thread: what the read throws is thrown here, and a dispatcher
+        /// that does not answer in 20 seconds fails the test.
+        /// </summary>
         internal static T OnDispatcher<T>(Dispatcher dispatcher, Func<T> read)
         {
             var result = default(T);
+            Exception error = null;
             var done = new ManualResetEvent(false);
-            dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => { result = read(); done.Set(); }));
-            done.WaitOne();
+            dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
+                {
+                    try
+                    {
+                        result = read();
+                    }
+                    catch (Exception e)
+                    {
+                        error = e;
+                    }
+                    done.Set();
+                }));
+            Assert.True(done.WaitOne(20000), "The dispatcher did not answer.");
+            if (error != null) throw new TargetInvocationException(error);
             return result;
         }
 
-        /// <summary>
-        /// Logs in as the client does it, on a pool thread, trying again until done turns true.
-        /// </summary>
+        internal interface ITestClient
+        {
+            bool Logged { get; }
+            void Abort();
+        }
+
         internal static TestClient Login(string password, Func<TestClient, bool> done)
         {
-            var client = new TestClient(StartDispatcher());
+            return Login(dispatcher => new TestClient(dispatcher), password, done);
+        }
+
+        /// <summary>
+        /// Logs in as the client does it, on a pool thread, each try with a new client until one is
+        /// done: a slow try that logged in after all would be a second session calling back the same
+        /// client. The other tries' clients are aborted once they log in.
+        /// </summary>
+        internal static T Login<T>(Func<Dispatcher, T> create, string password, Func<T, bool> done) where T : Client, ITestClient
+        {
+            var tries = new List<T>();
+            T client = null;
             var endpoints = ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints;
-            var address = endpoints.Cast<ChannelEndpointElement>().Single(e => e.Name == client.ClientBinding).Address;
-            Assert.True(HubFixture.Retrying(() => client.Login(address.Authority, "ServiceClient", password), () => done(client)));
+            Assert.True(HubFixture.Retrying(() =>
+                {
+                    var next = create(StartDispatcher());
+                    tries.Add(next);
+                    var address = endpoints.Cast<ChannelEndpointElement>().Single(e => e.Name == next.ClientBinding).Address;
+                    next.Login(address.Authority, "ServiceClient", password);
+                }, () => (client = tries.FirstOrDefault(done)) != null));
+            foreach (var other in tries.Where(t => t != client))
+            {
+                var late = other;
+                late.OnWcfClientLogged += (s, e) => late.Abort();
+                if (late.Logged) late.Abort();
+            }
             return client;
         }
 
@@ -183,9 +227,9 @@ namespace NetView.Tests
         [Fact]
         public void LoginWithAWrongPasswordLeavesTheClientWithoutAChannel()
         {
-            var before = File.Exists(NetClient.Log.LogFileName) ? File.ReadAllText(NetClient.Log.LogFileName).Length : 0;
+            // Each new client deletes the log it shares with the hub.
             var client = Login("wrong", c => File.Exists(NetClient.Log.LogFileName) &&
-                                             File.ReadAllText(NetClient.Log.LogFileName).Substring(before).Contains("WrongLoginPassw"));
+                                             File.ReadAllText(NetClient.Log.LogFileName).Contains("WrongLoginPassw"));
             try
             {
                 Assert.Null(client.WcfClient);
