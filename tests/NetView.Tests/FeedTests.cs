@@ -27,31 +27,10 @@ namespace NetView.Tests
             _hub = hub;
         }
 
-        private void OnReceiver(int slotIndex, Action<ClientPointClient, Callback, ReceiverStaticInfo> test)
-        {
-            var callback = new Callback();
-            var client = _hub.Login("<password>", callback);
-            ConnectionSet slot = null;
-            try
-            {
-                test(client, callback, _hub.ConnectSlot(client, slotIndex, out slot));
-            }
-            finally
-            {
-                if (slot != null)
-                {
-                    slot.Enabled = false;
-                    client.ConnectEdit(slot);
-                    HubFixture.Until(() => client.ReceiverGetList().Length == 0);
-                }
-                client.Abort();
-            }
-        }
-
         [Fact]
         public void SatInfoAndMessageSubscriptionsBringTheReceiversEpochsUntilTheyEnd()
         {
-            OnReceiver(2, (client, callback, receiver) =>
+            _hub.OnReceiver(2, (client, callback, receiver) =>
                 {
                     HubFixture.Send(client, receiver.uuid, "set,/par/msg/SI,{5,12,80}", "set,/par/msg/EL,{45,30,60}", "set,/par/msg/EC,{44,40,48}");
                     client.ReceiverSatInfoSubscribe(receiver.uuid);
@@ -85,7 +64,7 @@ namespace NetView.Tests
         [Fact]
         public void SpectrumRuns_TheReceiversCompletesWithItsBands_TheModemsScansUntilItIsStopped()
         {
-            OnReceiver(3, (client, callback, receiver) =>
+            _hub.OnReceiver(3, (client, callback, receiver) =>
                 {
                     HubFixture.Send(client, receiver.uuid, "set,/par/spec/bands,{GpsL1,GlnL1}", "set,/par/spec/minfreq,{1565.5,1592.5}", "set,/par/spec/agc,{3,5}",
                                     "set,/par/spec/GpsL1,{-110,-100,-105}", "set,/par/spec/GlnL1,{-120,-90,-115}");
@@ -143,7 +122,7 @@ namespace NetView.Tests
         [Fact]
         public void UploadsReachTheReceiver_AFirmwareOfOtherHardwareIsNotSupported_OneThatFitsChangesItsVersion()
         {
-            OnReceiver(4, (client, callback, receiver) =>
+            _hub.OnReceiver(4, (client, callback, receiver) =>
                 {
                     client.ReceiverStatusSubscribe();
                     var custom = Enumerable.Range(0, 9000).Select(i => (byte)(i % 251)).ToArray();

@@ -247,17 +247,7 @@ namespace NetView.Tests
             var slot = hub.ConnectGetList().ConnectionSet[8];
             try
             {
-                HubFixture.Until(() =>
-                    {
-                        try
-                        {
-                            using (new TcpClient("127.0.0.1", port)) return true;
-                        }
-                        catch (SocketException)
-                        {
-                            return false;
-                        }
-                    });
+                HubFixture.Listening(port);
                 slot.Enabled = true;
                 slot.Properties[Constants.AddressProperty] = "127.0.0.1";
                 slot.Properties[Constants.PortProperty] = port.ToString();

@@ -46,17 +46,7 @@ namespace NetView.Tests
             Directory.CreateDirectory(folder);
             File.WriteAllBytes(Path.Combine(folder, "a.jps"), FileBytes);
             _receiver = StartReceiver(ReceiverPort.ToString(), folder, ReceiverId);
-            Until(() =>
-                {
-                    try
-                    {
-                        using (new TcpClient("127.0.0.1", ReceiverPort)) return true;
-                    }
-                    catch (SocketException)
-                    {
-                        return false;
-                    }
-                });
+            Listening(ReceiverPort);
         }
 
         public static int FreePort()
@@ -78,6 +68,50 @@ namespace NetView.Tests
             var args = string.Format("{0} \"{1}\" rcv/id={2} rcv/model=TRX", port, folder, id) + string.Concat(values.Select(v => " " + v));
             var mono = Type.GetType("Mono.Runtime") != null;
             return Process.Start(new ProcessStartInfo(mono ? "mono" : exe, mono ? "\"" + exe + "\" " + args : args) { UseShellExecute = false });
+        }
+
+        /// <summary>
+        /// Waits until a receiver stand-in listens on the port.
+        /// </summary>
+        public static void Listening(int port)
+        {
+            Until(() =>
+                {
+                    try
+                    {
+                        using (new TcpClient("127.0.0.1", port)) return true;
+                    }
+                    catch (SocketException)
+                    {
+                        return false;
+                    }
+                });
+        }
+
+        /// <summary>
+        /// A client subscribed to the receivers' statuses runs the test on the receiver that the
+        /// slot brings; the slot is disabled after.
+        /// </summary>
+        public void OnReceiver(int slotIndex, Action<ClientPointClient, Callback, ReceiverStaticInfo> test)
+        {
+            var callback = new Callback();
+            var client = Login("<password>", callback);
+            ConnectionSet slot = null;
+            try
+            {
+                client.ReceiverStatusSubscribe();
+                test(client, callback, ConnectSlot(client, slotIndex, out slot));
+            }
+            finally
+            {
+                if (slot != null)
+                {
+                    slot.Enabled = false;
+                    client.ConnectEdit(slot);
+                    Until(() => client.ReceiverGetList().Length == 0);
+                }
+                client.Abort();
+            }
         }
 
         public static void Until(Func<bool> done)

@@ -37,29 +37,7 @@ namespace NetView.Tests
 
         private void OnReceiver(int slotIndex, Action<ClientPointClient, ReceiverStaticInfo> test)
         {
-            OnReceiver(slotIndex, (client, callback, receiver) => test(client, receiver));
-        }
-
-        private void OnReceiver(int slotIndex, Action<ClientPointClient, Callback, ReceiverStaticInfo> test)
-        {
-            var callback = new Callback();
-            var client = _hub.Login("<password>", callback);
-            ConnectionSet slot = null;
-            try
-            {
-                client.ReceiverStatusSubscribe();
-                test(client, callback, _hub.ConnectSlot(client, slotIndex, out slot));
-            }
-            finally
-            {
-                if (slot != null)
-                {
-                    slot.Enabled = false;
-                    client.ConnectEdit(slot);
-                    HubFixture.Until(() => client.ReceiverGetList().Length == 0);
-                }
-                client.Abort();
-            }
+            _hub.OnReceiver(slotIndex, (client, callback, receiver) => test(client, receiver));
         }
 
         private static string Print(ClientPointClient client, UUID receiver, string command)
@@ -201,7 +179,7 @@ namespace NetView.Tests
         public void ConsoleCommandGoesOnTheLockedConnection_SavedConfigurationRunsAsTclScript_AFailingScriptShowsItsError()
         {
             global::NetView.Resources.Copy.Prepare();
-            OnReceiver(7, (client, callback, receiver) =>
+            _hub.OnReceiver(7, (client, callback, receiver) =>
                 {
                     // The GREIS commands screen takes a connection for its console and types on it.
                     Func<ReceiverStatusInfo> status = () =>

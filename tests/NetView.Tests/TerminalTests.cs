@@ -36,17 +36,7 @@ namespace NetView.Tests
             var receiver = HubFixture.StartReceiver(port.ToString(), folder, "TERM01");
             try
             {
-                HubFixture.Until(() =>
-                    {
-                        try
-                        {
-                            using (new TcpClient("127.0.0.1", port)) return true;
-                        }
-                        catch (SocketException)
-                        {
-                            return false;
-                        }
-                    });
+                HubFixture.Listening(port);
                 var set = new ConnectionSet { uuid = UUID.Random(), Enabled = true, Properties = ConnectionSet.GetTcpDictionary(), ChannelType = ConnectionChannelType.TCP, ProtocolType = ConnectionProtocolType.Terminal };
                 set.Properties[Constants.AddressProperty] = "127.0.0.1";
                 set.Properties[Constants.PortProperty] = port.ToString();
