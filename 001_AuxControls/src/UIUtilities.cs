@@ -146,6 +146,17 @@ namespace AuxControls
 
         public static string GetSaveFilePath(string fileName, string title, string initDir, string filter)
         {
+            return GetSaveFilePath(fileName, title, initDir, filter, null);
+        }
+
+        private static bool IsSamePath(string first, string second)
+        {
+            return !string.IsNullOrEmpty(first) && !string.IsNullOrEmpty(second) &&
+                string.Equals(Path.GetFullPath(first), Path.GetFullPath(second), StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static string GetSaveFilePath(string fileName, string title, string initDir, string filter, string keepPath)
+        {
             var dlgSave = new System.Windows.Forms.SaveFileDialog
             {
                 Title = title,
@@ -154,9 +165,9 @@ namespace AuxControls
                 Filter = filter
             };
             var dlgResult = dlgSave.ShowDialog() == System.Windows.Forms.DialogResult.OK;
-            // An existing file at the chosen path is deleted as soon as the dialog closes with OK,
-            // before the caller writes anything.
-            if (dlgResult && File.Exists(dlgSave.FileName))
+            // An existing file at the chosen path, unless it is keepPath, is deleted as soon as the
+            // dialog closes with OK, before the caller writes anything.
+            if (dlgResult && File.Exists(dlgSave.FileName) && !IsSamePath(keepPath, dlgSave.FileName))
             {
                 File.Delete(dlgSave.FileName);
             }
@@ -169,8 +180,8 @@ namespace AuxControls
             try
             {
                 var newPath = GetSaveFilePath(fileName, Properties.Resources.SpectrumsString,
-                    Environment.GetFolderPath(Environment.SpecialFolder.Personal), filter);
-                if (string.IsNullOrEmpty(newPath))
+                    Environment.GetFolderPath(Environment.SpecialFolder.Personal), filter, oldPath);
+                if (string.IsNullOrEmpty(newPath) || IsSamePath(oldPath, newPath))
                 {
                     return;
                 }
