@@ -128,11 +128,15 @@ namespace C1.WPF
 		{
 			// The storyboard is null until the first rebuild runs, so the animation starts either
 			// after the template is applied or after a template setting changes, and only when
-			// IsIndeterminate is true. This method never stops an animation that is already
-			// running when IsIndeterminate becomes false.
+			// IsIndeterminate is true. When IsIndeterminate becomes false, a running animation is
+			// stopped.
 			if (_indeterminateStoryboard != null && IsIndeterminate)
 			{
-				_indeterminateStoryboard.Begin(this);
+				_indeterminateStoryboard.Begin(this, true);
+			}
+			else if (_indeterminateStoryboard != null)
+			{
+				_indeterminateStoryboard.Stop(this);
 			}
 		}
 
