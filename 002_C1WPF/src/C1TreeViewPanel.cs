@@ -29,7 +29,7 @@ namespace C1.WPF
         /// </summary>
         private AggregatingTable<double, DoubleSumAggregator> _table;
         /// <summary>
-        /// Built once by InitialDefaultValue with every entry at the default row height.
+        /// Built by InitialDefaultValue with every entry at the default row height.
         /// MeasureOverride only checks that it exists and is non-empty.
         /// </summary>
         private double[] _originalTable;
@@ -108,12 +108,12 @@ namespace C1.WPF
         }
 
         /// <summary>
-        /// Runs only while _originalTable is null. The array length is the item count at the time
-        /// of that first successful call.
+        /// Runs only while _originalTable is null or empty. The array length is the item count at
+        /// the time of the first call that builds a non-empty table.
         /// </summary>
         private void InitialDefaultValue()
         {
-            if (_originalTable == null)
+            if (_originalTable == null || _originalTable.Length == 0)
             {
                 Size? defaultSize = DefaultItemSize;
                 if (defaultSize.HasValue)
