@@ -95,6 +95,7 @@ namespace C1.WPF.FlexGrid
             if (row is GroupRow)
             {
                 while (rng.Column > 0 &&
+                      cols[rng.Column].GroupAggregate == GroupAggregate.None &&
                       cols[rng.Column - 1].GroupAggregate == GroupAggregate.None &&
                       cols.IsFrozen(rng.Column - 1) == cfrozen &&
                      panel[r, rng.Column] == null)
