@@ -308,7 +308,7 @@ namespace SpectrumControls {
                     listViewItem.RaiseEvent(new RoutedEventArgs(Selector.SelectedEvent) { Source = listViewItem });
                 }
                 UpdateLayout();
-                foreach (var frameworkElement in mainGrid.Children.OfType<FrameworkElement>().Where(fr => fr.Visibility != System.Windows.Visibility.Visible)) {
+                foreach (var frameworkElement in mainGrid.Children.OfType<FrameworkElement>().Where(fr => fr.Visibility == System.Windows.Visibility.Visible)) {
                     var ctrl = frameworkElement as SpectrumC1ChartControl;
                     if (ctrl != null) {
                         // The chart's Tag is used as the image name inside the target folder.
