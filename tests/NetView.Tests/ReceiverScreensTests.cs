@@ -120,6 +120,8 @@ namespace NetView.Tests
                     double period;
                     Assert.True(set.Compare(messages, out period));
                     Assert.Equal(1, period);
+                    // A list that lacks one of the set's messages is not the set.
+                    Assert.False(set.Compare(messages.Take(1).ToList(), out period));
 
                     HubFixture.Send(client, receiver.uuid, "dm,dev/ser/b");
                     Assert.Equal("/par/out/dev/ser/b={}", Print(client, receiver.uuid, "print,/par/out/dev/ser/b:on"));

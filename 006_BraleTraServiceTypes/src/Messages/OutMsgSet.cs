@@ -404,6 +404,9 @@ namespace BraleTra.ServiceTypes.Messages
                 }
             }
 
+            if (isEqual && list.Select(m => m.Type + "/" + m.MsgID).Distinct().Count() != actualMsg.Count)
+                isEqual = false;
+
             return isEqual;
         }
 
