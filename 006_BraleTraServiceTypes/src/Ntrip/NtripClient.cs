@@ -132,9 +132,9 @@ namespace BraleTra.ServiceTypes.Ntrip
                 result.GeoidHeightMeters = char.Parse(strings[12]);
             if (strings.Length > 13 && !string.IsNullOrEmpty(strings[13]))
                 result.Age = double.Parse(strings[13], CultureInfo.InvariantCulture);
-            // Diff is read from field 14 only when field 15 exists and is non-empty.
-            if (strings.Length > 15 && !string.IsNullOrEmpty(strings[15]))
-                result.Diff = int.Parse(strings[14], CultureInfo.InvariantCulture);
+            // Diff is read from field 14, up to the checksum marker, when that part is non-empty.
+            if (strings.Length > 14 && !string.IsNullOrEmpty(strings[14].Split('*')[0]))
+                result.Diff = int.Parse(strings[14].Split('*')[0], CultureInfo.InvariantCulture);
 
             return result;
         }
