@@ -433,9 +433,9 @@ namespace BraleTra.ServiceTypes
                 {
                     satInfo.System = SatSystem.GLO;
                     // GLONASS satellites take their displayed number from NN in the order they
-                    // appear. NN must hold at least one entry per GLONASS satellite (38–70), or
-                    // this indexing throws outside the per-message try block.
-                    satInfo.Num = NN[numGlo];
+                    // appear. When NN has no entry for this satellite, the SI number is kept.
+                    if (numGlo < NN.Count)
+                        satInfo.Num = NN[numGlo];
                     numGlo++;
                     // The SI number encodes the GLONASS frequency channel: 38 gives -7, 45 gives 0
                     // and 69 gives 24.
@@ -560,9 +560,10 @@ namespace BraleTra.ServiceTypes
                 if (sat.System == SatSystem.GLO)
                 {
                     // In the SX path the channel number that FillSatInfo placed in Num is replaced
-                    // by the next NN entry. The same ordering rule applies: there must be one NN
-                    // entry per GLONASS satellite.
-                    sat.Num = NN[numGlo];
+                    // by the next NN entry, in the same order. When NN has no entry for this
+                    // satellite, the channel number is kept.
+                    if (numGlo < NN.Count)
+                        sat.Num = NN[numGlo];
                     numGlo++;
                 }
                 if (i < EL.Count)

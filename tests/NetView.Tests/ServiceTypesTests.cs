@@ -54,6 +54,12 @@ namespace NetView.Tests
             Assert.Equal(new[] { SatSystem.GPS, SatSystem.GLO, SatSystem.GAL }, info.Satellites.Select(s => s.System).ToArray());
             Assert.Equal(new[] { 5, 3, 2 }, info.Satellites.Select(s => (int)s.Num).ToArray());
             Assert.Equal(new[] { "40", "", "12" }, info.Satellites.Select(s => s.Elevation).ToArray());
+
+            // Without NN the GLONASS satellites keep their own numbers, from SI or from SX.
+            epoch.Remove("NN");
+            Assert.Equal(new[] { 5, 45, 2 }, RcInfoParseMsg.Parse(epoch).Satellites.Select(s => s.Num).ToArray());
+            epoch["SX"] = new DecoderBuffElement(new byte[0]) { RawFields = { new byte[] { 2, 3 } } };
+            Assert.Equal(3, RcInfoParseMsg.Parse(epoch).Satellites.Single().Num);
         }
 
         [Fact]
