@@ -54,6 +54,11 @@ namespace BraleTra.ServiceTypes
                         var array = propertyInfo.GetValue(this, null) as Array;
                         if (array == null) break;
                         var arrayCopy = info.GetValue(copySettings, null) as Array;
+                        if (arrayCopy == null)
+                        {
+                            arrayCopy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
+                            info.SetValue(copySettings, arrayCopy, null);
+                        }
                         CopyArray(array, arrayCopy);
                     }
                     else if (propertyInfo.PropertyType.BaseType.FullName == "BraleTra.ServiceTypes.EditedSettings")
@@ -62,10 +67,10 @@ namespace BraleTra.ServiceTypes
                         if (editedSettings == null) break;
                         info.SetValue(copySettings, editedSettings.CopySettings(), null);
                     }
-                    else
+                    else if (info.CanWrite)
                     {
-                        // Every other property is assigned by reference; strings and value types
-                        // are then independent, but other reference types stay shared.
+                        // Every other property with a setter is assigned by reference; strings and
+                        // value types are then independent, but other reference types stay shared.
                         info.SetValue(copySettings, propertyInfo.GetValue(this, null), null);
                     }
 
@@ -300,8 +305,8 @@ namespace BraleTra.ServiceTypes
     }
 
     /// <summary>
-    /// Array properties are copied into the arrays of the new instance, so a target built with null
-    /// arrays receives nothing for them.
+    /// Array properties are copied into the arrays of the new instance; a target built with null
+    /// arrays receives new arrays of the source's length.
     /// </summary>
     [DataContract]
     public class RcUserSettings : EditedSettings

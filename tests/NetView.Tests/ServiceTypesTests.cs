@@ -91,6 +91,11 @@ namespace NetView.Tests
             Assert.Equal(set.uuid, copy.uuid);
             Assert.Equal(Constants.IDS, set.Properties.Keys.ElementAt(5));
             Assert.Equal(string.Empty, set.Properties[Constants.IDS]);
+
+            var user = new RcUserSettings { AutoRunTemplates = new[] { UUID.Random() }, ProtectedChannels = new[] { "A" } };
+            var userCopy = (RcUserSettings)user.CopySettings();
+            Assert.Equal(user.AutoRunTemplates, userCopy.AutoRunTemplates);
+            Assert.Equal(new[] { "A" }, userCopy.ProtectedChannels);
         }
 
         private static DecoderBuffElement Element(params string[] fields)
