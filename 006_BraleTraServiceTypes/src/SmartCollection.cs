@@ -104,11 +104,25 @@ namespace BraleTra.ServiceTypes
             {
                 if (Items.Count <= index)
                     break;
-                // Items are collected first because removing by index while iterating would shift
-                // the later positions.
+                // Items are counted first; they are then removed from the last one back, so that
+                // no removal shifts a position still to be removed.
                 itemsToDelete.Add(Items[index]);
             }
-            RemoveRange(itemsToDelete);
+            SuspendCollectionChangeNotification();
+            try
+            {
+                for (var offset = itemsToDelete.Count - 1; offset >= 0; offset--)
+                    RemoveItem(start + offset);
+            }
+            catch (System.Exception e)
+            {
+                Console.WriteLine(e);
+            }
+            finally
+            {
+                ResumeCollectionChangeNotification();
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            }
         }
     }
 }
