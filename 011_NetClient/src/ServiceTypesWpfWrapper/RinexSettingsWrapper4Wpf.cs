@@ -39,7 +39,7 @@ namespace NetClient.ServiceTypesWpfWrapper
         }
 
         /// <summary>
-        /// Both flags start true and are set from "-V" during Init.
+        /// Both flags start true and are set from "-V" during Init and whenever Version is set.
         /// </summary>
         private bool _isVersionMore210 = true;
 
@@ -101,6 +101,7 @@ namespace NetClient.ServiceTypesWpfWrapper
                     case "3.1": StringArguments["-V"] = "4"; break;
                     default: StringArguments["-V"] = "2"; break;
                 }
+                SetIsVersion();
                 RaisePropertyChanged("Version");
             }
         }
@@ -280,6 +281,8 @@ namespace NetClient.ServiceTypesWpfWrapper
             // A command line with no "-V" defaults to 2.11, which is stored as "1".
             if (string.IsNullOrEmpty(StringArguments["-V"]))
                 Version = "2.11";
+            else if (StringArguments["-V"] == "1" && BoolArguments["-BDU"])
+                StringArguments["-V"] = "1e";
         }
         #endregion
 
@@ -344,6 +347,8 @@ namespace NetClient.ServiceTypesWpfWrapper
             InitBoolVersion211Arguments();
             InitBoolVersion212Arguments();
             InitStringArguments();
+            if (!string.IsNullOrEmpty(StringArguments["-DB"]))
+                BoolVersion212Arguments["-DB"] = RinexSettings.CommandLine.Split(' ').Count(a => a == "-DB") > 1;
             SetIsVersion();
 
             CombainCommandLine();
