@@ -37,7 +37,7 @@ namespace NetClient.ServiceTypesWpfWrapper
 
 		private long GetProgress()
 		{
-			return 100L * TaskStatusInfo.Offset / _fileSize;
+			return _fileSize == 0 ? 0 : 100L * TaskStatusInfo.Offset / _fileSize;
 		}
 
 		private TimeSpan GetElapsedTime()
@@ -56,9 +56,10 @@ namespace NetClient.ServiceTypesWpfWrapper
 
 		private int GetSpeed()
 		{
-			return IsFinished
-						? (int)(TaskStatusInfo.Offset / (TaskStatusInfo.FinishedTime - TaskStatusInfo.StartedTime).TotalSeconds)
-						: (int)(TaskStatusInfo.Offset / (DateTime.Now.ToUniversalTime() - TaskStatusInfo.StartedTime).TotalSeconds);
+			double seconds = IsFinished
+						? (TaskStatusInfo.FinishedTime - TaskStatusInfo.StartedTime).TotalSeconds
+						: (DateTime.Now.ToUniversalTime() - TaskStatusInfo.StartedTime).TotalSeconds;
+			return seconds == 0 ? 0 : (int)(TaskStatusInfo.Offset / seconds);
 		}
 
 		#region Wpf properties
@@ -129,7 +130,7 @@ namespace NetClient.ServiceTypesWpfWrapper
 			private set
 			{
 				_state = value;
-				raisePropertyChanged("State");
+				raisePropertyChanged("TaskState");
 			}
 		}
 
