@@ -123,12 +123,14 @@ namespace NetView.Tests
                 Assert.Equal(rc.Name + " (TASK01)", statistic.Receiver);
                 Assert.DoesNotContain(client.GetAutoTasksStatistic(new TimePeriod { Start = period.Finish, Finish = period.Finish.AddDays(1) }), s => s.ReceiverId == "TASK01");
 
-                // A stored template comes back into its editor whole: its conversion to RINEX 2.11
-                // extended with a valued "-DB"; a version chosen then drops the switches it lacks.
-                var stored = Template();
+                // A stored template comes back into its editor whole: a batch task with no command
+                // line yet, and its conversion to RINEX 2.11 extended with a valued "-DB"; a version
+                // chosen then drops the switches it lacks.
+                var stored = Template(new TaskSettings { Type = TaskType.RunBatFile });
                 stored.RinexConvertSettings.CommandLine = "-C5 -BDU -V 1 -DB 5";
                 client.TaskTemplateAdd(stored);
                 var loaded = editor.GetWrappersArrayFromServer().Cast<TaskTemplateWrapper4Wpf>().Single(t => t.TaskTemplate.TemplateId == stored.TemplateId);
+                Assert.Single(loaded.TaskSettingsWrappers);
                 Assert.Equal("2.11 extended", loaded.RinexSettingsWrapper.Version);
                 Assert.Single(loaded.RinexSettingsWrapper.CommandLine.Split(' '), a => a == "-DB");
                 loaded.RinexSettingsWrapper.Version = "2.10";

@@ -190,8 +190,8 @@ namespace NetClient.ServiceTypesWpfWrapper
 
         public void AddTask(TaskSettings taskSettings, bool edit)
         {
-            // A wrapper that fails to build is logged and left out, so that task is lost from the
-            // template on the next save.
+            // A wrapper that fails to build is logged; a loaded task then gets a plain wrapper so
+            // it is kept in the template on the next save.
             try
             {
                 var tsw = CreateNewTaskSettingsWrapper(taskSettings);
@@ -201,6 +201,8 @@ namespace NetClient.ServiceTypesWpfWrapper
             catch (Exception e)
             {
                 Log.Write(e);
+                if (!edit)
+                    TaskSettingsWrappers.Add(new TaskSettingsWrapper(taskSettings, this));
             }
         }
 
