@@ -413,7 +413,7 @@ namespace NetClient
 					{
 						for (var i = 0; i < _spectrumDatas.Length; i++)
 						{
-							_tmpPoints[i].Add(new SpectrumPoint { Number = messageArgData.Num, Spec = double.NaN, AgsMin = double.NaN });
+							_tmpPoints[i].Add(new SpectrumPoint { Number = i1, Spec = double.NaN, AgsMin = double.NaN });
 						}
 						i1++;
 					}
