@@ -55,7 +55,7 @@ namespace NetControlLibrary
                             set.Properties[Constants.AddressProperty],
                             set.Properties[Constants.PortProperty],
                             set.Properties[Constants.LogicalPortProperty],
-                            set.Properties[Constants.PasswordProperty],
+                            string.IsNullOrEmpty(set.Properties[Constants.PasswordProperty]) ? string.Empty : "***",
                             set.Properties[Constants.SslProperty]);
                         break;
                     case ConnectionChannelType.USB:
