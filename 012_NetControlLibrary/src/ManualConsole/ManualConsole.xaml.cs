@@ -243,7 +243,7 @@ namespace NetControlLibrary.ManualConsole
                 if (e.Key == Key.Up)
                 {
                     e.Handled = true;
-                    if (HelpList.SelectedIndex == 0)
+                    if (HelpList.SelectedIndex <= 0)
                         HelpList.SelectedIndex = HelpList.Items.Count-1;
                     else
                         HelpList.SelectedIndex--;
@@ -334,7 +334,7 @@ namespace NetControlLibrary.ManualConsole
         e.Handled = true;
         if (_commandLine.StartsWith("set"))
         {
-          CommandLine.Text = _si.Get() + _commandLine.Replace("set", "print");
+          CommandLine.Text = _si.Get() + "print" + _commandLine.Substring("set".Length);
           CommandLine.SelectionStart = CommandLine.Text.Length;
         }
         else if (_commandLine.StartsWith("print"))
