@@ -36,7 +36,8 @@ namespace NetControlLibrary
         }
 
         /// <summary>
-        /// Only Add is handled; other actions change nothing here.
+        /// Add appends new modem nodes; other actions bring the nodes in line with the client's
+        /// modems.
         /// </summary>
         void ReceiversCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -56,6 +57,18 @@ namespace NetControlLibrary
                             };
                         var m = new NavigateModem(navigateParams);
                         _collection.Add(m);
+                    }
+                    break;
+                default:
+                    // The nodes of modems the client still lists stay, so a selected node stays
+                    // selected.
+                    foreach (var stale in _collection.Cast<NavigateModem>().Where(m => !_client.Data.Modems.Contains(m.Context)).ToList())
+                    {
+                        _collection.Remove(stale);
+                    }
+                    foreach (var dataModem in _client.Data.Modems.Where(d => d != null && _collection.Cast<NavigateModem>().All(m => m.Context != d)).ToList())
+                    {
+                        _collection.Add(new NavigateModem(new NavigateParams {Client = _client, StatusModemInfo = dataModem}));
                     }
                     break;
             }
