@@ -174,10 +174,14 @@ namespace NetControlLibrary.Parameters
       if (e.PropertyName != "Value")
         return;
 
-      // Empty values are skipped. A non-empty value must hold three parts, because the empty array
-      // from a failed match makes SetAntennaOffsets throw.
+      // Empty values are skipped. A non-empty value that does not hold three parts gives an empty
+      // array from a failed match and is skipped too.
       if (!string.IsNullOrEmpty(AntennaOffsets.Value))
-        SetAntennaOffsets(ParseOffsets(AntennaOffsets.Value));
+      {
+        var offsets = ParseOffsets(AntennaOffsets.Value);
+        if (offsets.Length == 3)
+          SetAntennaOffsets(offsets);
+      }
     }
 
     private void SetAntennaOffsets(IList<double> offsets)
