@@ -152,6 +152,7 @@ namespace NetControlLibrary.Parameters
                 catch (Exception ex)
                 {
                     Log.Write(ex);
+                    Dispatcher.BeginInvoke(new Action(Close));
                 }
             });
         }
