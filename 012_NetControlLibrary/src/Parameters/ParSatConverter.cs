@@ -90,6 +90,10 @@ namespace NetControlLibrary.Parameters
                 AllItems.Enabled = control.IsEnabled;
                 Control = control;
                 control.PropertyChanged += ControlPropertyChanged;
+                if (!string.IsNullOrEmpty(control.Value))
+                {
+                    ControlPropertyChanged(control, new PropertyChangedEventArgs("Value"));
+                }
             }
             else
             {
@@ -143,7 +147,7 @@ namespace NetControlLibrary.Parameters
                         // Slots beyond the parsed count are disabled until a longer value comes.
                         item.Enabled = false;
                     }
-                    // Item edits reach the control only after the first Value change has attached
+                    // Item edits reach the control only after this method has first attached
                     // this handler.
                     item.PropertyChanged += ItemPropertyChanged;
                     i++;
