@@ -108,12 +108,16 @@ namespace NetControlLibrary.Parameters
       int intTmp = (int)Math.Abs(lat);
       double tmp = (Math.Abs(lat) - intTmp) * 60.0;
       var iLatMin = (int)tmp;
-      double sLatMin = (tmp - iLatMin) * 60.0;
+      double sLatMin = Math.Round((tmp - iLatMin) * 60.0, 6);
+      if (sLatMin >= 60.0) { sLatMin -= 60.0; iLatMin++; }
+      if (iLatMin >= 60) { iLatMin -= 60; intTmp++; }
 
       var iLonDeg = (int)Math.Abs(lon);
       tmp = (Math.Abs(lon) - iLonDeg) * 60.0;
       var iLonMin = (int)tmp;
-      double sLanSec = (tmp - iLonMin) * 60.0;
+      double sLanSec = Math.Round((tmp - iLonMin) * 60.0, 6);
+      if (sLanSec >= 60.0) { sLanSec -= 60.0; iLonMin++; }
+      if (iLonMin >= 60) { iLonMin -= 60; iLonDeg++; }
 
       // Doubled braces write literal '{' and '}'. Invariant culture keeps '.' as the decimal point
       // so the regex and invariant parsing read the text back. Zero counts as N and E.
