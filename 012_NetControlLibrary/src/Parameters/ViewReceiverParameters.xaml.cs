@@ -180,7 +180,7 @@ namespace NetControlLibrary.Parameters
                 {
                     if (!SelectTab(controlContainer.Content as Selector, inTab)) continue;
 
-                    tabControl.SelectedItem = controlContainer;
+                    tab.SelectedItem = controlContainer;
                     return true;
                 }
 
@@ -311,6 +311,8 @@ namespace NetControlLibrary.Parameters
                                                  catch (Exception ex)
                                                  {
                                                      Log.Write(ex);
+                                                     DispatchedStatus(ex.Message);
+                                                     Dispatcher.BeginInvoke((Action)(() => { InfoText.Text = string.Empty; IsEnabled = true; }));
                                                  }
                                              });
         }
@@ -447,6 +449,7 @@ namespace NetControlLibrary.Parameters
             catch (Exception ex)
             {
                 Log.Write(ex);
+                InfoText.Text = ex.Message;
             }
         }
 
@@ -676,8 +679,8 @@ namespace NetControlLibrary.Parameters
                             }
 
                             controlBase.Enabled = true;
-                            resetRequired = controlBase.ResetRequired;
-                            if (resetRequired) resetParam = element.inputValue;
+                            resetRequired |= controlBase.ResetRequired;
+                            if (controlBase.ResetRequired) resetParam = element.inputValue;
                             switch (element.ErrCode)
                             {
                                 case PackElementErrCode.receiver:
@@ -819,8 +822,8 @@ namespace NetControlLibrary.Parameters
         {
             Dispatcher.BeginInvoke((Action)(() =>
             {
-                FinishConfigurationScript();
                 InfoText.Text = LocalResources.Properties.Resources.ConfigurationSavedString;
+                FinishConfigurationScript();
                 IsEnabled = true;
             }));
         }
