@@ -51,6 +51,7 @@ namespace NetControlLibrary
             _settingWrapper = settingWrapper;
 
             _client.Data.Receivers.CollectionChanged += ReceiversChanged;
+            FillReceivers(_client.Data.Receivers);
             UpdateList();
         }
 
