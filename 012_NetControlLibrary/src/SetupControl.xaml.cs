@@ -57,7 +57,7 @@ namespace NetControlLibrary
       catch( Exception ex ) {
         Log.Write( ex );
         // When the cached copy is an NtripAccountWpfWrapper, the error goes to the caller instead
-        // of a message box; in Save, the outer catch then shows it.
+        // of a message box.
         if( _settingsWrapper is NtripAccountWpfWrapper )
           throw;
 
@@ -114,7 +114,13 @@ namespace NetControlLibrary
     public void Replace( SettingsWpfWrapper settings )
     {
       _settingsWrapper.DeleteSettingsFromBase();
-      AddSettings( settings );
+      try {
+        settings.AddSettingsToBase();
+      }
+      catch( Exception ) {
+        _settingsWrapper.AddSettingsToBase();
+        throw;
+      }
     }
 
     public void DeleteSettings()
@@ -149,7 +155,7 @@ namespace NetControlLibrary
       ThreadPool.QueueUserWorkItem( a => {
         try {
           if( _add ) {
-            AddSettings( settings );
+            settings.AddSettingsToBase();
             // After the first add, later saves edit or replace instead of adding again.
             _add = false;
           } else if( settings.Replace )

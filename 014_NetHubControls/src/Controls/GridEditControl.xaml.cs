@@ -102,7 +102,12 @@ namespace NetHubControls.Controls {
 		public void Replace(SettingsWpfWrapper settings) {
 			_cashedSettingsWrapper.DeleteSettingsFromBase();
 
-			AddSettings(settings);
+			try {
+				AddSettings(settings);
+			} catch (Exception) {
+				_cashedSettingsWrapper.AddSettingsToBase();
+				throw;
+			}
 		}
 
 		public void Reset() {
