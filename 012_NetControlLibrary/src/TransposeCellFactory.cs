@@ -49,7 +49,7 @@ namespace NetControlLibrary
                                   {
                                       Mode = BindingMode.OneWay
                                   };
-                txtBox.SetBinding(TextBlock.TextProperty, binding);
+                txtBox.SetBinding(TextBox.TextProperty, binding);
             }
             
             return txtBox;
@@ -88,7 +88,7 @@ namespace NetControlLibrary
                     tb.Text = "";
 
             }
-            else
+            else if (rowCol.Tag != null)
             {
                 // Other columns bind to the property named by the row tag on the column's object,
                 // updating as it changes.
