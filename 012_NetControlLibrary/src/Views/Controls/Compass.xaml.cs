@@ -58,7 +58,12 @@ namespace NetControlLibrary.Views.Controls
 
         private void UserControlDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            // The new DataContext must be an OrientationInfo; anything else makes the cast throw.
+            // A null DataContext is ignored; any other value that is not an OrientationInfo makes the cast throw.
+            if (e.NewValue == null)
+            {
+                return;
+            }
+
             var orientationPacket = (OrientationInfo)e.NewValue;
 
             var delta = orientationPacket.Heading - prevHeading;
