@@ -306,10 +306,17 @@ namespace NetControlLibrary.Views.Controls
         {
             // Opened in append mode and closed after every line, so each statistic line is on disk
             // before the next arrives. A missing file is created.
-            using (TextWriter tw = new StreamWriter(LogPath, true))
+            try
             {
-                tw.WriteLine(stat);
-                tw.Flush();
+                using (TextWriter tw = new StreamWriter(LogPath, true))
+                {
+                    tw.WriteLine(stat);
+                    tw.Flush();
+                }
+            }
+            catch (Exception e)
+            {
+                Log.Write(e);
             }
         }
         
