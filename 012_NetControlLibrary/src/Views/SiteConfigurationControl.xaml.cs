@@ -70,6 +70,7 @@ namespace NetControlLibrary.Views
                                              catch (Exception e)
                                              {
                                                  Log.Write(e);
+                                                 Dispatcher.Invoke(() => UIUtilities.ShowErrorMessageBox(e.Message));
                                              }
                                          });
         }

@@ -128,6 +128,7 @@ namespace NetControlLibrary.Views
                                              catch (Exception e)
                                              {
                                                  Log.Write(e);
+                                                 Dispatcher.Invoke(() => AuxControls.UIUtilities.ShowErrorMessageBox(e.Message));
                                              }
                                          });
             

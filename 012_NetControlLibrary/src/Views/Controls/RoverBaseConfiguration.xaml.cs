@@ -308,6 +308,11 @@ namespace NetControlLibrary.Views.Controls
             catch (Exception e)
             {
               Log.Write(e);
+              // The message box must be shown on the UI thread, not the pool thread.
+              Dispatcher.Invoke(new Action(() =>
+              {
+                UIUtilities.ShowErrorMessageBox(e.Message);
+              }));
             }
           });
     }
