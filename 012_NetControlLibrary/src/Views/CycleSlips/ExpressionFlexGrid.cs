@@ -460,6 +460,9 @@ namespace NetControlLibrary.Views.CycleSlips
 
         private void EditAggregateColumn(int index, ColumnContent column)
         {
+            string oldColumnName = Columns[index].ColumnName;
+            ColumnMax.Remove(oldColumnName);
+            ColumnMin.Remove(oldColumnName);
             ColumnMax[column.Name] = column.Max;
             ColumnMin[column.Name] = column.Min;
             EditAggregateColumn(index, column.Name, column.Expression);
