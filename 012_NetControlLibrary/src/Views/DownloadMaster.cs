@@ -11,6 +11,7 @@ namespace NetControlLibrary.Views
     {
         private readonly Queue<Downloader> _queue = new Queue<Downloader>();
         private bool _downloading;
+        private readonly object _sync = new object();
 
         public void StartDownload(Downloader downloader)
         {
@@ -18,24 +19,29 @@ namespace NetControlLibrary.Views
             // download.
             downloader.ProcessFinished += ProcessFinished;
 
-            _queue.Enqueue(downloader);
+            lock (_sync)
+                _queue.Enqueue(downloader);
             StartDownload();
         }
 
         private void ProcessFinished(object sender, System.EventArgs e)
         {
-            _downloading = false;
+            lock (_sync)
+                _downloading = false;
             StartDownload();
         }
 
         private void StartDownload()
         {
             // The _downloading flag stops a second download from starting while one is running.
-            if (_queue.Count <= 0 || _downloading)
-                return;
+            lock (_sync)
+            {
+                if (_queue.Count <= 0 || _downloading)
+                    return;
 
-            _downloading = true;
-            ProcessFile(_queue.Dequeue());
+                _downloading = true;
+                ProcessFile(_queue.Dequeue());
+            }
         }
 
         private static void ProcessFile(Downloader downloader)
