@@ -56,7 +56,7 @@ namespace NetControlLibrary.Views
         /// </summary>
         public void SaveParams()
         {
-            var settings = (RcSiteConfigurationWpfWrapper) DataContext;
+            var settings = DataContext as RcSiteConfigurationWpfWrapper;
 
             if (settings == null)
                 return;
