@@ -619,7 +619,11 @@ namespace NetControlLibrary.Views
         private void BltSizeClick( object sender, RoutedEventArgs e )
         {
             // Sent on the pool so the UI does not wait on the WCF call.
-            ThreadPool.QueueUserWorkItem( a => _client.WcfClient.BltBlockSet( BltBlockSize ) );
+            ThreadPool.QueueUserWorkItem( a =>
+            {
+                var wcfClient = _client.WcfClient;
+                if ( wcfClient != null ) wcfClient.BltBlockSet( BltBlockSize );
+            } );
         }
     }
 }
