@@ -563,7 +563,7 @@ namespace NetControlLibrary.Views
                 }
             }
             ClientDataPacket res = Nav.Client.ReceiverSendPack(Nav.ReceiverInfo.Uuid, packet);
-            if (res.Elements.Count == list.Count)
+            if (res.Elements.Count == packet.Elements.Count)
             {
                 IEnumerable<ClientPackElement> error =
                     res.Elements.Where(element => element.ErrCode != PackElementErrCode.none);
