@@ -174,7 +174,7 @@ namespace NetControlLibrary.Views
             // Once Edited is set, it stays set until a save or reload, so there is nothing left to
             // compare. Changes made while no control has focus, such as binding updates, are not
             // counted.
-            if (((SettingsWpfWrapper) userSettings.DataContext).Edited || !_textEdited)
+            if (userSettings.DataContext == null || ((SettingsWpfWrapper) userSettings.DataContext).Edited || !_textEdited)
                 return;
 
             var val = ((ComboBox) sender).SelectedItem;
@@ -218,7 +218,7 @@ namespace NetControlLibrary.Views
 
         private void TextBoxTextChanged(object sender, TextChangedEventArgs e)
         {
-            if (((SettingsWpfWrapper) userSettings.DataContext).Edited || !_textEdited)
+            if (userSettings.DataContext == null || ((SettingsWpfWrapper) userSettings.DataContext).Edited || !_textEdited)
                 return;
             string edited = ((TextBox) sender).Text;
             ((SettingsWpfWrapper) userSettings.DataContext).Edited = edited != _text;
@@ -229,6 +229,8 @@ namespace NetControlLibrary.Views
         /// </summary>
         private void CheckBoxClicked(object sender, RoutedEventArgs e)
         {
+            if (userSettings.DataContext == null)
+                return;
             ((SettingsWpfWrapper) userSettings.DataContext).Edited = true;
         }
         #endregion
