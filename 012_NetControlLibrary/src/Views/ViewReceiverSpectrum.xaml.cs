@@ -483,7 +483,7 @@ namespace NetControlLibrary.Views
         /// </summary>
         private void SpectrumsMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            if(string.IsNullOrEmpty(_navigation.CurrentPath()))
+            if(_navigation == null || string.IsNullOrEmpty(_navigation.CurrentPath()))
                 return;
 
             var spectrumPlotsWindow = new SpectrumPlotsWindow();
