@@ -56,10 +56,9 @@ namespace NetHubControls.Controls
 				{
 					string keyStr = keyRes.ToString();
 				
-					// The binding is registered for the class, and CanExecute is always true.
-					CommandManager.RegisterClassCommandBinding
+					// The binding is registered for this instance, and CanExecute is always true.
+					CommandBindings.Add
 					(
-						GetType(),
 						new CommandBinding(cmd, ((s, e) => Execute(keyStr, e)), ((s, e) => e.CanExecute = true))
 					);
 				}

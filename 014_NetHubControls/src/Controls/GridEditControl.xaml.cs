@@ -48,7 +48,7 @@ namespace NetHubControls.Controls {
 				if (cm == null) continue;
 
 				var keyStr = key.ToString();
-				CommandManager.RegisterClassCommandBinding(GetType(), new CommandBinding(cm, (sender, args) => Execute(keyStr, args), (sender, args) => args.CanExecute = true));
+				CommandBindings.Add(new CommandBinding(cm, (sender, args) => Execute(keyStr, args), (sender, args) => args.CanExecute = true));
 			}
 		}
 

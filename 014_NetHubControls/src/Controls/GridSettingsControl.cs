@@ -100,7 +100,7 @@ namespace NetHubControls.Controls
                 // command name.
                 var localKey = key.ToString();
 
-                CommandManager.RegisterClassCommandBinding(GetType(), new CommandBinding(c,
+                CommandBindings.Add(new CommandBinding(c,
                    (s, e) => Execute(localKey, e), (s, e) => { e.CanExecute = true; }));
             }
         }

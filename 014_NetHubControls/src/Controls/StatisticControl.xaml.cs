@@ -25,8 +25,7 @@ namespace NetHubControls.Controls
                     // Copied into a local so each handler keeps its own key.
                     var keyStr = key.ToString();
                     var cmd = this.Resources[key] as C1ToolbarCommand;
-                    CommandManager.RegisterClassCommandBinding(
-                    this.GetType(),
+                    CommandBindings.Add(
                         new CommandBinding((ICommand)cmd, (s, e) => Execute(keyStr, e), (s, e) => { e.CanExecute = true; }));
                 }
             }

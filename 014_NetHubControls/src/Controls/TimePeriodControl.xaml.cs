@@ -51,7 +51,7 @@ namespace NetHubControls.Controls
 		public SettingsConnGrid()
 		{
 			InitializeComponent();
-			// Each C1ToolbarCommand in the resources is bound for the whole type and routed to
+			// Each C1ToolbarCommand in the resources is bound for this instance and routed to
 			// Execute by its resource key. CanExecute is always true, and only "cmdDelete" does
 			// anything.
 			foreach (var key in Resources.Keys)
@@ -62,7 +62,7 @@ namespace NetHubControls.Controls
 					continue;
 
 				var keyStr = key.ToString();
-				CommandManager.RegisterClassCommandBinding(GetType(),
+				CommandBindings.Add(
 																  new CommandBinding(tbCmd, (s, e) => Execute(keyStr, e),
 																							(s, e) => e.CanExecute = true));
 			}

@@ -61,8 +61,7 @@ namespace NetHubControls.Ntrip
 
           // Each toolbar command found in Resources is routed to Execute under its resource key;
           // it can always execute.
-          CommandManager.RegisterClassCommandBinding(
-                  GetType(),
+          CommandBindings.Add(
                   new CommandBinding(cmd,
                       (s, e) => { Execute(keyStr, e); },
                       (s, e) => { e.CanExecute = true; }));

@@ -20,12 +20,12 @@ namespace NetHubControls.TasksControls
 
             foreach (var item in addMenu.Menu.Items.OfType<System.Windows.Controls.MenuItem>())
             {
-                // Each menu item gets its own command, bound at class level, and it can always
+                // Each menu item gets its own command, bound to this toolstrip, and it can always
                 // execute.
                 item.Command = new RoutedCommand();
                 // The captured item lets the handler read that item's own Tag.
                 var menu = item;
-                CommandManager.RegisterClassCommandBinding(GetType(), new CommandBinding(item.Command, (s, e) => Execute(menu.Tag.ToString()), (s, e) => e.CanExecute = true));
+                CommandBindings.Add(new CommandBinding(item.Command, (s, e) => Execute(menu.Tag.ToString()), (s, e) => e.CanExecute = true));
             }
         }
 

@@ -34,7 +34,7 @@ namespace NetHubControls.TasksControls {
                 if (cm == null) continue;
 
                 var keyStr = key.ToString();
-                CommandManager.RegisterClassCommandBinding(GetType(), new CommandBinding(cm, (sender, args) => Execute(keyStr, args), (sender, args) => args.CanExecute = true));
+                CommandBindings.Add(new CommandBinding(cm, (sender, args) => Execute(keyStr, args), (sender, args) => args.CanExecute = true));
             }
         }
 

@@ -45,7 +45,7 @@ namespace NetHubControls.Views
 					// Each binding holds its own key string, so Execute switches on the XAML
 					// resource key, such as "cmdRefresh".
 					var keyStr = k.ToString();
-					CommandManager.RegisterClassCommandBinding(GetType(), new CommandBinding(v,
+					CommandBindings.Add(new CommandBinding(v,
 						(s, e) => { Execute(keyStr); },
 						(s, e) => { e.CanExecute = true; }));
 				}

@@ -50,8 +50,8 @@ namespace NetControlLibrary.Views.Receiver
                 if (cmd == null) continue;
                 var keyStr = key.ToString();
 
-                CommandManager.RegisterClassCommandBinding(
-                    GetType(), new CommandBinding(cmd,
+                CommandBindings.Add(
+                    new CommandBinding(cmd,
                     (s, e) => Execute(keyStr),
                     (s, e) => e.CanExecute = true)
                 );
