@@ -52,7 +52,7 @@ namespace NetHubControls.Views
 					// The key is copied to a local string so that each handler dispatches on its
 					// own key.
 					string keyStr = key.ToString();
-					CommandManager.RegisterClassCommandBinding(GetType(),
+					CommandBindings.Add(
 						new CommandBinding(command,
 							(s, e) => { Execute(keyStr, e); },
 							(s, e) => { e.CanExecute = true; }));
