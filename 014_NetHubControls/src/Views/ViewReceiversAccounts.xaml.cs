@@ -86,7 +86,16 @@ namespace NetHubControls.Views
 
 		private void Load()
 		{
-			var accounts = _nav.Client.WcfClient.RcAccountGetList();
+			RcAccountInfo[] accounts;
+			try
+			{
+				accounts = _nav.Client.WcfClient.RcAccountGetList();
+			}
+			catch (System.Exception ex)
+			{
+				Status.Text = ex.Message;
+				return;
+			}
 			// Reloading discards unsaved edits and rows that were added but never saved.
 			_records.Clear();
 			foreach (RcAccountInfo account in accounts)

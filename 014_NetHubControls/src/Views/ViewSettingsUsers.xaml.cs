@@ -28,7 +28,14 @@ namespace NetHubControls.Views
 
         private void UserControlLoaded(object sender, RoutedEventArgs e)
         {
-            Load();
+            try
+            {
+                Load();
+            }
+            catch (Exception ex)
+            {
+                Status.Text = ex.Message;
+            }
         }
 
         private void Load()
@@ -77,7 +84,14 @@ namespace NetHubControls.Views
         private void Refresh_Click(object sender, RoutedEventArgs e)
         {
             Status.Text = String.Empty;
-            Load();
+            try
+            {
+                Load();
+            }
+            catch (Exception ex)
+            {
+                Status.Text = ex.Message;
+            }
         }
 
         private void Delete_Click(object sender, RoutedEventArgs e)
@@ -165,8 +179,9 @@ namespace NetHubControls.Views
         {
             var sendbox = sender as PasswordBox;
             var record = sendbox.Tag as Record;
+            var edited = record.Edited;
             sendbox.Password = record.Password;
-            record.Edited = false;
+            record.Edited = edited;
         }
 
         /// <summary>
