@@ -56,7 +56,7 @@ namespace NetControlLibrary.Views
         /// </summary>
         public void SaveParams()
         {
-            var settings = (RcSiteConfigurationWpfWrapper) DataContext;
+            var settings = DataContext as RcSiteConfigurationWpfWrapper;
 
             if (settings == null)
                 return;
@@ -70,6 +70,7 @@ namespace NetControlLibrary.Views
                                              catch (Exception e)
                                              {
                                                  Log.Write(e);
+                                                 Dispatcher.Invoke(() => UIUtilities.ShowErrorMessageBox(e.Message));
                                              }
                                          });
         }
