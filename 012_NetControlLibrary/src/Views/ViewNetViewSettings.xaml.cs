@@ -351,7 +351,7 @@ namespace NetControlLibrary.Views
 
             ConnectionWpfWrapper wrapper = GetCurrentConnection( currentConnection );
             if ( wrapper == null ) return;
-            var settingsSetconnection = ((SettingsWpfWrapper)wrapper).GetSettingsFromWrapper() as ConnectionSet;
+            var settingsSetconnection = wrapper.GetSettingsFromWrapper() as ConnectionSet;
             if ( settingsSetconnection == null ) return;
             if ( !IsSettingsValid( settingsSetconnection ) )
             {

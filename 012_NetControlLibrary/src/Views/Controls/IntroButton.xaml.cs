@@ -57,7 +57,7 @@ namespace NetControlLibrary.Views.Controls
             {
                 // Passes this control as sender, not the inner Button, so handlers see the
                 // IntroButton itself.
-                Click(this, e as EventArgs);
+                Click(this, e);
             }
         }
     }

@@ -71,7 +71,7 @@ namespace NetControlLibrary.Views.Controls
             ColumnName = col.ColumnName,
             DataType = col.DataType.FullName,
             Format = col.Format,
-            Tag = ((RowCol) col).Tag == null ? string.Empty : ((RowCol) col).Tag.ToString(),
+            Tag = col.Tag == null ? string.Empty : col.Tag.ToString(),
           }).ToList();
 
       foreach (var column in columns)
@@ -85,7 +85,7 @@ namespace NetControlLibrary.Views.Controls
       {
         Name = name,
         Columns = columns,
-        Receivers = Grid.Rows.Where(row => row.Visible && ((RowCol) row).Tag != null).Select(row => (UUID) ((RowCol) row).Tag).ToList(),
+        Receivers = Grid.Rows.Where(row => row.Visible && row.Tag != null).Select(row => (UUID) row.Tag).ToList(),
         EpochsAcc = MetricStatus.Template.EpochsAcc
       };
     }

@@ -103,7 +103,7 @@ namespace NetControlLibrary.Views.Controls
     private void InitBaseSets(BaseCorrectionSetFreq[] corrections, BaseCorrectionSetFreq rover)
     {
       List<BaseCorrection> baseCorrectionSets = new List<BaseCorrection>();
-      foreach (BaseCorrectionSet type in ((Array)Enum.GetValues(typeof(BaseCorrectionSet))).Cast<BaseCorrectionSet>().Where(type => type != BaseCorrectionSet.RTX))
+      foreach (BaseCorrectionSet type in Enum.GetValues(typeof(BaseCorrectionSet)).Cast<BaseCorrectionSet>().Where(type => type != BaseCorrectionSet.RTX))
       {
         var outMsg = new OutMsgSet(type);
         if (!string.IsNullOrEmpty(outMsg.Name))

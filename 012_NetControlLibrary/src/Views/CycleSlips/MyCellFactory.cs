@@ -30,7 +30,7 @@ namespace NetControlLibrary.Views.CycleSlips
                 base.CreateColumnHeaderContent(grid, bdr, rng);
                 return;
             }
-            if ((string) grid.Columns[rng.Column].ColumnName == "Add")
+            if (grid.Columns[rng.Column].ColumnName == "Add")
                 CreateAddColumnHeader(g, bdr, rng);
             else
                 CreateExpressColumnHeader(g, bdr, rng);
@@ -53,7 +53,7 @@ namespace NetControlLibrary.Views.CycleSlips
                 {
                     HorizontalAlignment = HorizontalAlignment.Center,
                     VerticalAlignment = VerticalAlignment.Center,
-                    Text = (string) grid.Columns[rng.Column].ColumnName,
+                    Text = grid.Columns[rng.Column].ColumnName,
                     Foreground = Brushes.SlateBlue
                 };
             // The name sits in the bottom row and the buttons in the top-right cell. The panel's
