@@ -413,10 +413,8 @@ namespace NetControlLibrary.Views
                 rcId = rcId.Substring(0, 4);
             }
 
-            var saveFileName = string.Format(CultureInfo.InvariantCulture, "{0}_{1}",
-                                             rcId, spFileName);
-
-            return saveFileName;
+            return string.Format(CultureInfo.InvariantCulture, "{0}_{1}",
+                                 rcId, spFileName);
         }
 
         /// <summary>

@@ -432,9 +432,8 @@ namespace NetControlLibrary.Views.Receiver
                              _client.HubParams.VerMin + "." +
                              _client.HubParams.VerBuild + "." +
                              _client.HubParams.VerRevision;
-            string report = " -- " + Res.ReceiverReportString +
-                            " -- " + hubAssList + " --\r\n";
-            return report;
+            return " -- " + Res.ReceiverReportString +
+                   " -- " + hubAssList + " --\r\n";
         }
 
         private void ProvideParameters()
@@ -525,11 +524,10 @@ namespace NetControlLibrary.Views.Receiver
                     PackId = UUID.Random(),
                     Elements = new List<ClientPackElement>()
                 };
-                var com = command;
                 packReq.Elements.Add(new ClientPackElement
                 {
                     Service = PackElementService.raw,
-                    inputValue = com,
+                    inputValue = command,
                     isList = true
                 });
                 packReq.Timeout = 30000;
@@ -569,8 +567,7 @@ namespace NetControlLibrary.Views.Receiver
             Dispatcher.Invoke(new Action(() =>
                                              {
                                                  var capt = Res.FwErrorString;
-                                                 var quest = message;
-                                                 MessageBox.Show(quest, capt, MessageBoxButton.OK,
+                                                 MessageBox.Show(message, capt, MessageBoxButton.OK,
                                                                  MessageBoxImage.Error);
                                              }));
         }
