@@ -133,7 +133,7 @@ namespace NetControlLibrary.Views
             try
             {
                 // все активные соединения, которые не относятся к полученному от ресивера списку - дисконнектим
-                var notActualUuids = CurrentConnections
+                var staleConnections = CurrentConnections
                     .Where(c => receiver.StaticInfo.RcSettings != null && receiver.StaticInfo.RcSettings.ID == c.ReceiverId)
                     .Where(c => c.IsConnected)
                     .Select(c => new { c, receiverUuids = receiver.StatusInfo.ConnectionStatus.Select(rc => rc.ParentUuid).ToArray() })
@@ -141,7 +141,7 @@ namespace NetControlLibrary.Views
                     .Select(a => a.c);
 
                 // The query is lazy and runs here.
-                foreach ( CurrentConnection uuid in notActualUuids ) uuid.SetDisconnected();
+                foreach ( CurrentConnection connection in staleConnections ) connection.SetDisconnected();
             }
             catch ( Exception ex ) { Log.Write( ex ); }
         }
@@ -259,37 +259,37 @@ namespace NetControlLibrary.Views
             }
         }
 
-        private void AddNewReceiverConnection(BraleTra.ServiceTypes.ConnectionStatus coonectionStatus, string receiverId, string receiverVendor)
+        private void AddNewReceiverConnection(BraleTra.ServiceTypes.ConnectionStatus connectionStatus, string receiverId, string receiverVendor)
         {
-            var connection = new CurrentConnection(coonectionStatus.Info)
+            var connection = new CurrentConnection(connectionStatus.Info)
                                 { 
-                                    TempPort = coonectionStatus.TermPort, 
-                                    Uuid = coonectionStatus.Uuid,
+                                    TempPort = connectionStatus.TermPort, 
+                                    Uuid = connectionStatus.Uuid,
                                     ReceiverId = receiverId,
                                     ReceiverVendor = receiverVendor,
-                                    SetUuid = coonectionStatus.ParentUuid,
+                                    SetUuid = connectionStatus.ParentUuid,
                                 };
             connection.SetConnected();
             AddNewCurrentConnection( connection );
         }
 
-        private void AddNewCurrentConnection( ConnectionSet conectionSet, string status )
+        private void AddNewCurrentConnection( ConnectionSet connectionSet, string status )
         {
-            CurrentConnection connection = new CurrentConnection( Helper.GetConnectionInfo( conectionSet ) )
+            CurrentConnection connection = new CurrentConnection( Helper.GetConnectionInfo( connectionSet ) )
                                 {                               
-                                    SetUuid = conectionSet.uuid,
-                                    Name = conectionSet.Name,
+                                    SetUuid = connectionSet.uuid,
+                                    Name = connectionSet.Name,
                                     Status = status,
                                 };
             AddNewCurrentConnection( connection );
         }
 
-        private void AddNewCurrentConnection( CurrentConnection coonection )
+        private void AddNewCurrentConnection( CurrentConnection connection )
         {
             // Newest entries go to the top. Invoke is required because callers run on pool threads
             // or in receiver events.
             Dispatcher.Invoke(
-                    (Action)(() => CurrentConnections.Insert(0, coonection))
+                    (Action)(() => CurrentConnections.Insert(0, connection))
                     );
         }
 
