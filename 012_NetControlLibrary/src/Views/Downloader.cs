@@ -158,10 +158,10 @@ namespace NetControlLibrary.Views
 			}
 		}
 
-		private void SaveToFile (byte[] toArray)
+		private void SaveToFile (byte[] chunk)
 		{
 			try {
-				_currentFile.Write (toArray, 0, toArray.Length);
+				_currentFile.Write (chunk, 0, chunk.Length);
 				// Flushing every chunk keeps the file in step with _offset.
 				_currentFile.Flush ();
 			} catch (Exception e) {

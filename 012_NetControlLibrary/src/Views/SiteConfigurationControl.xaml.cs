@@ -81,9 +81,9 @@ namespace NetControlLibrary.Views
         /// </summary>
         private void RnxProfileButtonClick(object sender, RoutedEventArgs e)
         {
-            var settin = DataContext as RcSiteConfigurationWpfWrapper;
+            var siteConfiguration = DataContext as RcSiteConfigurationWpfWrapper;
 
-            if (settin == null)
+            if (siteConfiguration == null)
                 return;
 
             var openFile = new System.Windows.Forms.OpenFileDialog();
@@ -91,7 +91,7 @@ namespace NetControlLibrary.Views
             if (openFile.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 return;
 
-            settin.ProfilePath = openFile.FileName;
+            siteConfiguration.ProfilePath = openFile.FileName;
             ((SettingsWpfWrapper) DataContext).Edited = true;
 
             // Also marks the enclosing UserControl's settings as edited, when its DataContext is a

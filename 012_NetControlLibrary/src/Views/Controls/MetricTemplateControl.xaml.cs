@@ -19,9 +19,9 @@ namespace NetControlLibrary.Views.Controls
     public MetricsTest MetricStatus { get; set; }
     public ExpressionFlexGrid Grid { get; private set; }
 
-    public MetricTemplateControl(ExpressionFlexGrid grid1, MetricsTest metricStatus)
+    public MetricTemplateControl(ExpressionFlexGrid grid, MetricsTest metricStatus)
     {
-      Grid = grid1;
+      Grid = grid;
       MetricStatus = metricStatus;
       InitializeComponent();
     }
@@ -33,7 +33,7 @@ namespace NetControlLibrary.Views.Controls
     private void SaveTemplate(object sender, RoutedEventArgs routedEventArgs)
     {
       var gridTemplate = GetTemplate(MetricStatus.Template.Name);
-      foreach (var template in MetricStatus.Templates.Where(gridTemplate1 => gridTemplate1.Name == MetricStatus.Template.Name))
+      foreach (var template in MetricStatus.Templates.Where(t => t.Name == MetricStatus.Template.Name))
       {
         template.Columns = gridTemplate.Columns;
         template.Receivers = gridTemplate.Receivers;
@@ -147,8 +147,8 @@ namespace NetControlLibrary.Views.Controls
         return;
       // Removes the first template whose name matches the button tag. The selected template name
       // in config is left as it was.
-      var gridTemplate1 = MetricStatus.Templates.Where(t => t.Name == ((Button) sender).Tag.ToString()).FirstOrDefault();
-      MetricStatus.Templates.Remove(gridTemplate1);
+      var template = MetricStatus.Templates.Where(t => t.Name == ((Button) sender).Tag.ToString()).FirstOrDefault();
+      MetricStatus.Templates.Remove(template);
       Config.Instance.MetricTemplates = MetricStatus.Templates.ToList();
     }
 

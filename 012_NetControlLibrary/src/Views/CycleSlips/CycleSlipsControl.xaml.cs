@@ -36,20 +36,20 @@ namespace NetControlLibrary.Views.CycleSlips
             // Entries the view has no row for are skipped.
             var filters = cycleSlipStatisticInfo.StatCollection.Keys.Where(cycleSlipFreqInfo.ContainsKey);
 
-            foreach (int tr in filters)
+            foreach (int level in filters)
             {
-                cycleSlipFreqInfo[tr].Nsat = cycleSlipStatisticInfo.StatCollection[tr].NSat;
-                cycleSlipFreqInfo[tr].NsatAver = cycleSlipStatisticInfo.StatCollection[tr].NSatAver;
+                cycleSlipFreqInfo[level].Nsat = cycleSlipStatisticInfo.StatCollection[level].NSat;
+                cycleSlipFreqInfo[level].NsatAver = cycleSlipStatisticInfo.StatCollection[level].NSatAver;
                 // Share of satellites as a percentage, e.g. 30 of a total 120 gives 25; a zero
                 // total gives 0 instead of dividing by zero.
-                cycleSlipFreqInfo[tr].SatPersent = numberOfSatelitesAddedForEachSnr > 0
-                                                       ? cycleSlipStatisticInfo.StatCollection[tr].NSatTotal*100/
-                                                         numberOfSatelitesAddedForEachSnr
-                                                       : 0;
-                cycleSlipFreqInfo[tr].Timei = cycleSlipStatisticInfo.StatCollection[tr].TimeI;
-                cycleSlipFreqInfo[tr].Nslip = cycleSlipStatisticInfo.StatCollection[tr].NSlip;
-                cycleSlipFreqInfo[tr].NslipAver = cycleSlipStatisticInfo.StatCollection[tr].NSlipAver;
-                cycleSlipFreqInfo[tr].SlipHour = cycleSlipStatisticInfo.StatCollection[tr].NSlipHour;
+                cycleSlipFreqInfo[level].SatPersent = numberOfSatelitesAddedForEachSnr > 0
+                                                          ? cycleSlipStatisticInfo.StatCollection[level].NSatTotal*100/
+                                                            numberOfSatelitesAddedForEachSnr
+                                                          : 0;
+                cycleSlipFreqInfo[level].Timei = cycleSlipStatisticInfo.StatCollection[level].TimeI;
+                cycleSlipFreqInfo[level].Nslip = cycleSlipStatisticInfo.StatCollection[level].NSlip;
+                cycleSlipFreqInfo[level].NslipAver = cycleSlipStatisticInfo.StatCollection[level].NSlipAver;
+                cycleSlipFreqInfo[level].SlipHour = cycleSlipStatisticInfo.StatCollection[level].NSlipHour;
                 
             }
             cycleSlipFreqInfo.AverageElapsed = cycleSlipStatisticInfo.AverageElapsed;

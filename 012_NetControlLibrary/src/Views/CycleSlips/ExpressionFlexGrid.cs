@@ -230,19 +230,19 @@ namespace NetControlLibrary.Views.CycleSlips
             }
         }
 
-        public void RowSetVisibility(UUID uuid, bool b)
+        public void RowSetVisibility(UUID uuid, bool visible)
         {
             Row row = Rows.Where(r => (UUID)r.Tag == uuid).FirstOrDefault();
             if (row == null)
             {
                 return;
             }
-            RowSetVisibility(row.Index, b);
+            RowSetVisibility(row.Index, visible);
         }
 
-        public void RowSetVisibility(int row, bool b)
+        public void RowSetVisibility(int row, bool visible)
         {
-            Rows[row].Visible = b;
+            Rows[row].Visible = visible;
             // Raised so bindings on VisibleRows recount after any change.
             RaisePropertyChanged ( "VisibleRows" );
         }
@@ -402,12 +402,12 @@ namespace NetControlLibrary.Views.CycleSlips
             {
                 // This copy gives the local function the index of the current pass.
                 int i1 = i;
-                bool Func(DataColumn dataColumn)
+                bool MatchesColumnTag(DataColumn dataColumn)
                 {
                     return dataColumn != null && Columns[i1].Tag.ToString() == dataColumn.Expression;
                 }
 
-                foreach (DataColumn dataColumn in Table.Columns.Cast<object>().Select(column => column as DataColumn).Where(Func))
+                foreach (DataColumn dataColumn in Table.Columns.Cast<object>().Select(column => column as DataColumn).Where(MatchesColumnTag))
                 {
                     Rows[row][i] = Table.Rows[0][dataColumn.ColumnName];
                 }
