@@ -19,9 +19,9 @@ namespace NetControlLibrary.Views.Controls
     public MetricsTest MetricStatus { get; set; }
     public ExpressionFlexGrid Grid { get; private set; }
 
-    public MetricTemplateControl(ExpressionFlexGrid grid1, MetricsTest metricStatus)
+    public MetricTemplateControl(ExpressionFlexGrid grid, MetricsTest metricStatus)
     {
-      Grid = grid1;
+      Grid = grid;
       MetricStatus = metricStatus;
       InitializeComponent();
     }
@@ -33,7 +33,7 @@ namespace NetControlLibrary.Views.Controls
     private void SaveTemplate(object sender, RoutedEventArgs routedEventArgs)
     {
       var gridTemplate = GetTemplate(MetricStatus.Template.Name);
-      foreach (var template in MetricStatus.Templates.Where(gridTemplate1 => gridTemplate1.Name == MetricStatus.Template.Name))
+      foreach (var template in MetricStatus.Templates.Where(t => t.Name == MetricStatus.Template.Name))
       {
         template.Columns = gridTemplate.Columns;
         template.Receivers = gridTemplate.Receivers;
@@ -71,7 +71,7 @@ namespace NetControlLibrary.Views.Controls
             ColumnName = col.ColumnName,
             DataType = col.DataType.FullName,
             Format = col.Format,
-            Tag = ((RowCol) col).Tag == null ? string.Empty : ((RowCol) col).Tag.ToString(),
+            Tag = col.Tag == null ? string.Empty : col.Tag.ToString(),
           }).ToList();
 
       foreach (var column in columns)
@@ -85,7 +85,7 @@ namespace NetControlLibrary.Views.Controls
       {
         Name = name,
         Columns = columns,
-        Receivers = Grid.Rows.Where(row => row.Visible && ((RowCol) row).Tag != null).Select(row => (UUID) ((RowCol) row).Tag).ToList(),
+        Receivers = Grid.Rows.Where(row => row.Visible && row.Tag != null).Select(row => (UUID) row.Tag).ToList(),
         EpochsAcc = MetricStatus.Template.EpochsAcc
       };
     }
@@ -147,8 +147,8 @@ namespace NetControlLibrary.Views.Controls
         return;
       // Removes the first template whose name matches the button tag. The selected template name
       // in config is left as it was.
-      var gridTemplate1 = MetricStatus.Templates.Where(t => t.Name == ((Button) sender).Tag.ToString()).FirstOrDefault();
-      MetricStatus.Templates.Remove(gridTemplate1);
+      var template = MetricStatus.Templates.Where(t => t.Name == ((Button) sender).Tag.ToString()).FirstOrDefault();
+      MetricStatus.Templates.Remove(template);
       Config.Instance.MetricTemplates = MetricStatus.Templates.ToList();
     }
 
