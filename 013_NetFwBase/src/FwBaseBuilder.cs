@@ -32,8 +32,7 @@ namespace NetFwBase
         {
             get
             {
-                var fc = _xmlBaseReader.GetDescriptionTree();
-                return fc;
+                return _xmlBaseReader.GetDescriptionTree();
             }
         }
         
@@ -44,8 +43,7 @@ namespace NetFwBase
         {
             get
             {
-                var fc = _xmlBaseReader.GetFullTree();
-                return fc;
+                return _xmlBaseReader.GetFullTree();
             }
         }
     }

@@ -144,8 +144,7 @@ namespace NetFwBase
                         result.Add(GetPathFromNode(node));
                         break;
                     case "Parameter":
-                        var parameterFromNode = GetParameterFromNode(node);
-                        result.Add(parameterFromNode);
+                        result.Add(GetParameterFromNode(node));
                         break;
                 }
             }
@@ -156,15 +155,13 @@ namespace NetFwBase
         private static FwPath GetPathFromNode(XElement node)
         {
             var pathName = GetNodeAttribute(node, "Name");
-            var path = new FwPath
+            return new FwPath
             {
                 Title = pathName,
                 Name = pathName,
                 ReplaceRule = GetNodeAttribute(node, "ReplaceRule"),
                 Items = GetBaseNodes(node)
             };
-
-            return path;
         }
 
         private static FwParameter GetParameterFromNode(XElement node)

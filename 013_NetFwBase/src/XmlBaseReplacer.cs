@@ -159,8 +159,7 @@ namespace NetFwBase
             var list = new List<FwPath>();
             if (path.ReplaceRule != "")
             {
-                var replaced = ReplacePath(path);
-                list.AddRange(replaced);
+                list.AddRange(ReplacePath(path));
             }
             else
             {

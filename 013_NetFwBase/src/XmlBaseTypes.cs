@@ -35,7 +35,7 @@ namespace NetFwBase
         /// </summary>
         public static FwParameter Dup(FwParameter par)
         {
-            var result = new FwParameter
+            return new FwParameter
             {
                 Name = par.Name,
                 Title = par.Title,
@@ -48,7 +48,6 @@ namespace NetFwBase
                 DefaultValue = par.DefaultValue,
                 ReferenceDescription = par.ReferenceDescription,
             };
-            return result;
         }
     }
 

@@ -47,45 +47,38 @@ namespace NetFwBase
                         }
                     case "GroupItem":
                         {
-                            var groupItem = GetGroupItemFromNode(xNode);
-                            lst.Add(groupItem);
+                            lst.Add(GetGroupItemFromNode(xNode));
                             break;
                         }
                     case "DependentItem":
                         {
-                            var dependentGroupItem = GetDependentItemFromNode(xNode);
-                            lst.Add(dependentGroupItem);
+                            lst.Add(GetDependentItemFromNode(xNode));
                             break;
                         }
                     case "ValueMap":
 
                         {
-                            var depValue = GetValueMapFromNode(xNode);
-                            lst.Add(depValue);
+                            lst.Add(GetValueMapFromNode(xNode));
                             break;
                         }
                     case "ConditionItem":
                         {
-                            var conditionGroupItem = GetConditionItemFromNode(xNode);
-                            lst.Add(conditionGroupItem);
+                            lst.Add(GetConditionItemFromNode(xNode));
                             break;
                         }
                     case "HelpItem":
                         {
-                            var helpItem = GetHelpItemFromNode(xNode);
-                            lst.Add(helpItem);
+                            lst.Add(GetHelpItemFromNode(xNode));
                             break;
                         }
                     case "EditableArrayItem":
                         {
-                            var editableArrayItem = GetEditableArrayItemFromNode(xNode);
-                            lst.Add(editableArrayItem);
+                            lst.Add(GetEditableArrayItemFromNode(xNode));
                             break;
                         }
                     case "ArrayIndexItem":
                         {
-                            var arrayIndexItem = GetArrayIndexItemFromNode(xNode);
-                            lst.Add(arrayIndexItem);
+                            lst.Add(GetArrayIndexItemFromNode(xNode));
                             break;
                         }
                 }
@@ -103,14 +96,12 @@ namespace NetFwBase
 
             // A missing, empty or unparsable Confirmation attribute all give false, so only a
             // literal "true" (any case) turns confirmation on.
-            var groupItem = new MapValue
+            return new MapValue
                                     {
                                         MainValue = main,
                                         DependValue = dependValue,      
                                         Confirmation = string.IsNullOrEmpty(confirmation) || !bool.TryParse(confirmation, out confirmationOut) ? false : confirmationOut,
                                     };
-
-            return groupItem;
         }
 
         private static object GetGroupItemFromNode(XElement node)
@@ -150,15 +141,13 @@ namespace NetFwBase
 
             // Every child element must be a ValueMap; a child of any other recognised kind makes
             // the Cast throw InvalidCastException when ToList runs.
-            var dependentItem = new DependentItem(grItem as GroupItem)
+            return new DependentItem(grItem as GroupItem)
             {
                 MainItem = main,
                 ValueMap = GetNodes(node).Cast<MapValue>().ToList(),
                 IsList = string.IsNullOrEmpty(isListStr) || !bool.TryParse(isListStr, out isList) ? false : isList,
                 Visibility = string.IsNullOrEmpty(visibilityStr) || !bool.TryParse(visibilityStr, out visibility) ? false : visibility,
             };
-
-            return dependentItem;
         }
 
         private static object GetConditionItemFromNode(XElement node)
@@ -172,7 +161,7 @@ namespace NetFwBase
 
             // An empty or missing MainValue or OwnValue becomes the two-character text "" in
             // quotes, not an empty string.
-            var conditionItem = new ConditionItem(grItem as GroupItem)
+            return new ConditionItem(grItem as GroupItem)
             {
                 MainItem = main,
                 MainValue = string.IsNullOrEmpty(mainValue) ? "\"\"" : mainValue,
@@ -180,8 +169,6 @@ namespace NetFwBase
                 Condition = (Condition)System.Enum.Parse(typeof(Condition), condtion, true),
                 Level = (ConditionLevel)System.Enum.Parse(typeof(ConditionLevel), level, true),
             };
-
-            return conditionItem;
         }
 
         private static object GetHelpItemFromNode(XElement node)
@@ -190,13 +177,11 @@ namespace NetFwBase
             var checkValue = XmlBaseReader.GetNodeAttribute(node, "CheckValue");
             var mesage = XmlBaseReader.GetNodeAttribute(node, "Message");
 
-            var helpItem = new HelpItem(grItem as GroupItem)
+            return new HelpItem(grItem as GroupItem)
             {
                 CheckValue = checkValue,
                 Message = mesage,
             };
-
-            return helpItem;
         }
 
         private static object GetEditableArrayItemFromNode(XElement node)
@@ -209,13 +194,11 @@ namespace NetFwBase
             int.TryParse(XmlBaseReader.GetNodeAttribute(node, "Min"), out min);
             int.TryParse(XmlBaseReader.GetNodeAttribute(node, "Max"), out max);
 
-            var editableArrayItem = new EditableArrayItem(grItem as GroupItem)
+            return new EditableArrayItem(grItem as GroupItem)
             {
                 Min = min,
                 Max = max
             };
-
-            return editableArrayItem;
         }
 
         private static object GetArrayIndexItemFromNode(XElement node)
@@ -225,13 +208,11 @@ namespace NetFwBase
             var visibilityStr = XmlBaseReader.GetNodeAttribute(node, "Visibility");
             var visibility = false;
 
-            var editableArrayItem = new ArrayIndexItem(groupItem as GroupItem)
+            return new ArrayIndexItem(groupItem as GroupItem)
             {
                 ArrItem = arrayItem,
                 Visibility = string.IsNullOrEmpty(visibilityStr) || !bool.TryParse(visibilityStr, out visibility) ? false : visibility,
             };
-
-            return editableArrayItem;
         }
 
         private object GetGroupFromNode(XElement node)
@@ -255,7 +236,7 @@ namespace NetFwBase
             var handler = XmlBaseReader.GetNodeAttribute(node, "Handler");
             if (string.IsNullOrEmpty(handler)) handler = "DefaultHandler";
 
-            var group = new Group
+            return new Group
                                 {
                                     Name = name,
                                     Panel = panel,
@@ -265,8 +246,6 @@ namespace NetFwBase
                                     Handler = handler,
                                     Items = GetNodes(node)
                                 };
-
-            return group;
         }
 
         private object GetCatFromNode(XElement node)
@@ -279,7 +258,7 @@ namespace NetFwBase
             if (string.IsNullOrEmpty(handler)) handler = "DefaultHandler";
             var reset = XmlBaseReader.GetNodeAttribute(node, "Reset");
 
-            var cat = new Category
+            return new Category
                                 {
                                     Name = name,
                                     Path = path,
@@ -288,8 +267,6 @@ namespace NetFwBase
                                     Items = GetNodes(node),
                                     Reset = reset
                                 };
-
-            return cat;
         }
     }
 }
