@@ -207,13 +207,13 @@ namespace NetFwBase
             return result;
         }
 
-        public static string GetNodeElement(XContainer element, string elenment)
+        public static string GetNodeElement(XContainer element, string elementName)
         {
             var result = "";
-            var xelenment = element.Element(elenment);
-            if (xelenment != null)
+            var xElement = element.Element(elementName);
+            if (xElement != null)
             {
-                result = xelenment.Value;
+                result = xElement.Value;
             }
             return result;
         }
