@@ -140,7 +140,7 @@ namespace ModemManage.Drivers
         /// The first argument goes to CheckModem as the switch-on command and the second as the
         /// switch-off command. Returns true as soon as one speed gets a positive reply.
         /// </summary>
-        public bool TryConnet(string request, string cmdOn, IRcEvent callbacker)
+        public bool TryConnet(string cmdOn, string cmdOff, IRcEvent callbacker)
         {
             if (_disposed) return false;
 
@@ -150,7 +150,7 @@ namespace ModemManage.Drivers
             // The rate already set is tried first (115200 after OpenComPort), then 57600, 38400
             // and 115200 again. A rate the port refuses is skipped.
             List<int> baudRates = new List<int>() { brLow, brMid, BaudRateInitial };
-            bool result = this.CheckModem(request, cmdOn, callbacker);
+            bool result = this.CheckModem(cmdOn, cmdOff, callbacker);
 
             if (!result)
             {
@@ -161,7 +161,7 @@ namespace ModemManage.Drivers
                     {
                         continue;
                     }
-                    result = CheckModem(request, cmdOn, callbacker);
+                    result = CheckModem(cmdOn, cmdOff, callbacker);
                     if (result)
                         break;
                 }
