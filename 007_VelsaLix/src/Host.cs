@@ -14,9 +14,9 @@ namespace VelsaLix
 
     public class Host : IDisposable
     {
-        private readonly ServiceHost _svc;
-        private readonly ServiceHost _svc2;
-        private ServiceHost _svc3;
+        private readonly ServiceHost _clientPointHost;
+        private readonly ServiceHost _streamPointHost;
+        private ServiceHost _remoteConnectPointHost;
         private bool _disposed;
         
         public Host(AssemblyName asm)
@@ -30,24 +30,24 @@ namespace VelsaLix
             var dispatcher = Dispatcher.CurrentDispatcher;
 
             // static services
-            _svc = new ServiceHost(typeof(ClientPoint));
+            _clientPointHost = new ServiceHost(typeof(ClientPoint));
             // A port already in use on the first host is taken to mean another instance is
             // running; the constructor then throws, and the second host is never created.
             try
             {
-                _svc.Open();
+                _clientPointHost.Open();
             }
             catch (AddressAlreadyInUseException)
             {
                 throw new BraleTraException("NetView is already started");
             }
-            _svc.Faulted += WcfFaultedHandler;
-            _svc.Closed += WcfCloseddHandler;
+            _clientPointHost.Faulted += WcfFaultedHandler;
+            _clientPointHost.Closed += WcfCloseddHandler;
 
-            _svc2 = new ServiceHost(typeof(StreamPoint));
-            _svc2.Open();
-            _svc2.Faulted += WcfFaultedHandler;
-            _svc2.Closed += WcfCloseddHandler;
+            _streamPointHost = new ServiceHost(typeof(StreamPoint));
+            _streamPointHost.Open();
+            _streamPointHost.Faulted += WcfFaultedHandler;
+            _streamPointHost.Closed += WcfCloseddHandler;
         }
 
         static void WcfCloseddHandler(object sender, EventArgs e)
@@ -81,17 +81,17 @@ namespace VelsaLix
             Console.WriteLine("InitAsNetHub " + DateTime.UtcNow.TimeOfDay);
 
             // dynamic services
-            _svc3 = new ServiceHost(typeof (RemoteConnectPoint));
-            _svc3.Open();
-            _svc3.Faulted += WcfFaultedHandler;
-            _svc3.Closed += WcfCloseddHandler;
+            _remoteConnectPointHost = new ServiceHost(typeof (RemoteConnectPoint));
+            _remoteConnectPointHost.Open();
+            _remoteConnectPointHost.Faulted += WcfFaultedHandler;
+            _remoteConnectPointHost.Closed += WcfCloseddHandler;
 
             Hub.Instance.StartServices();
             
             // The echo listener shares the client endpoint's port; with no base address, echo is
             // not started.
-            if (_svc.BaseAddresses.Count <= 0) return;
-            var uri = _svc.BaseAddresses[0];
+            if (_clientPointHost.BaseAddresses.Count <= 0) return;
+            var uri = _clientPointHost.BaseAddresses[0];
             Hub.Instance.UdpEchoStart(uri.Port);
             Console.WriteLine("InitAsNetHub exit " + DateTime.UtcNow.TimeOfDay);
         }
@@ -136,12 +136,12 @@ namespace VelsaLix
 
         public void Close()
         {
-            // The hub is terminated before the hosts close; _svc3 is null unless this runs as a
-            // hub.
+            // The hub is terminated before the hosts close; _remoteConnectPointHost is null unless
+            // this runs as a hub.
             Hub.Instance.Terminate();
-            _svc?.Close();
-            _svc2?.Close();
-            _svc3?.Close();
+            _clientPointHost?.Close();
+            _streamPointHost?.Close();
+            _remoteConnectPointHost?.Close();
         }
 
         public void Dispose()
@@ -156,9 +156,9 @@ namespace VelsaLix
             if (_disposed) return;
             if(disposing)
             {
-                (_svc as IDisposable)?.Dispose();
-                (_svc2 as IDisposable)?.Dispose();
-                (_svc3 as IDisposable)?.Dispose();
+                (_clientPointHost as IDisposable)?.Dispose();
+                (_streamPointHost as IDisposable)?.Dispose();
+                (_remoteConnectPointHost as IDisposable)?.Dispose();
             }
             _disposed = true;
         }
