@@ -91,8 +91,7 @@ namespace VelsaLix
             // The echo listener shares the client endpoint's port; with no base address, echo is
             // not started.
             if (_clientPointHost.BaseAddresses.Count <= 0) return;
-            var uri = _clientPointHost.BaseAddresses[0];
-            Hub.Instance.UdpEchoStart(uri.Port);
+            Hub.Instance.UdpEchoStart(_clientPointHost.BaseAddresses[0].Port);
             Console.WriteLine("InitAsNetHub exit " + DateTime.UtcNow.TimeOfDay);
         }
 
@@ -125,8 +124,7 @@ namespace VelsaLix
             // The first file that fails to delete ends the loop, leaving the rest in place.
             try
             {
-                var f = Directory.GetFiles(Config.CacheDirectoryName);
-                foreach (var s in f)File.Delete(s);
+                foreach (var s in Directory.GetFiles(Config.CacheDirectoryName))File.Delete(s);
             }
             catch (Exception ex)
             {
