@@ -57,8 +57,8 @@ namespace BraleTra.Core
                 return;
             try
             {
-                var l = (TcpListener)ar.AsyncState;
-                var client = l.EndAcceptTcpClient(ar);
+                var listener = (TcpListener)ar.AsyncState;
+                var client = listener.EndAcceptTcpClient(ar);
 
                 var handle = _handleCreator.FactoryMethod(client);
                 handle.SendGreeting();

@@ -59,8 +59,8 @@ namespace BraleTra.Core.Users {
             var userInfo = UserManager.Instance.CheckLogin(login, password);
             if (userInfo != null)
             {
-                var client = OperationContext.Current.GetCallbackChannel<IClientCallback>();
-                var clientSession = new Client(client)
+                var callback = OperationContext.Current.GetCallbackChannel<IClientCallback>();
+                var clientSession = new Client(callback)
                     {
                         Uuid = uuid, 
                         SessionId = OperationContext.Current.SessionId,
