@@ -104,10 +104,10 @@ namespace NetView
         public void InstantinateNetView()
         {
             new NetControlLibrary.NetView(new CultureInfo(BraleTra.Config.Instance.CurrentLocale));
-            ((Window)NetControlLibrary.NetView.Instance).Show();
+            NetControlLibrary.NetView.Instance.Show();
 
             NetControlLibrary.NetView.Instance.LocaleChange += LocaleChange;
-            ((Window)NetControlLibrary.NetView.Instance).Closed += WindowClosed;
+            NetControlLibrary.NetView.Instance.Closed += WindowClosed;
         }
 
         private bool _localeChanged;
@@ -126,7 +126,7 @@ namespace NetView
             // view is being replaced.
             _localeChanged = true;
 
-            ((Window)NetControlLibrary.NetView.Instance).Close();
+            NetControlLibrary.NetView.Instance.Close();
 
             InstantinateNetView();
         }
