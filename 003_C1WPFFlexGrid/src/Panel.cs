@@ -153,7 +153,7 @@ namespace C1.WPF.FlexGrid
             // letting callers tell "nothing measured" from a real width.
             double rtn = -1;
             if (allCells)
-            { // expensive: enumerate all cells by creating them temporarily (VST24032)
+            { // expensive: enumerate all cells by creating them temporarily
                 // Widens the view range to the whole panel while measuring so merge lookups can
                 // span beyond the visible area; UpdateViewRange below restores it.
                 _viewRange = new CellRange(0, 0, Rows.Count - 1, Columns.Count - 1);
@@ -220,7 +220,7 @@ namespace C1.WPF.FlexGrid
             // -1 means no cell was measured, the same convention as AutoSizeColumn.
             double rtn = -1;
             if (allCells)
-            { // expensive: enumerate all cells by creating them temporarily (VST24032)
+            { // expensive: enumerate all cells by creating them temporarily
                 // Unlike AutoSizeColumn, the view range is not widened here, so merged ranges are
                 // limited by the current view.
                 for (int c = 0; c < Columns.Count; c++)
@@ -611,7 +611,6 @@ namespace C1.WPF.FlexGrid
                 _rows.GetItemSize(row));
 
             // clip to actual view area
-            // TFS Issue 38524
             if (clipToView)
             {
                 // Pulls the top and left edges of a scrolled cell in to the frozen boundary so it
