@@ -863,9 +863,9 @@ namespace C1.WPF {
 			if (Zoom.IsFixed) {
 				zoom = (double)Zoom.Value;
 			} else if (Zoom.IsOneItem) {
-				zoom = (double)OneItemZoom;
+				zoom = OneItemZoom;
 			} else {
-				zoom = (double)FillZoom;
+				zoom = FillZoom;
 			}
 
 			// The transform and measure are only touched when the zoom value changes, so calling
@@ -895,7 +895,7 @@ namespace C1.WPF {
 
 				// An uncomputable fill zoom falls back to 1 before clamping. The cached value
 				// stays unclamped, so new minimum or maximum limits apply without recomputing.
-				return (double)Math.Max(ActualMinZoom, Math.Min(ActualMaxZoom, _fillZoom ?? 1));
+				return Math.Max(ActualMinZoom, Math.Min(ActualMaxZoom, _fillZoom ?? 1));
 			}
 		}
 
@@ -908,7 +908,7 @@ namespace C1.WPF {
 					_oneItemZoom = GetOneItemZoom();
 				}
 
-				return (double)Math.Max(ActualMinZoom, Math.Min(ActualMaxZoom, _oneItemZoom ?? 1));
+				return Math.Max(ActualMinZoom, Math.Min(ActualMaxZoom, _oneItemZoom ?? 1));
 			}
 		}
 
@@ -1077,7 +1077,7 @@ namespace C1.WPF {
 			// This drops children the generator no longer knows, for example after items are
 			// removed. It runs even while zooming.
 			for (int i = Children.Count - 1; i >= 0; i--) {
-				var child = (UIElement)Children[i];
+				var child = Children[i];
 				var position = GeneratorForPanel.IndexFromContainer(child);
 
 				if (position == -1) {

@@ -837,10 +837,10 @@ namespace C1.WPF.FlexGrid
             // Grid attached properties record the cell position and span; spans use Math.Abs so
             // they stay positive.
             Debug.Assert(rng.IsValid);
-            cell.SetValue(System.Windows.Controls.Grid.RowProperty, (int)rng.TopRow);
-            cell.SetValue(System.Windows.Controls.Grid.ColumnProperty, (int)rng.LeftColumn);
-            cell.SetValue(System.Windows.Controls.Grid.RowSpanProperty, (int)Math.Abs(rng.RowSpan));
-            cell.SetValue(System.Windows.Controls.Grid.ColumnSpanProperty, (int)Math.Abs(rng.ColumnSpan));
+            cell.SetValue(System.Windows.Controls.Grid.RowProperty, rng.TopRow);
+            cell.SetValue(System.Windows.Controls.Grid.ColumnProperty, rng.LeftColumn);
+            cell.SetValue(System.Windows.Controls.Grid.RowSpanProperty, Math.Abs(rng.RowSpan));
+            cell.SetValue(System.Windows.Controls.Grid.ColumnSpanProperty, Math.Abs(rng.ColumnSpan));
             Children.Add(cell);
             _cells[rng] = cell;
         }

@@ -270,7 +270,7 @@ namespace SpectrumControls {
         /// ArgumentNullException through Invoke. In that case Cashed is not set.
         /// </summary>
         public void FileLoaded(ReceiverSpectrumBase receiverSpectrum) {
-            Dispatcher.Invoke(new Action(() => ShowPlots((object)receiverSpectrum as ReceiverSpectrum)));
+            Dispatcher.Invoke(new Action(() => ShowPlots(receiverSpectrum as ReceiverSpectrum)));
             Cashed = true;
         }
 
