@@ -591,8 +591,7 @@ namespace C1.WPF.FlexGrid
             double dy = Rows.IsFrozen(row) ? 0 : _scrollPos.Y;
 
             // honor row groups or not
-            bool rowgroupHeadesFrozen = false;
-            rowgroupHeadesFrozen = _grid.AreRowGroupHeadersFrozen;
+            bool rowgroupHeadesFrozen = _grid.AreRowGroupHeadersFrozen;
             if (honorGroups && this.CellType == CellType.Cell &&
                 Rows[row] is GroupRow)
             {
@@ -688,8 +687,7 @@ namespace C1.WPF.FlexGrid
             // reset cells dictionary
             _showCells.Clear();
 
-            bool rowgroupHeadesFrozen = false;
-            rowgroupHeadesFrozen = _grid.AreRowGroupHeadersFrozen;
+            bool rowgroupHeadesFrozen = _grid.AreRowGroupHeadersFrozen;
             
             // With frozen group headers and no child-items property, group rows are laid out from
             // column 0 so their header remains visible while scrolled.
@@ -880,16 +878,12 @@ namespace C1.WPF.FlexGrid
         internal HitTestInfo(C1FlexGrid grid, RoutedEventArgs e)
         {
             _me = e;
-            Point pt = new Point();
-            pt = C1InputEventArgs.GetPosition(e, grid);
-            Initialize(grid, pt);
+            Initialize(grid, C1InputEventArgs.GetPosition(e, grid));
         }
         internal HitTestInfo(GridPanel panel, RoutedEventArgs e)
         {
             _me = e;
-            Point pt = new Point();
-            pt = C1InputEventArgs.GetPosition(e, panel);
-            Initialize(panel, pt);
+            Initialize(panel, C1InputEventArgs.GetPosition(e, panel));
         }
         internal HitTestInfo(C1FlexGrid grid, Point pt)
         {
