@@ -25,9 +25,9 @@ namespace AuxControls
         public static bool DeleteAllConfirmation(int filesCount)
         {
             var res = false;
-            var dlg = ShowConfirmationMessageBox(
+            var answer = ShowConfirmationMessageBox(
                 string.Format(CultureInfo.CurrentCulture, Properties.Resources.AllFilesDeleteConfirmation, filesCount));
-            if (dlg == MessageBoxResult.Yes)
+            if (answer == MessageBoxResult.Yes)
             {
                 res = LongRemovalOperation(filesCount);
             }
@@ -133,13 +133,13 @@ namespace AuxControls
         /// </summary>
         public static string GetNewSaveFolderPath(string rootFolder)
         {
-            var result = new System.Windows.Forms.FolderBrowserDialog
+            var dlg = new System.Windows.Forms.FolderBrowserDialog
             {
                 RootFolder = Environment.SpecialFolder.MyPictures
             };
-            if (result.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                return result.SelectedPath;
+                return dlg.SelectedPath;
             }
             return string.Empty;
         }

@@ -930,37 +930,37 @@ namespace C1.WPF {
 		/// Calculates the fill zoom needed so the content fits exactly in the possible size of the list.
 		/// </summary>
 		private double? GetFillZoom() {
-			var zoom = 0.0;
+			var itemLength = 0.0;
 			// checks whether the items seem to have a fixed or proportional content
 			if (NonScrollingLength > 0) {
-				zoom = NonScrollingLength;
+				itemLength = NonScrollingLength;
 			} else if (Orientation == Orientation.Vertical) {
 				if (double.IsNaN(ItemWidth) || double.IsInfinity(ItemWidth)) {
-					zoom = EstimatedItemSize.Width;
+					itemLength = EstimatedItemSize.Width;
 				} else {
-					zoom = ItemWidth;
+					itemLength = ItemWidth;
 				}
 			} else {
 				if (double.IsNaN(ItemHeight) || double.IsInfinity(ItemHeight)) {
-					zoom = EstimatedItemSize.Height;
+					itemLength = EstimatedItemSize.Height;
 				} else {
-					zoom = ItemHeight;
+					itemLength = ItemHeight;
 				}
 			}
 
-			if (zoom > 0 && ScrollViewer!=null) {
+			if (itemLength > 0 && ScrollViewer!=null) {
 				if (Orientation == Orientation.Vertical) {
 					var width = ScrollViewer.ActualWidth - (Padding.Left + Padding.Right);
 					if (width > 0) {
 						// This scales the widest item to fill the padded width. For example, an
 						// 800 wide viewer with 20 total padding and 390 wide items gives 780 / 390
 						// = 2.
-						return width / zoom;
+						return width / itemLength;
 					}
 				} else {
 					var height = ScrollViewer.ActualHeight - (Padding.Top + Padding.Bottom);
 					if (height > 0) {
-						return height / zoom;
+						return height / itemLength;
 					}
 				}
 			}
@@ -972,35 +972,35 @@ namespace C1.WPF {
 		/// Calculates the one item zoom needed so the content fits exactly one item on the scrolling direction.
 		/// </summary>
 		private double? GetOneItemZoom() {
-			var zoom = 0.0;
+			var itemLength = 0.0;
 
 			if (Orientation == Orientation.Vertical) {
 				if (double.IsNaN(ItemHeight) || double.IsInfinity(ItemHeight)) {
-					zoom = EstimatedItemSize.Height;
+					itemLength = EstimatedItemSize.Height;
 				} else {
-					zoom = ItemHeight;
+					itemLength = ItemHeight;
 				}
 			} else {
 				if (double.IsNaN(ItemWidth) || double.IsInfinity(ItemWidth)) {
-					zoom = EstimatedItemSize.Width;
+					itemLength = EstimatedItemSize.Width;
 				} else {
-					zoom = ItemWidth;
+					itemLength = ItemWidth;
 				}
 			}
 
-			if (zoom > 0 && ScrollViewer!=null) {
+			if (itemLength > 0 && ScrollViewer!=null) {
 				if (Orientation == Orientation.Vertical) {
 					var height = ScrollViewer.ActualHeight;
 					if (height > 0) {
 						// This scales one item to fill the viewer along the scrolling axis. For
 						// example, a 600 high viewer and 300 high items give 2. Padding is not
 						// subtracted here.
-						return height / zoom;
+						return height / itemLength;
 					}
 				} else {
 					var width = ScrollViewer.ActualWidth;
 					if (width > 0) {
-						return width / zoom;
+						return width / itemLength;
 					}
 				}
 			}

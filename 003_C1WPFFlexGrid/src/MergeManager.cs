@@ -70,8 +70,8 @@ namespace C1.WPF.FlexGrid
             // don't merge the new row template or the item being added
             if (row is NewRowTemplate)
                 return rng;
-            var view2 = grid.CollectionView as IEditableCollectionView;
-            object item = view2 != null ? view2.CurrentAddItem : null;
+            var editableView = grid.CollectionView as IEditableCollectionView;
+            object item = editableView != null ? editableView.CurrentAddItem : null;
             if (item != null && Object.Equals(item, row.DataItem))
                 return rng;
 

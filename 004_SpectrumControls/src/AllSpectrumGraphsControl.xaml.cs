@@ -286,13 +286,13 @@ namespace SpectrumControls {
             if (DataContext == null) {
                 return;
             }
-            string folder1 = UIUtilities.GetNewSaveFolderPath(Environment.SpecialFolder.MyPictures.ToString());
-            if (String.IsNullOrEmpty(folder1)) {
+            string baseFolder = UIUtilities.GetNewSaveFolderPath(Environment.SpecialFolder.MyPictures.ToString());
+            if (String.IsNullOrEmpty(baseFolder)) {
                 return;
             }
-            string folder2 = Path.Combine(folder1, folder);
-            if (!Directory.Exists(folder2)) {
-                Directory.CreateDirectory(folder2);
+            string plotsFolder = Path.Combine(baseFolder, folder);
+            if (!Directory.Exists(plotsFolder)) {
+                Directory.CreateDirectory(plotsFolder);
             }
             // Remembers the current selection so it can be restored after every item has been
             // cycled through.
@@ -312,7 +312,7 @@ namespace SpectrumControls {
                     var ctrl = frameworkElement as SpectrumC1ChartControl;
                     if (ctrl != null) {
                         // The chart's Tag is used as the image name inside the target folder.
-                        ctrl.SavePlot(folder2, frameworkElement.Tag.ToString());
+                        ctrl.SavePlot(plotsFolder, frameworkElement.Tag.ToString());
                     }
                 }
                 // Each item is unselected again before the next one, so only one item is treated
