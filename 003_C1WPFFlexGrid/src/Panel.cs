@@ -153,7 +153,7 @@ namespace C1.WPF.FlexGrid
             // letting callers tell "nothing measured" from a real width.
             double rtn = -1;
             if (allCells)
-            { // expensive: enumerate all cells by creating them temporarily (VST24032)
+            { // expensive: enumerate all cells by creating them temporarily
                 // Widens the view range to the whole panel while measuring so merge lookups can
                 // span beyond the visible area; UpdateViewRange below restores it.
                 _viewRange = new CellRange(0, 0, Rows.Count - 1, Columns.Count - 1);
@@ -220,7 +220,7 @@ namespace C1.WPF.FlexGrid
             // -1 means no cell was measured, the same convention as AutoSizeColumn.
             double rtn = -1;
             if (allCells)
-            { // expensive: enumerate all cells by creating them temporarily (VST24032)
+            { // expensive: enumerate all cells by creating them temporarily
                 // Unlike AutoSizeColumn, the view range is not widened here, so merged ranges are
                 // limited by the current view.
                 for (int c = 0; c < Columns.Count; c++)
@@ -591,8 +591,7 @@ namespace C1.WPF.FlexGrid
             double dy = Rows.IsFrozen(row) ? 0 : _scrollPos.Y;
 
             // honor row groups or not
-            bool rowgroupHeadesFrozen = false;
-            rowgroupHeadesFrozen = _grid.AreRowGroupHeadersFrozen;
+            bool rowgroupHeadesFrozen = _grid.AreRowGroupHeadersFrozen;
             if (honorGroups && this.CellType == CellType.Cell &&
                 Rows[row] is GroupRow)
             {
@@ -611,7 +610,6 @@ namespace C1.WPF.FlexGrid
                 _rows.GetItemSize(row));
 
             // clip to actual view area
-            // TFS Issue 38524
             if (clipToView)
             {
                 // Pulls the top and left edges of a scrolled cell in to the frozen boundary so it
@@ -689,8 +687,7 @@ namespace C1.WPF.FlexGrid
             // reset cells dictionary
             _showCells.Clear();
 
-            bool rowgroupHeadesFrozen = false;
-            rowgroupHeadesFrozen = _grid.AreRowGroupHeadersFrozen;
+            bool rowgroupHeadesFrozen = _grid.AreRowGroupHeadersFrozen;
             
             // With frozen group headers and no child-items property, group rows are laid out from
             // column 0 so their header remains visible while scrolled.
@@ -838,10 +835,10 @@ namespace C1.WPF.FlexGrid
             // Grid attached properties record the cell position and span; spans use Math.Abs so
             // they stay positive.
             Debug.Assert(rng.IsValid);
-            cell.SetValue(System.Windows.Controls.Grid.RowProperty, (int)rng.TopRow);
-            cell.SetValue(System.Windows.Controls.Grid.ColumnProperty, (int)rng.LeftColumn);
-            cell.SetValue(System.Windows.Controls.Grid.RowSpanProperty, (int)Math.Abs(rng.RowSpan));
-            cell.SetValue(System.Windows.Controls.Grid.ColumnSpanProperty, (int)Math.Abs(rng.ColumnSpan));
+            cell.SetValue(System.Windows.Controls.Grid.RowProperty, rng.TopRow);
+            cell.SetValue(System.Windows.Controls.Grid.ColumnProperty, rng.LeftColumn);
+            cell.SetValue(System.Windows.Controls.Grid.RowSpanProperty, Math.Abs(rng.RowSpan));
+            cell.SetValue(System.Windows.Controls.Grid.ColumnSpanProperty, Math.Abs(rng.ColumnSpan));
             Children.Add(cell);
             _cells[rng] = cell;
         }
@@ -881,16 +878,12 @@ namespace C1.WPF.FlexGrid
         internal HitTestInfo(C1FlexGrid grid, RoutedEventArgs e)
         {
             _me = e;
-            Point pt = new Point();
-            pt = C1InputEventArgs.GetPosition(e, grid);
-            Initialize(grid, pt);
+            Initialize(grid, C1InputEventArgs.GetPosition(e, grid));
         }
         internal HitTestInfo(GridPanel panel, RoutedEventArgs e)
         {
             _me = e;
-            Point pt = new Point();
-            pt = C1InputEventArgs.GetPosition(e, panel);
-            Initialize(panel, pt);
+            Initialize(panel, C1InputEventArgs.GetPosition(e, panel));
         }
         internal HitTestInfo(C1FlexGrid grid, Point pt)
         {
