@@ -79,25 +79,25 @@ namespace BraleTra.ServiceTypes
                             break;
 
                         case "VG": //Velocity coordinates
-                            var pos = epochPair.Value.Fields;
+                            var velocity = epochPair.Value.Fields;
                             // Only the first two components are combined into a horizontal
                             // magnitude: 3 and 4 give 5.
-                            var distPos = Math.Sqrt(
-                                Math.Pow(Double.Parse(pos[0], CultureInfo.InvariantCulture), 2) +
-                                Math.Pow(Double.Parse(pos[1], CultureInfo.InvariantCulture), 2));
-                            ei.Vel = Math.Round(distPos, 8).ToString(CultureInfo.InvariantCulture);
+                            var speed = Math.Sqrt(
+                                Math.Pow(Double.Parse(velocity[0], CultureInfo.InvariantCulture), 2) +
+                                Math.Pow(Double.Parse(velocity[1], CultureInfo.InvariantCulture), 2));
+                            ei.Vel = Math.Round(speed, 8).ToString(CultureInfo.InvariantCulture);
                             break;
 
                         case "SG": //RMS
-                            var pos00 = epochPair.Value.Fields;
+                            var rms = epochPair.Value.Fields;
                             // The position RMS combines fields 0 and 1, and the velocity RMS below
                             // combines fields 2 and 3, each as a root sum of squares.
-                            var distPos1 = Math.Sqrt(
-                                Math.Pow(Double.Parse(pos00[0], CultureInfo.InvariantCulture), 2) + 
-                                Math.Pow(Double.Parse(pos00[1], CultureInfo.InvariantCulture), 2));
-                            ei.RmsPos = Math.Round(distPos1, 8).ToString(CultureInfo.InvariantCulture);
-                            var distVel = Math.Sqrt(Math.Pow(Double.Parse(pos00[2], CultureInfo.InvariantCulture), 2) +
-                                                    Math.Pow(Double.Parse(pos00[3], CultureInfo.InvariantCulture), 2));
+                            var distPos = Math.Sqrt(
+                                Math.Pow(Double.Parse(rms[0], CultureInfo.InvariantCulture), 2) + 
+                                Math.Pow(Double.Parse(rms[1], CultureInfo.InvariantCulture), 2));
+                            ei.RmsPos = Math.Round(distPos, 8).ToString(CultureInfo.InvariantCulture);
+                            var distVel = Math.Sqrt(Math.Pow(Double.Parse(rms[2], CultureInfo.InvariantCulture), 2) +
+                                                    Math.Pow(Double.Parse(rms[3], CultureInfo.InvariantCulture), 2));
                             ei.RmsVel = Math.Round(distVel, 8).ToString(CultureInfo.InvariantCulture);
                             break;
 
@@ -302,22 +302,22 @@ namespace BraleTra.ServiceTypes
                             var solType1 = GetSolution2(bl[9]);
                             var solType2 = GetSolution2(bl[10]);
 
-                            var nEnh = Double.Parse(bl[12], CultureInfo.InvariantCulture);
-                            var nEnd1 = Double.Parse(bl[13], CultureInfo.InvariantCulture);
-                            var nEnD2 = Double.Parse(bl[14], CultureInfo.InvariantCulture);
-                            var distReach0 = Double.Parse(bl[15], CultureInfo.InvariantCulture);
-                            var distBywider0 = Double.Parse(bl[16], CultureInfo.InvariantCulture);
-                            var distHight0 = Double.Parse(bl[17], CultureInfo.InvariantCulture);
-                            var distReach1 = Double.Parse(bl[18], CultureInfo.InvariantCulture);
-                            var distBywider1 = Double.Parse(bl[19], CultureInfo.InvariantCulture);
-                            var distHight1 = Double.Parse(bl[20], CultureInfo.InvariantCulture);
+                            var distReach0 = Double.Parse(bl[12], CultureInfo.InvariantCulture);
+                            var distBywider0 = Double.Parse(bl[13], CultureInfo.InvariantCulture);
+                            var distHight0 = Double.Parse(bl[14], CultureInfo.InvariantCulture);
+                            var distReach1 = Double.Parse(bl[15], CultureInfo.InvariantCulture);
+                            var distBywider1 = Double.Parse(bl[16], CultureInfo.InvariantCulture);
+                            var distHight1 = Double.Parse(bl[17], CultureInfo.InvariantCulture);
+                            var distReach2 = Double.Parse(bl[18], CultureInfo.InvariantCulture);
+                            var distBywider2 = Double.Parse(bl[19], CultureInfo.InvariantCulture);
+                            var distHight2 = Double.Parse(bl[20], CultureInfo.InvariantCulture);
 
                             ei.Orientation.Bl1Info = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}, {3}, {4}", "AB",
-                                solType0, nEnh, nEnd1, nEnD2);
+                                solType0, distReach0, distBywider0, distHight0);
                             ei.Orientation.Bl2Info = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}, {3}, {4}", "AC",
-                                solType1, distReach0, distBywider0, distHight0);
+                                solType1, distReach1, distBywider1, distHight1);
                             ei.Orientation.Bl3Info = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}, {3}, {4}", "AD",
-                                solType2, distReach1, distBywider1, distHight1);
+                                solType2, distReach2, distBywider2, distHight2);
 
                             break;
 
