@@ -125,8 +125,7 @@ namespace BraleTra.ServiceTypes
                         case "RD": //Date
                             var date = epochPair.Value.Fields;
                             // The three date fields are joined with dots in the order they arrive.
-                            var currentDate = string.Format(CultureInfo.InvariantCulture, "{0}.{1}.{2}", date[0], date[1], date[2]);
-                            ei.RDate = currentDate;
+                            ei.RDate = string.Format(CultureInfo.InvariantCulture, "{0}.{1}.{2}", date[0], date[1], date[2]);
                             break;
 
                         case "TO":
@@ -275,22 +274,14 @@ namespace BraleTra.ServiceTypes
 
                         case "AR": //Orientation
                             var orient = epochPair.Value.Fields;
-                            var time1 = int.Parse(orient[0], CultureInfo.InvariantCulture); //Time (seconds)
-                            ei.Orientation.Time = time1;
-                            var pit = Double.Parse(orient[1], CultureInfo.InvariantCulture); //Pitch (degrees)
-                            ei.Orientation.Pitch = pit;
-                            var rol = Double.Parse(orient[2], CultureInfo.InvariantCulture); //Roll (degrees)
-                            ei.Orientation.Roll = rol;
-                            var heading = Double.Parse(orient[3], CultureInfo.InvariantCulture); //Heading (degrees)
-                            ei.Orientation.Heading = heading;
-                            var rmsPit = Double.Parse(orient[4], CultureInfo.InvariantCulture); //Pitch (rms)
-                            ei.Orientation.RmsPitch = rmsPit;
-                            var rmsRoll = Double.Parse(orient[5], CultureInfo.InvariantCulture); //Roll (rms)
-                            ei.Orientation.RmsRoll = rmsRoll;
-                            var rmsHead = Double.Parse(orient[6], CultureInfo.InvariantCulture); //Heading (rms)
-                            ei.Orientation.RmsHeading = rmsHead;
-                            var flag = byte.Parse(orient[7], CultureInfo.InvariantCulture); //Solution flag
-                            ei.Orientation.Flag = flag;
+                            ei.Orientation.Time = int.Parse(orient[0], CultureInfo.InvariantCulture); //Time (seconds)
+                            ei.Orientation.Pitch = Double.Parse(orient[1], CultureInfo.InvariantCulture); //Pitch (degrees)
+                            ei.Orientation.Roll = Double.Parse(orient[2], CultureInfo.InvariantCulture); //Roll (degrees)
+                            ei.Orientation.Heading = Double.Parse(orient[3], CultureInfo.InvariantCulture); //Heading (degrees)
+                            ei.Orientation.RmsPitch = Double.Parse(orient[4], CultureInfo.InvariantCulture); //Pitch (rms)
+                            ei.Orientation.RmsRoll = Double.Parse(orient[5], CultureInfo.InvariantCulture); //Roll (rms)
+                            ei.Orientation.RmsHeading = Double.Parse(orient[6], CultureInfo.InvariantCulture); //Heading (rms)
+                            ei.Orientation.Flag = byte.Parse(orient[7], CultureInfo.InvariantCulture); //Solution flag
                             break;
 
                         case "mr":
@@ -325,14 +316,11 @@ namespace BraleTra.ServiceTypes
 
                         case "ha":
                             var ha = epochPair.Value.Fields;
-                            var heading1 = Double.Parse(ha[0], CultureInfo.InvariantCulture);
-                            ei.Orientation.Heading = heading1;
-                            var pitch1 = Double.Parse(ha[1], CultureInfo.InvariantCulture);
-                            ei.Orientation.Pitch = pitch1;
+                            ei.Orientation.Heading = Double.Parse(ha[0], CultureInfo.InvariantCulture);
+                            ei.Orientation.Pitch = Double.Parse(ha[1], CultureInfo.InvariantCulture);
                             // In this older message the third field is passed through the
                             // solution-type mapping and shown as the first baseline text.
-                            var baseLen = GetSolution2(ha[2]);
-                            ei.Orientation.Bl1Info = baseLen;
+                            ei.Orientation.Bl1Info = GetSolution2(ha[2]);
                             break;
 
                             #endregion

@@ -133,10 +133,9 @@ namespace BraleTra.ServiceTypes
                 {
                     case SatSystem.GLO:
                     {
-                        int f = Num;
                         // A GLONASS slot of 255 shows as "?", e.g. Num 255 and Freq -3 gives
                         // "?/-3"; Replace also hits "255" inside larger numbers.
-                        return f.ToString(CultureInfo.InvariantCulture).Replace("255", "?") + "/" + Freq;
+                        return Num.ToString(CultureInfo.InvariantCulture).Replace("255", "?") + "/" + Freq;
                     }
                     default:
                         return Num.ToString(CultureInfo.InvariantCulture);

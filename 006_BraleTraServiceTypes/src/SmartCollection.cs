@@ -59,9 +59,7 @@ namespace BraleTra.ServiceTypes
                 // Notification must resume before the Reset is raised, otherwise the Reset itself
                 // would be suppressed.
                 ResumeCollectionChangeNotification();
-                NotifyCollectionChangedEventArgs changeNotificationEventArgs = 
-                    new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset);
-                OnCollectionChanged(changeNotificationEventArgs);
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
         }
 
@@ -87,9 +85,7 @@ namespace BraleTra.ServiceTypes
             {
                 ResumeCollectionChangeNotification();
 
-                NotifyCollectionChangedEventArgs changeNotificationEventArgs 
-                    = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset);
-                OnCollectionChanged(changeNotificationEventArgs);
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
         }
 
