@@ -32,7 +32,7 @@ namespace BraleTra.ServiceTypes
         {
             // A fresh three-slot array is set up before copying, so the copy does not start out
             // sharing the default array.
-            return CopySettingProperties(new DoubleOptionArgument { Values = new double[3] }) as DoubleOptionArgument;
+            return CopySettingProperties(new DoubleOptionArgument { Values = new double[3] });
         }
     }
 }

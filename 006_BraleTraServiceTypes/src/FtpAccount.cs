@@ -106,7 +106,7 @@ namespace BraleTra.ServiceTypes
         {
             // The copy is built on a new account, so any field that CopySettingProperties does not
             // copy keeps its constructor default, such as 4 connections.
-            return CopySettingProperties(new FtpAccount()) as FtpAccount;
+            return CopySettingProperties(new FtpAccount());
         }
 
         /// <summary>

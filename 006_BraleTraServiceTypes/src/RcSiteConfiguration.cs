@@ -271,7 +271,7 @@ namespace BraleTra.ServiceTypes
         /// </summary>
         public override EditedSettings CopySettings()
         {
-            return CopySettingProperties(new RcSiteConfiguration()) as RcSiteConfiguration;
+            return CopySettingProperties(new RcSiteConfiguration());
         }
 
         public string AntennaString
@@ -386,7 +386,7 @@ namespace BraleTra.ServiceTypes
 
         public override EditedSettings CopySettings()
         {
-            return CopySettingProperties(new RcUserSettings()) as RcUserSettings;
+            return CopySettingProperties(new RcUserSettings());
         }
     }
 }

@@ -65,7 +65,7 @@ namespace BraleTra.ServiceTypes
         /// </summary>
 		public override EditedSettings CopySettings()
 		{
-			return CopySettingProperties(new RinexSettings()) as RinexSettings;
+			return CopySettingProperties(new RinexSettings());
 		}
     }
 }

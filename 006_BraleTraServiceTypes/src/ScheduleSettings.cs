@@ -40,7 +40,7 @@ namespace BraleTra.ServiceTypes
       if (Tasks != null)
         obj.Tasks = new TaskSettings[Tasks.Length];
 
-      return CopySettingProperties(obj) as TaskTemplate;
+      return CopySettingProperties(obj);
     }
   }
     
@@ -66,7 +66,7 @@ namespace BraleTra.ServiceTypes
     
     public override EditedSettings CopySettings()
     {
-      return CopySettingProperties(new TaskSettings()) as TaskSettings;
+      return CopySettingProperties(new TaskSettings());
     }
   }
 }

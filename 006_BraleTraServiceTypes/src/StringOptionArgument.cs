@@ -31,7 +31,7 @@ namespace BraleTra.ServiceTypes
         {
             // A fresh two-slot array is set up before copying, so the copy does not start out
             // sharing the default array.
-            return CopySettingProperties(new StringOptionArgument { Values = new string[2] }) as StringOptionArgument;
+            return CopySettingProperties(new StringOptionArgument { Values = new string[2] });
         }
     }
 }

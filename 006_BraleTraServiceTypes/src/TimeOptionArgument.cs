@@ -40,7 +40,7 @@ namespace BraleTra.ServiceTypes
         {
             // The new target gets its own construction-time value, which CopySettingProperties may
             // then overwrite.
-            return CopySettingProperties(new TimeOptionArgument()) as TimeOptionArgument;
+            return CopySettingProperties(new TimeOptionArgument());
         }
     }
 }
