@@ -466,18 +466,18 @@ namespace BraleTra.ServiceTypes
                 // When Pg is false the result is empty even though the stored coordinates are
                 // still readable through DecLatDouble and DecLonDouble.
                 if (!Pg) return string.Empty;
-                double a;
+                double altitude;
                 // Height is added only when Alt parses as a number under the invariant culture
                 // with NumberStyles.Any. Otherwise only the two coordinates are shown. For
                 // example, Alt "12.3456" prints as "H:12.35m".
-                return double.TryParse(Alt, NumberStyles.Any, CultureInfo.InvariantCulture, out a)
+                return double.TryParse(Alt, NumberStyles.Any, CultureInfo.InvariantCulture, out altitude)
                            ? string.Format(CultureInfo.InvariantCulture, "{0} {1} H:{2:0.00}m",
                                            Coordinates.DDtoDMS(DecLatDouble,
                                                                Coordinates.CoordinateType.
                                                                    Latitude, 2),
                                            Coordinates.DDtoDMS(DecLonDouble,
                                                                Coordinates.CoordinateType.
-                                                                   Longitude, 2), a)
+                                                                   Longitude, 2), altitude)
                            : string.Format(CultureInfo.InvariantCulture, "{0} {1}", Coordinates.DDtoDMS(
                                DecLatDouble, Coordinates.CoordinateType.Latitude, 2),
                                            Coordinates.DDtoDMS(DecLonDouble,

@@ -28,11 +28,11 @@ namespace BraleTra.ServiceTypes
                 throw new ArgumentException("copySettings type mismatches.");
 
             var properties = copySettings.GetType().GetProperties();
-            var properties1 = GetType().GetProperties();
+            var sourceProperties = GetType().GetProperties();
 
             // Properties are matched by name; the inner break stops after the first match, so each
             // property is copied once.
-            foreach (var propertyInfo in properties1)
+            foreach (var propertyInfo in sourceProperties)
             {
                 foreach (var info in properties)
                 {

@@ -48,15 +48,15 @@ namespace BraleTra.ServiceTypes
             }
         }
 
-        private string GenerateString(string someString)
+        private string GenerateString(string resourceKey)
         {
             Type resourceType = typeof (LocalResources.Properties.Resources);
-            var itemName = resourceType.GetProperty(someString);
-            if (itemName != null)
+            var property = resourceType.GetProperty(resourceKey);
+            if (property != null)
             {
                 // GetValue(null) works only for a static property, and the cast throws if the
                 // property is not a string.
-                return (string)itemName.GetValue(null);
+                return (string)property.GetValue(null);
             }
 
             return string.Empty;

@@ -134,8 +134,8 @@ namespace BraleTra.ServiceTypes
             {
                 // COMPASS is skipped because BDS already yields the same signals, which avoids
                 // duplicate pairs; UNKN is skipped because it has no signals.
-                var nonVisiable = systems.Where(s => s != SatSystem.COMPASS && s != SatSystem.UNKN);
-                foreach (var sys in nonVisiable)
+                var visibleSystems = systems.Where(s => s != SatSystem.COMPASS && s != SatSystem.UNKN);
+                foreach (var sys in visibleSystems)
                 {
                     var signals = Enum.GetValues(typeof(Signal)) as IEnumerable<Signal>;
                     if (signals != null)

@@ -76,9 +76,9 @@ namespace BraleTra.ServiceTypes
             var rootAttr = new XmlRootAttribute(root);
 
             var serializer = new XmlSerializer(type, rootAttr);
-            var writer1 = new XmlTextWriter(writer);
+            var xmlWriter = new XmlTextWriter(writer);
 
-            serializer.Serialize(writer1, obj);
+            serializer.Serialize(xmlWriter, obj);
 
             return sb.ToString();
         }

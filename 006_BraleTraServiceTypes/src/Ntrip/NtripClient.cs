@@ -148,12 +148,12 @@ namespace BraleTra.ServiceTypes.Ntrip
             var match = regEx.Match(gga);
             if (match.Groups.Count == 4)
             {
-                var latCrd = double.Parse(match.Groups[1].ToString(), CultureInfo.InvariantCulture) +
+                var coordinate = double.Parse(match.Groups[1].ToString(), CultureInfo.InvariantCulture) +
                                double.Parse(match.Groups[2].ToString(), CultureInfo.InvariantCulture)/60.0;
                 var hemisphere = match.Groups[3].ToString();
                 if (hemisphere == "N" || hemisphere == "E")
-                    return latCrd;
-                return -latCrd;
+                    return coordinate;
+                return -coordinate;
             }
             return 0.0;
         }
