@@ -79,25 +79,25 @@ namespace BraleTra.ServiceTypes
                             break;
 
                         case "VG": //Velocity coordinates
-                            var pos = epochPair.Value.Fields;
+                            var velocity = epochPair.Value.Fields;
                             // Only the first two components are combined into a horizontal
                             // magnitude: 3 and 4 give 5.
-                            var distPos = Math.Sqrt(
-                                Math.Pow(Double.Parse(pos[0], CultureInfo.InvariantCulture), 2) +
-                                Math.Pow(Double.Parse(pos[1], CultureInfo.InvariantCulture), 2));
-                            ei.Vel = Math.Round(distPos, 8).ToString(CultureInfo.InvariantCulture);
+                            var speed = Math.Sqrt(
+                                Math.Pow(Double.Parse(velocity[0], CultureInfo.InvariantCulture), 2) +
+                                Math.Pow(Double.Parse(velocity[1], CultureInfo.InvariantCulture), 2));
+                            ei.Vel = Math.Round(speed, 8).ToString(CultureInfo.InvariantCulture);
                             break;
 
                         case "SG": //RMS
-                            var pos00 = epochPair.Value.Fields;
+                            var rms = epochPair.Value.Fields;
                             // The position RMS combines fields 0 and 1, and the velocity RMS below
                             // combines fields 2 and 3, each as a root sum of squares.
-                            var distPos1 = Math.Sqrt(
-                                Math.Pow(Double.Parse(pos00[0], CultureInfo.InvariantCulture), 2) + 
-                                Math.Pow(Double.Parse(pos00[1], CultureInfo.InvariantCulture), 2));
-                            ei.RmsPos = Math.Round(distPos1, 8).ToString(CultureInfo.InvariantCulture);
-                            var distVel = Math.Sqrt(Math.Pow(Double.Parse(pos00[2], CultureInfo.InvariantCulture), 2) +
-                                                    Math.Pow(Double.Parse(pos00[3], CultureInfo.InvariantCulture), 2));
+                            var distPos = Math.Sqrt(
+                                Math.Pow(Double.Parse(rms[0], CultureInfo.InvariantCulture), 2) + 
+                                Math.Pow(Double.Parse(rms[1], CultureInfo.InvariantCulture), 2));
+                            ei.RmsPos = Math.Round(distPos, 8).ToString(CultureInfo.InvariantCulture);
+                            var distVel = Math.Sqrt(Math.Pow(Double.Parse(rms[2], CultureInfo.InvariantCulture), 2) +
+                                                    Math.Pow(Double.Parse(rms[3], CultureInfo.InvariantCulture), 2));
                             ei.RmsVel = Math.Round(distVel, 8).ToString(CultureInfo.InvariantCulture);
                             break;
 
@@ -125,8 +125,7 @@ namespace BraleTra.ServiceTypes
                         case "RD": //Date
                             var date = epochPair.Value.Fields;
                             // The three date fields are joined with dots in the order they arrive.
-                            var currentDate = string.Format(CultureInfo.InvariantCulture, "{0}.{1}.{2}", date[0], date[1], date[2]);
-                            ei.RDate = currentDate;
+                            ei.RDate = string.Format(CultureInfo.InvariantCulture, "{0}.{1}.{2}", date[0], date[1], date[2]);
                             break;
 
                         case "TO":
@@ -275,22 +274,14 @@ namespace BraleTra.ServiceTypes
 
                         case "AR": //Orientation
                             var orient = epochPair.Value.Fields;
-                            var time1 = int.Parse(orient[0], CultureInfo.InvariantCulture); //Time (seconds)
-                            ei.Orientation.Time = time1;
-                            var pit = Double.Parse(orient[1], CultureInfo.InvariantCulture); //Pitch (degrees)
-                            ei.Orientation.Pitch = pit;
-                            var rol = Double.Parse(orient[2], CultureInfo.InvariantCulture); //Roll (degrees)
-                            ei.Orientation.Roll = rol;
-                            var heading = Double.Parse(orient[3], CultureInfo.InvariantCulture); //Heading (degrees)
-                            ei.Orientation.Heading = heading;
-                            var rmsPit = Double.Parse(orient[4], CultureInfo.InvariantCulture); //Pitch (rms)
-                            ei.Orientation.RmsPitch = rmsPit;
-                            var rmsRoll = Double.Parse(orient[5], CultureInfo.InvariantCulture); //Roll (rms)
-                            ei.Orientation.RmsRoll = rmsRoll;
-                            var rmsHead = Double.Parse(orient[6], CultureInfo.InvariantCulture); //Heading (rms)
-                            ei.Orientation.RmsHeading = rmsHead;
-                            var flag = byte.Parse(orient[7], CultureInfo.InvariantCulture); //Solution flag
-                            ei.Orientation.Flag = flag;
+                            ei.Orientation.Time = int.Parse(orient[0], CultureInfo.InvariantCulture); //Time (seconds)
+                            ei.Orientation.Pitch = Double.Parse(orient[1], CultureInfo.InvariantCulture); //Pitch (degrees)
+                            ei.Orientation.Roll = Double.Parse(orient[2], CultureInfo.InvariantCulture); //Roll (degrees)
+                            ei.Orientation.Heading = Double.Parse(orient[3], CultureInfo.InvariantCulture); //Heading (degrees)
+                            ei.Orientation.RmsPitch = Double.Parse(orient[4], CultureInfo.InvariantCulture); //Pitch (rms)
+                            ei.Orientation.RmsRoll = Double.Parse(orient[5], CultureInfo.InvariantCulture); //Roll (rms)
+                            ei.Orientation.RmsHeading = Double.Parse(orient[6], CultureInfo.InvariantCulture); //Heading (rms)
+                            ei.Orientation.Flag = byte.Parse(orient[7], CultureInfo.InvariantCulture); //Solution flag
                             break;
 
                         case "mr":
@@ -302,22 +293,22 @@ namespace BraleTra.ServiceTypes
                             var solType1 = GetSolution2(bl[9]);
                             var solType2 = GetSolution2(bl[10]);
 
-                            var nEnh = Double.Parse(bl[12], CultureInfo.InvariantCulture);
-                            var nEnd1 = Double.Parse(bl[13], CultureInfo.InvariantCulture);
-                            var nEnD2 = Double.Parse(bl[14], CultureInfo.InvariantCulture);
-                            var distReach0 = Double.Parse(bl[15], CultureInfo.InvariantCulture);
-                            var distBywider0 = Double.Parse(bl[16], CultureInfo.InvariantCulture);
-                            var distHight0 = Double.Parse(bl[17], CultureInfo.InvariantCulture);
-                            var distReach1 = Double.Parse(bl[18], CultureInfo.InvariantCulture);
-                            var distBywider1 = Double.Parse(bl[19], CultureInfo.InvariantCulture);
-                            var distHight1 = Double.Parse(bl[20], CultureInfo.InvariantCulture);
+                            var distReach0 = Double.Parse(bl[12], CultureInfo.InvariantCulture);
+                            var distBywider0 = Double.Parse(bl[13], CultureInfo.InvariantCulture);
+                            var distHight0 = Double.Parse(bl[14], CultureInfo.InvariantCulture);
+                            var distReach1 = Double.Parse(bl[15], CultureInfo.InvariantCulture);
+                            var distBywider1 = Double.Parse(bl[16], CultureInfo.InvariantCulture);
+                            var distHight1 = Double.Parse(bl[17], CultureInfo.InvariantCulture);
+                            var distReach2 = Double.Parse(bl[18], CultureInfo.InvariantCulture);
+                            var distBywider2 = Double.Parse(bl[19], CultureInfo.InvariantCulture);
+                            var distHight2 = Double.Parse(bl[20], CultureInfo.InvariantCulture);
 
                             ei.Orientation.Bl1Info = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}, {3}, {4}", "AB",
-                                solType0, nEnh, nEnd1, nEnD2);
+                                solType0, distReach0, distBywider0, distHight0);
                             ei.Orientation.Bl2Info = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}, {3}, {4}", "AC",
-                                solType1, distReach0, distBywider0, distHight0);
+                                solType1, distReach1, distBywider1, distHight1);
                             ei.Orientation.Bl3Info = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}, {3}, {4}", "AD",
-                                solType2, distReach1, distBywider1, distHight1);
+                                solType2, distReach2, distBywider2, distHight2);
 
                             break;
 
@@ -325,14 +316,11 @@ namespace BraleTra.ServiceTypes
 
                         case "ha":
                             var ha = epochPair.Value.Fields;
-                            var heading1 = Double.Parse(ha[0], CultureInfo.InvariantCulture);
-                            ei.Orientation.Heading = heading1;
-                            var pitch1 = Double.Parse(ha[1], CultureInfo.InvariantCulture);
-                            ei.Orientation.Pitch = pitch1;
+                            ei.Orientation.Heading = Double.Parse(ha[0], CultureInfo.InvariantCulture);
+                            ei.Orientation.Pitch = Double.Parse(ha[1], CultureInfo.InvariantCulture);
                             // In this older message the third field is passed through the
                             // solution-type mapping and shown as the first baseline text.
-                            var baseLen = GetSolution2(ha[2]);
-                            ei.Orientation.Bl1Info = baseLen;
+                            ei.Orientation.Bl1Info = GetSolution2(ha[2]);
                             break;
 
                             #endregion

@@ -28,11 +28,11 @@ namespace BraleTra.ServiceTypes
                 throw new ArgumentException("copySettings type mismatches.");
 
             var properties = copySettings.GetType().GetProperties();
-            var properties1 = GetType().GetProperties();
+            var sourceProperties = GetType().GetProperties();
 
             // Properties are matched by name; the inner break stops after the first match, so each
             // property is copied once.
-            foreach (var propertyInfo in properties1)
+            foreach (var propertyInfo in sourceProperties)
             {
                 foreach (var info in properties)
                 {
@@ -271,7 +271,7 @@ namespace BraleTra.ServiceTypes
         /// </summary>
         public override EditedSettings CopySettings()
         {
-            return CopySettingProperties(new RcSiteConfiguration()) as RcSiteConfiguration;
+            return CopySettingProperties(new RcSiteConfiguration());
         }
 
         public string AntennaString
@@ -386,7 +386,7 @@ namespace BraleTra.ServiceTypes
 
         public override EditedSettings CopySettings()
         {
-            return CopySettingProperties(new RcUserSettings()) as RcUserSettings;
+            return CopySettingProperties(new RcUserSettings());
         }
     }
 }
