@@ -48,8 +48,7 @@ namespace NetControlLibrary
       Rows.Clear();
       // This instance only supplies property names. Each name becomes a row tag, except EpochCount
       // and AverageElapsed.
-      var cycleSlipStatisticInfo = new CycleSlipStatisticInfo(SatSystem.GPS, Signal.L1); // dummy
-      var info = cycleSlipStatisticInfo;
+      var info = new CycleSlipStatisticInfo(SatSystem.GPS, Signal.L1); // dummy
       foreach (var pi in info.GetType().GetProperties().Where(pi => (pi.Name != "EpochCount" && pi.Name != "AverageElapsed")))
         Rows.Add(new Row { Tag = pi.Name });
 

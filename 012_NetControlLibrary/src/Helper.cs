@@ -67,18 +67,16 @@ namespace NetControlLibrary
                         break;
                 }
 
-                var full = string.Format(CultureInfo.CurrentUICulture, "{0} {1}", set.ChannelType, info);
-                return full;
+                return string.Format(CultureInfo.CurrentUICulture, "{0} {1}", set.ChannelType, info);
             }
             catch (Exception exception)
             {
                 // Any failure, such as a missing property key, falls back to the channel type
                 // followed by all property values, comma separated.
                 Log.Write(exception);
-                var full = string.Format(
+                return string.Format(
                     CultureInfo.CurrentUICulture, "{0} {1}", set.ChannelType, 
                     string.Join(", ", set.Properties.Values.ToArray()));
-                return full;
             }
         }
     }

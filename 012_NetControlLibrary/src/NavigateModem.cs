@@ -23,8 +23,7 @@ namespace NetControlLibrary
 
         public override System.Windows.Controls.UserControl Load()
         {
-            var view = new Views.ViewModem(Nav);
-            return view;
+            return new Views.ViewModem(Nav);
         }
     }
 }

@@ -100,8 +100,7 @@ namespace NetControlLibrary
         public override System.Windows.Controls.UserControl Load()
         {
             // A new view is built on each load.
-            var view = new ViewModems(Nav, this);
-            return view;
+            return new ViewModems(Nav, this);
         }
     }
 }

@@ -15,8 +15,7 @@ namespace NetControlLibrary
         /// </summary>
         public override System.Windows.Controls.UserControl Load()
         {
-            var view = new ViewReceiverStreaming(Nav);
-            return view;
+            return new ViewReceiverStreaming(Nav);
         }
     }
 }

@@ -81,8 +81,7 @@ namespace NetControlLibrary
 
                     // Nodes are matched to removed receivers by their Context. Receivers without a
                     // node are skipped.
-                    var ofType = e.OldItems.Cast<ClientDataReceiver>();
-                    var removed = ofType.Select(dataReceiver =>
+                    var removed = e.OldItems.Cast<ClientDataReceiver>().Select(dataReceiver =>
                                                 _collection.Cast<NavigateReceiver>().FirstOrDefault(
                                                     navigateReceiver => navigateReceiver.Context == dataReceiver));
 
@@ -136,8 +135,7 @@ namespace NetControlLibrary
         /// </summary>
         public override System.Windows.Controls.UserControl Load()
         {
-            var view = new ViewReceivers(Nav.Client, this);
-            return view;
+            return new ViewReceivers(Nav.Client, this);
         }
     }
 }

@@ -111,15 +111,14 @@ namespace NetControlLibrary
         {
             try
             {
-                foreach (var content in List.Items.Cast<ListDataItem>().Select(item => item.ContentControl as SetupControl))
+                foreach (var setupControl in List.Items.Cast<ListDataItem>().Select(item => item.ContentControl as SetupControl))
                 {
                     // Any failing check ends the whole pass, so later items keep whatever receiver
                     // they had.
-                    if (content == null)
+                    if (setupControl == null)
                     {
                         return;
                     }
-                    var setupControl = content;
 
                     var connControl = setupControl.Settings.Content as Views.Connections.ConnectionSettingsControl;
 

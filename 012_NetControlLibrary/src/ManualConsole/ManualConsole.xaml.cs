@@ -81,7 +81,6 @@ namespace NetControlLibrary.ManualConsole
             // Only text before the cursor is matched; the selection argument is kept just as the
             // cursor position.
             command = command.Substring(0, CommandLine.SelectionStart);
-            int selection1 = selection;
 
             // A fresh identifier per parse, so OnEnter and Ctrl+Space reuse the prefix found in
             // the latest parse.
@@ -176,7 +175,7 @@ namespace NetControlLibrary.ManualConsole
                                     {
                                         Command = command,
                                         CPath = string.Empty,
-                                        CursorPos = selection1
+                                        CursorPos = selection
                                     };
 
             PlaceHolder state = new PlaceHolder(placeItem);

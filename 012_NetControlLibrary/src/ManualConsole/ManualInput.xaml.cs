@@ -462,8 +462,7 @@ namespace NetControlLibrary.ManualConsole
         {
             try
             {
-                var response = _nav.Client.ReceiverSendPack(_nav.ReceiverInfo.Uuid, packet);
-                return response;
+                return _nav.Client.ReceiverSendPack(_nav.ReceiverInfo.Uuid, packet);
             }
             catch (Exception ex)
             {

@@ -78,8 +78,7 @@ namespace NetControlLibrary.ManualConsole
                 if (s.Match() >= MatchRes.Full)
                 {
                     s.SpinDown();
-                    var ph = new PlaceHolder(s);
-                    return ph.Descend();
+                    return new PlaceHolder(s).Descend();
                 }
                 // The sort is for display only; the selected item is chosen before it.
                 pall.Sort((s1, s2) => s1.Display.CompareTo(s2.Display));

@@ -160,8 +160,7 @@ namespace NetControlLibrary.Parameters
     {
       Label = name;
 
-      Dictionary<string, ControlBase> dic = container.GetControls();
-      List<ControlBase> controls = dic.Values.ToList();
+      List<ControlBase> controls = container.GetControls().Values.ToList();
       // The container is expected to hold the offsets control as its first entry.
       AntennaOffsets = controls[0]; //SAVE ANTENNA OFFSETS
       AntennaOffsets.PropertyChanged += AntennaOffsetsPropertyChanged;

@@ -128,9 +128,7 @@ namespace NetControlLibrary.Parameters {
 						return ModemNotAvailable(cat, container);
 				case "TCPO_Numbers":
 		            // Wraps the generated container instead of changing it.
-		            var tcpoContainer = new TcpoControlContainer(container);
-		            
-                    return tcpoContainer;
+                    return new TcpoControlContainer(container);
                 case "DefaultHandler":
                     return container;
                 default:
@@ -295,12 +293,11 @@ namespace NetControlLibrary.Parameters {
                         var btn = new Button() {Content = "Source Table", Margin = new Thickness(2)};
 
                         btn.Click += (a, b) => {
-                            var resu = true;
                             var dialog = new NtripSourceTableDlg(nav, port);
                             dialog.ShowDialog();
                             // DialogResult is nullable, so both false and null leave the mount
                             // point untouched.
-                            if (dialog.DialogResult != resu)
+                            if (dialog.DialogResult != true)
                                 return;
 
                             var mountPointsPath = stackPanel1.Items[5] as ControlBase;

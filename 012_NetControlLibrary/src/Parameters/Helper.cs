@@ -257,12 +257,10 @@ YAC";
 
         public static List<string> GetDatumIds()
         {
-            string s = Datums;
             // The verbatim string keeps the source file's line breaks, so both CRLF and LF are
             // accepted. Blank lines are dropped.
-            string[] sp = s.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries );
-            List<string> sp2 = sp.ToList<string>();
-            return sp2;
+            string[] sp = Datums.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries );
+            return sp.ToList<string>();
         }
 
     }

@@ -36,8 +36,7 @@ namespace NetControlLibrary.Parameters
     /// </summary>
     public MarkupBuilder(XDocument fwBase, XDocument markupBase, ResourceDictionary resources)
     {
-      XContainer cntr = markupBase;
-      var csMo = (XContainer)cntr.Nodes().ToList()[0];
+      var csMo = (XContainer)markupBase.Nodes().ToList()[0];
       _xmlMarkupReader = new XmlMarkupReader(csMo);
       _resources = resources;
       // GroupHandler.Resources is static, so the most recently built MarkupBuilder sets it for all
@@ -52,8 +51,7 @@ namespace NetControlLibrary.Parameters
     /// </summary>
     public MarkupBuilder(XDocument fwBase, XDocument markupBase, ResourceDictionary resources, NavigateParams nav)
     {
-      XContainer cntr = markupBase;
-      var csMo = (XContainer)cntr.Nodes().ToList()[0];
+      var csMo = (XContainer)markupBase.Nodes().ToList()[0];
       _xmlMarkupReader = new XmlMarkupReader(csMo);
       _resources = resources;
       var fwBaseBuilder = new FwBaseBuilder(fwBase);
@@ -84,14 +82,12 @@ namespace NetControlLibrary.Parameters
       if (tabs.Count > 0)
       {
         var tabControl = new TabControl { Style = (Style)_resources["TabControlStyle"] };
-        var z = tabs.Select(GetTabFromCat).ToList();
-        tabControl.ItemsSource = z;
+        tabControl.ItemsSource = tabs.Select(GetTabFromCat).ToList();
         container = new ControlContainer { Label = cat.Name, IsTabContainer = true, Content = tabControl };
       }
       else
       {
-        object gc = GetContent(cat);
-        container = (ControlContainer) gc;
+        container = GetContent(cat);
       }
 
       if (cat.Handler != "")

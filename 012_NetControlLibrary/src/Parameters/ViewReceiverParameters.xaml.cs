@@ -535,10 +535,7 @@ namespace NetControlLibrary.Parameters
         {
             try
             {
-                var selectedSubTab = controlContainer.Items.OfType<RefPositionHandler>().Select(
-                    item => (RefPositionHandler)item).FirstOrDefault();
-
-                return selectedSubTab;
+                return controlContainer.Items.OfType<RefPositionHandler>().FirstOrDefault();
             }
             catch (Exception)
             {
@@ -620,7 +617,6 @@ namespace NetControlLibrary.Parameters
                     }
 
                     var key = controlBase.Key;
-                    var value = controlBase.Value.IsList;
                     var sendParam = string.Format("print,{0}", key);
                     // The datums parameter is queried with "list" instead of "print".
                     if (key == RefPositionHandler.DatumsParam)
@@ -630,7 +626,7 @@ namespace NetControlLibrary.Parameters
                         Control = key,
                         Service = PackElementService.raw,
                         inputValue = sendParam,
-                        isList = value
+                        isList = controlBase.Value.IsList
                     });
                 }
 
