@@ -78,7 +78,7 @@ namespace NetControlLibrary.Parameters
     IControlContainer GetTabFromCat(Category cat)
     {
       IControlContainer container;
-      var tabs = ((List<object>) cat.Items).OfType<Category>().ToList();
+      var tabs = cat.Items.OfType<Category>().ToList();
       if (tabs.Count > 0)
       {
         var tabControl = new TabControl { Style = (Style)_resources["TabControlStyle"] };

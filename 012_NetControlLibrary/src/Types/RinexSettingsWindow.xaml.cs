@@ -15,7 +15,7 @@ namespace NetControlLibrary.Types
         public RinexSettingsWindow(RinexSettingsWrapper4Wpf settings)
         {
             _settings = settings;
-            _edited = new RinexSettingsWrapper4Wpf((SettingsWpfWrapper)settings);
+            _edited = new RinexSettingsWrapper4Wpf(settings);
             InitializeComponent();
             DataContext = _edited;
         }
