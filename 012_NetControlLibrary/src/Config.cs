@@ -387,7 +387,7 @@ namespace NetControlLibrary
 			get
 			{
 				if (!KeyExists(KeyMetricsVisible))
-					MetricsVisible = false;
+					MetricsVisible = DefaultMetricsVisible;
 				return Configuration.GetBoolean(KeyMetricsVisible);
 			}
 			set
@@ -401,7 +401,7 @@ namespace NetControlLibrary
 			get
 			{
 				if (!KeyExists(KeyAntennaEvents))
-					AntennaFreeEvents = false;
+					AntennaFreeEvents = DefaultAntennaEvents;
 				return Configuration.GetBoolean(KeyAntennaEvents);
 			}
 			set
