@@ -104,7 +104,7 @@ namespace NetControlLibrary.Parameters
 
 		private bool CheckBltPort(string bltPort)
 		{
-			var checkBpackPack = new ClientDataPacket
+			var checkBltPack = new ClientDataPacket
 			{
 				PackId = UUID.Random(),
 				Elements = new System.Collections.Generic.List<ClientPackElement>
@@ -124,7 +124,7 @@ namespace NetControlLibrary.Parameters
 			{
 				if (_client != null)
 				{
-					var answ = _client.ReceiverSendPack(_receiver.Uuid, checkBpackPack);
+					var answ = _client.ReceiverSendPack(_receiver.Uuid, checkBltPack);
 					return (answ.Elements.Select(element => element.OutValue.Trim().Trim('\"') == "unknown").FirstOrDefault());
 				}
 				return false;

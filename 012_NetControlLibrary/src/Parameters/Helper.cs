@@ -239,9 +239,9 @@ YAC";
         /// "a/b&amp;c" looks for "a_b_c". Keys with no matching ContentPresenter are skipped. Only
         /// controls actually placed are returned.
         /// </summary>
-        public static List<object> ParSearchControls(FrameworkElement root, IControlContainer container, string s, string s1) {
+        public static List<object> ParSearchControls(FrameworkElement root, IControlContainer container, string search, string replace) {
             var l = new List<object>();
-            var dict = ControlContainer.ReplaceControls(container.GetControls(), s, s1);
+            var dict = ControlContainer.ReplaceControls(container.GetControls(), search, replace);
             foreach (var control in dict) {
                 string nameOnScreen = control.Key.Replace("/", "_");
                 nameOnScreen = nameOnScreen.Replace("&", "_");

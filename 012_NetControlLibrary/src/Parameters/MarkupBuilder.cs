@@ -36,8 +36,8 @@ namespace NetControlLibrary.Parameters
     /// </summary>
     public MarkupBuilder(XDocument fwBase, XDocument markupBase, ResourceDictionary resources)
     {
-      var csMo = (XContainer)markupBase.Nodes().ToList()[0];
-      _xmlMarkupReader = new XmlMarkupReader(csMo);
+      var markupRoot = (XContainer)markupBase.Nodes().ToList()[0];
+      _xmlMarkupReader = new XmlMarkupReader(markupRoot);
       _resources = resources;
       // GroupHandler.Resources is static, so the most recently built MarkupBuilder sets it for all
       // of them.
@@ -51,8 +51,8 @@ namespace NetControlLibrary.Parameters
     /// </summary>
     public MarkupBuilder(XDocument fwBase, XDocument markupBase, ResourceDictionary resources, NavigateParams nav)
     {
-      var csMo = (XContainer)markupBase.Nodes().ToList()[0];
-      _xmlMarkupReader = new XmlMarkupReader(csMo);
+      var markupRoot = (XContainer)markupBase.Nodes().ToList()[0];
+      _xmlMarkupReader = new XmlMarkupReader(markupRoot);
       _resources = resources;
       var fwBaseBuilder = new FwBaseBuilder(fwBase);
       _fwTree = fwBaseBuilder.FullTree;

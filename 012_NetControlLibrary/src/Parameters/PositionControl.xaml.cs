@@ -38,12 +38,12 @@ namespace NetControlLibrary.Parameters
         double LonDeg = int.Parse(_geodeticBaseControl.LonDeg.Value) + tmp / 60.0;
         if (_geodeticBaseControl.LonEasting.Value == "W")
           LonDeg = -LonDeg;
-        var dof = new Geodetic(double.Parse(_geodeticBaseControl.Alt.Value, CultureInfo.InvariantCulture));
-        dof.BDeg = LatDeg;
-        dof.LDeg = LonDeg;
-        dof.EllipsoidString = _geodeticBaseControl.Sys.Value;
+        var geodetic = new Geodetic(double.Parse(_geodeticBaseControl.Alt.Value, CultureInfo.InvariantCulture));
+        geodetic.BDeg = LatDeg;
+        geodetic.LDeg = LonDeg;
+        geodetic.EllipsoidString = _geodeticBaseControl.Sys.Value;
 
-        return dof;
+        return geodetic;
       }
     }
 
@@ -105,24 +105,24 @@ namespace NetControlLibrary.Parameters
       // Whole degrees, minutes and seconds are split from the absolute value, and the sign moves
       // into the hemisphere letter. For example, -55.758333 gives 55, then 0.758333*60 = 45.5
       // gives 45, then 0.5*60 = 30, so the text is S55d45m30.000000s.
-      int intTmp = (int)Math.Abs(lat);
-      double tmp = (Math.Abs(lat) - intTmp) * 60.0;
+      int iLatDeg = (int)Math.Abs(lat);
+      double tmp = (Math.Abs(lat) - iLatDeg) * 60.0;
       var iLatMin = (int)tmp;
-      double sLatMin = Math.Round((tmp - iLatMin) * 60.0, 6);
-      if (sLatMin >= 60.0) { sLatMin -= 60.0; iLatMin++; }
-      if (iLatMin >= 60) { iLatMin -= 60; intTmp++; }
+      double sLatSec = Math.Round((tmp - iLatMin) * 60.0, 6);
+      if (sLatSec >= 60.0) { sLatSec -= 60.0; iLatMin++; }
+      if (iLatMin >= 60) { iLatMin -= 60; iLatDeg++; }
 
       var iLonDeg = (int)Math.Abs(lon);
       tmp = (Math.Abs(lon) - iLonDeg) * 60.0;
       var iLonMin = (int)tmp;
-      double sLanSec = Math.Round((tmp - iLonMin) * 60.0, 6);
-      if (sLanSec >= 60.0) { sLanSec -= 60.0; iLonMin++; }
+      double sLonSec = Math.Round((tmp - iLonMin) * 60.0, 6);
+      if (sLonSec >= 60.0) { sLonSec -= 60.0; iLonMin++; }
       if (iLonMin >= 60) { iLonMin -= 60; iLonDeg++; }
 
       // Doubled braces write literal '{' and '}'. Invariant culture keeps '.' as the decimal point
       // so the regex and invariant parsing read the text back. Zero counts as N and E.
-      string result = string.Format(CultureInfo.InvariantCulture, "{{{0},{1}{2}d{3}m{4:0.000000}s,{5}{6}d{7}m{8:0.000000}s,{9:0.0000}}}", coordSys, lat >= 0 ? "N" : "S", intTmp, iLatMin, sLatMin,
-          lon >= 0 ? "E" : "W", iLonDeg, iLonMin, sLanSec, alt);
+      string result = string.Format(CultureInfo.InvariantCulture, "{{{0},{1}{2}d{3}m{4:0.000000}s,{5}{6}d{7}m{8:0.000000}s,{9:0.0000}}}", coordSys, lat >= 0 ? "N" : "S", iLatDeg, iLatMin, sLatSec,
+          lon >= 0 ? "E" : "W", iLonDeg, iLonMin, sLonSec, alt);
 
       return result;
     }
@@ -315,11 +315,11 @@ namespace NetControlLibrary.Parameters
         {
           // A failed parse leaves 0, so empty seconds or altitude format as zeros and this getter
           // does not throw. Degree and minute text is copied as is.
-          double.TryParse(LatSec.Value, NumberStyles.Any, CultureInfo.InvariantCulture, out double to);
-          double.TryParse(LonSec.Value, NumberStyles.Any, CultureInfo.InvariantCulture, out double lo);
-          double.TryParse(Alt.Value, NumberStyles.Any, CultureInfo.InvariantCulture, out double al);
+          double.TryParse(LatSec.Value, NumberStyles.Any, CultureInfo.InvariantCulture, out double latSec);
+          double.TryParse(LonSec.Value, NumberStyles.Any, CultureInfo.InvariantCulture, out double lonSec);
+          double.TryParse(Alt.Value, NumberStyles.Any, CultureInfo.InvariantCulture, out double alt);
           return string.Format(CultureInfo.InvariantCulture, "{{{0},{1}{2}d{3}m{4:0.000000}s,{5}{6}d{7}m{8:0.000000}s,{9:0.0000}}}", Sys.Value, LatNorthing.Value, LatDeg.Value
-              , LatMin.Value, to, LonEasting.Value, LonDeg.Value, LonMin.Value, lo, al);
+              , LatMin.Value, latSec, LonEasting.Value, LonDeg.Value, LonMin.Value, lonSec, alt);
         }
         set
         {

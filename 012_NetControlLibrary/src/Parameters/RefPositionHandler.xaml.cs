@@ -200,9 +200,9 @@ namespace NetControlLibrary.Parameters
                 return;
             }
             var enu = GetEnu();
-            var apc = GeodeticUtilities.DeductOffsetsFromGeodetic(geodeticValue, enu);
-            apc.EllipsoidString = geodeticValue.EllipsoidString;
-            positionHandler.SetGeodeticPosition(apc);
+            var arp = GeodeticUtilities.DeductOffsetsFromGeodetic(geodeticValue, enu);
+            arp.EllipsoidString = geodeticValue.EllipsoidString;
+            positionHandler.SetGeodeticPosition(arp);
         }
 
         public void GetPositionFromApcCartesian(Cartesian cartesianValue)
@@ -217,9 +217,9 @@ namespace NetControlLibrary.Parameters
                 return;
             }
             var enu = GetEnu();
-            var apc = GeodeticUtilities.DeductOffsetsFromCartesian(cartesianValue, enu);
-            apc.EllipsoidString = cartesianValue.EllipsoidString;
-            positionHandler.SetCartesianPosition(apc);
+            var arp = GeodeticUtilities.DeductOffsetsFromCartesian(cartesianValue, enu);
+            arp.EllipsoidString = cartesianValue.EllipsoidString;
+            positionHandler.SetCartesianPosition(arp);
         }
 
         /// <summary>

@@ -60,9 +60,9 @@ namespace NetControlLibrary.Parameters
             InitializeComponent();
             _nav = nav;
             Manual.Init(nav, true);
-            var xdoc = XDocument.Load(Path.Combine(Config.AppDataPath, "Resources\\FwBase.xml"));
-            var creator = XDocument.Load(Path.Combine(Config.AppDataPath, "Resources\\ParamsMarkup.xml"));
-            var markupBuilder = new MarkupBuilder(xdoc, creator, Resources, nav);
+            var fwBase = XDocument.Load(Path.Combine(Config.AppDataPath, "Resources\\FwBase.xml"));
+            var markup = XDocument.Load(Path.Combine(Config.AppDataPath, "Resources\\ParamsMarkup.xml"));
+            var markupBuilder = new MarkupBuilder(fwBase, markup, Resources, nav);
             tabControl.DataContext = markupBuilder.BuildTab();
             _readOnlyRefreshTimer.Elapsed += ReadOnlyParamsRefresh;
         }
@@ -888,8 +888,8 @@ namespace NetControlLibrary.Parameters
         {
             try
             {
-                var client = sender as NetClient.ClientDataReceiver;
-                if (e.PropertyName != "StatusInfo" || client == null) return;
+                var receiver = sender as NetClient.ClientDataReceiver;
+                if (e.PropertyName != "StatusInfo" || receiver == null) return;
                 if (!_nav.ReceiverInfo.StatusInfo.Connected || !_nav.ReceiverInfo.StatusInfo.HasChannels)
                 {
                     ClearParams(tabControl);
@@ -1123,8 +1123,8 @@ namespace NetControlLibrary.Parameters
 
         private void FreqChecked(object sender, RoutedEventArgs e)
         {
-            var knoB = sender as RadioButton;
-            var listBox = UiHelper.FindVisualParent<ListBox>(knoB);
+            var radioButton = sender as RadioButton;
+            var listBox = UiHelper.FindVisualParent<ListBox>(radioButton);
             if (listBox == null) return;
             var parentControl = UiHelper.FindVisualParent<ControlBase>(listBox);
 
