@@ -21,7 +21,7 @@ namespace NetControlLibrary
         private readonly ListCollectionView _view;
         private readonly Client _client;
 
-        //Receiver items collection
+        //Modem items collection
         private readonly ObservableCollection<object> _collection = new ObservableCollection<object>();
 
         public NavigateModems(NavigateParams nav) : base(nav) {
@@ -30,7 +30,7 @@ namespace NetControlLibrary
             Title = Resources.ModemsString;
             Items = new List<object>();
             // Mirrors the client's modem list into _collection.
-            nav.Client.Data.Modems.CollectionChanged += ReceiversCollectionChanged;
+            nav.Client.Data.Modems.CollectionChanged += ModemsCollectionChanged;
             // No sort descriptions are added, so modems keep the order in which they were added.
             _view = new ListCollectionView(_collection);
         }
@@ -39,7 +39,7 @@ namespace NetControlLibrary
         /// Add appends new modem nodes; other actions bring the nodes in line with the client's
         /// modems.
         /// </summary>
-        void ReceiversCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        void ModemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             switch (e.Action)
             {

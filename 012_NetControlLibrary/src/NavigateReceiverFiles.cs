@@ -17,7 +17,7 @@ namespace NetControlLibrary
             Title = Resources.FilesString;
             // Availability is computed now and again whenever the receiver raises a StaticInfo
             // change.
-            Available = SetAvalable(nav.ReceiverInfo.StaticInfo);
+            Available = IsAvailable(nav.ReceiverInfo.StaticInfo);
             nav.ReceiverInfo.PropertyChanged += PropertyChangedHandler;
         }
 
@@ -37,7 +37,7 @@ namespace NetControlLibrary
             {
                 var context = sender as ClientDataReceiver;
                 if (e.PropertyName != "StaticInfo" || context == null) return;
-                Available = SetAvalable(context.StaticInfo);
+                Available = IsAvailable(context.StaticInfo);
             }
             catch (System.Exception ex)
             {
@@ -49,7 +49,7 @@ namespace NetControlLibrary
         /// If the model check throws, for example because there is no static info yet, the error is
         /// logged and the node is marked unavailable.
         /// </summary>
-        private static bool SetAvalable(ReceiverStaticInfo staticInfo)
+        private static bool IsAvailable(ReceiverStaticInfo staticInfo)
         {
             try
             {

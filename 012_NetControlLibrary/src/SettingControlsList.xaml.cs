@@ -136,7 +136,7 @@ namespace NetControlLibrary
                     }
 
                     // might be null
-                    connControl.Receiver = AddReceiver(connWrapper.Connection.uuid) ?? AddLastReceiver(connWrapper.Connection.uuid);
+                    connControl.Receiver = FindReceiver(connWrapper.Connection.uuid) ?? FindLastReceiver(connWrapper.Connection.uuid);
                 }
             }
             catch (Exception e)
@@ -253,7 +253,7 @@ namespace NetControlLibrary
             }
         }
 
-        private ClientDataReceiver AddReceiver(UUID connectionUuid)
+        private ClientDataReceiver FindReceiver(UUID connectionUuid)
         {
             // An exact connection match takes precedence over a parent match. The result is null
             // when neither map has the uuid.
@@ -265,7 +265,7 @@ namespace NetControlLibrary
             return _receiversParent.Keys.Where(conn => conn == connectionUuid).Select(conn => _receiversParent[conn]).FirstOrDefault();
         }
 
-        private ClientDataReceiver AddLastReceiver(UUID connectionUuid)
+        private ClientDataReceiver FindLastReceiver(UUID connectionUuid)
         {
             if (_client == null)
             {
