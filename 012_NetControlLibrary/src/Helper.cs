@@ -20,8 +20,7 @@ namespace NetControlLibrary
         public static List<String> EnumToString(Type enumType)
         {
             var members = enumType.GetFields(BindingFlags.Static | BindingFlags.Public);
-            var names = members.Select(field => new {field, name = field.Name}).Select(a => a.field.Name);
-            return names.ToList();
+            return members.Select(field => field.Name).ToList();
         }
 
         // full info
