@@ -315,8 +315,8 @@ namespace NetControlLibrary
 
         public void RemoveSelectedFromList()
         {
-            var selectedItems = (ListDataItem)List.SelectedItem;
-            List.Items.Remove(selectedItems);
+            var selectedItem = (ListDataItem)List.SelectedItem;
+            List.Items.Remove(selectedItem);
         }
 
         public void Unselect(SetupControl setupControl)
