@@ -20,8 +20,7 @@ namespace NetControlLibrary
         public static List<String> EnumToString(Type enumType)
         {
             var members = enumType.GetFields(BindingFlags.Static | BindingFlags.Public);
-            var names = members.Select(field => new {field, name = field.Name}).Select(a => a.field.Name);
-            return names.ToList();
+            return members.Select(field => field.Name).ToList();
         }
 
         // full info
@@ -67,18 +66,16 @@ namespace NetControlLibrary
                         break;
                 }
 
-                var full = string.Format(CultureInfo.CurrentUICulture, "{0} {1}", set.ChannelType, info);
-                return full;
+                return string.Format(CultureInfo.CurrentUICulture, "{0} {1}", set.ChannelType, info);
             }
             catch (Exception exception)
             {
                 // Any failure, such as a missing property key, falls back to the channel type
                 // followed by all property values, comma separated.
                 Log.Write(exception);
-                var full = string.Format(
+                return string.Format(
                     CultureInfo.CurrentUICulture, "{0} {1}", set.ChannelType, 
                     string.Join(", ", set.Properties.Values.ToArray()));
-                return full;
             }
         }
     }

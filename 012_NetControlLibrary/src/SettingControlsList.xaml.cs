@@ -111,15 +111,14 @@ namespace NetControlLibrary
         {
             try
             {
-                foreach (var content in List.Items.Cast<ListDataItem>().Select(item => item.ContentControl as SetupControl))
+                foreach (var setupControl in List.Items.Cast<ListDataItem>().Select(item => item.ContentControl as SetupControl))
                 {
                     // Any failing check ends the whole pass, so later items keep whatever receiver
                     // they had.
-                    if (content == null)
+                    if (setupControl == null)
                     {
                         return;
                     }
-                    var setupControl = content;
 
                     var connControl = setupControl.Settings.Content as Views.Connections.ConnectionSettingsControl;
 
@@ -137,7 +136,7 @@ namespace NetControlLibrary
                     }
 
                     // might be null
-                    connControl.Receiver = AddReceiver(connWrapper.Connection.uuid) ?? AddLastReceiver(connWrapper.Connection.uuid);
+                    connControl.Receiver = FindReceiver(connWrapper.Connection.uuid) ?? FindLastReceiver(connWrapper.Connection.uuid);
                 }
             }
             catch (Exception e)
@@ -254,7 +253,7 @@ namespace NetControlLibrary
             }
         }
 
-        private ClientDataReceiver AddReceiver(UUID connectionUuid)
+        private ClientDataReceiver FindReceiver(UUID connectionUuid)
         {
             // An exact connection match takes precedence over a parent match. The result is null
             // when neither map has the uuid.
@@ -266,7 +265,7 @@ namespace NetControlLibrary
             return _receiversParent.Keys.Where(conn => conn == connectionUuid).Select(conn => _receiversParent[conn]).FirstOrDefault();
         }
 
-        private ClientDataReceiver AddLastReceiver(UUID connectionUuid)
+        private ClientDataReceiver FindLastReceiver(UUID connectionUuid)
         {
             if (_client == null)
             {
@@ -316,8 +315,8 @@ namespace NetControlLibrary
 
         public void RemoveSelectedFromList()
         {
-            var selectedItems = (ListDataItem)List.SelectedItem;
-            List.Items.Remove(selectedItems);
+            var selectedItem = (ListDataItem)List.SelectedItem;
+            List.Items.Remove(selectedItem);
         }
 
         public void Unselect(SetupControl setupControl)

@@ -36,9 +36,8 @@ namespace NetControlLibrary.Parameters
     /// </summary>
     public MarkupBuilder(XDocument fwBase, XDocument markupBase, ResourceDictionary resources)
     {
-      XContainer cntr = markupBase;
-      var csMo = (XContainer)cntr.Nodes().ToList()[0];
-      _xmlMarkupReader = new XmlMarkupReader(csMo);
+      var markupRoot = (XContainer)markupBase.Nodes().ToList()[0];
+      _xmlMarkupReader = new XmlMarkupReader(markupRoot);
       _resources = resources;
       // GroupHandler.Resources is static, so the most recently built MarkupBuilder sets it for all
       // of them.
@@ -52,9 +51,8 @@ namespace NetControlLibrary.Parameters
     /// </summary>
     public MarkupBuilder(XDocument fwBase, XDocument markupBase, ResourceDictionary resources, NavigateParams nav)
     {
-      XContainer cntr = markupBase;
-      var csMo = (XContainer)cntr.Nodes().ToList()[0];
-      _xmlMarkupReader = new XmlMarkupReader(csMo);
+      var markupRoot = (XContainer)markupBase.Nodes().ToList()[0];
+      _xmlMarkupReader = new XmlMarkupReader(markupRoot);
       _resources = resources;
       var fwBaseBuilder = new FwBaseBuilder(fwBase);
       _fwTree = fwBaseBuilder.FullTree;
@@ -80,18 +78,16 @@ namespace NetControlLibrary.Parameters
     IControlContainer GetTabFromCat(Category cat)
     {
       IControlContainer container;
-      var tabs = ((List<object>) cat.Items).OfType<Category>().ToList();
+      var tabs = cat.Items.OfType<Category>().ToList();
       if (tabs.Count > 0)
       {
         var tabControl = new TabControl { Style = (Style)_resources["TabControlStyle"] };
-        var z = tabs.Select(GetTabFromCat).ToList();
-        tabControl.ItemsSource = z;
+        tabControl.ItemsSource = tabs.Select(GetTabFromCat).ToList();
         container = new ControlContainer { Label = cat.Name, IsTabContainer = true, Content = tabControl };
       }
       else
       {
-        object gc = GetContent(cat);
-        container = (ControlContainer) gc;
+        container = GetContent(cat);
       }
 
       if (cat.Handler != "")
