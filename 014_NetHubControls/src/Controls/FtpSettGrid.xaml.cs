@@ -29,9 +29,8 @@ namespace NetHubControls.Controls
 		{
 			get 
 			{
-				// Requires SetStrategy to have been called with a strategy that also implements
-				// ISettingCollection; otherwise this cast or access throws.
-				return ((ISettingCollection)_settingGrid).SettingList;
+				// Requires SetStrategy to have been called; otherwise this access throws.
+				return _settingGrid.SettingList;
 			}
 		}
 		#endregion

@@ -92,7 +92,7 @@ namespace NetHubControls.Controls {
 		/// change the cache.
 		/// </summary>
 		private void CashDataContext() {
-			_cashedSettingsWrapper = _settingsFactory.CreateSettingsWrapperCopy(SettingGridItem.Settings) as SettingsWpfWrapper;
+			_cashedSettingsWrapper = _settingsFactory.CreateSettingsWrapperCopy(SettingGridItem.Settings);
 		}
 
 		/// <summary>

@@ -24,7 +24,7 @@ namespace NetHubControls.TasksControls {
         /// <summary>
         /// Reads through the strategy, so SetStrategy must run before binding or load.
         /// </summary>
-        public SmartCollection<GridSettingItem> SettingList { get { return ((ISettingCollection)_settingGrid).SettingList; } }
+        public SmartCollection<GridSettingItem> SettingList { get { return _settingGrid.SettingList; } }
 
         public TasksGrid() {
             InitializeComponent();

@@ -390,7 +390,7 @@ namespace NetHubControls.Views
 			if (btn == null)
 				return;
 			btn.ContextMenu.IsEnabled = true;
-			btn.ContextMenu.PlacementTarget = (sender as Button);
+			btn.ContextMenu.PlacementTarget = btn;
 			btn.ContextMenu.Placement = System.Windows.Controls.Primitives.PlacementMode.Bottom;
 			btn.ContextMenu.IsOpen = true;
 		}
