@@ -23,9 +23,7 @@ namespace NetHubControls
         /// </summary>
         public override UserControl Load()
         {
-            var connections = new ViewConnections(Nav);
-
-            return connections;
+            return new ViewConnections(Nav);
         }
 
     }

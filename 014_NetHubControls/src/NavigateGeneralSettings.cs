@@ -16,9 +16,7 @@ namespace NetHubControls
         /// </summary>
         public override UserControl Load()
         {
-            var settingsControl = new ViewSettingsGeneral(Nav);
-        
-            return settingsControl;
+            return new ViewSettingsGeneral(Nav);
         }
     }
 }

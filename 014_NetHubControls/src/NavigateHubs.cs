@@ -44,8 +44,7 @@ namespace NetHubControls
 
         public override UserControl Load()
         {
-            var hubsView = new ViewHubs(Nav);
-            return hubsView;
+            return new ViewHubs(Nav);
         }
     }
 }

@@ -21,8 +21,7 @@ namespace NetHubControls
         public override UserControl Load()
         {
           
-            var logger = new ViewSystemLog(Nav);
-            return logger;
+            return new ViewSystemLog(Nav);
         }
 
     }

@@ -21,8 +21,7 @@ namespace NetHubControls
         /// </summary>
         public override UserControl Load()
         {
-            var logger = new ViewUserLog(Nav);
-            return logger;
+            return new ViewUserLog(Nav);
         }
 
     }

@@ -25,9 +25,7 @@ namespace NetHubControls
         /// </summary>
         public override UserControl Load()
         {
-            var settingsControl = new ViewSettingsUsers(Nav);
-        
-            return settingsControl;
+            return new ViewSettingsUsers(Nav);
         }
 
     }
