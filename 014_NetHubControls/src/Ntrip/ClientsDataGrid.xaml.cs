@@ -50,8 +50,7 @@ namespace NetHubControls.Ntrip
 		{
 			// A new strategy wraps this grid on every key press; it holds no state between
 			// presses.
-			MyNavigationStrategy grid = new MyNavigationStrategy(this.grid);
-			grid.HandleKeyDown(e);
+			new MyNavigationStrategy(grid).HandleKeyDown(e);
 		}
 
 		public void Init(Client client)
@@ -103,8 +102,7 @@ namespace NetHubControls.Ntrip
 			{
 				foreach (var client in ntripClient)
 				{
-					var cl = client;
-					Clients.Add(cl);
+					Clients.Add(client);
 				}
 			}));
 		}
@@ -183,8 +181,7 @@ namespace NetHubControls.Ntrip
 		{
 			foreach (var client in ntripClientUpdate)
 			{
-				var c = client;
-				UpdateClientStatuses(c);
+				UpdateClientStatuses(client);
 			}
 		}
 
@@ -208,10 +205,9 @@ namespace NetHubControls.Ntrip
 			// Remove then returns false.
 			foreach (var client in uuids.Select(uuid => Clients.ToArray().Where(ntripClient => ntripClient.Uuid == uuid).FirstOrDefault()))
 			{
-				var cl = client;
 				try
 				{
-					Clients.Remove(cl);
+					Clients.Remove(client);
 				}
 				catch (Exception ex)
 				{

@@ -35,8 +35,7 @@ namespace NetHubControls.TasksControls
 
         private void GridKeyDown(object sender, KeyEventArgs e)
         {
-            var ns = new MyNavigationStrategy(grid);
-            ns.HandleKeyDown(e);
+            new MyNavigationStrategy(grid).HandleKeyDown(e);
         }
 
         private void GridAutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
@@ -135,8 +134,7 @@ namespace NetHubControls.TasksControls
                     // Sub-tasks are fetched after the tasks because AddSubTask looks up its parent
                     // task by file Uuid. Both kinds of add are queued on the dispatcher in order,
                     // so the parents are present when the sub-tasks arrive.
-                    SubTaskUpdate[] subTasks = _client.WcfClient.GetSubtasks();
-                    AddSubTasks(subTasks);
+                    AddSubTasks(_client.WcfClient.GetSubtasks());
                     _client.TaskStatuseSubscribe(this);
                 }
                 catch (Exception e)
@@ -251,18 +249,16 @@ namespace NetHubControls.TasksControls
                     TaskItem ti = Tasks.Where(t => t.FileTaskInfo.FileInfo.Uuid == update.FileUuid).FirstOrDefault();
                     if (ti != null)
                     {
-                        SubTaskUpdate update1 = info;
-                        foreach (var st in ti.SubTasks.Where(st => st.SubTaskUuid == update1.SubTaskUuid))
+                        foreach (var st in ti.SubTasks.Where(st => st.SubTaskUuid == update.SubTaskUuid))
                         {
                             indexOfSubtask = ti.SubTasks.IndexOf(st);
                             break;
                         }
                         if (indexOfSubtask > -1)
                         {
-                            SubTaskUpdate ss = info;
                             // The item is replaced by index so the collection raises a Replace
                             // notification and the details grid redraws that row.
-                            ti.SubTasks[indexOfSubtask] = ss;
+                            ti.SubTasks[indexOfSubtask] = info;
                         }
                     }
                 }

@@ -68,18 +68,16 @@ namespace NetHubControls.TasksControls
 
 		private IEnumerable<AutoTasksStatistic> GetStatistic(TimePeriod period)
 		{
-			var result = _client.WcfClient.GetAutoTasksStatistic(period);
-			return result;
+			return _client.WcfClient.GetAutoTasksStatistic(period);
 		}
 
 		private IEnumerable<TaskLogRecord> GetClients(string receiverId, TimePeriod period)
 		{
-			var logRecords = _client.WcfClient.TaskLogList(0, 0, new TaskFilter()
+			return _client.WcfClient.TaskLogList(0, 0, new TaskFilter()
 			{
 				ReceiverId = receiverId,
 				TimePeriod = period
 			});
-			return logRecords;
 		}
 
 		private void GridCategoriesLoadedRowDetailsPresenter(object sender, C1.WPF.DataGrid.DataGridRowDetailsEventArgs e)

@@ -200,8 +200,7 @@ namespace NetHubControls.Views
             lock (_subscribers)
                 foreach (var reciever in _nav.Client.Data.Receivers)
                 {
-                    var m = _nav.Client.WcfClient.ReceiverMessagesSubscribe(reciever.Uuid, CycleSlipSnrInfo.Messages.ToArray());
-                    _subscribers.Add(reciever.Uuid, m);
+                    _subscribers.Add(reciever.Uuid, _nav.Client.WcfClient.ReceiverMessagesSubscribe(reciever.Uuid, CycleSlipSnrInfo.Messages.ToArray()));
                     _epochs.Add(reciever.Uuid, new AccEpoch());
                 }
             // The handler is attached only after every receiver has a subscription and an AccEpoch
