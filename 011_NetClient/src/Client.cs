@@ -222,17 +222,14 @@ namespace NetClient
 			{
 				if (_useBinding)
 				{
-					NetTcpBinding tcpBinding;
-					tcpBinding = new NetTcpBinding { Security = { Mode = SecurityMode.None } };
-					newWcfClient = new ClientPointClient(context, tcpBinding, new EndpointAddress(Endpoint));
+					newWcfClient = new ClientPointClient(context, new NetTcpBinding { Security = { Mode = SecurityMode.None } }, new EndpointAddress(Endpoint));
 				}
 				else
 				{
 					newWcfClient = new ClientPointClient(context, ClientBinding, Endpoint);
 				}
 				newWcfClient.Open();
-				var uuid = UUID.Random();
-				newWcfClient.ClientLogin(uuid, _login, _password);
+				newWcfClient.ClientLogin(UUID.Random(), _login, _password);
 				newWcfClient.ClientRedirect(UUID.Zero);
 				newWcfClient.ReceiverStatusSubscribe();
 				newWcfClient.ConnectionsStatusSubscribe();

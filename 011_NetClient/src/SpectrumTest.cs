@@ -210,14 +210,13 @@ namespace NetClient
 				signalInfo.GetSnLoss();
 			}
 
-			var epochSignalSummary = new EpochSignalSummary
+			return new EpochSignalSummary
 			{
 				sat_count = signals.Count,
 				av_sn = signals.Average(sn => sn.Sn),
 				av_el = signals.Average(sn => sn.El),
 				av_sn_loss = signals.Average(sn => sn.SnLoss),
 			};
-			return epochSignalSummary;
 		}
 
 		private void AddWideRanges()

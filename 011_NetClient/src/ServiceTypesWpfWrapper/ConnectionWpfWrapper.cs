@@ -403,8 +403,7 @@ namespace NetClient.ServiceTypesWpfWrapper
 
         public override void EditSetting()
         {
-            var setting = GetSettingsFromWrapper() as ConnectionSet;
-            Client.ConnectEdit(setting);
+            Client.ConnectEdit(GetSettingsFromWrapper() as ConnectionSet);
         }
 
         /// <summary>

@@ -36,8 +36,7 @@ namespace NetClient.ServiceTypesWpfWrapper
 
         public static SettingsWpfWrapper GetWrapperFromServerByUuid(Client client, UUID uuid)
         {
-            var rcUserSettings = client.WcfClient.RcUserSettingsLoad(uuid);
-            return new RcUserSettingsWpfWrapper(rcUserSettings, client, uuid);
+            return new RcUserSettingsWpfWrapper(client.WcfClient.RcUserSettingsLoad(uuid), client, uuid);
         }
 
         public override string DeleteConfirmationString

@@ -154,8 +154,7 @@ namespace NetClient.ServiceTypesWpfWrapper
 
         public override SettingsWpfWrapper[] GetWrappersArrayFromServer()
         {
-            var taskTemplates = Client.WcfClient.TaskTemplatesGetList();
-            return taskTemplates.Select(tt => new TaskTemplateWrapper4Wpf(tt, Client)).ToArray();
+            return Client.WcfClient.TaskTemplatesGetList().Select(tt => new TaskTemplateWrapper4Wpf(tt, Client)).ToArray();
         }
 
         public override EditedSettings GetSettingsFromWrapper()
@@ -194,8 +193,7 @@ namespace NetClient.ServiceTypesWpfWrapper
             // it is kept in the template on the next save.
             try
             {
-                var tsw = CreateNewTaskSettingsWrapper(taskSettings);
-                TaskSettingsWrappers.Add(tsw);
+                TaskSettingsWrappers.Add(CreateNewTaskSettingsWrapper(taskSettings));
                 Edited = edit;
             }
             catch (Exception e)
@@ -260,8 +258,7 @@ namespace NetClient.ServiceTypesWpfWrapper
         // Взаимодействует с ViewModel
         public void AddNewTaskSettingsWrapper(TaskType taskType)
         {
-            TaskSettings newTaskSettings = CreateNewTaskSettings(taskType);
-            AddTask(newTaskSettings, true);
+            AddTask(CreateNewTaskSettings(taskType), true);
         }
     }
 }
