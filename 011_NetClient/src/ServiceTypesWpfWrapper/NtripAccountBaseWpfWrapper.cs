@@ -38,7 +38,7 @@ namespace NetClient.ServiceTypesWpfWrapper
 				throw new ArgumentNullException("ntripAccounts");
 			}
 			// Each account goes through CreateNewWrapper, so the subclass picks the wrapper type.
-			return ntripAccounts.Select(fa => CreateNewWrapper(fa, client)).ToArray();
+			return ntripAccounts.Select(account => CreateNewWrapper(account, client)).ToArray();
 		}
 
 		public abstract NtripAccountBaseWpfWrapper CreateNewWrapper(NtripAccountBase ntripAccount, Client client);

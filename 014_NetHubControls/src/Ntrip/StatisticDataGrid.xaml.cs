@@ -102,21 +102,21 @@ namespace NetHubControls.Ntrip
             // queued on success.
             ThreadPool.QueueUserWorkItem(c =>
             {
-                var temp = new NtripClient[] { };
+                var clients = new NtripClient[] { };
                 try
                 {
                     // Each daily step turns progress on, and the finally block turns it off again.
                     Dispatcher.Invoke(new Action(() => reportProgress.IsProgress = true));
                     Console.WriteLine("Get Details " + detailGrid.Start + DateTime.UtcNow);
-                    temp = _client.WcfClient.GetNtripClients(detailGrid.Login,
+                    clients = _client.WcfClient.GetNtripClients(detailGrid.Login,
                         new TimePeriod { Start = detailGrid.Start, Finish = detailGrid.Start + TimeSpan.FromDays(1) });
-                    Console.WriteLine("Get Details finished " + temp.Length + " " + DateTime.UtcNow);
+                    Console.WriteLine("Get Details finished " + clients.Length + " " + DateTime.UtcNow);
 
                     Dispatcher.Invoke(new Action(() =>
                     {
                         // Skips clients whose Uuid is already listed, so reopening a row or
                         // receiving repeated results never adds duplicates.
-                        foreach (var newItem in temp.Where(client => !detailGrid.Items.Any(@in => @in.Uuid == client.Uuid)))
+                        foreach (var newItem in clients.Where(client => !detailGrid.Items.Any(item => item.Uuid == client.Uuid)))
                         {
                             detailGrid.Items.Add(newItem);
                         }

@@ -142,8 +142,8 @@ namespace NetHubControls.Views
                                 {
                                     // Dictionary keys are unique, so at most one subscription
                                     // matches here.
-                                    foreach (var client in _subscribers.Where(s => s.Key == closedRec.Uuid))
-                                        _nav.Client.WcfClient.ReceiverMessagesUnsubscribe(client.Value);
+                                    foreach (var subscription in _subscribers.Where(s => s.Key == closedRec.Uuid))
+                                        _nav.Client.WcfClient.ReceiverMessagesUnsubscribe(subscription.Value);
                                     // If unsubscribing throws, the exception is logged and both
                                     // map entries stay.
                                     _subscribers.Remove(closedRec.Uuid);
@@ -228,8 +228,8 @@ namespace NetHubControls.Views
             // Stop empties both maps, so the next Start can add every receiver again.
             lock (_subscribers)
             {
-                foreach (var sbs in _subscribers)
-                    _nav.Client.WcfClient.ReceiverMessagesUnsubscribe(sbs.Value);
+                foreach (var subscription in _subscribers)
+                    _nav.Client.WcfClient.ReceiverMessagesUnsubscribe(subscription.Value);
                 _subscribers.Clear();
                 _epochs.Clear();
             }

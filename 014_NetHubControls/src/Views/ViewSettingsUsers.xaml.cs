@@ -102,10 +102,10 @@ namespace NetHubControls.Views
             var record = button.Content as Record;
             if (record != null)
             {
-                const MessageBoxButton button2 = MessageBoxButton.OKCancel;
+                const MessageBoxButton buttons = MessageBoxButton.OKCancel;
                 const MessageBoxImage icon = MessageBoxImage.Warning;
                 MessageBoxResult result = MessageBox.Show("Do you want to delete this record?", "User Log",
-                    button2, icon);
+                    buttons, icon);
 
                 if (result == MessageBoxResult.OK)
                 {

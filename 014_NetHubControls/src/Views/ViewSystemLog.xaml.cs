@@ -37,15 +37,15 @@ namespace NetHubControls.Views
 			_nav = nav;
 
 			// Command Bindings
-			foreach (var k in Resources.Keys)
+			foreach (var key in Resources.Keys)
 			{
-				var v = Resources[k] as C1ToolbarCommand;
-				if (v != null)
+				var command = Resources[key] as C1ToolbarCommand;
+				if (command != null)
 				{
 					// Each binding holds its own key string, so Execute switches on the XAML
 					// resource key, such as "cmdRefresh".
-					var keyStr = k.ToString();
-					CommandBindings.Add(new CommandBinding(v,
+					var keyStr = key.ToString();
+					CommandBindings.Add(new CommandBinding(command,
 						(s, e) => { Execute(keyStr); },
 						(s, e) => { e.CanExecute = true; }));
 				}
