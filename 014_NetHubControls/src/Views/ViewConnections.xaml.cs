@@ -64,7 +64,7 @@ namespace NetHubControls.Views
                             // Lookup order: current receivers, then parent receivers, then a
                             // receiver whose LastConnections contains this uuid. The result is
                             // null when none match.
-                            var receiver = AddReceiver(wrapper.Connection.uuid) ?? AddLastReceiver(wrapper.Connection.uuid);
+                            var receiver = FindReceiver(wrapper.Connection.uuid) ?? FindLastReceiver(wrapper.Connection.uuid);
                             wrapper.Receiver = receiver;
                         }
                     }
@@ -72,7 +72,7 @@ namespace NetHubControls.Views
             });
 		}
 
-        private ClientDataReceiver AddReceiver(UUID connectionUuid)
+        private ClientDataReceiver FindReceiver(UUID connectionUuid)
         {
             // Dictionary keys are unique, so at most one entry can match.
             foreach (var key in _receivers.Keys.Where(conn => conn == connectionUuid))
@@ -81,7 +81,7 @@ namespace NetHubControls.Views
                 .FirstOrDefault();
         }
 
-        private ClientDataReceiver AddLastReceiver(UUID connectionUuid)
+        private ClientDataReceiver FindLastReceiver(UUID connectionUuid)
         {
             // With no client there is no receiver list, so no receiver is linked.
             if (_nav.Client == null)
