@@ -1,8 +1,8 @@
 // Stand-in for the vendor library C1.WPF.FlexGrid: the grid control. It shows four GridPanels
-// (003): the data cells, the column headers, the row headers and the top-left corner, which share
+// (C1.WPF.FlexGrid): the data cells, the column headers, the row headers and the top-left corner, which share
 // their rows and columns, with two scroll bars. Rows come from ItemsSource (one row per item,
 // columns generated from the item type's properties) or are added in code. It selects with the
-// mouse and keys (through KeyboardHandler, 003), edits a cell on F2 or a double click unless
+// mouse and keys (through KeyboardHandler, C1.WPF.FlexGrid), edits a cell on F2 or a double click unless
 // IsReadOnly, copies and pastes text, sizes rows and columns to their content and prints.
 using System;
 using System.Collections;

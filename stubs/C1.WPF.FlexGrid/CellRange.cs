@@ -1,5 +1,5 @@
 // Stand-in for the vendor library C1.WPF.FlexGrid: a range of cells, from (Row, Column) to
-// (Row2, Column2) in either order; a value type, used as a dictionary key by GridPanel (003).
+// (Row2, Column2) in either order; a value type, used as a dictionary key by GridPanel (C1.WPF.FlexGrid).
 using System;
 using System.Collections.Generic;
 using System.Windows;

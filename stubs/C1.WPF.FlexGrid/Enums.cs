@@ -1,5 +1,5 @@
 // Stand-in for the vendor library C1.WPF.FlexGrid: the enumerations that C1FlexGrid, GridPanel,
-// MergeManager and KeyboardHandler (003) and the project's grids use.
+// MergeManager and KeyboardHandler (C1.WPF.FlexGrid) and the project's grids use.
 using System;
 
 namespace C1.WPF.FlexGrid

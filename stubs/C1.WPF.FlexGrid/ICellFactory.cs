@@ -1,5 +1,5 @@
 // Stand-in for the vendor library C1.WPF.FlexGrid: what creates and disposes the elements of the
-// cells that GridPanel (003) lays out, and what merges cells into ranges.
+// cells that GridPanel (C1.WPF.FlexGrid) lays out, and what merges cells into ranges.
 using System.Windows;
 
 namespace C1.WPF.FlexGrid

@@ -1,5 +1,5 @@
 // Stand-in for the vendor library C1.WPF.FlexGrid: the pointer and keyboard helpers that
-// HitTestInfo and KeyboardHandler (003) call, done by WPF's own input services.
+// HitTestInfo and KeyboardHandler (C1.WPF.FlexGrid) call, done by WPF's own input services.
 using System.Windows;
 using System.Windows.Input;
 

@@ -1,5 +1,5 @@
 // Stand-in for the vendor library C1.WPF.FlexGrid: the rows or columns of a grid panel, with the
-// positions and sizes that GridPanel (003) lays its cells out by. A change of an item or of the
+// positions and sizes that GridPanel (C1.WPF.FlexGrid) lays its cells out by. A change of an item or of the
 // collection is told as CollectionChanged, which the panels that share it listen to.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the vendor library C1.WPF.FlexGrid: moves the grid's selection as
-// KeyboardHandler (003) asks, over visible rows and columns, and scrolls the new cell into view.
+// KeyboardHandler (C1.WPF.FlexGrid) asks, over visible rows and columns, and scrolls the new cell into view.
 // Row and Column of the selection are the cell moved; Row2 and Column2 stay put when extending.
 using System;
 

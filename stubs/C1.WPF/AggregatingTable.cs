@@ -1,5 +1,5 @@
 // Stand-in for the vendor library C1.WPF: the table of item lengths that the virtualizing panels
-// of 002 scroll through. It keeps each length and their running sums, so that an item's offset
+// of C1.WPF scroll through. It keeps each length and their running sums, so that an item's offset
 // and the item at an offset are found by a binary search.
 using System;
 

@@ -1,4 +1,4 @@
-// Stand-in for the vendor library C1.WPF: the zoomable list whose items C1ListViewerPanel (002)
+// Stand-in for the vendor library C1.WPF: the zoomable list whose items C1ListViewerPanel (C1.WPF)
 // lays out. An ItemsControl with C1ListViewerItem containers and C1ListViewerPanel as its items
 // panel; the panel reads its sizes, gaps, zoom limits and scroll state from here.
 using System.Windows;

@@ -1,5 +1,5 @@
 // Stand-in for the vendor library C1.WPF: the container of one C1ListViewer item, shown in full
-// or as a preview as C1ListViewerPanel (002) decides.
+// or as a preview as C1ListViewerPanel (C1.WPF) decides.
 using System.Windows.Controls;
 
 namespace C1.WPF

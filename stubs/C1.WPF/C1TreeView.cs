@@ -1,4 +1,4 @@
-// Stand-in for the vendor library C1.WPF: the tree view whose items C1TreeViewPanel (002) lays
+// Stand-in for the vendor library C1.WPF: the tree view whose items C1TreeViewPanel (C1.WPF) lays
 // out. An ItemsControl with C1TreeViewItem containers and C1TreeViewPanel as its items panel.
 using System.Windows;
 using System.Windows.Controls;

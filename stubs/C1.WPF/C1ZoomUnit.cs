@@ -1,4 +1,4 @@
-// Stand-in for the vendor library C1.WPF: the zoom of C1ListViewerPanel (002): fill the viewport,
+// Stand-in for the vendor library C1.WPF: the zoom of C1ListViewerPanel (C1.WPF): fill the viewport,
 // show one item, or a fixed factor.
 namespace C1.WPF
 {

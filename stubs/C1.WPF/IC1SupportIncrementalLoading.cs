@@ -1,5 +1,5 @@
 // Stand-in for the vendor library C1.WPF: an items source that loads more items on demand, as
-// C1ListViewerPanel (002) asks it to when the viewport runs past the loaded items.
+// C1ListViewerPanel (C1.WPF) asks it to when the viewport runs past the loaded items.
 using System;
 using System.Windows.Threading;
 

@@ -1,4 +1,4 @@
-// Stand-in for the vendor library C1.WPF: the small helpers that the controls of 002 call for
+// Stand-in for the vendor library C1.WPF: the small helpers that the controls of C1.WPF call for
 // visual states, design mode, pointer positions and the Ctrl key, done by WPF's own services.
 using System.ComponentModel;
 using System.Windows;

@@ -1,5 +1,5 @@
 // Stand-in for the firmware web service (stubs/FirmwareService) that the receiver toolbar asks for
-// the firmware of a receiver (012 FwUploadUtils.GetFirmwareUrl through the SOAP proxy
+// the firmware of a receiver (NetControlLibrary FwUploadUtils.GetFirmwareUrl through the SOAP proxy
 // WpfFwUploadTest.WebReference.FirmwareService, whose address is the setting
 // NetControlLibrary_WebReference_FirmwareService). It is not that service: it knows one account
 // and the firmware files of a folder, and serves those files itself.

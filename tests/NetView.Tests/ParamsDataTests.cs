@@ -9,7 +9,7 @@ namespace NetView.Tests
 {
     /// <summary>
     /// The data files as NetView ships them: Copy.Prepare unpacks them into the hub's resources
-    /// folder, where the parameters editor, the console, the options list and 013's readers find them.
+    /// folder, where the parameters editor, the console, the options list and NetFwBase's readers find them.
     /// </summary>
     [Collection("Hub")]
     public class ParamsDataTests
