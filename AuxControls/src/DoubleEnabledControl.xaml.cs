@@ -73,8 +73,12 @@ namespace AuxControls
             }
 
             double v;
-            // Invariant culture with only a decimal point allowed: "1,5" or "-2" fail and store 0.
-            Double.TryParse(tb.Text, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out v);
+            // Invariant culture with only a decimal point allowed: "1,5" or "-2" fail and leave the
+            // option unchecked with its value.
+            if (!Double.TryParse(tb.Text, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out v))
+            {
+                return;
+            }
             option.Value = v;
             option.Checked = true;
             ChangedCommand.ItemChangedCommand.Execute(option, null);

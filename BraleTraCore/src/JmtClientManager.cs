@@ -38,6 +38,7 @@ namespace BraleTra.Core
 				_updateTimer.Stop();
 			}
 
+			lock (_handels)
 			if (!_handels.Contains(handle))
 			{
 				_handels.Add(handle);
@@ -48,6 +49,7 @@ namespace BraleTra.Core
 
 		public void RemoveHandle(MobileInHandle handle)
 		{
+			lock (_handels)
 			if (_handels.Contains(handle))
 			{
 				_handels.Remove(handle);
@@ -59,6 +61,7 @@ namespace BraleTra.Core
 			if (_updateTimer != null)
 				_updateTimer.Stop();
 
+			lock (_handels)
 			foreach (MobileInHandle mobileInHandle in _handels.Where(mobileInHandle => mobileInHandle != null).ToList())
 			{
 				mobileInHandle.Close();
@@ -70,7 +73,8 @@ namespace BraleTra.Core
 			_updateTimer.Stop();
 
 			// A copy is iterated, so the list changing while handles close does not break the
-			// loop.
+			// loop; the list is locked against the threads that add and remove handles.
+			lock (_handels)
 			foreach (MobileInHandle handle in _handels.Where(handle => handle.Expared).ToList())
 			{
 				handle.Close();

@@ -37,9 +37,12 @@ namespace ModemManage.Drivers
             {
                 lock (_dataLock)
                 {
-                    // The buffer is cleared before writing so it collects only the reply to this
-                    // command. Write failures go to the callback instead of being thrown.
+                    // The buffer, the result and its signal are cleared before writing, so they
+                    // hold only the reply to this command, however soon it comes. Write failures go
+                    // to the callback instead of being thrown.
                     DataBuffer = String.Empty;
+                    _resultReady.Reset();
+                    _result = false;
                 }
                 _comPort.Write(bytes, 0, bytes.Length);
             }
@@ -188,8 +191,7 @@ namespace ModemManage.Drivers
             _comPort.DiscardInBuffer();
             // Detaching the handler while the switch-off command is sent keeps its reply out of
             // DataBuffer, so the result only reflects the switch-on reply. Nothing sets the event
-            // meanwhile, so the wait returns at once if it is still set from an earlier reply,
-            // otherwise after one second.
+            // meanwhile, so the wait lasts one second.
             _comPort.DataReceived -= DataReceivedHandler;
             this.Send(Encoding.ASCII.GetBytes(cmdOff));
             _resultReady.WaitOne(1000, false);
@@ -252,11 +254,8 @@ namespace ModemManage.Drivers
 
         public void WaitAnswer(int timeout, string request)
         {
-            // Resetting first keeps an earlier signal from being taken as the reply to this
+            // Send has reset the signal, so an earlier reply is not taken as the reply to this
             // request.
-            _resultReady.Reset();
-            _result = false;
-
             if (!_resultReady.WaitOne(timeout, false))
             {
                 if (CalbackDriver != null)

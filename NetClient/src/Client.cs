@@ -322,8 +322,15 @@ namespace NetClient
 
 		private void ScanModem()
 		{
-			var info = WcfClient.ModemGetList();
-			Data.ModemsUpdate(info);
+			try
+			{
+				var info = WcfClient.ModemGetList();
+				Data.ModemsUpdate(info);
+			}
+			catch (Exception e)
+			{
+				Log.Write(e);
+			}
 		}
 
 		/// <summary>
@@ -336,9 +343,9 @@ namespace NetClient
 				if (_disposed)
 					return;
 				_timerUpdateRec.Stop();
-				if (WcfClient.State != CommunicationState.Closed && WcfClient.State != CommunicationState.Closing)
+				if (_wcfClient.State != CommunicationState.Closed && _wcfClient.State != CommunicationState.Closing)
 				{
-					WcfClient.Close();
+					_wcfClient.Close();
 				}
 			}
 			catch (Exception e)

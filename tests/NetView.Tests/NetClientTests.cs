@@ -164,6 +164,12 @@ namespace NetView.Tests
                 var late = Login("<password>", c => c.Logged);
                 HubFixture.Until(() => late.Data.FindReceiverByConnection(slot.Connection.uuid) != null);
                 var seen = late.Data.FindReceiverByConnection(slot.Connection.uuid);
+                // Stop on a channel that is gone logs in no more.
+                var logins = 0;
+                late.OnWcfClientLogged += (s, e) => logins++;
+                late.WcfClient.Abort();
+                Assert.True(System.Threading.Tasks.Task.Run(() => late.Stop()).Wait(20000));
+                Assert.Equal(0, logins);
                 late.Abort();
                 Assert.True(seen != null && seen.StatusInfo.Connected);
 
@@ -233,6 +239,11 @@ namespace NetView.Tests
             try
             {
                 Assert.Null(client.WcfClient);
+                // News of a modem it does not know yet makes it ask the hub for the list, on a thread
+                // of its own that logs the failure.
+                client.ModemInfoUpdate(new[] { new BraleTra.ServiceTypes.Modem.ModemStatusInfo { UUID = UUID.Random() } });
+                HubFixture.Until(() => File.ReadAllText(NetClient.Log.LogFileName).Contains("ScanModem"));
+                Assert.Contains("ScanModem", File.ReadAllText(NetClient.Log.LogFileName));
             }
             finally
             {

@@ -122,6 +122,8 @@ namespace NetView.Tests
                     Assert.Equal(1, period);
                     // A list that lacks one of the set's messages is not the set.
                     Assert.False(set.Compare(messages.Take(1).ToList(), out period));
+                    // The MSM set with 1230 sends RTCM 3 only.
+                    Assert.Equal("rtcm3", OutMsgSet.GetDecoder(BaseCorrectionSet.rtk_rtcm3_all_sys_1230));
 
                     HubFixture.Send(client, receiver.uuid, "dm,dev/ser/b");
                     Assert.Equal("/par/out/dev/ser/b={}", Print(client, receiver.uuid, "print,/par/out/dev/ser/b:on"));

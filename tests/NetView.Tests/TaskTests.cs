@@ -65,6 +65,7 @@ namespace NetView.Tests
             var receiver = HubFixture.StartReceiver(port.ToString(), folder, "TASK01");
             var slot = client.ConnectGetList().ConnectionSet[6];
             var period = new TimePeriod { Start = DateTime.Now.AddMinutes(-1), Finish = DateTime.Now.AddMinutes(1) };
+            var hatanaka = BraleTra.Config.HatanakaDirectory;
             try
             {
                 client.TasksStatusSubscribe(0, DateTime.Now, 0);
@@ -136,9 +137,24 @@ namespace NetView.Tests
                 loaded.RinexSettingsWrapper.Version = "2.10";
                 loaded.RinexSettingsWrapper.EditSetting();
                 Assert.DoesNotContain("-C5", loaded.TaskTemplate.RinexConvertSettings.CommandLine.Split(' '));
+
+                // A Hatanaka compression that fails fails its step and the run, and keeps the
+                // RINEX files it was given.
+                Directory.CreateDirectory(hatanaka);
+                File.WriteAllText(Path.Combine(hatanaka, "RNX2CRZ_compr.bat"), "#!/bin/sh\nexit 1\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(hatanaka, "RNX2CRZ_compr.bat")).WaitForExit();
+                var compress = Template(new TaskSettings { Type = TaskType.Save, OutputPath = Path.Combine(folder, "crx"), RinexConvert = true });
+                compress.RinexConvertSettings.IsHatanakaCompress = true;
+                client.TaskTemplateAdd(compress);
+                client.ExecuteTask(file.Uuid, new UUID(compress.TemplateId));
+                HubFixture.Until(() => client.TaskLogList(0, 0, new TaskFilter { ReceiverId = "TASK01" }).Count(r => r.State == TaskStatus.Faulted) == 2);
+                Assert.Equal(TaskStatus.Faulted, client.TaskLogList(0, 0, new TaskFilter { ReceiverId = "TASK01" }).Last().State);
+                Assert.Equal(Result.Faulted, client.GetSubtasks().Single(s => s.FileUuid == file.Uuid && s.Type == SubTaskType.Compress).SubTaskResult);
+                Assert.Single(Directory.GetFiles(hatanaka, "*.24o", SearchOption.AllDirectories));
             }
             finally
             {
+                if (Directory.Exists(hatanaka)) Directory.Delete(hatanaka, true);
                 client.HubSettSet(before);
                 admin.Abort();
                 slot.Enabled = false;

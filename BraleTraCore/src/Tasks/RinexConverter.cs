@@ -273,9 +273,7 @@ namespace BraleTra.Core.Tasks {
 
                 if (_hatanakaProcess.ExitCode != 0) {
                     var error = string.Format(CultureInfo.CurrentCulture, "{0} {1}", Resources.HatanakaError, _hatanakaProcess.ExitCode);
-                    if (ConvertingFinishedEvent != null) {
-                        ConvertingFinishedEvent(this, new RinexEventArgs(_outputFolder, Result.Faulted, error, _subTask));
-                    }
+                    throw new BraleTraException(error);
                 }
             }
             if (ConvertingInformEvent != null) {

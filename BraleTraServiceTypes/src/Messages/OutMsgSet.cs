@@ -411,8 +411,8 @@ namespace BraleTra.ServiceTypes.Messages
         }
 
         /// <summary>
-        /// Maps a set to the name of the decoder that reads its stream. rtk_rtcm3_all_sys_1230, the
-        /// test sets, none and any other unlisted value all return "none".
+        /// Maps a set to the name of the decoder that reads its stream. The test sets, none and any
+        /// other unlisted value return "none".
         /// </summary>
         public static string GetDecoder(BaseCorrectionSet type)
         {
@@ -433,6 +433,7 @@ namespace BraleTra.ServiceTypes.Messages
                 case BaseCorrectionSet.rtk_rtcm3_GGDmax_EPH:
                 case BaseCorrectionSet.rtk_rtcm3_0:
                 case BaseCorrectionSet.rtk_rtcm3_all_sys:
+                case BaseCorrectionSet.rtk_rtcm3_all_sys_1230:
                     return "rtcm3";
                 case BaseCorrectionSet.rtk_cmr_10_0_1:
                 case BaseCorrectionSet.rtk_cmr_10_0_9:

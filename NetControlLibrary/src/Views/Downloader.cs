@@ -75,8 +75,14 @@ namespace NetControlLibrary.Views
 			try {
 				GetStream ();
 			} catch (Exception ex) {
-				// After a failure here the timer stays stopped.
+				// A failure here finishes the download, so that the next one starts, and leaves its
+				// message in Info, also when closing the failed client throws.
 				Log.Write (ex);
+				try {
+					FinishDownloading ();
+				} finally {
+					Info = ex.Message;
+				}
 			}
 		}
 

@@ -102,7 +102,8 @@ namespace NetControlLibrary.Views
 
         /// <summary>
         /// Does nothing until a load has set the DataContext. Both writes run in the background
-        /// without waiting, so Edited is cleared before either write has finished.
+        /// without waiting, so Edited is cleared before either write has finished; a failed write
+        /// of the settings sets it again.
         /// </summary>
         private void SaveParams()
         {
@@ -128,7 +129,11 @@ namespace NetControlLibrary.Views
                                              catch (Exception e)
                                              {
                                                  Log.Write(e);
-                                                 Dispatcher.Invoke(() => AuxControls.UIUtilities.ShowErrorMessageBox(e.Message));
+                                                 Dispatcher.Invoke(() =>
+                                                     {
+                                                         settings.Edited = true;
+                                                         AuxControls.UIUtilities.ShowErrorMessageBox(e.Message);
+                                                     });
                                              }
                                          });
             

@@ -163,9 +163,16 @@ namespace NetHubControls.Ntrip
             }
 
             // Column 0 is collapsed only for the save, so it is left out of the file. It is shown
-            // again straight after.
+            // again straight after, also when the save fails; its error is shown.
             grid.Columns[0].Visibility = Visibility.Collapsed;
-            grid.Save(path, FileFormat.OpenXml);
+            try
+            {
+                grid.Save(path, FileFormat.OpenXml);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
             grid.Columns[0].Visibility = Visibility.Visible;
         }
 

@@ -92,9 +92,14 @@ namespace NetHubControls.TasksControls {
             grid.Columns["TaskDescription"].Visibility = Visibility.Visible;
             grid.Columns["TaskParameters"].Visibility = Visibility.Visible;                      
 
-            grid.Save(saveFilePath, FileFormat.Excel);
+            try {
+                grid.Save(saveFilePath, FileFormat.Excel);
+            } catch (Exception ex) {
+                MessageBox.Show(ex.Message);
+            }
 
-            // Puts back the on-screen layout that existed before the export.
+            // Puts back the on-screen layout that existed before the export, also after a failed
+            // save.
             grid.Columns[0].Visibility = Visibility.Visible;
             grid.Columns["State"].Visibility = Visibility.Collapsed;
             grid.Columns["StatusInfo"].Visibility = Visibility.Collapsed;

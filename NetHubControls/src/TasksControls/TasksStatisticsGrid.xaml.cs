@@ -181,12 +181,20 @@ namespace NetHubControls.TasksControls
 			if (string.IsNullOrEmpty(filePath)) return;
 
 			// For the export, column 0 is hidden and the receiver columns are shown, so the file
-			// carries receiver identity; the next three lines restore the on-screen layout.
+			// carries receiver identity; the last three lines restore the on-screen layout, also
+			// after a failed save, whose error is shown.
 			gridStatistics.Columns[0].Visibility = Visibility.Collapsed;
 			gridStatistics.Columns["ReceiverId"].Visibility = Visibility.Visible;
 			gridStatistics.Columns["ReceiverName"].Visibility = Visibility.Visible;
 
-			gridStatistics.Save(filePath, FileFormat.Excel);
+			try
+			{
+				gridStatistics.Save(filePath, FileFormat.Excel);
+			}
+			catch (Exception ex)
+			{
+				UIUtilities.ShowErrorMessageBox(ex.Message);
+			}
 
 			gridStatistics.Columns[0].Visibility = Visibility.Visible;
 			gridStatistics.Columns["ReceiverId"].Visibility = Visibility.Collapsed;

@@ -106,6 +106,7 @@ namespace NetHubControls.Views
                         // is Started or Accumulation.
                         if (MetricStatus.State == MetricState.Started || MetricStatus.State == MetricState.Accumulation)
                         {
+                            lock (_subscribers)
                             if (!_subscribers.Keys.Contains(receiver.Uuid))
                             {
                                 ThreadPool.QueueUserWorkItem(
@@ -254,22 +255,25 @@ namespace NetHubControls.Views
                         // The batch is matched to a receiver by its subscription ID.
                         var epochInfo = OnEpoch(epoch);
                         var reciever = curSubscriber.Key;
+                        AccEpoch accEpoch;
+                        lock (_subscribers)
+                            accEpoch = _epochs[reciever];
                         // In per-epoch mode the row is filled before UpdateEpoch, so the count
                         // shown includes this epoch. After 3 epochs, the 4th is shown with 3 + 1 =
                         // 4.
                         if (!MetricStatus.Template.EpochsAcc)
                             Dispatcher.Invoke(
                                 () =>
-                                    expGrid.Grid1.FillDataRow(epochInfo, _epochs[reciever].Epochs + 1, reciever));
+                                    expGrid.Grid1.FillDataRow(epochInfo, accEpoch.Epochs + 1, reciever));
 
-                        _epochs[reciever].UpdateEpoch(epochInfo);
+                        accEpoch.UpdateEpoch(epochInfo);
 
                         // In accumulated mode the row shows totals after this epoch is added, so
                         // Epochs already counts it.
                         if (MetricStatus.Template.EpochsAcc)
                             Dispatcher.Invoke(
                                 () =>
-                                    expGrid.Grid1.FillDataRow(_epochs[reciever].ResultEpoch(), _epochs[reciever].Epochs,
+                                    expGrid.Grid1.FillDataRow(accEpoch.ResultEpoch(), accEpoch.Epochs,
                                         reciever));
                     }
                 }
@@ -338,9 +342,14 @@ namespace NetHubControls.Views
                 return;
 
             var excel = GetExcel();
-            // FileMode.Create overwrites an existing file.
-            using (var fs = File.Open(fname, FileMode.Create))
-                excel.Save(fs);
+            // FileMode.Create overwrites an existing file. A file that cannot be written shows its
+            // error.
+            try
+            {
+                using (var fs = File.Open(fname, FileMode.Create))
+                    excel.Save(fs);
+            }
+            catch (Exception ex) { UIUtilities.ShowErrorMessageBox(ex.Message); }
             
         }
 

@@ -45,15 +45,16 @@ namespace NetControlLibrary.Views.Controls
 
     private void SaveTemplateAs(object sender, RoutedEventArgs e)
     {
-      // A Yes answer on an existing name goes to the plain save. Any other answer continues below
-      // and adds a new template under the typed name.
+      // A Yes answer on an existing name makes that template the current one and goes to the plain
+      // save; any other answer saves nothing. A new name adds a new template below.
       if (MetricStatus.Templates.Any(t => t.Name == tbTemplate.Text))
       {
         if (UIUtilities.ShowConfirmationMessageBox(string.Format(CultureInfo.InvariantCulture, "Template {0} will be overwritten?", tbTemplate.Text)) == MessageBoxResult.Yes)
         {
+          MetricStatus.Template = MetricStatus.Templates.First(t => t.Name == tbTemplate.Text);
           SaveTemplate(null, null);
-          return;
         }
+        return;
       }
       var newTemplate = GetTemplate(tbTemplate.Text);
       MetricStatus.Template = newTemplate;
