@@ -182,7 +182,7 @@ namespace NetHubControls.TasksControls
 
 			// For the export, column 0 is hidden and the receiver columns are shown, so the file
 			// carries receiver identity; the last three lines restore the on-screen layout, also
-			// after a failed save, whose error is shown.
+			// after a failed save, whose error the caller shows.
 			gridStatistics.Columns[0].Visibility = Visibility.Collapsed;
 			gridStatistics.Columns["ReceiverId"].Visibility = Visibility.Visible;
 			gridStatistics.Columns["ReceiverName"].Visibility = Visibility.Visible;
@@ -191,14 +191,12 @@ namespace NetHubControls.TasksControls
 			{
 				gridStatistics.Save(filePath, FileFormat.Excel);
 			}
-			catch (Exception ex)
+			finally
 			{
-				UIUtilities.ShowErrorMessageBox(ex.Message);
+				gridStatistics.Columns[0].Visibility = Visibility.Visible;
+				gridStatistics.Columns["ReceiverId"].Visibility = Visibility.Collapsed;
+				gridStatistics.Columns["ReceiverName"].Visibility = Visibility.Collapsed;
 			}
-
-			gridStatistics.Columns[0].Visibility = Visibility.Visible;
-			gridStatistics.Columns["ReceiverId"].Visibility = Visibility.Collapsed;
-			gridStatistics.Columns["ReceiverName"].Visibility = Visibility.Collapsed;
 		}
 
 		private void GridAutoGeneratingColumn(object sender, C1.WPF.DataGrid.DataGridAutoGeneratingColumnEventArgs e)
